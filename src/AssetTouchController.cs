@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+
+/// <summary>
+/// An empty component; its file name differs from the class name.
+/// </summary>
+public class AssetTouchController : MonoBehaviour {
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to TalnovoButton.
+/// </summary>
+public class CarControlsButton : TalnovoButton {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Gizmo : MonoBehaviour
+{
+    public Gizmo()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The shown code gives it no behaviour.
+/// </summary>
+public class IngameTimer : MonoBehaviour {
+public IngameTimer() {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to Panel.
+/// </summary>
+public class InviteAFriendPanel : Panel
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Attack subclass that adds nothing to Attack.
+/// </summary>
+public class MeeleAttack : Attack
+{
+}

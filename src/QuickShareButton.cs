@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaviour comes entirely from TalnovoButton.
+/// </summary>
+public class QuickShareButton : TalnovoButton
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RotationGizmo : Gizmo
+{
+    public RotationGizmo()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ScaleGizmo : Gizmo
+{
+    public ScaleGizmo()
+    {
+    }
+}

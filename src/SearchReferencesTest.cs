@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour beyond its constructor.
+/// </summary>
+public class SearchReferencesTest : MonoBehaviour {
+
+	public SearchReferencesTest() {
+		
+	}
+}

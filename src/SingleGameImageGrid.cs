@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty marker component.
+/// </summary>
+public class SingleGameImageGrid : MonoBehaviour
+{
+    // eof
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// This is a level 2 asset with custom methods.
+/// </summary>
+public class X_Grass : X_CharacterAsset
+{
+
+    //This runs in Initialize() in the base class X_Asset at the end.
+    protected override void InitializationChild()
+    {
+
+    }
+
+    //This runs in Update() in the base class X_Asset at the end.
+    protected override void UpdateChild()
+    {
+
+    }
+   
+}

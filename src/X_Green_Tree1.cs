@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no behaviour of its own; the empty overrides leave all setup and updates to X_Asset.
+/// </summary>
+public class X_Green_Tree1 : X_Asset {
+
+    protected override void InitializationChild()
+    {
+
+    }
+
+
+    protected override void UpdateChild()
+    {
+
+    }
+}

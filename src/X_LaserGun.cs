@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// This is a level 2 asset with custom methods.
+/// </summary>
+public class X_LaserGun : X_Asset {
+
+
+}

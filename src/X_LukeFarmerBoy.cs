@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Declares no members; all behaviour comes from X_CharacterAsset.
+/// </summary>
+public class X_LukeFarmerBoy : X_CharacterAsset
+{
+
+}

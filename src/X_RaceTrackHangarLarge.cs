@@ -1,0 +1,13 @@
+/// <summary>
+/// Empty hooks: all behaviour comes from X_Asset.
+/// </summary>
+public class X_RaceTrackHangarLarge : X_Asset
+{
+    protected override void InitializationChild()
+    {
+    }
+
+    protected override void UpdateChild()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Empty hooks: all behaviour comes from X_GroundAsset.
+/// </summary>
+public class X_RaceTrackStraight : X_GroundAsset
+{
+	protected override void InitializationChild() { }
+	protected override void UpdateChild() { }
+}

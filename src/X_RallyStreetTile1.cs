@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty hooks: all behaviour comes from X_GroundAsset.
+/// </summary>
+public class X_RallyStreetTile1 : X_GroundAsset
+{
+    protected override void InitializationChild() { }
+    protected override void UpdateChild() { }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class X_ReleaseLoot : X_Power
+{
+    public override void DoPower()
+    {
+    }
+}

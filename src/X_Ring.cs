@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty hooks: all behaviour comes from X_PickupAsset.
+/// </summary>
+public class X_Ring : X_PickupAsset
+{
+    protected override void InitializationChild() { }
+    protected override void UpdateChild() { }
+}

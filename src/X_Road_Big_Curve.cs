@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; all behaviour comes from X_GroundAsset.
+/// </summary>
+public class X_Road_Big_Curve : X_GroundAsset
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; all behaviour comes from X_VehicleAsset.
+/// </summary>
+public class X_Schoolbus : X_VehicleAsset
+{
+}

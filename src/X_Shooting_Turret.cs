@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; all behaviour comes from X_CharacterAsset.
+/// </summary>
+public class X_Shooting_Turret : X_CharacterAsset
+{
+
+}

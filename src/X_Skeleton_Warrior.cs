@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty hooks: all behaviour comes from X_CharacterAsset.
+/// </summary>
+public class X_Skeleton_Warrior : X_CharacterAsset
+{
+    protected override void InitializationChild() { }
+    protected override void UpdateChild() { }
+}

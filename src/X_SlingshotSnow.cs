@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Snow variant; it inherits all slingshot behaviour unchanged.
+/// </summary>
+public class X_SlingshotSnow : X_Slingshot
+{
+}

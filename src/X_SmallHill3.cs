@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty hooks: all behaviour comes from X_GroundAsset.
+/// </summary>
+public class X_SmallHill3 : X_GroundAsset
+{
+    protected override void InitializationChild() { }
+    protected override void UpdateChild() { }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty hooks: all behaviour comes from X_Asset.
+/// </summary>
+public class X_Small_Rubble_02 : X_Asset
+{
+    protected override void InitializationChild() { }
+    protected override void UpdateChild() { }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; all behaviour comes from X_Asset.
+/// </summary>
+public class X_SmokeColumn : X_Asset
+{
+}

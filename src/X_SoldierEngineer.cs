@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; all behaviour comes from X_CharacterAsset.
+/// </summary>
+public class X_SoldierEngineer : X_CharacterAsset
+{
+}

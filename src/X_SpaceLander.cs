@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; all behaviour comes from X_FractionAsset.
+/// </summary>
+public class X_SpaceLander : X_FractionAsset
+{
+}

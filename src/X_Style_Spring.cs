@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing of its own; all behaviour comes from X_Style.
+/// </summary>
+public class X_Style_Spring : X_Style
+{
+}

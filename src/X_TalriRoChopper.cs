@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Declares no members; all behaviour comes from X_Chopper.
+/// </summary>
+public class X_TalriRoChopper : X_Chopper
+{
+
+}

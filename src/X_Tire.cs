@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class X_Tire : X_Asset
+{
+    public X_Tire()
+    {
+    }
+
+    protected override void InitializationChild()
+    {
+        
+    }
+
+    protected override void UpdateChild()
+    {
+        
+    }
+}

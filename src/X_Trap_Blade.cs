@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class X_Trap_Blade : X_TrapAsset
+{
+    public X_Trap_Blade()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class X_Trap_Needle : X_TrapAsset
+{
+    public X_Trap_Needle()
+    {
+    }
+}

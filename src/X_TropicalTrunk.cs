@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class X_TropicalTrunk : X_Asset
+{
+    public X_TropicalTrunk()
+    {
+    }
+
+}
