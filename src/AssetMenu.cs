@@ -1,5 +1,4 @@
 using UnityEngine;
-using Facebook.Unity;
 
 /// <summary>
 /// Panel subclass with no members of its own.

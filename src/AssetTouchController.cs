@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// An empty component; its file name differs from the class name.

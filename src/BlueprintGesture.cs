@@ -1,5 +1,3 @@
-using Assets.Plugins.UnityCustomGestures.Scripts;
-using UnityCustomGesture.Unity.Events;
 using UnityEngine;
 
 public class BlueprintGesture : MonoBehaviour

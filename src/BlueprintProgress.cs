@@ -1,6 +1,3 @@
-using Assets.Plugins.UnityCustomGestures.Scripts;
-using TMPro;
-using UnityCustomGesture.Unity.Events;
 using UnityEngine;
 using UnityEngine.UI;
 

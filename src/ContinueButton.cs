@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Facebook.Unity;
 
 public class ContinueButton : TalnovoButton
 {

@@ -1,4 +1,3 @@
-using BeauRoutine;
 using Talnovo.Conditions;
 using UnityEngine;
 

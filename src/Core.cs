@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
-using Talnovo.Model;
 
 #region ActionHook
 /// <summary>This is a pair of data, used to store a method and it's name to trigger at a later point during the game loop.</summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using UnityEngine.Assertions;
 using System.Collections;
 
 public class CreatorFader : MonoBehaviour 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Talnovo.ErrorHandling;
 using System.Collections;
 using System.Collections.Generic;
-using Talnovo.GameFSM;
 
 public abstract class CreatorUserController : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Doozy.Engine;
 
 public class LoadingOverlay : Panel {
 

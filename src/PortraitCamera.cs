@@ -1,4 +1,3 @@
-using Assets.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

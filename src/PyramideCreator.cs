@@ -1,6 +1,4 @@
 using UnityEngine;
-using TUIOsharp;
-using TUIOsharp.DataProcessors;
 
 public class PyramideCreator : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using Talnovo.Ai;
 using Talnovo.DialogueSystem;
-using Talnovo.DialogueSystem.Structs;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Talnovo.DialogueSystem;
-using Talnovo.DialogueSystem.Structs;
 
 /// <summary>
 /// Holds the scene's environment: ground, border, lights, grass, and the settings applied from a

@@ -5,8 +5,6 @@ using System.IO;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using OneSignalPush.MiniJSON;
-using Facebook.Unity;
 
 
 [RequireComponent (typeof (UniWebView))]

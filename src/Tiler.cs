@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Keeps its tiles laid out as a square grid that follows this object, snapped to tile-size steps.

@@ -1,4 +1,3 @@
-using FenvoVio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

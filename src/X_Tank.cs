@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Talnovo.Game;
 using Talnovo.Input;
 using Talnovo.UI;
 

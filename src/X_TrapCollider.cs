@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 [RequireComponent(typeof(BoxCollider))]
 public class X_TrapCollider : MonoBehaviour {

@@ -4,7 +4,6 @@ using JetBrains.Annotations;
 using Photon;
 using Talnovo.Multiplayer;
 using UnityEngine;
-using UnityEngine.iOS;
 
 namespace Talnovo.Multiplayer
 {

@@ -1,4 +1,3 @@
-using Lava;
 using Talnovo.Conditions;
 using Talnovo.DialogueSystem;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Talnovo.UI.Events;
 
 namespace Talnovo.UI
 {

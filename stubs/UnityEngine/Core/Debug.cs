@@ -1,0 +1,46 @@
+// Stand-in for the engine's Debug (UnityEngine): the log goes to standard output; lines drawn for the
+// editor's scene view draw nothing. This is a release build: isDebugBuild is false.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        internal static Action<string> output = Console.WriteLine;
+        internal static int exceptionCount;
+
+        public static bool isDebugBuild
+        {
+            get { return false; }
+        }
+
+        public static void Log(object message)
+        {
+            output("[Log] " + message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            output("[Warning] " + message);
+        }
+
+        public static void LogError(object message)
+        {
+            output("[Error] " + message);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            exceptionCount++;
+            output("[Exception] " + exception);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f)
+        {
+        }
+    }
+}
