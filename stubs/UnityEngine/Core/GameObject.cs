@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool dontDestroyOnLoad;
+        internal bool isAsset;
         bool active = true;
         Transform cachedTransform;
 

@@ -35,7 +35,18 @@ namespace UnityEngine
 
         internal static void AddRoot(GameObject go)
         {
-            roots.Add(go);
+            if (!go.isAsset)
+            {
+                roots.Add(go);
+            }
+        }
+
+        // A prefab or other asset: it lives outside the scene and never comes alive itself.
+        internal static void MakeAsset(GameObject go)
+        {
+            go.isAsset = true;
+            roots.Remove(go);
+            all.Remove(go);
         }
 
         internal static void RemoveRoot(GameObject go)
@@ -146,7 +157,7 @@ namespace UnityEngine
 
         internal static void Wake(GameObject go)
         {
-            if (building || !go.activeInHierarchy)
+            if (building || go.isAsset || !go.activeInHierarchy)
             {
                 return;
             }
@@ -162,7 +173,7 @@ namespace UnityEngine
 
         internal static void Wake(Component c)
         {
-            if (building || c.destroyed || !c.go.activeInHierarchy)
+            if (building || c.destroyed || c.go.isAsset || !c.go.activeInHierarchy)
             {
                 return;
             }

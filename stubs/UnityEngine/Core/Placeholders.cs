@@ -1,0 +1,185 @@
+// Stand-in for what the engine's scene files and prefab assets hold: with no scene or art files, a
+// serialized field that a scene would fill is filled here. An engine-object field still null gets the
+// scene's existing object of that type, else a new child object named after the field carrying that
+// component (a blank asset for a non-component type); a null string, array, list or serializable object
+// gets its empty value, as the engine's serializer leaves none null. A prefab asked for by name is a blank
+// placeholder: a GameObject carrying the project's component class of that name, if there is one.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        const int MaxDepth = 3;
+        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        static Type[] componentTypes;
+
+        internal static Type ComponentType(string name)
+        {
+            if (componentTypes == null)
+            {
+                componentTypes = AppDomain.CurrentDomain.GetAssemblies()
+                    .Where(a => !a.IsDynamic && a.GetName().Name != "UnityEngine")
+                    .SelectMany(a =>
+                    {
+                        try
+                        {
+                            return a.GetTypes();
+                        }
+                        catch (ReflectionTypeLoadException e)
+                        {
+                            return e.Types.Where(t => t != null);
+                        }
+                    })
+                    .Where(t => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType)
+                    .ToArray();
+            }
+            return componentTypes.FirstOrDefault(t => t.Name == name)
+                ?? componentTypes.FirstOrDefault(t => string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        // A prefab asset: outside the scene, its fields filled like a scene object's.
+        internal static GameObject Prefab(string name)
+        {
+            if (prefabs.TryGetValue(name, out GameObject prefab) && prefab != null)
+            {
+                return prefab;
+            }
+            Type type = ComponentType(name);
+            bool wasBuilding = PlayerLoop.building;
+            PlayerLoop.building = true;
+            try
+            {
+                prefab = new GameObject(type != null ? type.Name : name);
+                PlayerLoop.MakeAsset(prefab);
+                if (type != null)
+                {
+                    prefab.AddComponent(type);
+                }
+                foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
+                {
+                    Fill(c, true);
+                }
+            }
+            finally
+            {
+                PlayerLoop.building = wasBuilding;
+            }
+            prefabs[name] = prefab;
+            return prefab;
+        }
+
+        internal static void Fill(Component component, bool asset, int depth = 0)
+        {
+            foreach (FieldInfo field in JsonUtility.SerializableFields(component.GetType()))
+            {
+                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)))
+                {
+                    continue;
+                }
+                field.SetValue(component, Value(component, field.Name, field.FieldType, asset, depth));
+            }
+        }
+
+        static object Value(Component owner, string fieldName, Type type, bool asset, int depth)
+        {
+            if (type == typeof(string))
+            {
+                return "";
+            }
+            if (type.IsArray)
+            {
+                return Array.CreateInstance(type.GetElementType(), 0);
+            }
+            if (type.IsGenericType)
+            {
+                return Activator.CreateInstance(type);
+            }
+            if (!typeof(Object).IsAssignableFrom(type))
+            {
+                return type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null ? null : Empty(type, depth);
+            }
+            if (depth >= MaxDepth)
+            {
+                return null;
+            }
+            if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
+            {
+                bool plainObject = type == typeof(GameObject) || type == typeof(Transform);
+                if (!asset && !plainObject)
+                {
+                    Object existing = PlayerLoop.FindObjects(type, true).FirstOrDefault();
+                    if (existing != null)
+                    {
+                        return existing;
+                    }
+                }
+                Type componentType = plainObject ? null : Concrete(type);
+                if (!plainObject && componentType == null)
+                {
+                    return null;
+                }
+                GameObject child = new GameObject(fieldName);
+                if (asset)
+                {
+                    PlayerLoop.MakeAsset(child);
+                }
+                child.transform.SetParent(owner.transform, false);
+                if (type == typeof(GameObject))
+                {
+                    return child;
+                }
+                if (type == typeof(Transform))
+                {
+                    return child.transform;
+                }
+                Component added = child.AddComponent(componentType);
+                foreach (Component c in child.GetComponents<Component>())
+                {
+                    Fill(c, asset, depth + 1);
+                }
+                return added;
+            }
+            Type assetType = Concrete(type);
+            if (assetType == null)
+            {
+                return null;
+            }
+            Object blank = (Object)Activator.CreateInstance(assetType, true);
+            blank.name = fieldName;
+            return blank;
+        }
+
+        static object Empty(Type type, int depth)
+        {
+            object value = Activator.CreateInstance(type);
+            if (depth < MaxDepth)
+            {
+                foreach (FieldInfo field in JsonUtility.SerializableFields(type))
+                {
+                    if (field.GetValue(value) == null && !typeof(Object).IsAssignableFrom(field.FieldType))
+                    {
+                        field.SetValue(value, field.FieldType == typeof(string) || field.FieldType.IsArray || field.FieldType.IsGenericType
+                            || field.FieldType.GetConstructor(Type.EmptyTypes) != null ? Value(null, field.Name, field.FieldType, true, depth + 1) : null);
+                    }
+                }
+            }
+            return value;
+        }
+
+        static Type Concrete(Type type)
+        {
+            if (!type.IsAbstract)
+            {
+                return type;
+            }
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => type.IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType);
+        }
+    }
+}
