@@ -2,7 +2,8 @@
 // serialized field that a scene would fill is filled here. An engine-object field still null gets the
 // scene's existing object of that type, else a new child object named after the field carrying that
 // component (a blank asset for a non-component type); a null string, array, list or serializable object
-// gets its empty value, as the engine's serializer leaves none null. A prefab asked for by name is a blank
+// gets its empty value, as the engine's serializer leaves none null. Only the scripts' fields are filled,
+// not the engine's own components'. A prefab asked for by name is a blank
 // placeholder: a GameObject carrying the project's component class of that name, if there is one.
 using System;
 using System.Collections;
@@ -75,6 +76,10 @@ namespace UnityEngine
 
         internal static void Fill(Component component, bool asset, int depth = 0)
         {
+            if (component.GetType().Assembly == typeof(Object).Assembly)
+            {
+                return;
+            }
             foreach (FieldInfo field in JsonUtility.SerializableFields(component.GetType()))
             {
                 if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)))
