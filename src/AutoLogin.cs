@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.Analytics;
+using Talnovo.ErrorHandling;
 
 /// <summary>
 /// On start, signs in with a stored long-term token when online, otherwise falls back to a local

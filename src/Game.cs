@@ -105,7 +105,7 @@ public class Game : MonoBehaviour
     private List<IEnumerator> coroutines = new List<IEnumerator>();
     private List<UnityWebRequest> webRequests = new List<UnityWebRequest>();
 
-    public Orientation orientation;
+    public DeviceOrientationState orientation;
 
     // Current Loaded Scene:
     public string currentGameTitle = string.Empty;

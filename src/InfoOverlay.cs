@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using Talnovo.UI.Localization;
 
 public class InfoOverlay : Popup {
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Talnovo.UI.Localization;
 
 /// <summary>
 /// Sends a friend's email and message for the scene given to SetScene. If nobody is logged in, it

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using Talnovo.UI.Localization;
 
 public class LoadSavegameButton : StartSceneButton {
 

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Talnovo.UI.Localization;
 
 /// <summary>
 /// Tutorial tip box; it also shows or hides the portrait camera along with itself.

@@ -972,7 +972,7 @@ public class X_Assets : MonoBehaviour
                 // can the equipmentHolder hold the other?
                 if (equipmentHolder.CheckEquipmentMatchWithOther(
                         other)
-                    != EquipmentEnum.Unavailable)
+                    != X_Asset.EquipType.None)
                 {
                     equipmentHolder.ShowEquipmentCircleOnOff(
                         true);

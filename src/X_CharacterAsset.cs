@@ -487,7 +487,7 @@ public class X_CharacterAsset : X_FractionAsset
      */
     public void Shoot(Vector3[] shootPos, Quaternion forwardRot, bool invertFace, float startTime)
     {
-        if (Behavior.actionState == AiActionState.Other) return;
+        if (Behavior.actionState == ActionState.Other) return;
         var isFirst = IsFirstPerson();
         // Find target transform to shoot at
         Transform targetTransform;

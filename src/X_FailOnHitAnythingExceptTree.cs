@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class X_FailOnHitAnythingExceptTree : X_Blast
 {
-    private X_ChristmasTreeGreen stickedOnTree = null;
+    private X_GreenChristmasTree stickedOnTree = null;
     public AudioClip victorySound;
     private float impactForce = 1f;
 
@@ -28,11 +28,11 @@ public class X_FailOnHitAnythingExceptTree : X_Blast
 
     public override void Collide(Collision hit)
     {
-        if (hit.transform.GetComponent<X_ChristmasTreeGreen>())
+        if (hit.transform.GetComponent<X_GreenChristmasTree>())
         {
             if (game.gui.guiSubState == GuiSubState.playPlay || game.gui.guiSubState == GuiSubState.editorPlay)
             {
-                StickOnTree(hit.transform.GetComponent<X_ChristmasTreeGreen>());
+                StickOnTree(hit.transform.GetComponent<X_GreenChristmasTree>());
                 game.controls.gameMechanics.DoPoinzBig();
                 asset.PlaySound("christmasBell");
                 return;
@@ -62,7 +62,7 @@ public class X_FailOnHitAnythingExceptTree : X_Blast
 		}
     }
 
-    private void StickOnTree(X_ChristmasTreeGreen stickedOnTree)
+    private void StickOnTree(X_GreenChristmasTree stickedOnTree)
 	{
         asset._rigidbody.isKinematic = true;
         this.stickedOnTree = stickedOnTree;

@@ -47,7 +47,7 @@ namespace Talnovo.UI
         public void UpdateState()
         {
             // Don't show if we are not using GUI, or if the asset is already equipped.
-            transform.gameObject.SetActive(Game.game.gui.guiState != GUIState.NONE && !_factionAsset.isEquipped);
+            transform.gameObject.SetActive(Game.game.gui.guiState != GuiState.empty && !_factionAsset.isEquipped);
 
             // Show the outer ring only for playable assets
             outerRenderer.enabled = _factionAsset.isPlayable;

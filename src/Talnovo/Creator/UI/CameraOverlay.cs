@@ -254,7 +254,7 @@ namespace Talnovo.Creator.UI
         }
         public void LoadGameElements()
         {
-            Talnovo.Data.CollectionGameElements collection = new Talnovo.Data.CollectionGameElements
+            CollectionGameElements collection = new CollectionGameElements
             {
                 elements = gameElementsToLoad.ToArray()
             };

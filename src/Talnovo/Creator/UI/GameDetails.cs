@@ -204,7 +204,7 @@ namespace Talnovo.Creator.UI
             // Waits one frame so the loading indicator, switched on after StartCoroutine, can
             // render before loading starts.
             yield return null;
-            SceneLoader.LoadSavegame(saveGame);
+            Talnovo.SceneManagement.SceneLoader.LoadSavegame(saveGame);
         }
 
         public GameData GetGameData()

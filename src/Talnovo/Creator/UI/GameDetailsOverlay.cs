@@ -244,7 +244,7 @@ namespace Talnovo.Creator.UI
 			permalink.gameObject.SetActive(false);
 			
 			// Cancels any load still in flight so that it cannot finish after the overlay closes.
-			SceneLoader.CancelLoading();
+			Talnovo.SceneManagement.SceneLoader.CancelLoading();
 			ResetProgressBar();
 			
 			permalink.text = string.Empty;
@@ -277,7 +277,7 @@ namespace Talnovo.Creator.UI
 			ClearComments();
 
 			// Stops a load left over from a previously opened game.
-			SceneLoader.CancelLoading();
+			Talnovo.SceneManagement.SceneLoader.CancelLoading();
 		}
 		
 		public void Open(GameData gameData)
@@ -504,7 +504,7 @@ namespace Talnovo.Creator.UI
 			playButtonLabel.text = "Loading";
 			progressBarHolder.SetActive(true);
 
-			SceneLoader.LoadGame(savegame);
+			Talnovo.SceneManagement.SceneLoader.LoadGame(savegame);
 			// Registers the play with no callbacks, so the result of that request is ignored.
 			remotePostRequest.Post( URLs.RegisterPlayUrl, null, null, new WebFormField[]
 			{
