@@ -24,6 +24,7 @@ namespace UnityEngine
         internal static bool building;
         internal static bool inFrame;
         internal static bool quit;
+        internal static event Action beginFrame;
         internal static event Action fixedStep;
         internal static event Action endOfFrame;
 
@@ -430,6 +431,7 @@ namespace UnityEngine
                 c.started = true;
             }
             Time.Advance(FrameStep);
+            beginFrame?.Invoke();
             RunStarts();
             if (Time.timeScale > 0f)
             {

@@ -1,0 +1,36 @@
+// Stand-in for the engine's RaycastHit (UnityEngine): where a ray met a collider; transform and rigidbody are the
+// hit collider's body if it has one, else the collider's own.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        internal Vector3 m_Point;
+        internal Vector3 m_Normal;
+        internal float m_Distance;
+        internal Collider m_Collider;
+
+        public Vector3 point
+        {
+            get { return m_Point; }
+        }
+
+        public Vector3 normal
+        {
+            get { return m_Normal; }
+        }
+
+        public Collider collider
+        {
+            get { return m_Collider; }
+        }
+
+        public Transform transform
+        {
+            get
+            {
+                Rigidbody body = m_Collider != null ? m_Collider.attachedRigidbody : null;
+                return body != null ? body.transform : m_Collider != null ? m_Collider.transform : null;
+            }
+        }
+    }
+}
