@@ -1,5 +1,5 @@
-// Stand-in for the engine's RaycastHit (UnityEngine): where a ray met a collider; transform and rigidbody are the
-// hit collider's body if it has one, else the collider's own.
+// Stand-in for the engine's RaycastHit (UnityEngine): where a ray met a collider; its transform is the hit
+// collider's body's if it has one, else the collider's own.
 namespace UnityEngine
 {
     public struct RaycastHit
