@@ -139,10 +139,11 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public Coroutine StartCoroutine(string methodName)
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
             System.Reflection.MethodInfo method = PlayerLoop.FindMethod(GetType(), methodName);
-            return method == null ? null : StartCoroutine((IEnumerator)method.Invoke(this, null));
+            object[] args = method == null || method.GetParameters().Length == 0 ? null : new[] { value };
+            return method == null ? null : StartCoroutine((IEnumerator)method.Invoke(this, args));
         }
 
         public void StopCoroutine(IEnumerator routine)

@@ -35,11 +35,11 @@ namespace UnityEngine
             output("[Exception] " + exception);
         }
 
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f)
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true)
         {
         }
 
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f)
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f, bool depthTest = true)
         {
         }
     }

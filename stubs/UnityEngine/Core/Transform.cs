@@ -233,10 +233,11 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
+        public Vector3 TransformDirection(float x, float y, float z)
         {
-            return Quaternion.Inverse(rotation) * direction;
+            return TransformDirection(new Vector3(x, y, z));
         }
+
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
