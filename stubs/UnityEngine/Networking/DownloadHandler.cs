@@ -1,0 +1,129 @@
+// Stand-in for the engine's download handlers (UnityEngine.Networking): what a request received, as
+// bytes and text, as a texture (decoded when first asked for) or as an asset bundle named after the
+// last segment of the address.
+using System;
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler
+    {
+        internal UnityWebRequest request;
+
+        internal WebResponse response
+        {
+            get { return request?.response; }
+        }
+
+        public bool isDone
+        {
+            get { return response != null; }
+        }
+
+        public byte[] data
+        {
+            get { return response?.data ?? new byte[0]; }
+        }
+
+        public string text
+        {
+            get
+            {
+                WebResponse r = response;
+                return r == null ? "" : WebTransport.Decode(r.data, r.charset);
+            }
+        }
+
+        // A finished request that the server answered without an error status.
+        internal bool succeeded
+        {
+            get { return response != null && response.error == null && response.code < 400; }
+        }
+    }
+
+    public sealed class DownloadHandlerBuffer : DownloadHandler
+    {
+    }
+
+    public sealed class DownloadHandlerTexture : DownloadHandler
+    {
+        Texture2D decoded;
+
+        internal DownloadHandlerTexture()
+        {
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                if (decoded == null && succeeded && response.data.Length > 0)
+                {
+                    decoded = new Texture2D(2, 2);
+                    decoded.LoadImage(response.data);
+                }
+                return decoded;
+            }
+        }
+
+        public static Texture2D GetContent(UnityWebRequest www)
+        {
+            DownloadHandlerTexture handler = Checked<DownloadHandlerTexture>(www);
+            return handler.texture;
+        }
+
+        // The engine's rule for GetContent: only a finished, successful request of this handler's kind.
+        internal static T Checked<T>(UnityWebRequest www) where T : DownloadHandler
+        {
+            if (www == null)
+            {
+                throw new NullReferenceException("Cannot get content from a null UnityWebRequest object");
+            }
+            if (!www.isDone)
+            {
+                throw new InvalidOperationException("Cannot get content from an unfinished UnityWebRequest object");
+            }
+            if (www.isNetworkError || www.isHttpError)
+            {
+                throw new InvalidOperationException(www.error);
+            }
+            if (!(www.downloadHandler is T handler))
+            {
+                throw new InvalidOperationException("Cannot get content from a UnityWebRequest without a " + typeof(T).Name);
+            }
+            return handler;
+        }
+    }
+
+    public sealed class DownloadHandlerAssetBundle : DownloadHandler
+    {
+        readonly string url;
+        AssetBundle bundle;
+
+        internal DownloadHandlerAssetBundle(string url)
+        {
+            this.url = url;
+        }
+
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                if (bundle == null && succeeded)
+                {
+                    bundle = Named(url);
+                }
+                return bundle;
+            }
+        }
+
+        // A bundle holds no art here: it is known by its name, the last segment of its address.
+        internal static AssetBundle Named(string url)
+        {
+            Uri uri = WebTransport.Parse(url);
+            string path = uri != null ? Uri.UnescapeDataString(uri.AbsolutePath) : url ?? "";
+            string name = path.TrimEnd('/');
+            name = name.Substring(name.LastIndexOf('/') + 1);
+            return new AssetBundle { name = name };
+        }
+    }
+}
