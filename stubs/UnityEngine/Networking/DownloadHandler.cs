@@ -33,6 +33,11 @@ namespace UnityEngine.Networking
             }
         }
 
+        // Called once, on the player's thread, when the request has ended.
+        internal virtual void Finished(WebResponse r)
+        {
+        }
+
         // A finished request that the server answered without an error status.
         internal bool succeeded
         {
@@ -97,11 +102,27 @@ namespace UnityEngine.Networking
     public sealed class DownloadHandlerAssetBundle : DownloadHandler
     {
         readonly string url;
+        readonly int version;
         AssetBundle bundle;
 
-        internal DownloadHandlerAssetBundle(string url)
+        internal DownloadHandlerAssetBundle(string url, int version)
         {
             this.url = url;
+            this.version = version;
+        }
+
+        // A bundle of this version is in the cache: it is served from there without a download.
+        internal bool cached
+        {
+            get { return Caching.IsVersionCached(url, version); }
+        }
+
+        internal override void Finished(WebResponse r)
+        {
+            if (r.error == null && r.code < 400)
+            {
+                Caching.Store(url, version);
+            }
         }
 
         public AssetBundle assetBundle
@@ -123,7 +144,7 @@ namespace UnityEngine.Networking
             string path = uri != null ? Uri.UnescapeDataString(uri.AbsolutePath) : url ?? "";
             string name = path.TrimEnd('/');
             name = name.Substring(name.LastIndexOf('/') + 1);
-            return new AssetBundle { name = name };
+            return new AssetBundle(name);
         }
     }
 }

@@ -16,6 +16,7 @@ namespace UnityEngine.Networking
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         DownloadHandler handler;
         Task<WebResponse> task;
+        bool finished;
         bool disposed;
 
         internal UnityWebRequest(string url, string method, DownloadHandler downloadHandler)
@@ -43,7 +44,7 @@ namespace UnityEngine.Networking
 
         public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc)
         {
-            return new UnityWebRequest(uri, "GET", new DownloadHandlerAssetBundle(uri));
+            return new UnityWebRequest(uri, "GET", new DownloadHandlerAssetBundle(uri, (int)version));
         }
 
         public bool chunkedTransfer { get; set; }
@@ -61,15 +62,28 @@ namespace UnityEngine.Networking
             }
         }
 
-        // The answer, once the request ended; null before.
+        // The answer, once the request ended; null before. The handler learns of the end here, on the
+        // player's thread.
         internal WebResponse response
         {
-            get { return task != null && task.IsCompleted ? task.Result : null; }
+            get
+            {
+                if (task == null || !task.IsCompleted)
+                {
+                    return null;
+                }
+                if (!finished)
+                {
+                    finished = true;
+                    handler?.Finished(task.Result);
+                }
+                return task.Result;
+            }
         }
 
         internal bool isDone
         {
-            get { return task != null && task.IsCompleted; }
+            get { return response != null; }
         }
 
         public bool isNetworkError
@@ -116,6 +130,10 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
+            if (task == null && handler is DownloadHandlerAssetBundle bundle && bundle.cached)
+            {
+                task = Task.FromResult(new WebResponse { code = 200, status = "OK", headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) });
+            }
             if (task == null)
             {
                 task = WebTransport.Send(method, url, uploadData, requestHeaders, cancel.Token);

@@ -79,7 +79,7 @@ namespace UnityEngine.Networking
             Interlocked.Increment(ref pending);
             Dictionary<string, string> headerCopy = new Dictionary<string, string>(headers, StringComparer.OrdinalIgnoreCase);
             string server = ServerUrl();
-            return Task.Run(async () =>
+            Task<WebResponse> task = Task.Run(async () =>
             {
                 try
                 {
@@ -101,11 +101,10 @@ namespace UnityEngine.Networking
                 {
                     return Failure("Unknown Error: " + e.Message);
                 }
-                finally
-                {
-                    Interlocked.Decrement(ref pending);
-                }
             });
+            // Counted off only once the task has ended, so that WaitForPending means every request is done.
+            task.ContinueWith(t => Interlocked.Decrement(ref pending), TaskContinuationOptions.ExecuteSynchronously);
+            return task;
         }
 
         static string ServerUrl()

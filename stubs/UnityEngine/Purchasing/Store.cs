@@ -112,9 +112,10 @@ namespace UnityEngine.Purchasing
                 Debug.LogWarning("IAP stand-in: unable to purchase unknown product with id: " + productId);
                 return;
             }
+            bool paid = answerPaid;
             Later(() =>
             {
-                if (answerPaid)
+                if (paid)
                 {
                     listener.ProcessPurchase(new PurchaseEventArgs(product));
                 }
