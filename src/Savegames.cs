@@ -11,7 +11,7 @@ public class Savegames : MainMenuPanel
 {
     public SceneButton loadSceneButtonTemplate;
 
-    public Message message;
+    public FormMessage message;
 
     public RectTransform savegamesHolder;
 

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Talnovo.UI;
 
-public class Screenshot : ToggleItem 
+public class Screenshot : TalnovoToggle 
 {
 	public ScreenshotsController screenshotsController;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Leaves play mode and returns to the editor.
 /// </summary>
-public class StopButton : NewUIButton {
+public class StopButton : TalnovoButton {
 
     private Game game;
 

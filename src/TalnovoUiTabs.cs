@@ -27,4 +27,18 @@ public class TalnovoUiTabs : MonoBehaviour
 
         return this;
     }
+
+    /// <summary>
+    /// Selects a tab as a click on it does. The tab is linked to this holder first, since a switch
+    /// can come before Initialization; an index without a tab switches nothing.
+    /// </summary>
+    public void SwitchTab( int index )
+    {
+        if ( index < 0 || index >= tabs.Length )
+        {
+            return;
+        }
+
+        tabs[index].AssignTabHolder( this ).OnClick();
+    }
 }

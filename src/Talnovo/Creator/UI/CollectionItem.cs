@@ -9,7 +9,7 @@ namespace Talnovo.Creator.UI
     /// Collection entry identified by slug; toggling adds or removes the slug from the collection's
     /// load list.
     /// </summary>
-    public class CollectionItem : ToggleItem
+    public class CollectionItem : TalnovoToggle
     {
         public RawImage icon;
         public string slug;

@@ -1,0 +1,6 @@
+/// <summary>
+/// Failure screen of play mode.
+/// </summary>
+public class PlayFailure : GameStatus
+{
+}
