@@ -1,0 +1,42 @@
+// Stand-in for PUN Classic's PhotonPlayer: a player of a room, numbered by the room (its actor ID, -1
+// outside a room). The one client in this process is the only player there is.
+public class PhotonPlayer
+{
+    internal int actorId = -1;
+
+    internal PhotonPlayer()
+    {
+    }
+
+    public int ID
+    {
+        get { return actorId; }
+    }
+
+    public bool IsLocal
+    {
+        get { return ReferenceEquals(this, PhotonNetwork.player); }
+    }
+
+    public bool IsMasterClient
+    {
+        get
+        {
+            Room room = PhotonNetwork.room;
+            return room != null && room.masterClientId == actorId;
+        }
+    }
+
+    public string NickName { get; set; } = "";
+
+    // The player of that actor ID: in this process only the local player can be found.
+    internal static PhotonPlayer Find(int id)
+    {
+        Room room = PhotonNetwork.room;
+        if (id == PhotonNetwork.player.ID)
+        {
+            return PhotonNetwork.player;
+        }
+        return room == null ? null : room.players.Find(p => p.ID == id);
+    }
+}

@@ -1,0 +1,164 @@
+// Stand-in for PUN Classic's PhotonView: the network identity of a GameObject (its view ID and owner),
+// its RPCs, run on the [PunRPC] methods of the GameObject's MonoBehaviours for the targets in this
+// process, and the OnPhotonSerializeView of its observed components.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+
+public class PhotonView : Photon.MonoBehaviour
+{
+    static readonly Dictionary<(Type, string), MethodInfo[]> rpcMethods = new Dictionary<(Type, string), MethodInfo[]>();
+
+    // Set on the prefab while PhotonNetwork instantiates it, so the copy has them from its Awake on.
+    [SerializeField] internal int viewIdField;
+    [SerializeField] internal int ownerId;
+    internal object[] instantiationData;
+
+    public int viewID
+    {
+        get { return viewIdField; }
+    }
+
+    // Owned by the local player; a scene view (owner 0) or one whose owner is not in the room is the
+    // master client's.
+    public bool IsMine
+    {
+        get { return ownerId == PhotonNetwork.player.ID || (!IsOwnerActive && PhotonNetwork.isMasterClient); }
+    }
+
+    bool IsOwnerActive
+    {
+        get { return ownerId != 0 && PhotonNetwork.room != null && PhotonNetwork.room.players.Any(p => p.ID == ownerId); }
+    }
+
+    public PhotonPlayer Owner
+    {
+        get { return PhotonPlayer.Find(ownerId); }
+    }
+
+    public void TransferOwnership(PhotonPlayer newOwner)
+    {
+        TransferOwnership(newOwner.ID);
+    }
+
+    public void TransferOwnership(int newOwnerId)
+    {
+        ownerId = newOwnerId;
+    }
+
+    public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+    {
+        PhotonNetwork.RPC(this, methodName, target, parameters);
+    }
+
+    public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
+    {
+        PhotonNetwork.RPC(this, methodName, targetPlayer, parameters);
+    }
+
+    // Calls the [PunRPC] methods of that name whose parameters take the arguments (with a
+    // PhotonMessageInfo last where the method has one) on the MonoBehaviours of this GameObject.
+    internal void ExecuteRpc(string methodName, object[] parameters, PhotonMessageInfo info)
+    {
+        parameters = parameters ?? new object[0];
+        int found = 0;
+        int receivers = 0;
+        foreach (UnityEngine.MonoBehaviour behaviour in GetComponents<UnityEngine.MonoBehaviour>())
+        {
+            foreach (MethodInfo method in RpcMethods(behaviour.GetType(), methodName))
+            {
+                found++;
+                object[] arguments = Arguments(method.GetParameters(), parameters, info);
+                if (arguments == null)
+                {
+                    continue;
+                }
+                receivers++;
+                object result;
+                try
+                {
+                    result = method.Invoke(behaviour, arguments);
+                }
+                catch (TargetInvocationException e)
+                {
+                    ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                    throw;
+                }
+                if (result is IEnumerator routine)
+                {
+                    behaviour.StartCoroutine(routine);
+                }
+            }
+        }
+        if (receivers == 0)
+        {
+            string args = string.Join(", ", parameters.Select(p => p == null ? "null" : p.GetType().Name));
+            Debug.LogError(found == 0
+                ? "PhotonView with ID " + viewID + " has no method \"" + methodName + "\" marked with the [PunRPC](C#) or @PunRPC(JS) property! Args: " + args
+                : "PhotonView with ID " + viewID + " has no method \"" + methodName + "\" that takes " + parameters.Length + " argument(s): " + args);
+        }
+    }
+
+    static MethodInfo[] RpcMethods(Type type, string name)
+    {
+        if (!rpcMethods.TryGetValue((type, name), out MethodInfo[] methods))
+        {
+            methods = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Where(m => m.Name == name && m.IsDefined(typeof(PunRPC), true))
+                .ToArray();
+            rpcMethods[(type, name)] = methods;
+        }
+        return methods;
+    }
+
+    static object[] Arguments(ParameterInfo[] wanted, object[] parameters, PhotonMessageInfo info)
+    {
+        if (wanted.Length == parameters.Length && TypesMatch(wanted, parameters))
+        {
+            return parameters;
+        }
+        if (wanted.Length == parameters.Length + 1 && wanted[wanted.Length - 1].ParameterType == typeof(PhotonMessageInfo)
+            && TypesMatch(wanted, parameters))
+        {
+            return parameters.Concat(new object[] { info }).ToArray();
+        }
+        if (wanted.Length == 1 && wanted[0].ParameterType.IsArray)
+        {
+            return new object[] { parameters };
+        }
+        return null;
+    }
+
+    static bool TypesMatch(ParameterInfo[] wanted, object[] parameters)
+    {
+        for (int i = 0; i < parameters.Length; i++)
+        {
+            if (parameters[i] == null)
+            {
+                continue;
+            }
+            Type type = wanted[i].ParameterType;
+            Type given = parameters[i].GetType();
+            if (!type.IsAssignableFrom(given) && !(type.IsEnum && Enum.GetUnderlyingType(type).IsAssignableFrom(given)))
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    // One update of the observed components (those a prefab file would list: here every IPunObservable of
+    // the GameObject), written for the other clients; none are in this process to read it.
+    internal void Serialize(PhotonMessageInfo info)
+    {
+        PhotonStream stream = new PhotonStream(true, null);
+        foreach (IPunObservable observed in GetComponents<IPunObservable>())
+        {
+            observed.OnPhotonSerializeView(stream, info);
+        }
+    }
+}
