@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Talnovo.Conditions;
-using Photon;
 using Talnovo.Multiplayer;
 using Talnovo.UI.Localization;
 using UnityEngine;
