@@ -1,0 +1,22 @@
+// Stand-in for the engine's Image (UnityEngine.UI): sprite, colour and fill amount hold their values;
+// nothing is drawn.
+namespace UnityEngine.UI
+{
+    public class Image : Graphic
+    {
+        [SerializeField] Sprite m_Sprite;
+        [SerializeField] float m_FillAmount = 1f;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+    }
+}

@@ -1,0 +1,121 @@
+// Stand-in for the engine's InputField (UnityEngine.UI): the text, focus and events of a one-line edit
+// box. Setting text invokes onValueChanged; a focused field that loses focus (or is deactivated) ends the
+// edit and invokes onEndEdit. The start's `type` command types into it through EventSystem.Type.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable, IPointerClickHandler
+    {
+        [SerializeField] string m_Text = "";
+        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
+        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+
+        bool focused;
+
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                string newText = value ?? "";
+                if (m_Text == newText)
+                {
+                    return;
+                }
+                m_Text = newText;
+                m_OnValueChanged.Invoke(m_Text);
+            }
+        }
+
+        public SubmitEvent onEndEdit
+        {
+            get { return m_OnEndEdit; }
+        }
+
+        public OnChangeEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+        }
+
+        public bool isFocused
+        {
+            get { return focused; }
+        }
+
+        public void ActivateInputField()
+        {
+            if (!isActiveAndEnabled || !IsInteractable())
+            {
+                return;
+            }
+            focused = true;
+            EventSystem system = EventSystem.current;
+            if (system != null && system.currentSelectedGameObject != gameObject)
+            {
+                system.SetSelectedGameObject(gameObject, null);
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            ActivateInputField();
+        }
+
+        // The engine's DeactivateInputField: the edit ends.
+        internal void DeactivateInputField()
+        {
+            if (!focused)
+            {
+                return;
+            }
+            focused = false;
+            m_OnEndEdit.Invoke(m_Text);
+        }
+
+        // Typing into the field: focusing it selects all of its text, so the first character replaces it;
+        // each character changes the value, then the edit ends.
+        internal void Type(string typed)
+        {
+            ActivateInputField();
+            if (!focused)
+            {
+                return;
+            }
+            string start = "";
+            foreach (char c in typed)
+            {
+                start += c;
+                text = start;
+            }
+            DeactivateInputField();
+        }
+
+        internal override void OnSelected()
+        {
+            ActivateInputField();
+        }
+
+        internal override void OnDeselected()
+        {
+            DeactivateInputField();
+        }
+
+        void OnDisable()
+        {
+            DeactivateInputField();
+        }
+
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+    }
+}
