@@ -23,25 +23,49 @@ namespace UnityEngine
         public Vector2 anchorMin
         {
             get { return m_AnchorMin; }
-            set { Resize(() => m_AnchorMin = value); }
+            set
+            {
+                if (!m_AnchorMin.Equals(value))
+                {
+                    Resize(() => m_AnchorMin = value);
+                }
+            }
         }
 
         public Vector2 anchorMax
         {
             get { return m_AnchorMax; }
-            set { Resize(() => m_AnchorMax = value); }
+            set
+            {
+                if (!m_AnchorMax.Equals(value))
+                {
+                    Resize(() => m_AnchorMax = value);
+                }
+            }
         }
 
         public Vector2 pivot
         {
             get { return m_Pivot; }
-            set { Resize(() => m_Pivot = value); }
+            set
+            {
+                if (!m_Pivot.Equals(value))
+                {
+                    Resize(() => m_Pivot = value);
+                }
+            }
         }
 
         public Vector2 sizeDelta
         {
             get { return m_SizeDelta; }
-            set { Resize(() => m_SizeDelta = value); }
+            set
+            {
+                if (!m_SizeDelta.Equals(value))
+                {
+                    Resize(() => m_SizeDelta = value);
+                }
+            }
         }
 
         public Vector2 anchoredPosition
