@@ -1,3 +1,4 @@
+using Talnovo.Data;
 using System.Collections.Generic;
 using UnityEngine;
 using System;

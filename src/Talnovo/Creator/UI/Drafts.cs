@@ -7,6 +7,7 @@ using Talnovo.Web;
 
 namespace Talnovo.Creator.UI
 {
+    using GameData = Talnovo.Data.GameData;
     /// <summary>
     /// Lists saved drafts by cloning an inactive template under the template's parent.
     /// </summary>

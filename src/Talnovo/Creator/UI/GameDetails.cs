@@ -10,6 +10,7 @@ using Talnovo.Web;
 
 namespace Talnovo.Creator.UI
 {
+    using GameData = Talnovo.Data.GameData;
     /// <summary>
     /// Card for one community game or one local draft. Every UI field is optional, and unassigned
     /// ones are skipped, so one component can serve several card layouts.

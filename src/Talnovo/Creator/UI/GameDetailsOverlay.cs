@@ -10,6 +10,7 @@ using UnityEngine.UI;
 
 namespace Talnovo.Creator.UI
 {
+    using GameData = Talnovo.Data.GameData;
 	/// <summary>
 	/// Full-screen details for one game: like, comment, recommendations and play. Initialization
 	/// must run before any other member, because nearly all of them use the game reference.
