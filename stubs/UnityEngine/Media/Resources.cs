@@ -1,6 +1,7 @@
 // Stand-in for the engine's Resources (UnityEngine): with no art files here, a prefab asked for by name is
 // the blank placeholder prefab of that name (a GameObject carrying the project's component class of that
-// name, if there is one), and any other asset is a blank one named after it.
+// name, if there is one), a text asset is a data file shipped in Resources/ beside the program, and any
+// other asset is a blank one named after it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +23,26 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
+            if (typeof(T) == typeof(TextAsset))
+            {
+                return (T)(Object)LoadText(path);
+            }
             return (T)Asset(AssetName(path), typeof(T));
+        }
+
+        // A data file shipped in Resources/ beside the program (.json, .txt or .bytes), or null as the
+        // engine gives for a missing resource.
+        static TextAsset LoadText(string path)
+        {
+            foreach (string extension in new[] { ".json", ".txt", ".bytes" })
+            {
+                string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + extension);
+                if (System.IO.File.Exists(file))
+                {
+                    return new TextAsset { name = AssetName(path), content = System.IO.File.ReadAllText(file) };
+                }
+            }
+            return null;
         }
 
         // Every object of the type, inactive ones too, as an array of that type.
