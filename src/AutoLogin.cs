@@ -23,7 +23,7 @@ public class AutoLogin : PostForm
 
         DoAutoLogin ();
 
-        if (game.IsUserLoggedIn ()) {
+        if (game.GetCurrentUser () != null) {
             game.SetCurrentUser (game.GetCurrentUser (), false);
         }
     }

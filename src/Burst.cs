@@ -47,7 +47,7 @@ public class Burst : MonoBehaviour
 
 
     /// <summary>
-    /// Ends after 50 seconds, or on the next frame once the GUI leaves inGame.
+    /// Ends after 50 seconds, or on the next frame once the GUI leaves play.
     /// </summary>
     IEnumerator DestroyAfterwards()
     {
@@ -56,7 +56,7 @@ public class Burst : MonoBehaviour
         {
             stop += Time.deltaTime;
 
-            if (game.gui.guiState != Gui.GuiState.inGame)
+            if (game.gui.guiState != GuiState.play)
                 stop = 50f;
 
             yield return null;

@@ -26,6 +26,7 @@ public class Cameras : MonoBehaviour {
 
     public RTC_MainCamera playerCameraTank;
     public RCC_Camera playerCameraCar;
+    public PortraitCamera portraitCamera;
 
     public RenderTexture screenshotRenderTexture;
 

@@ -28,7 +28,7 @@ public class Core : MonoBehaviour
 {
 
     /// <summary>Loops through all registered hooks in a List.</summary>
-    public static void TriggerHooks(List<ActionHook> hooks, object[] parameters = null)
+    public static void TriggerHooks(List<ActionHook> hooks, params object[] parameters)
     {
         // Iterates over a copy because RemoveHook changes the list during the loop.
         foreach (ActionHook hook in hooks.ToList())

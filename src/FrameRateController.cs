@@ -28,7 +28,7 @@ public class FrameRateController : MonoBehaviour
     {
         // Sampling and the interval clock run only in editor or no-GUI state, so other states
         // pause both.
-        if (Game.game != null && Game.game.gui != null && (Game.game.gui.guiState == GuiState.editor || Game.game.gui.guiState == GuiState.none))
+        if (Game.game != null && Game.game.gui != null && (Game.game.gui.guiState == GuiState.editor || Game.game.gui.guiState == GuiState.empty))
         {
 
 

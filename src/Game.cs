@@ -106,6 +106,7 @@ public class Game : MonoBehaviour
     private List<UnityWebRequest> webRequests = new List<UnityWebRequest>();
 
     public DeviceOrientationState orientation;
+    public List<Action<DeviceOrientationState>> onOrientationChangeCallbacks = new List<Action<DeviceOrientationState>>();
 
     // Current Loaded Scene:
     public string currentGameTitle = string.Empty;
@@ -504,6 +505,16 @@ public class Game : MonoBehaviour
     public bool IsTablet()
     {
         return GetPhysicalScreenDiagonal() > 5.5f;
+    }
+
+    public bool IsPortrait()
+    {
+        return orientation == DeviceOrientationState.Portrait;
+    }
+
+    public bool IsLandscape()
+    {
+        return orientation == DeviceOrientationState.Landscape;
     }
 
     public AudioMixer GetAudioMaster()

@@ -37,6 +37,7 @@ public class Gui : MonoBehaviour
 	public AlertOverlay alertOverlay;
 	public Interactives interactives;
 	public DialogueCreator dialogue;
+	public Tutorial tutorial;
 	[HideInInspector] public bool hasInternetConnection;
 	[HideInInspector] public Canvas canvas;
 	public CanvasScaler canvasScaler;
@@ -179,6 +180,17 @@ public class Gui : MonoBehaviour
 	public float GetCanvasScaleFactor()
 	{
 		return canvasRectTransform.lossyScale.x;
+	}
+
+
+	/// <summary>
+	/// Started by name with the url to ask; hasInternetConnection tells whether it answered.
+	/// </summary>
+	IEnumerator CheckInternetConnection(string url)
+	{
+		UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Get(url);
+		yield return www.SendWebRequest();
+		hasInternetConnection = www.error == null;
 	}
 
 	public GUIEditor GetGuiEditor() { return guiEditor; }

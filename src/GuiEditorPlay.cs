@@ -7,7 +7,7 @@ public class GuiEditorPlay : MonoBehaviour
 	private Game game;
 
     [SerializeField]
-    private EditorPlayStopButton editorPlayStopButton;
+    public EditorPlayStopButton editorPlayStopButton;
 
 
     [SerializeField]

@@ -13,6 +13,7 @@ public class PlayerAction
 		Custom,
 		Mount,
 		Dialogue,
+		Dismount,
 	}
 
 	public ActionType actionType;

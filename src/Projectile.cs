@@ -223,7 +223,7 @@ public class Projectile : MonoBehaviour
             float damageFactor = 0.5f;
             // Half of AttackPower, so 20 base plus 10 from the character gives 15 damage.
             float damage = damageFactor * AttackPower;
-            fractionAsset.DealDamage(hitAsset, damage, transform.forward, networkHit: true, force);
+            fractionAsset.DealDamage(hitAsset, damage, transform.forward, projectile: true, force);
         }
 
         fractionAsset.PlaySound("impact", soundBundles);

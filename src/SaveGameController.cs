@@ -335,12 +335,12 @@ public class SaveGameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Undo snapshots are only taken while the editor is active, unless forceSnapshot is set. They
+    /// Undo snapshots are only taken while the editor is active, unless force is set. They
     /// stay in memory and are never written to disk here. Returns this so calls can be chained.
     /// </summary>
-    public SaveGameController CreateSnapshot(bool forceSnapshot = false)
+    public SaveGameController CreateSnapshot(bool force = false)
     {
-        if (game.gui.guiSubState == GuiSubState.editorActive || forceSnapshot)
+        if (game.gui.guiSubState == GuiSubState.editorActive || force)
         {
             if (game.GetCurrentSceneId() == null || game.GetCurrentSceneId() == "-1")
             {

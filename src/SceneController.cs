@@ -17,6 +17,8 @@ public class SceneController : MonoBehaviour {
     [HideInInspector]
     public bool isLoadingFromPack;
     [HideInInspector]
+    public bool hasLoadedPack;
+    [HideInInspector]
     public bool isLoadingAssets;
     /// <summary>
     /// Set only while RestoreSnapshot runs, so code reacting to asset changes can tell an undo from

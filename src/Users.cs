@@ -25,7 +25,7 @@ public class Users : MonoBehaviour
             new PostWebRequestFormField[] {
                 new PostWebRequestFormField("keyword", keyword),
             },
-            Core.CreateTalnovoUrl(game, "search-user", Core.TalnovoUrlTarget.API)
+            System.IO.Path.Combine(Talnovo.Web.URLs.CreatorApiUrl, "search-user")
         );
 
         ReturnDataCoroutine returnUserResultsRoutine = new ReturnDataCoroutine(game, talnovoWebRequest.PostRequestRoutine());
@@ -92,7 +92,7 @@ public class Users : MonoBehaviour
                 new PostWebRequestFormField("amount", amount.ToString()),
                 new PostWebRequestFormField("poinz_type", poinzTypeName),
             },
-            Core.CreateTalnovoUrl(game, "users", Core.TalnovoUrlTarget.API)
+            Talnovo.Web.URLs.UsersUrl
         );
 
         ReturnDataCoroutine returnResultsRoutine = new ReturnDataCoroutine(game, talnovoWebRequest.PostRequestRoutine());

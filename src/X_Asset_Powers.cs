@@ -194,7 +194,7 @@ public class X_Asset_Powers: MonoBehaviour
     {
         // Collision events reach powers only in play mode. The trigger events below are not
         // filtered.
-        if (game.gui.guiState != GuiState.playMode)
+        if (game.gui.guiState != GuiState.play)
         {
             return;
         }
@@ -207,7 +207,7 @@ public class X_Asset_Powers: MonoBehaviour
 
     public void CollideExit(Collision hit)
     {
-        if (game.gui.guiState != GuiState.playMode)
+        if (game.gui.guiState != GuiState.play)
         {
             return;
         }

@@ -56,6 +56,9 @@ public class X_Assets : MonoBehaviour
     [HideInInspector]
     public X_Style styleAsset;
 
+    [HideInInspector]
+    public X_Blueprint blueprintAsset;
+
     [SerializeField]
     private GameObject heightLinePrefab;
     public GameObject teamCirclePrefab;

@@ -37,9 +37,9 @@ public class X_AttackPlayerInDistance : X_AttackTarget
             {
                 continue;
             }
-            // Factory-faction assets neither attack nor are attacked, and same-faction assets are
+            // Assets of no team (None) neither attack nor are attacked, and same-faction assets are
             // skipped.
-            if (fractionAsset.Fraction == asset.characterAsset.Fraction || fractionAsset.Fraction == X_Asset.Fractions.Factory || asset.characterAsset.Fraction == X_Asset.Fractions.Factory)
+            if (fractionAsset.Fraction == asset.characterAsset.Fraction || fractionAsset.Fraction == Fraction.None || asset.characterAsset.Fraction == Fraction.None)
             {
                 //Wrong Fraction
                 continue;

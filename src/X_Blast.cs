@@ -23,7 +23,7 @@ public class X_Blast : X_Power
         }
 
         // Score is only awarded in play state, not in the editor.
-        if (game.gui.guiState == GuiState.Play)
+        if (game.gui.guiState == GuiState.play)
         {
             game.controls.gameMechanics.DoPoinzSmall(30, asset.transform);
         }

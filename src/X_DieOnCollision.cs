@@ -3,7 +3,7 @@ public class X_DieOnCollision : X_Die {
     }
     
     public override void Collide(UnityEngine.Collision hit) {
-        if(hit.gameObject.layer != 8 && game.gui.guiState.Equals(GuiState.guiPlay))
+        if(hit.gameObject.layer != 8 && game.gui.guiState.Equals(GuiState.play))
         {
             Die();
         }

@@ -14,7 +14,7 @@ public class X_PickUpSpeedBoost : X_PickupAsset {
     /// <summary>
     /// Starts the boost on the game object, so it goes on after this pickup is gone.
     /// </summary>
-    public override void GetPickedUp(X_Asset picker)
+    public override void GetPickedUp(X_FractionAsset picker)
     {
         base.GetPickedUp(picker);
         game.StartCoroutine(SpeedBoostAsset(picker));
@@ -29,9 +29,9 @@ public class X_PickUpSpeedBoost : X_PickupAsset {
 	    {
 	        // Sets the boost to 3 for 2 seconds, then resets it to 1 rather than to its earlier
 	        // value.
-	        picker.characterAsset.speedboost = 3;
+	        picker.characterAsset.SpeedBoost = 3;
             yield return new WaitForSeconds(2);
-	        picker.characterAsset.speedboost = 1;
+	        picker.characterAsset.SpeedBoost = 1;
         } 
 
         yield return 0;

@@ -13,7 +13,7 @@ public class X_ScoreWhenPassed : X_Power
     {
 		base.Initialization (game, asset);
 		// Adds 20 seconds to the timer for this checkpoint; removal takes the same 20 away.
-		game.gui.guiPlay.guiIngame.SetTimerDuration(20f);
+		game.gui.guiPlay.guiIngame.SetTimerDuration(20f, true);
 
 	}
 
@@ -79,6 +79,6 @@ public class X_ScoreWhenPassed : X_Power
     {
         base.OnRemove();
 
-        game.gui.guiPlay.guiIngame.SetTimerDuration(-20f);
+        game.gui.guiPlay.guiIngame.SetTimerDuration(-20f, true);
     }
 }

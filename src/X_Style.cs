@@ -27,6 +27,7 @@ public class X_Style : X_Item {
 
     //Misc
     public bool fogOn = true;
+    public System.Collections.Generic.List<StartingAssetsListItem> startingAssets = new System.Collections.Generic.List<StartingAssetsListItem>();
 
     private int cameraFarClipPlane = 200;
 

@@ -35,7 +35,7 @@ namespace Talnovo.Multiplayer
         {
             yield return new WaitUntil(()=> !game.sceneController.IsLoading());
 
-            var newGuiSubstate = game.gui.IsEditorMode ? GuiSubState.editor : GuiSubState.play;
+            var newGuiSubstate = game.gui.IsEditorMode ? GuiSubState.editorPlay : GuiSubState.playPlay;
 
             game.gui.ChangeSubState(newGuiSubstate, false);
             game.gui.characterSelect.Hide();
@@ -52,7 +52,7 @@ namespace Talnovo.Multiplayer
         private void RpcRestartGame()
         {
             RestoreSnapshot();
-            var newGuiSubstate = game.gui.IsEditorMode ? GuiSubState.characterSelectEditor : GuiSubState.characterSelect;
+            var newGuiSubstate = game.gui.IsEditorMode ? GuiSubState.editorSelect : GuiSubState.playSelect;
             game.gui.ChangeSubState(newGuiSubstate, false);
             ResetScene();
             PhotonGame.RestartGame();

@@ -81,7 +81,7 @@ namespace Talnovo.Multiplayer {
             if (PhotonNetwork.player.ID != player.ID) return;
             
             // switch controlles
-            if ( game.gui.guiState == GuiState.Game ) {
+            if ( game.gui.guiState == GuiState.play ) {
                 game.assets.ChangeCurrentPlayerAsset(game.assets.currentPlayerAsset, asset.FractionAsset, false);
             } else {
                 game.assets.SetPlayerAsset(asset.FractionAsset);

@@ -37,7 +37,7 @@ namespace Talnovo.Multiplayer {
         void Update() {
             if ( !isInit || game.gui.guiSubState == GuiSubState.playSelect ) return;
             bool iOwnIt = asset.networking.isMine;
-            if ( Game.game.gui.guiState == GuiState.Game ) {
+            if ( Game.game.gui.guiState == GuiState.play ) {
                 // Remote and dead copies are kinematic so local physics doesn't fight the network
                 // position.
                 asset._rigidbody.isKinematic = !iOwnIt || asset.isDead;
