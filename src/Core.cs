@@ -34,7 +34,7 @@ public class Core : MonoBehaviour
         foreach (ActionHook hook in hooks.ToList())
         {
             // Object no longer exists
-            if (hook.action.Target == null)
+            if (hook.action.Target == null || hook.action.Target.Equals(null))
             {
                 // Delegates to static methods also have a null Target, so they are removed here
                 // without running.

@@ -141,7 +141,9 @@ namespace UnityEngine
             {
                 return value;
             }
-            object clone = Activator.CreateInstance(type, true);
+            object clone = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
+                ? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type)
+                : Activator.CreateInstance(type, true);
             foreach (FieldInfo f in JsonUtility.SerializableFields(type))
             {
                 f.SetValue(clone, CopyValue(f.GetValue(value), map, depth + 1));

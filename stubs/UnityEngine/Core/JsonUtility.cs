@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
@@ -137,6 +138,18 @@ namespace UnityEngine
                     return CreateObjectContract(objectType);
                 }
                 return base.CreateContract(objectType);
+            }
+
+            // Like the engine, a type with no parameterless constructor is made without running one.
+            protected override JsonObjectContract CreateObjectContract(Type objectType)
+            {
+                JsonObjectContract contract = base.CreateObjectContract(objectType);
+                if (!objectType.IsValueType && objectType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+                {
+                    contract.OverrideCreator = args => RuntimeHelpers.GetUninitializedObject(objectType);
+                    contract.CreatorParameters.Clear();
+                }
+                return contract;
             }
         }
 
