@@ -6,6 +6,8 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public sealed class Commands
 {
@@ -38,6 +40,33 @@ public sealed class Commands
                 case "call":
                     Call(Find(words[1]), words[2], words.Skip(3).ToArray());
                     break;
+                case "tap":
+                    EventSystem.Tap(Find(words[1]));
+                    Frames(1);
+                    break;
+                case "drag":
+                    EventSystem.Drag(Find(words[1]), new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
+                    Frames(1);
+                    break;
+                case "key":
+                    Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? int.Parse(words[2]) : 1);
+                    break;
+                case "type":
+                    EventSystem.Type(Find(words[1]), string.Join(" ", words.Skip(2)));
+                    Frames(1);
+                    break;
+                case "dumptree":
+                    foreach (GameObject r in PlayerLoop.Roots())
+                    {
+                        foreach (Transform t in r.GetComponentsInChildren<Transform>(true))
+                        {
+                            output.WriteLine(PathOf(t.gameObject) + (t.gameObject.activeInHierarchy ? "" : " (inactive)") + " : " + string.Join(",", t.gameObject.GetComponents<Component>().Select(c => c.GetType().Name)));
+                        }
+                    }
+                    break;
+                case "screen":
+                    output.Write(ScreenText());
+                    break;
                 case "print":
                     output.Write(Print(Find(words[1])));
                     break;
@@ -61,6 +90,108 @@ public sealed class Commands
         {
             PlayerLoop.Frame();
         }
+    }
+
+    // Holds a key down for some frames, lets it go and runs one more frame.
+    public static void Key(KeyCode key, int frames)
+    {
+        Input.SetKey(key, true);
+        Frames(frames);
+        Input.SetKey(key, false);
+        Frames(1);
+    }
+
+    // The renderer's part, as text: under each active root canvas, the objects a user sees or touches (a
+    // text, a button, an input field, an image that takes the pointer), indented by depth, with their path;
+    // hidden ones (inactive, a disabled canvas, a canvas group at alpha 0) are left out. Then the scene's
+    // objects (the roots not on a canvas and the placed assets) with their positions.
+    public static string ScreenText()
+    {
+        StringBuilder text = new StringBuilder();
+        foreach (GameObject root in PlayerLoop.Roots().Where(r => r.activeSelf && r.GetComponent<Canvas>() != null))
+        {
+            if (Visible(root))
+            {
+                text.AppendLine(root.name);
+                ScreenWalk(root.transform, root.name, 1, text);
+            }
+        }
+        text.AppendLine("scene");
+        foreach (GameObject root in PlayerLoop.Roots().Where(r => r.activeSelf && r.GetComponent<Canvas>() == null && !(r.transform is RectTransform)))
+        {
+            text.AppendLine("  " + root.name + " " + Show(root.transform.position));
+        }
+        foreach (X_Asset asset in UnityEngine.Object.FindObjectsOfType<X_Asset>())
+        {
+            text.AppendLine("  " + PathOf(asset.gameObject) + " " + Show(asset.transform.position));
+        }
+        return text.ToString();
+    }
+
+    static bool Visible(GameObject go)
+    {
+        return go.activeSelf && go.GetComponents<Canvas>().All(c => c.enabled) && go.GetComponents<CanvasGroup>().All(g => !g.enabled || g.alpha > 0f);
+    }
+
+    static void ScreenWalk(Transform parent, string path, int depth, StringBuilder text)
+    {
+        foreach (Transform child in parent.Cast<Transform>().ToArray())
+        {
+            GameObject go = child.gameObject;
+            if (!Visible(go))
+            {
+                continue;
+            }
+            string childPath = path + "/" + go.name;
+            string what = Seen(go);
+            if (what != null)
+            {
+                text.AppendLine(new string(' ', depth * 2) + childPath + what);
+            }
+            ScreenWalk(child, childPath, depth + 1, text);
+        }
+    }
+
+    // What a user sees of the object, or null for nothing worth listing.
+    static string Seen(GameObject go)
+    {
+        string what = "";
+        Button button = go.GetComponent<Button>();
+        InputField field = go.GetComponent<InputField>();
+        Text label = go.GetComponent<Text>();
+        Image image = go.GetComponent<Image>();
+        if (button != null && button.enabled)
+        {
+            what += button.interactable ? " [button]" : " [button, not interactable]";
+        }
+        if (field != null && field.enabled)
+        {
+            what += " [input \"" + field.text + "\"]";
+        }
+        else if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+        {
+            what += " \"" + label.text.Replace("\n", "\\n") + "\"";
+        }
+        if (what == "" && image != null && image.enabled && image.raycastTarget)
+        {
+            what = " [image]";
+        }
+        return what == "" ? null : what;
+    }
+
+    static string PathOf(GameObject go)
+    {
+        string path = go.name;
+        for (Transform t = go.transform.parent; t != null; t = t.parent)
+        {
+            path = t.gameObject.name + "/" + path;
+        }
+        return path;
+    }
+
+    static string Show(Vector3 v)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z);
     }
 
     // An object by hierarchy path from a root (Canvas/Gui/...), else the first object of that name.
@@ -122,7 +253,7 @@ public sealed class Commands
     {
         StringBuilder text = new StringBuilder();
         Transform t = go.transform;
-        text.AppendLine(go.name + (go.activeInHierarchy ? "" : " (inactive)") + " position " + t.position + " rotation " + t.eulerAngles + " scale " + t.localScale);
+        text.AppendLine(go.name + (go.activeInHierarchy ? "" : " (inactive)") + " position " + Show(t.position) + " rotation " + Show(t.eulerAngles) + " scale " + Show(t.localScale));
         foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             text.AppendLine("  " + c.GetType().Name);
@@ -144,6 +275,8 @@ public sealed class Commands
                 return o == null ? "null" : o.name;
             case string s:
                 return "\"" + s + "\"";
+            case Vector3 v:
+                return Show(v);
             case System.Collections.ICollection list:
                 return value.GetType().Name + "[" + list.Count + "]";
             default:

@@ -1,6 +1,8 @@
-// Stand-in for the engine's Debug (UnityEngine): the log goes to standard output; lines drawn for the
-// editor's scene view draw nothing. This is a release build: isDebugBuild is false.
+// Stand-in for the engine's Debug (UnityEngine): the log goes to standard output (an exception's stack
+// without the frames of the reflection that called the script); lines drawn for the editor's scene view
+// draw nothing. This is a release build: isDebugBuild is false.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -32,7 +34,13 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             exceptionCount++;
-            output("[Exception] " + exception);
+            output("[Exception] " + Shorter(exception.ToString()));
+        }
+
+        // The exception without the frames of the reflection that called the script.
+        static string Shorter(string text)
+        {
+            return string.Join("\n", text.Split('\n').Where(line => !line.Contains(" System.Reflection.") && !line.Contains(" InvokeStub_")));
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true)

@@ -1,10 +1,11 @@
 // Stand-in for what the engine's scene files and prefab assets hold: with no scene or art files, a
-// serialized field that a scene would fill is filled here. An engine-object field still null gets the
-// scene's existing object of that type, else a new child object named after the field carrying that
-// component (a blank asset for a non-component type); a null string, array, list or serializable object
-// gets its empty value, as the engine's serializer leaves none null. Only the scripts' fields are filled,
-// not the engine's own components'. A prefab asked for by name is a blank
-// placeholder: a GameObject carrying the project's component class of that name, if there is one.
+// serialized field that a scene would fill is filled here. An engine-object field still null (and not
+// set to None by the scene) gets a component of that type on the same object, else, for a script's type,
+// the scene's only object of that type, else a new child object named after the field carrying that
+// component (a UI object under a UI object; a blank asset for a non-component type); a null string,
+// array, list or serializable object gets its empty value, as the engine's serializer leaves none null.
+// Only the scripts' fields are filled, not the engine's own components'. A prefab asked for by name is a
+// blank placeholder: a GameObject carrying the project's component class of that name, if there is one.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +19,7 @@ namespace UnityEngine
         const int MaxDepth = 3;
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static Type[] componentTypes;
+        static readonly HashSet<(Component, string)> none = new HashSet<(Component, string)>();
 
         internal static Type ComponentType(string name)
         {
@@ -74,6 +76,12 @@ namespace UnityEngine
             return prefab;
         }
 
+        // A field that the scene file sets to None: left null.
+        internal static void None(Component component, string field)
+        {
+            none.Add((component, field));
+        }
+
         internal static void Fill(Component component, bool asset, int depth = 0)
         {
             if (component.GetType().Assembly == typeof(Object).Assembly)
@@ -82,7 +90,7 @@ namespace UnityEngine
             }
             foreach (FieldInfo field in JsonUtility.SerializableFields(component.GetType()))
             {
-                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)))
+                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) || none.Contains((component, field.Name)))
                 {
                     continue;
                 }
@@ -115,9 +123,9 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
             {
                 bool plainObject = type == typeof(GameObject) || type == typeof(Transform);
-                if (!asset && !plainObject)
+                if (!plainObject)
                 {
-                    Object existing = PlayerLoop.FindObjects(type, true).FirstOrDefault();
+                    Object existing = Existing(owner, type, asset);
                     if (existing != null)
                     {
                         return existing;
@@ -128,7 +136,7 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                GameObject child = new GameObject(fieldName);
+                GameObject child = owner.transform is RectTransform ? new GameObject(fieldName, typeof(RectTransform)) : new GameObject(fieldName);
                 if (asset)
                 {
                     PlayerLoop.MakeAsset(child);
@@ -157,6 +165,24 @@ namespace UnityEngine
             Object blank = (Object)Activator.CreateInstance(assetType, true);
             blank.name = fieldName;
             return blank;
+        }
+
+        // The object that a field of this type most likely names: a component of that type on the owner's
+        // own object, else, for the scripts' types in a scene, the scene's only one (not the owner). The
+        // engine's own parts (texts, images, renderers, ...) are not shared between objects.
+        static Object Existing(Component owner, Type type, bool asset)
+        {
+            Component own = owner.gameObject.GetComponents(type).FirstOrDefault(c => c != owner);
+            if (own != null)
+            {
+                return own;
+            }
+            if (asset || type.Assembly == typeof(Object).Assembly)
+            {
+                return null;
+            }
+            Object[] found = PlayerLoop.FindObjects(type, true).Where(o => o != owner).Take(2).ToArray();
+            return found.Length == 1 ? found[0] : null;
         }
 
         static object Empty(Type type, int depth)
