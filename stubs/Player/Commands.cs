@@ -84,11 +84,14 @@ public sealed class Commands
         return true;
     }
 
+    // Runs frames; the web requests sent in a frame have their answers before the next one (the server is
+    // on this machine), so runs repeat exactly.
     public static void Frames(int count)
     {
         for (int i = 0; i < count && !PlayerLoop.quit; i++)
         {
             PlayerLoop.Frame();
+            UnityEngine.Networking.WebTransport.WaitForPending(10000);
         }
     }
 

@@ -8,6 +8,7 @@ using Talnovo.UI;
 using Talnovo.UI.Localization;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -58,8 +59,46 @@ public static class MainScene
         component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
     }
 
+    // A serialized UnityEvent of the component, for the calls the scene's inspector wires to it.
+    static UnityEvent Event(Component component, string field)
+    {
+        FieldInfo info = component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (info.GetValue(component) == null)
+        {
+            info.SetValue(component, new UnityEvent());
+        }
+        return (UnityEvent)info.GetValue(component);
+    }
+
+    // A UI object: a child with a RectTransform.
+    static GameObject UI(GameObject parent, string name, params Type[] components)
+    {
+        GameObject child = Child(parent, name, typeof(RectTransform));
+        foreach (Type component in components)
+        {
+            child.AddComponent(component);
+        }
+        return child;
+    }
+
+    // A UI object the scene holds inactive: shown when a script or an event turns it on.
+    static GameObject Hidden(GameObject parent, string name, params Type[] components)
+    {
+        GameObject child = UI(parent, name, components);
+        child.SetActive(false);
+        return child;
+    }
+
+    static Button Button(GameObject parent, string name)
+    {
+        return UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
+    }
+
     static void Build()
     {
+        // The placed assets and their controls come from asset bundles at run time; the scene holds none.
+        Placeholders.None(typeof(X_Asset));
+        Placeholders.None(typeof(X_Controls));
         Root("_Game", typeof(Game), typeof(SaveGameController), typeof(SceneController), typeof(SwitchMouseTouch), typeof(TalnovoCoroutineSyncer));
         Root("CurrentUser", typeof(CurrentUser));
         Root("AssetBundles", typeof(AssetBundlesLoader));
@@ -78,19 +117,100 @@ public static class MainScene
         assets.teamCirclePrefab = Prefab("FractionCircle");
         None(assets, "currentPlayerAsset");
         Root("EventSystem", typeof(EventSystem));
-        GameObject canvas = Root("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(Gui));
-        Gui gui = canvas.GetComponent<Gui>();
-        gui.guiPlay = Child(canvas, "GUIPlay", typeof(GUIPlay)).GetComponent<GUIPlay>();
-        gui.guiEditor = Child(canvas, "GUIEditor", typeof(GUIEditor)).GetComponent<GUIEditor>();
-        gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, Child(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), Child(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
-        Child(canvas, "CreatorUI", typeof(RectTransform), typeof(CreatorUI));
-        Child(canvas, "Button_Build_New_Game", typeof(RectTransform), typeof(Image), typeof(Button));
-        Child(canvas, "Button_Play", typeof(RectTransform), typeof(Image), typeof(Button));
-        GameObject notifications = Child(canvas, "DialogueNotifications", typeof(RectTransform), typeof(DialogueNotifications));
-        Set(notifications.GetComponent<DialogueNotifications>(), "dialogueNotificationTemplate", Template(notifications, "DialogueNotification", typeof(DialogueNotification)));
+        BuildCanvas();
         Root("Canvas_InteractionNotifications", typeof(RectTransform), typeof(Canvas), typeof(DesktopKeyNotifications));
-        Root("Tutorial", typeof(TalnovoTutorial));
+        Hidden(GameObject.Find("Canvas_InteractionNotifications"), "DesktopKeyNotification", typeof(DesktopKeyNotification));
+        BuildTutorial();
         Root("SoundManager", typeof(SoundManager));
         Root("Shop", typeof(TalnovoShop), typeof(TalnovoCatalog));
+    }
+
+    // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
+    static void BuildCanvas()
+    {
+        GameObject canvas = Root("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(Gui));
+        Gui gui = canvas.GetComponent<Gui>();
+        gui.guiPlay = UI(canvas, "GUIPlay", typeof(GUIPlay)).GetComponent<GUIPlay>();
+        gui.guiEditor = UI(canvas, "GUIEditor", typeof(GUIEditor)).GetComponent<GUIEditor>();
+        gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
+        GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
+        editorButtons.GetComponent<EditorButtons>().collectionButton = Button(editorButtons, "CollectionButton").gameObject;
+        BuildCreatorUI(canvas);
+        foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })
+        {
+            Hidden(canvas, overlay.Name, overlay);
+        }
+        gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
+        GameObject notifications = UI(canvas, "DialogueNotifications", typeof(DialogueNotifications));
+        Set(notifications.GetComponent<DialogueNotifications>(), "dialogueNotificationTemplate", Template(notifications, "DialogueNotification", typeof(DialogueNotification)));
+    }
+
+    // The creator's UI: the play view (the channels) and the build view (new game and drafts), switched by
+    // the menu's buttons; the collection of game elements and the overlays, hidden until opened.
+    static void BuildCreatorUI(GameObject canvas)
+    {
+        GameObject creator = UI(canvas, "CreatorUI", typeof(CreatorUI));
+        CreatorUI creatorUI = creator.GetComponent<CreatorUI>();
+
+        GameObject playView = UI(creator, "PlayView", typeof(View));
+        GameObject channels = UI(playView, "ChannelsList", typeof(ChannelsList), typeof(Talnovo.Web.RemoteJsonLoader));
+        Set(channels.GetComponent<ChannelsList>(), "channelTemplate", Template(channels, "Channel", typeof(ChannelDetails)));
+        Set(channels.GetComponent<ChannelsList>(), "loadingIndicator", Hidden(channels, "LoadingIndicator", typeof(Image), typeof(CreatorLoadingIndicator)).GetComponent<CreatorLoadingIndicator>());
+        Set(channels.GetComponent<ChannelsList>(), "loadMoreButton", Button(channels, "Button_LoadMore"));
+
+        GameObject buildView = Hidden(creator, "BuildView", typeof(BuildView));
+        GameObject drafts = UI(buildView, "Drafts", typeof(Drafts), typeof(DraftsLoader));
+        GameObject createNew = UI(drafts, "CreateNew", typeof(Image), typeof(TemplateDetails));
+        createNew.GetComponent<TemplateDetails>().highlight = Hidden(createNew, "Highlight", typeof(Image), typeof(TutorialHighlight));
+        Set(drafts.GetComponent<Drafts>(), "gameTemplate", Template(drafts, "Draft", typeof(GameDetails)));
+        Set(creatorUI, "views", new View[] { playView.GetComponent<View>(), buildView.GetComponent<View>() });
+
+        GameObject collection = Hidden(creator, "Collection", typeof(Collection));
+        GameObject filters = UI(collection, "FiltersContainer");
+        GameObject categories = Hidden(filters, "CategoryItems", typeof(GameElementCategories));
+        Button(filters, "Button_Filters").onClick.AddPersistentListener(categories, "SetActive", true);
+        Set(collection.GetComponent<Collection>(), "categoryItems", categories.transform);
+        Set(collection.GetComponent<Collection>(), "categoryItemTemplate", Template(categories, "Category", typeof(CategoryItem)));
+        GameObject items = UI(collection, "Items");
+        collection.GetComponent<Collection>().itemContainer = (RectTransform)items.transform;
+        collection.GetComponent<Collection>().itemTemplate = (CollectionItem)Template(items, "Item", typeof(CollectionItem));
+        creatorUI.collection = collection.GetComponent<Collection>();
+
+        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(TemplateDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
+        {
+            Hidden(creator, overlay.Name, overlay);
+        }
+        Set(creatorUI, "fullscreenLoading", Hidden(creator, "FullscreenLoading", typeof(Image)));
+        creatorUI.shareController = Hidden(creator, "ShareController", typeof(ShareController)).GetComponent<ShareController>();
+        Set(creatorUI, "shareGameOverlay", creatorUI.shareController);
+
+        GameObject menu = UI(creator, "Menu");
+        Button(menu, "Button_Play").onClick.AddPersistentListener(creatorUI, "SwitchView", 0);
+        Button build = Button(menu, "Button_Build_New_Game");
+        build.onClick.AddPersistentListener(creatorUI, "SwitchView", 1);
+        build.onClick.AddPersistentListener(drafts.GetComponent<Drafts>(), "LoadDraftsIntoList");
+        Event(creatorUI, "onStart").AddPersistentListener(creatorUI, "SwitchView", 0);
+    }
+
+    // The tutorial, on its own canvas: the overlay's cutouts, hidden until a step points at something; its
+    // first part, which the partOne event shows and its button closes; the menu buttons' highlights of its
+    // second part.
+    static void BuildTutorial()
+    {
+        GameObject tutorial = Root("Tutorial", typeof(RectTransform), typeof(Canvas), typeof(TalnovoTutorial));
+        TalnovoTutorial talnovoTutorial = tutorial.GetComponent<TalnovoTutorial>();
+        GameObject overlay = UI(tutorial, "TutorialOverlay", typeof(TutorialOverlay));
+        overlay.GetComponent<TutorialOverlay>().cutoutOverlayCircle = Hidden(overlay, "CutoutOverlayCircle", typeof(CutoutOverlayRound)).GetComponent<CutoutOverlayRound>();
+        overlay.GetComponent<TutorialOverlay>().cutoutOverlayRect = Hidden(overlay, "CutoutOverlayRect", typeof(CutoutOverlayRect)).GetComponent<CutoutOverlayRect>();
+        GameObject partOne = Hidden(tutorial, "PartOne", typeof(Image));
+        Event(talnovoTutorial, "partOne").AddPersistentListener(partOne, "SetActive", true);
+        Button close = Button(partOne, "Button_Close");
+        close.onClick.AddPersistentListener(talnovoTutorial, "ClosePartOne");
+        close.onClick.AddPersistentListener(partOne, "SetActive", false);
+        foreach (string tab in new[] { "Button_Build_New_Game", "Button_Play" })
+        {
+            GameObject highlight = Hidden(GameObject.Find(tab), "Highlight", typeof(Image), typeof(TutorialHighlight));
+            Event(talnovoTutorial, tab == "Button_Play" ? "highLightPlayTab" : "highLightBuildTab").AddPersistentListener(highlight, "SetActive", true);
+        }
     }
 }

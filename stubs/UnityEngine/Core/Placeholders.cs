@@ -1,8 +1,9 @@
 // Stand-in for what the engine's scene files and prefab assets hold: with no scene or art files, a
 // serialized field that a scene would fill is filled here. An engine-object field still null (and not
-// set to None by the scene) gets a component of that type on the same object, else, for a script's type,
-// the scene's only object of that type, else a new child object named after the field carrying that
-// component (a UI object under a UI object; a blank asset for a non-component type); a null string,
+// set to None by the scene) gets a prefab asset when its name says it holds a prefab (healthBarPrefab),
+// else a component of that type on the same object, else, for a script's type, the scene's only object
+// of that type, else a new child object named after the field carrying that component (a UI object
+// under a UI object; a blank asset for a non-component type); a null string,
 // array, list or serializable object gets its empty value, as the engine's serializer leaves none null.
 // Only the scripts' fields are filled, not the engine's own components'. A prefab asked for by name is a
 // blank placeholder: a GameObject carrying the project's component class of that name, if there is one.
@@ -20,6 +21,7 @@ namespace UnityEngine
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static Type[] componentTypes;
         static readonly HashSet<(Component, string)> none = new HashSet<(Component, string)>();
+        static readonly HashSet<Type> noneTypes = new HashSet<Type>();
 
         internal static Type ComponentType(string name)
         {
@@ -59,6 +61,7 @@ namespace UnityEngine
             {
                 prefab = new GameObject(type != null ? type.Name : name);
                 PlayerLoop.MakeAsset(prefab);
+                prefabs[name] = prefab;
                 if (type != null)
                 {
                     prefab.AddComponent(type);
@@ -82,6 +85,13 @@ namespace UnityEngine
             none.Add((component, field));
         }
 
+        // A type of which the scenes and prefabs hold no object (the scripts make them at run time): its
+        // fields are left null.
+        internal static void None(Type type)
+        {
+            noneTypes.Add(type);
+        }
+
         internal static void Fill(Component component, bool asset, int depth = 0)
         {
             if (component.GetType().Assembly == typeof(Object).Assembly)
@@ -90,12 +100,31 @@ namespace UnityEngine
             }
             foreach (FieldInfo field in JsonUtility.SerializableFields(component.GetType()))
             {
-                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) || none.Contains((component, field.Name)))
+                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) || none.Contains((component, field.Name))
+                    || noneTypes.Any(t => t.IsAssignableFrom(field.FieldType)))
                 {
                     continue;
                 }
-                field.SetValue(component, Value(component, field.Name, field.FieldType, asset, depth));
+                field.SetValue(component, PrefabField(field) ?? Value(component, field.Name, field.FieldType, asset, depth));
             }
+        }
+
+        // A field named for a prefab (healthBarPrefab) holds a prefab asset, not a scene object: the placeholder
+        // prefab of its component type, or for a GameObject of the project's class the name tells.
+        static object PrefabField(FieldInfo field)
+        {
+            int at = field.Name.IndexOf("Prefab", StringComparison.OrdinalIgnoreCase);
+            if (at < 0 || !(field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)) || field.FieldType == typeof(Transform))
+            {
+                return null;
+            }
+            if (field.FieldType == typeof(GameObject))
+            {
+                string name = field.Name.Substring(0, at);
+                return Prefab(name.Length == 0 ? field.Name : char.ToUpperInvariant(name[0]) + name.Substring(1));
+            }
+            Type type = Concrete(field.FieldType);
+            return type == null ? null : Prefab(type.Name).GetComponent(type);
         }
 
         static object Value(Component owner, string fieldName, Type type, bool asset, int depth)
