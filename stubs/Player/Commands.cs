@@ -40,6 +40,7 @@ public sealed class Commands
                 case "call":
                     Call(Find(words[1]), words[2], words.Skip(3).ToArray());
                     break;
+                // The pointer's events and the rest of the frame they came in.
                 case "tap":
                     EventSystem.Tap(Find(words[1]));
                     Frames(1);
@@ -54,15 +55,6 @@ public sealed class Commands
                 case "type":
                     EventSystem.Type(Find(words[1]), string.Join(" ", words.Skip(2)));
                     Frames(1);
-                    break;
-                case "dumptree":
-                    foreach (GameObject r in PlayerLoop.Roots())
-                    {
-                        foreach (Transform t in r.GetComponentsInChildren<Transform>(true))
-                        {
-                            output.WriteLine(PathOf(t.gameObject) + (t.gameObject.activeInHierarchy ? "" : " (inactive)") + " : " + string.Join(",", t.gameObject.GetComponents<Component>().Select(c => c.GetType().Name)));
-                        }
-                    }
                     break;
                 case "screen":
                     output.Write(ScreenText());
@@ -229,7 +221,16 @@ public sealed class Commands
             ?? throw new ArgumentException(parts[0] + " has no method " + parts[1] + " taking " + args.Length + " arguments");
         ParameterInfo[] parameters = method.GetParameters();
         object[] values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
-        object result = method.Invoke(method.IsStatic ? null : component, values);
+        object result;
+        try
+        {
+            result = method.Invoke(method.IsStatic ? null : component, values);
+        }
+        catch (TargetInvocationException e)
+        {
+            Debug.LogException(e.InnerException);
+            return null;
+        }
         if (result is System.Collections.IEnumerator routine && component is MonoBehaviour behaviour)
         {
             behaviour.StartCoroutine(routine);

@@ -1,6 +1,8 @@
 // The main scene, TalnovoCreator, as the start registers it with the stand-in engine: the root objects
-// and components that Game.Awake and the scripts' lookups name. The engine's scene file would also fill
-// every serialized field; the stand-in fills those still null (see stubs/UnityEngine/Core/Placeholders.cs).
+// and components that Game.Awake and the scripts' lookups name, and the wiring a scene file holds that
+// cannot be guessed (arrays of panels, objects found by name, list templates, what is hidden at the start,
+// prefabs with art, the calls wired to events). The stand-in fills the serialized fields still null (see
+// stubs/UnityEngine/Core/Placeholders.cs).
 using System;
 using System.Reflection;
 using Talnovo.Creator.UI;
@@ -96,14 +98,18 @@ public static class MainScene
 
     static void Build()
     {
-        // The placed assets and their controls come from asset bundles at run time; the scene holds none.
-        Placeholders.None(typeof(X_Asset));
-        Placeholders.None(typeof(X_Controls));
+        // The items (placed assets, styles, blueprints, powers) come from asset bundles at run time; the scene
+        // holds none.
+        Placeholders.None(typeof(X_Item));
         Root("_Game", typeof(Game), typeof(SaveGameController), typeof(SceneController), typeof(SwitchMouseTouch), typeof(TalnovoCoroutineSyncer));
         Root("CurrentUser", typeof(CurrentUser));
         Root("AssetBundles", typeof(AssetBundlesLoader));
         Root("LocalizationManager", typeof(LocalizationManager));
-        Root("Scene", typeof(Scene));
+        GameObject ground = Child(Root("Scene", typeof(Scene)), "Ground", typeof(BoxCollider));
+        ground.layer = LayerMask.NameToLayer("Ground");
+        ground.transform.localPosition = new Vector3(0f, -0.5f, 0f);
+        ground.transform.localScale = new Vector3(100f, 1f, 100f);
+        ground.GetComponentInParent<Scene>().ground = ground;
         GameObject camera = Root("Main Camera", typeof(Camera), typeof(Cameras));
         camera.tag = "MainCamera";
         GameObject controls = Root("Controls", typeof(Controls));
@@ -115,11 +121,10 @@ public static class MainScene
         heightLine.helperDot.gameObject.AddComponent<MeshRenderer>();
         Set(assets, "heightLinePrefab", heightLine.gameObject);
         assets.teamCirclePrefab = Prefab("FractionCircle");
-        None(assets, "currentPlayerAsset");
         Root("EventSystem", typeof(EventSystem));
         BuildCanvas();
-        Root("Canvas_InteractionNotifications", typeof(RectTransform), typeof(Canvas), typeof(DesktopKeyNotifications));
-        Hidden(GameObject.Find("Canvas_InteractionNotifications"), "DesktopKeyNotification", typeof(DesktopKeyNotification));
+        GameObject interactionNotifications = Root("Canvas_InteractionNotifications", typeof(RectTransform), typeof(Canvas), typeof(DesktopKeyNotifications));
+        Hidden(interactionNotifications, "DesktopKeyNotification", typeof(DesktopKeyNotification));
         BuildTutorial();
         Root("SoundManager", typeof(SoundManager));
         Root("Shop", typeof(TalnovoShop), typeof(TalnovoCatalog));
