@@ -1,10 +1,12 @@
 // Stand-in for what the engine's scene files and prefab assets hold: with no scene or art files, a
-// serialized field that a scene would fill is filled here. An engine-object field still null gets the
-// scene's existing object of that type, else a new child object named after the field carrying that
-// component (a blank asset for a non-component type); a null string, array, list or serializable object
-// gets its empty value, as the engine's serializer leaves none null. Only the scripts' fields are filled,
-// not the engine's own components'. A prefab asked for by name is a blank
-// placeholder: a GameObject carrying the project's component class of that name, if there is one.
+// serialized field that a scene would fill is filled here. An engine-object field still null (and not
+// set to None by the scene) gets a prefab asset when its name says it holds a prefab (healthBarPrefab),
+// else a component of that type on the same object, else, for a script's type, the scene's only object
+// of that type, else a new child object named after the field carrying that component (a UI object
+// under a UI object; a blank asset for a non-component type); a null string,
+// array, list or serializable object gets its empty value, as the engine's serializer leaves none null.
+// Only the scripts' fields are filled, not the engine's own components'. A prefab asked for by name is a
+// blank placeholder: a GameObject carrying the project's component class of that name, if there is one.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +20,8 @@ namespace UnityEngine
         const int MaxDepth = 3;
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static Type[] componentTypes;
+        static readonly HashSet<(Component, string)> none = new HashSet<(Component, string)>();
+        static readonly HashSet<Type> noneTypes = new HashSet<Type>();
 
         internal static Type ComponentType(string name)
         {
@@ -57,6 +61,7 @@ namespace UnityEngine
             {
                 prefab = new GameObject(type != null ? type.Name : name);
                 PlayerLoop.MakeAsset(prefab);
+                prefabs[name] = prefab;
                 if (type != null)
                 {
                     prefab.AddComponent(type);
@@ -74,6 +79,19 @@ namespace UnityEngine
             return prefab;
         }
 
+        // A field that the scene file sets to None: left null.
+        internal static void None(Component component, string field)
+        {
+            none.Add((component, field));
+        }
+
+        // A type of which the scenes and prefabs hold no object (the scripts make them at run time): its
+        // fields are left null.
+        internal static void None(Type type)
+        {
+            noneTypes.Add(type);
+        }
+
         internal static void Fill(Component component, bool asset, int depth = 0)
         {
             if (component.GetType().Assembly == typeof(Object).Assembly)
@@ -82,12 +100,31 @@ namespace UnityEngine
             }
             foreach (FieldInfo field in JsonUtility.SerializableFields(component.GetType()))
             {
-                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)))
+                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) || none.Contains((component, field.Name))
+                    || noneTypes.Any(t => t.IsAssignableFrom(field.FieldType)))
                 {
                     continue;
                 }
-                field.SetValue(component, Value(component, field.Name, field.FieldType, asset, depth));
+                field.SetValue(component, PrefabField(field) ?? Value(component, field.Name, field.FieldType, asset, depth));
             }
+        }
+
+        // A field named for a prefab (healthBarPrefab) holds a prefab asset, not a scene object: the placeholder
+        // prefab of its component type, or for a GameObject of the project's class the name tells.
+        static object PrefabField(FieldInfo field)
+        {
+            int at = field.Name.IndexOf("Prefab", StringComparison.OrdinalIgnoreCase);
+            if (at < 0 || !(field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType)) || field.FieldType == typeof(Transform))
+            {
+                return null;
+            }
+            if (field.FieldType == typeof(GameObject))
+            {
+                string name = field.Name.Substring(0, at);
+                return Prefab(name.Length == 0 ? field.Name : char.ToUpperInvariant(name[0]) + name.Substring(1));
+            }
+            Type type = Concrete(field.FieldType);
+            return type == null ? null : Prefab(type.Name).GetComponent(type);
         }
 
         static object Value(Component owner, string fieldName, Type type, bool asset, int depth)
@@ -115,9 +152,9 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
             {
                 bool plainObject = type == typeof(GameObject) || type == typeof(Transform);
-                if (!asset && !plainObject)
+                if (!plainObject)
                 {
-                    Object existing = PlayerLoop.FindObjects(type, true).FirstOrDefault();
+                    Object existing = Existing(owner, type, asset);
                     if (existing != null)
                     {
                         return existing;
@@ -128,7 +165,7 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                GameObject child = new GameObject(fieldName);
+                GameObject child = owner.transform is RectTransform ? new GameObject(fieldName, typeof(RectTransform)) : new GameObject(fieldName);
                 if (asset)
                 {
                     PlayerLoop.MakeAsset(child);
@@ -157,6 +194,24 @@ namespace UnityEngine
             Object blank = (Object)Activator.CreateInstance(assetType, true);
             blank.name = fieldName;
             return blank;
+        }
+
+        // The object that a field of this type most likely names: a component of that type on the owner's
+        // own object, else, for the scripts' types in a scene, the scene's only one (not the owner). The
+        // engine's own parts (texts, images, renderers, ...) are not shared between objects.
+        static Object Existing(Component owner, Type type, bool asset)
+        {
+            Component own = owner.gameObject.GetComponents(type).FirstOrDefault(c => c != owner);
+            if (own != null)
+            {
+                return own;
+            }
+            if (asset || type.Assembly == typeof(Object).Assembly)
+            {
+                return null;
+            }
+            Object[] found = PlayerLoop.FindObjects(type, true).Where(o => o != owner).Take(2).ToArray();
+            return found.Length == 1 ? found[0] : null;
         }
 
         static object Empty(Type type, int depth)
