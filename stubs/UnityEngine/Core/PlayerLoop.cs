@@ -422,6 +422,19 @@ namespace UnityEngine
             }
         }
 
+        // Empties the world, objects kept across scene loads too: for tests that start the player anew.
+        internal static void Reset()
+        {
+            foreach (GameObject root in Roots())
+            {
+                DestroyNow(root);
+            }
+            coroutines.Clear();
+            pendingStart.Clear();
+            destroyQueue.Clear();
+            quit = false;
+        }
+
         // One frame of the player: Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame.
         internal static void Frame()
         {
