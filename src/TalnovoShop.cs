@@ -174,7 +174,7 @@ using UnityEngine.Purchasing;
         public void OnPurchaseFailed(Product product, PurchaseFailureReason p)
         {
             Game.game.gui.assetInfoOverlay.loadingOverlay.FadeOut(0f);
-            Game.game.gui.alertOverlay.SetupForNotification().SetTitle("Oops!").SetMessage("Something went wrong, please try again.");
+            Game.game.gui.alertOverlay.SetupForNotification().SetTitle("Oops!").SetMessage("Something went wrong, please try again.").FadeIn(1f);
             Debug.LogWarning("IAP / Purchase failed");
             Debug.LogWarning("IAP / " + p.ToString());
         }

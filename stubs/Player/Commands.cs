@@ -97,9 +97,10 @@ public sealed class Commands
     }
 
     // The renderer's part, as text: under each active root canvas, the objects a user sees or touches (a
-    // text, a button, an input field, an image that takes the pointer), indented by depth, with their path;
-    // hidden ones (inactive, a disabled canvas, a canvas group at alpha 0) are left out. Then the scene's
-    // objects (the roots not on a canvas and the placed assets) with their positions.
+    // text, a button, an input field, a dropdown with its options, an image that takes the pointer),
+    // indented by depth, with their path; hidden ones (inactive, a disabled canvas, a canvas group at
+    // alpha 0) are left out. Then the scene's objects (the roots not on a canvas and the placed assets)
+    // with their positions.
     public static string ScreenText()
     {
         StringBuilder text = new StringBuilder();
@@ -158,6 +159,11 @@ public sealed class Commands
         if (button != null && button.enabled)
         {
             what += button.interactable ? " [button]" : " [button, not interactable]";
+        }
+        Dropdown dropdown = go.GetComponent<Dropdown>();
+        if (dropdown != null && dropdown.enabled)
+        {
+            what += " [dropdown " + string.Join(", ", dropdown.optionTexts.Select(o => "\"" + o + "\"")) + "]";
         }
         if (field != null && field.enabled)
         {

@@ -4,6 +4,7 @@
 // prefabs with art, the calls wired to events). The stand-in fills the serialized fields still null (see
 // stubs/UnityEngine/Core/Placeholders.cs).
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using Talnovo.Creator.UI;
 using Talnovo.UI;
@@ -123,11 +124,13 @@ public static class MainScene
         assets.teamCirclePrefab = Prefab("FractionCircle");
         Root("EventSystem", typeof(EventSystem));
         BuildCanvas();
+        BuildPauseMenu();
         GameObject interactionNotifications = Root("Canvas_InteractionNotifications", typeof(RectTransform), typeof(Canvas), typeof(DesktopKeyNotifications));
         Hidden(interactionNotifications, "DesktopKeyNotification", typeof(DesktopKeyNotification));
         BuildTutorial();
         Root("SoundManager", typeof(SoundManager));
-        Root("Shop", typeof(TalnovoShop), typeof(TalnovoCatalog));
+        BuildShop();
+        BuildFrameRateGuard();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -199,7 +202,8 @@ public static class MainScene
 
     // The tutorial, on its own canvas: the overlay's cutouts, hidden until a step points at something; its
     // first part, which the partOne event shows and its button closes; the menu buttons' highlights of its
-    // second part.
+    // second part, which a tap on the button hides and which close once both buttons were visited; the build
+    // tutorial's first step and its end; the share tip shown at the first test play, closed by its button.
     static void BuildTutorial()
     {
         GameObject tutorial = Root("Tutorial", typeof(RectTransform), typeof(Canvas), typeof(TalnovoTutorial));
@@ -216,6 +220,52 @@ public static class MainScene
         {
             GameObject highlight = Hidden(GameObject.Find(tab), "Highlight", typeof(Image), typeof(TutorialHighlight));
             Event(talnovoTutorial, tab == "Button_Play" ? "highLightPlayTab" : "highLightBuildTab").AddPersistentListener(highlight, "SetActive", true);
+            GameObject.Find(tab).GetComponent<Button>().onClick.AddPersistentListener(highlight, "SetActive", false);
+            GameObject.Find(tab).GetComponent<Button>().onClick.AddPersistentListener(talnovoTutorial, "ClosePartTwo");
         }
+        Event(talnovoTutorial, "onStartBuildTutorial").AddPersistentListener(talnovoTutorial, "SelectInventoryElement");
+        Event(talnovoTutorial, "onAdditionalGameElementsLoaded").AddPersistentListener(talnovoTutorial, "CreateNewButtonDone");
+        GameObject shareTipps = Hidden(tutorial, "ShareTipps", typeof(Image));
+        Event(talnovoTutorial, "onSwitchToEditorPlay").AddPersistentListener(shareTipps, "SetActive", true);
+        Button closeTipps = Button(shareTipps, "Button_Close");
+        closeTipps.onClick.AddPersistentListener(talnovoTutorial, "ShareTippsDone");
+        closeTipps.onClick.AddPersistentListener(shareTipps, "SetActive", false);
+    }
+
+    // The pause menu (shown by the creator's pause button): resume, quit the editor, and the settings
+    // panel with the resolution list and clearing the cache.
+    static void BuildPauseMenu()
+    {
+        GameObject pause = GameObject.Find("Canvas").transform.Find("PauseMenu").gameObject;
+        Button(pause, "Button_Resume").onClick.AddPersistentListener(pause.GetComponent<PauseMenu>(), "PressedResume");
+        Button(pause, "Button_QuitEditor").onClick.AddPersistentListener(pause.GetComponent<PauseMenu>(), "PressedQuitEditor");
+        Button settingsButton = Button(pause, "Button_Settings");
+        GameObject settings = Hidden(pause, "InGameSettings", typeof(InGameSettings), typeof(SettingsScreen));
+        settingsButton.onClick.AddPersistentListener(settings.GetComponent<InGameSettings>(), "ShowSettings");
+        Button(settings, "Button_ClearCache").onClick.AddPersistentListener(settings.GetComponent<SettingsScreen>(), "ClearCache");
+        Button(settings, "Button_Back").onClick.AddPersistentListener(settings.GetComponent<InGameSettings>(), "HideSettings");
+    }
+
+    // The shop: the store's products (the catalog), the platforms it is on (this player's among them), and
+    // the asset info's buy and restore buttons, hidden until an asset for sale is shown.
+    static void BuildShop()
+    {
+        GameObject shop = Root("Shop", typeof(TalnovoShop), typeof(TalnovoCatalog));
+        shop.GetComponent<TalnovoShop>().enabledPlatforms = new List<RuntimePlatform> { RuntimePlatform.IPhonePlayer, RuntimePlatform.Android, Application.platform };
+        shop.GetComponent<TalnovoCatalog>().NonConsumableItems = new List<string> { "x_knighthero" };
+        AssetInfoOverlay info = GameObject.Find("Canvas").transform.Find("AssetInfoOverlay").GetComponent<AssetInfoOverlay>();
+        info.purchaseButton = Hidden(info.gameObject, "Button_Purchase", typeof(Image), typeof(Button), typeof(TalnovoIAPButton)).GetComponent<TalnovoIAPButton>();
+        info.purchaseButton.GetComponent<Button>().onClick.AddPersistentListener(info.purchaseButton, "PurchaseProduct");
+        info.restoreButton = Hidden(info.gameObject, "Button_Restore", typeof(Image), typeof(Button), typeof(TalnovoIAPButton)).GetComponent<TalnovoIAPButton>();
+        info.restoreButton.GetComponent<Button>().onClick.AddPersistentListener(info.restoreButton, "RestoreProduct");
+    }
+
+    // The frame-rate guard beside the game, telling it of a low or a regular frame rate.
+    static void BuildFrameRateGuard()
+    {
+        GameObject game = GameObject.Find("_Game");
+        FrameRateController guard = Child(game, "FrameRateController", typeof(FrameRateController)).GetComponent<FrameRateController>();
+        Event(guard, "onLowFrameRate").AddPersistentListener(game.GetComponent<Game>(), "OnLowFramerate");
+        Event(guard, "onHighFrameRate").AddPersistentListener(game.GetComponent<Game>(), "OnRegularFramerate");
     }
 }

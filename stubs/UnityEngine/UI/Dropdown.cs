@@ -2,6 +2,7 @@
 // no list is shown.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.UI
 {
@@ -20,6 +21,12 @@ namespace UnityEngine.UI
             m_Options.AddRange(options);
         }
 
+        // For the start's screen: the options' texts.
+        internal IEnumerable<string> optionTexts
+        {
+            get { return m_Options.Select(o => o.text); }
+        }
+
         [Serializable]
         public class OptionData
         {
@@ -32,6 +39,11 @@ namespace UnityEngine.UI
             public OptionData(string text)
             {
                 m_Text = text;
+            }
+
+            internal string text
+            {
+                get { return m_Text; }
             }
         }
     }
