@@ -38,7 +38,11 @@ public sealed class Commands
                     Frames((int)Math.Ceiling(float.Parse(words[1], CultureInfo.InvariantCulture) / PlayerLoop.FrameStep));
                     break;
                 case "call":
-                    Call(Find(words[1]), words[2], words.Skip(3).ToArray());
+                    object result = Call(Find(words[1]), words[2], words.Skip(3).ToArray());
+                    if (result != null && !(result is System.Collections.IEnumerator))
+                    {
+                        output.WriteLine("= " + Show(result));
+                    }
                     break;
                 // The pointer's events and the rest of the frame they came in.
                 case "tap":

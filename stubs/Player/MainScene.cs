@@ -21,6 +21,7 @@ public static class MainScene
     public static void Register()
     {
         SceneManager.Register(Name, Build);
+        PhotonPrefabs.Register();
     }
 
     static GameObject Root(string name, params Type[] components)
@@ -55,10 +56,15 @@ public static class MainScene
         Placeholders.None(component, field);
     }
 
-    // A serialized field the scene file sets, also a private one.
+    // A serialized field the scene file sets, also a private one of a base class.
     static void Set(Component component, string field, object value)
     {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+        FieldInfo info = null;
+        for (Type type = component.GetType(); info == null; type = type.BaseType)
+        {
+            info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        }
+        info.SetValue(component, value);
     }
 
     // A serialized UnityEvent of the component, for the calls the scene's inspector wires to it.
@@ -105,6 +111,7 @@ public static class MainScene
         Root("CurrentUser", typeof(CurrentUser));
         Root("AssetBundles", typeof(AssetBundlesLoader));
         Root("LocalizationManager", typeof(LocalizationManager));
+        Root("Photon", typeof(Talnovo.Multiplayer.PhotonConnect), typeof(Talnovo.Multiplayer.PhotonManager), typeof(Talnovo.Multiplayer.PhotonMatchmaking));
         GameObject ground = Child(Root("Scene", typeof(Scene)), "Ground", typeof(BoxCollider));
         ground.layer = LayerMask.NameToLayer("Ground");
         ground.transform.localPosition = new Vector3(0f, -0.5f, 0f);
@@ -145,6 +152,7 @@ public static class MainScene
         {
             Hidden(canvas, overlay.Name, overlay);
         }
+        BuildCharacterSelect(canvas.transform.Find("CharacterSelectMenu").GetComponent<CharacterSelectMenu>());
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
         GameObject notifications = UI(canvas, "DialogueNotifications", typeof(DialogueNotifications));
         Set(notifications.GetComponent<DialogueNotifications>(), "dialogueNotificationTemplate", Template(notifications, "DialogueNotification", typeof(DialogueNotification)));
@@ -162,6 +170,7 @@ public static class MainScene
         Set(channels.GetComponent<ChannelsList>(), "channelTemplate", Template(channels, "Channel", typeof(ChannelDetails)));
         Set(channels.GetComponent<ChannelsList>(), "loadingIndicator", Hidden(channels, "LoadingIndicator", typeof(Image), typeof(CreatorLoadingIndicator)).GetComponent<CreatorLoadingIndicator>());
         Set(channels.GetComponent<ChannelsList>(), "loadMoreButton", Button(channels, "Button_LoadMore"));
+        BuildRoomList(UI(playView, "RoomSelectMenuTab", typeof(Talnovo.Multiplayer.RoomSelectMenuTab)).GetComponent<Talnovo.Multiplayer.RoomSelectMenu>());
 
         GameObject buildView = Hidden(creator, "BuildView", typeof(BuildView));
         GameObject drafts = UI(buildView, "Drafts", typeof(Drafts), typeof(DraftsLoader));
@@ -185,6 +194,11 @@ public static class MainScene
         {
             Hidden(creator, overlay.Name, overlay);
         }
+        Talnovo.Multiplayer.RoomSelectMenu roomSelect = creator.transform.Find("RoomSelectMenu").GetComponent<Talnovo.Multiplayer.RoomSelectMenu>();
+        BuildRoomList(roomSelect);
+        Set(creatorUI, "roomSelect", roomSelect);
+        // With no room chosen from the list, the game starts in a new room.
+        Button(roomSelect.gameObject, "Button_NewRoom").onClick.AddPersistentListener(roomSelect, "Hide");
         Set(creatorUI, "fullscreenLoading", Hidden(creator, "FullscreenLoading", typeof(Image)));
         creatorUI.shareController = Hidden(creator, "ShareController", typeof(ShareController)).GetComponent<ShareController>();
         Set(creatorUI, "shareGameOverlay", creatorUI.shareController);
@@ -195,6 +209,38 @@ public static class MainScene
         build.onClick.AddPersistentListener(creatorUI, "SwitchView", 1);
         build.onClick.AddPersistentListener(drafts.GetComponent<Drafts>(), "LoadDraftsIntoList");
         Event(creatorUI, "onStart").AddPersistentListener(creatorUI, "SwitchView", 0);
+    }
+
+    // A room list: its headline and the row it clones for each room (a button with its circle and texts),
+    // which enters that room.
+    static void BuildRoomList(Talnovo.Multiplayer.RoomSelectMenu menu)
+    {
+        Set(menu, "headline", UI(menu.gameObject, "Headline", typeof(Text)).GetComponent<Text>());
+        RoomSelectField row = (RoomSelectField)Template(menu.gameObject, "RoomField", typeof(RoomSelectField));
+        row.gameObject.AddComponent<Image>();
+        row.gameObject.AddComponent<Button>().onClick.AddPersistentListener(row, "PressedEnterRoom");
+        UI(UI(row.gameObject, "ButtonCircle_Image", typeof(Image)), "Text", typeof(Text));
+        Set(row, "fieldText", UI(row.gameObject, "FieldText", typeof(Text)).GetComponent<Text>());
+        Set(row, "playerCountText", UI(row.gameObject, "PlayerCountText", typeof(Text)).GetComponent<Text>());
+        Set(menu, "roomFieldTemplate", row);
+    }
+
+    // The character choice: the row it clones for each playable character (the free name button takes the
+    // character, the kick button is the host's), and the host's start button, which starts the countdown.
+    static void BuildCharacterSelect(CharacterSelectMenu menu)
+    {
+        CharacterSelectField row = (CharacterSelectField)Template(menu.gameObject, "CharacterSelectField", typeof(CharacterSelectField));
+        Button free = Button(row.gameObject, "Button_PlayerName");
+        free.onClick.AddPersistentListener(row, "PressedOwnershipButton");
+        Set(row, "playerNameFreeButton", free);
+        Set(row, "playerName", UI(free.gameObject, "PlayerName", typeof(Text)).GetComponent<Text>());
+        Button kick = Button(row.gameObject, "Button_Kick");
+        kick.onClick.AddPersistentListener(row, "PressedKickButton");
+        Set(row, "kickButton", kick);
+        Set(menu, "selectFieldTemplate", row);
+        Button start = Button(menu.gameObject, "Button_Start");
+        start.onClick.AddPersistentListener(menu, "PressedStart");
+        Set(menu, "startButton", start);
     }
 
     // The tutorial, on its own canvas: the overlay's cutouts, hidden until a step points at something; its

@@ -598,8 +598,8 @@ public static class PhotonNetwork
     }
 
     // PhotonHandler's part, once a frame: dispatch what came from the servers (never in offline mode),
-    // then, in a room, the updates of the views this client owns, at sendRateOnSerialize. (PUN itself
-    // skips these while the client is alone in its room; here the writing side runs all the same.)
+    // then, in a room with other players, the updates of the views this client owns, at
+    // sendRateOnSerialize; as in PUN, none are written while the client is alone in its room.
     static void Service()
     {
         frame++;
@@ -623,7 +623,7 @@ public static class PhotonNetwork
                 Debug.LogException(e);
             }
         }
-        if (!inRoom || Time.realtimeSinceStartup < nextSerializeTime)
+        if (!inRoom || currentRoom.playerCount <= 1 || Time.realtimeSinceStartup < nextSerializeTime)
         {
             return;
         }

@@ -6,7 +6,8 @@
 // under a UI object; a blank asset for a non-component type); a null string,
 // array, list or serializable object gets its empty value, as the engine's serializer leaves none null.
 // Only the scripts' fields are filled, not the engine's own components'. A prefab asked for by name is a
-// blank placeholder: a GameObject carrying the project's component class of that name, if there is one.
+// blank placeholder: a GameObject carrying the project's component class of that name, if there is one,
+// or what the start registers under that name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ namespace UnityEngine
     {
         const int MaxDepth = 3;
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        static readonly HashSet<GameObject> registered = new HashSet<GameObject>();
         static Type[] componentTypes;
         static readonly HashSet<(Component, string)> none = new HashSet<(Component, string)>();
         static readonly HashSet<Type> noneTypes = new HashSet<Type>();
@@ -52,6 +54,13 @@ namespace UnityEngine
         {
             if (prefabs.TryGetValue(name, out GameObject prefab) && prefab != null)
             {
+                if (registered.Remove(prefab))
+                {
+                    foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
+                    {
+                        Fill(c, true);
+                    }
+                }
                 return prefab;
             }
             Type type = ComponentType(name);
@@ -77,6 +86,38 @@ namespace UnityEngine
             }
             prefabs[name] = prefab;
             return prefab;
+        }
+
+        // A prefab asset that the project's files hold under a name no class has (PUN's network prefabs, loaded
+        // by path): the start registers its components and adds the children its file holds; its fields are
+        // filled when it is first asked for.
+        internal static GameObject RegisterPrefab(string name, params Type[] components)
+        {
+            GameObject prefab = PrefabChild(null, name, components);
+            prefabs[name] = prefab;
+            registered.Add(prefab);
+            return prefab;
+        }
+
+        // A child object of a prefab asset, as the prefab's file holds it.
+        internal static GameObject PrefabChild(GameObject parent, string name, params Type[] components)
+        {
+            bool wasBuilding = PlayerLoop.building;
+            PlayerLoop.building = true;
+            try
+            {
+                GameObject child = new GameObject(name, components);
+                PlayerLoop.MakeAsset(child);
+                if (parent != null)
+                {
+                    child.transform.SetParent(parent.transform, false);
+                }
+                return child;
+            }
+            finally
+            {
+                PlayerLoop.building = wasBuilding;
+            }
         }
 
         // A field that the scene file sets to None: left null.

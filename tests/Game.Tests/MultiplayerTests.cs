@@ -1,0 +1,250 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using ExitGames.Client.Photon;
+using Talnovo.Creator.UI;
+using Talnovo.Multiplayer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// The multiplayer jobs on the Photon stand-in: connecting and the lobby, offline mode, rooms with their
+// properties, the room list, the host's countdown, the game's start and leaving the room. A game is
+// played as its details overlay plays it once the game's data has come from the web.
+public class MultiplayerTests : IDisposable
+{
+    public MultiplayerTests()
+    {
+        Fresh();
+    }
+
+    public void Dispose()
+    {
+        Fresh();
+    }
+
+    // A new process: a client that never connected, servers with no rooms, no room chosen.
+    static void Fresh()
+    {
+        PhotonNetwork.Reset();
+        PhotonMatchmaking.currentRoomName = null;
+    }
+
+    [Fact]
+    public void TheGameConnectsAndJoinsTheLobbyAtTheStart()
+    {
+        Start.Load();
+
+        Assert.True(PhotonNetwork.connected);
+        Assert.False(PhotonNetwork.offlineMode);
+        Assert.True(PhotonNetwork.insideLobby);
+        Assert.StartsWith("Connected: True, Offline: False, In Room: False", PhotonConnect.GetConnectionInfoText());
+    }
+
+    [Fact]
+    public void ASinglePlayerGamePlaysOfflineInARoomOfItsOwn()
+    {
+        Start.Load();
+
+        Play(Game(false));
+        Commands.Frames(10);
+
+        Assert.True(PhotonNetwork.offlineMode);
+        Assert.False(PhotonNetwork.insideLobby);
+        Assert.Equal("Room", PhotonNetwork.room.Name);
+        Assert.True(PhotonNetwork.isMasterClient);
+        Assert.True(PhotonClient.IsInit);
+    }
+
+    [Fact]
+    public void AMultiplayerGameStartsANewRoomWithTheGamesPropertiesFromTheRoomList()
+    {
+        Start.Load();
+
+        Play(Game(true));
+        Commands.Frames(2);
+        Assert.Equal("Arena", Object.FindObjectsOfType<Text>().Single(t => t.name == "Headline" && t.GetComponentInParent<RoomSelectMenu>().GetType() == typeof(RoomSelectMenu)).text);
+        Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
+        Commands.Frames(10);
+
+        Room room = PhotonNetwork.room;
+        Assert.Equal(new object[] { 0, 7, "Arena", PhotonNetwork.player.NickName }, new[] { "C0", "game_id", "game_title", "host_name" }.Select(k => room.CustomProperties[k]));
+        Assert.Equal(2, room.MaxPlayers);
+        Assert.True(PhotonNetwork.isMasterClient);
+        Assert.True(PhotonClient.IsInit);
+        // Another client's lobby lists the room by its properties.
+        RoomInfo listed = Assert.Single(PhotonServer.List(PhotonConnect.talnovoLobby, "C0 = 0"));
+        Assert.Equal(new object[] { 0, 7, "Arena", PhotonNetwork.player.NickName }, new[] { "C0", "game_id", "game_title", "host_name" }.Select(k => listed.CustomProperties[k]));
+    }
+
+    [Fact]
+    public void ARoomOfTheListIsJoinedByItsRow()
+    {
+        RemoteRoom("r1", 7, "Arena", "Sam", 1, 2, true);
+        Start.Load();
+
+        Play(Game(true));
+        Commands.Frames(2);
+        RoomSelectField row = Rows(global::Game.game.GetCreatorUI().GetRoomSelect()).Single();
+        Assert.Equal("Arena" + Environment.NewLine + "by Sam", Texts(row)[0]);
+        Run("tap " + Path(row.gameObject));
+        Commands.Frames(5);
+
+        Assert.Equal("r1", PhotonMatchmaking.currentRoomName);
+        Assert.False(global::Game.game.GetCreatorUI().GetRoomSelect().gameObject.activeSelf);
+        Assert.Equal("r1", PhotonNetwork.room.Name);
+        Assert.Equal(2, PhotonNetwork.room.PlayerCount);
+        Assert.False(PhotonNetwork.isMasterClient);
+    }
+
+    [Fact]
+    public void TheRoomListShowsJoinableRoomsFirstAndOnlyThoseCanBeEntered()
+    {
+        RemoteRoom("full", 7, "Arena", "Ann", 2, 2, true);
+        RemoteRoom("open", 7, "Arena", "Sam", 1, 3, true);
+        RemoteRoom("running", 7, "Arena", "Bo", 1, 2, false);
+        RemoteRoom("other", 8, "Race", "Kim", 1, 2, true);
+        Room corrupted = RemoteRoom("corrupted", 7, "Arena", "Eve", 1, 2, true);
+        corrupted.CustomProperties["game_id"] = "7";
+        Start.Load();
+
+        RoomSelectField[] rows = Rows(Object.FindObjectOfType<RoomSelectMenuTab>());
+
+        Assert.Equal(new[] { "open", "other", "full", "running" }, rows.Select(r => r.room.roomName));
+        Assert.Equal(new[] { true, true, false, false }, rows.Select(r => r.GetComponent<Button>().interactable));
+        Assert.Equal("(In progress) Arena" + Environment.NewLine + "by Ann", Texts(rows[2])[0]);
+        Assert.Equal("2 / 2", Texts(rows[2])[1]);
+        Assert.Equal(4, PhotonMatchmaking.GetPlayerCountInGame(7));
+    }
+
+    // The character choice as Gui shows it for a game of two or more playable characters.
+    [Fact]
+    public void TheHostsStartButtonCountsDownOnTheNetworkClock()
+    {
+        Start.Load();
+        Play(Game(true));
+        Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
+        Commands.Frames(10);
+        global::Game.game.gui.characterSelect.Show();
+
+        Run("tap Canvas/CharacterSelectMenu/Button_Start");
+        Run("wait 3.8");
+        Assert.True(PhotonGame.countdown.isActive);
+        Run("wait 0.2");
+
+        Assert.False(PhotonGame.countdown.isActive);
+    }
+
+    [Fact]
+    public void OnlyTheHostHasTheStartButtonAndTheCountdownStopsWhenTheHostIsLeftAlone()
+    {
+        RemoteRoom("r1", 7, "Arena", "Sam", 1, 2, true);
+        Start.Load();
+        Play(Game(true));
+        Run("tap " + Path(Rows(global::Game.game.GetCreatorUI().GetRoomSelect()).Single().gameObject));
+        Commands.Frames(5);
+        global::Game.game.gui.characterSelect.Show();
+        Assert.False(Commands.Find("Canvas/CharacterSelectMenu/Button_Start").activeSelf);
+
+        Fresh();
+        Start.Load();
+        Play(Game(true));
+        Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
+        Commands.Frames(10);
+        PhotonPlayer guest = new PhotonPlayer();
+        PhotonNetwork.room.Add(guest);
+        global::Game.game.gui.characterSelect.Show();
+        Run("tap Canvas/CharacterSelectMenu/Button_Start");
+        Assert.True(PhotonGame.countdown.isActive);
+        PhotonNetwork.room.Remove(guest);
+        PhotonNetwork.SendMonoMessage("OnPhotonPlayerDisconnected", guest);
+
+        Assert.False(PhotonGame.countdown.isActive);
+    }
+
+    [Fact]
+    public void LeavingAMultiplayerGameLeavesTheRoomAndGoesBackToTheLobby()
+    {
+        Start.Load();
+        Play(Game(true));
+        Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
+        Commands.Frames(10);
+
+        Run("call Canvas/PauseMenu PauseMenu.PressedQuitEditor");
+        Commands.Frames(5);
+
+        Assert.False(PhotonNetwork.inRoom);
+        Assert.False(PhotonClient.IsInit);
+        Assert.Null(Object.FindObjectOfType<PhotonGame>());
+        Assert.True(PhotonNetwork.insideLobby);
+        Assert.Empty(PhotonServer.List(PhotonConnect.talnovoLobby, "C0 = 0"));
+        Assert.Equal(GuiState.mainMenu, global::Game.game.gui.guiState);
+    }
+
+    [Fact]
+    public void LeavingAnOfflineGameGoesOnlineAgain()
+    {
+        Start.Load();
+        Play(Game(false));
+        Commands.Frames(10);
+
+        Run("call Canvas/PauseMenu PauseMenu.PressedQuitEditor");
+        Commands.Frames(5);
+
+        Assert.False(PhotonNetwork.offlineMode);
+        Assert.False(PhotonNetwork.inRoom);
+        Assert.True(PhotonNetwork.insideLobby);
+        Assert.Equal(GuiState.mainMenu, global::Game.game.gui.guiState);
+    }
+
+    static void Run(string command)
+    {
+        new Commands(Console.Out).Run(command);
+    }
+
+    // A published game with no placed assets, for two players when it is a multiplayer game.
+    static SaveGame Game(bool multiplayer)
+    {
+        return new SaveGame("7") { isMultiplayer = multiplayer, playableAssetCount = 2 };
+    }
+
+    // The open details overlay of game 7, "Arena", once its data has come from the web, and its Play button.
+    static void Play(SaveGame save)
+    {
+        GameDetailsOverlay overlay = global::Game.game.GetCreatorUI().GetGameDetailsOverlay();
+        overlay.gameObject.SetActive(true);
+        typeof(GameDetailsOverlay).GetField("fullGameData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(overlay, new Talnovo.Data.GameData { ID = 7, title = "Arena" });
+        typeof(GameDetailsOverlay).GetField("savegame", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(overlay, save);
+        overlay.Play();
+    }
+
+    // A room that another client made for a game, with its players, as the servers hold it.
+    static Room RemoteRoom(string name, int gameId, string title, string host, int players, byte maxPlayers, bool open)
+    {
+        Hashtable properties = new Hashtable { { "C0", 0 }, { "game_id", gameId }, { "game_title", title }, { "host_name", host } };
+        RoomOptions options = new RoomOptions { MaxPlayers = maxPlayers, CustomRoomProperties = properties, CustomRoomPropertiesForLobby = PhotonMatchmaking.CreateCustomPropertiesInLobby() };
+        Room room = PhotonServer.Create(name, options, new TypedLobby("TalnovoLobby", LobbyType.SqlLobby), true);
+        for (int i = 0; i < players; i++)
+        {
+            room.Add(new PhotonPlayer());
+        }
+        room.IsOpen = open;
+        return room;
+    }
+
+    static RoomSelectField[] Rows(RoomSelectMenu menu)
+    {
+        return menu.GetComponentsInChildren<RoomSelectField>().ToArray();
+    }
+
+    static string[] Texts(RoomSelectField row)
+    {
+        return new[] { "FieldText", "PlayerCountText" }.Select(n => row.transform.Find(n).GetComponent<Text>().text).ToArray();
+    }
+
+    static string Path(GameObject go)
+    {
+        return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
+    }
+}
