@@ -1,3 +1,4 @@
+using Talnovo.Multiplayer;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,6 +25,7 @@ public class LoadSavegameFromJSONButton : TalnovoButton {
 		game.assets.RemoveAllAssets(false);
 		game.gui.GetGuiEditor().editorButtons.inventory.ClearAssetInventory();
 		
+		PhotonConnect.StartOfflineMode();
 		game.gui.ChangeState(GuiState.editor, false);
 		game.SetCurrentSceneId(saveGame.id);
 		game.saveGameController.RestoreFromSaveGame(saveGame);

@@ -18,6 +18,18 @@ public static class MainScene
 {
     public const string Name = "TalnovoCreator";
 
+    // The save the load-from-JSON button holds (its jsonString in the scene file, as JsonUtility writes a
+    // SaveGame): a town with two buildings, and the castle in the inventory.
+    static string SavegameJson()
+    {
+        SaveGame save = new SaveGame("town-from-json") { name = "Town", currentStyleAsset = "x_style_town" };
+        save.assetsInScene.Add(new SaveGameSceneAsset { id = 101, name = "X_Style_Town", assetName = "X_Style_Town", slug = "x_style_town", rotation = Quaternion.identity, scale = Vector3.one });
+        save.assetsInScene.Add(new SaveGameSceneAsset { id = 102, name = "Castle", assetName = "X_Castle_Base_Large", slug = "x_castle_base_large", position = new Vector3(2f, 0f, 3f), rotation = Quaternion.Euler(0f, 90f, 0f), scale = Vector3.one, customHitpoints = 50 });
+        save.assetsInScene.Add(new SaveGameSceneAsset { id = 103, name = "Office", assetName = "X_BuildingOfficeRoundRoof", slug = "x_buildingofficeroundroof", position = new Vector3(-4f, 0f, 1f), rotation = Quaternion.identity, scale = Vector3.one * 2f, customWeight = 7f });
+        save.inventoryAssets.Add(new SaveGameInventoryItem("x_castle_base_large", "X_Castle_Base_Large", "Castle"));
+        return JsonUtility.ToJson(save);
+    }
+
     public static void Register()
     {
         SceneManager.Register(Name, Build);
@@ -47,6 +59,40 @@ public static class MainScene
     static GameObject Prefab(string name)
     {
         return Placeholders.Prefab(name);
+    }
+
+    // A placed item's prefab asset as its file holds it: its asset name and its bundle's slug (the name in lower
+    // case); a placed asset's also its body, its collider, its anatomy, its powers and its model (with no other
+    // models, no muzzle flash), and whether it moves.
+    static void ItemPrefab(string name, bool moveable = true)
+    {
+        GameObject prefab = Prefab(name);
+        X_Item item = prefab.GetComponent<X_Item>();
+        item.assetName = name;
+        item.slug = name.ToLowerInvariant();
+        if (item is X_Asset asset && prefab.GetComponent<Rigidbody>() == null)
+        {
+            asset.moveable = moveable;
+            prefab.AddComponent<Rigidbody>();
+            prefab.AddComponent<BoxCollider>();
+            Placeholders.Fill(PrefabChild(prefab, "Anatomy", typeof(X_Asset_Anatomy)).GetComponent<X_Asset_Anatomy>(), true);
+            PrefabChild(prefab, "Powers", typeof(X_Asset_Powers));
+            X_Asset_Animation model = PrefabChild(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation)).GetComponent<X_Asset_Animation>();
+            foreach (string field in new[] { "modelDead", "modelActivated", "modelFirstperson", "muzzleFlash" })
+            {
+                None(model, field);
+            }
+            Placeholders.Fill(model, true);
+            model.originalShaders = new System.Collections.Generic.List<Shader>();
+        }
+    }
+
+    static GameObject PrefabChild(GameObject prefab, string name, params Type[] components)
+    {
+        GameObject child = new GameObject(name, components);
+        PlayerLoop.MakeAsset(child);
+        child.transform.SetParent(prefab.transform, false);
+        return child;
     }
 
     // A serialized field that the scene file sets to None (the script sets it when it runs).
@@ -112,6 +158,14 @@ public static class MainScene
         ground.GetComponentInParent<Scene>().ground = ground;
         GameObject camera = Root("Main Camera", typeof(Camera), typeof(Cameras));
         camera.tag = "MainCamera";
+        // The cameras that Cameras switches between, each with its Camera; the editor camera's rig holds the
+        // main camera.
+        Cameras cameras = camera.GetComponent<Cameras>();
+        cameras.editorCamera = Child(camera, "EditorCamera", typeof(EditorCamera)).GetComponent<EditorCamera>();
+        cameras.editorCamera.mainCamera = Child(cameras.editorCamera.gameObject, "MainCamera", typeof(Camera), typeof(MainCamera)).GetComponent<MainCamera>();
+        cameras.playerCameraBirdview = Child(camera, "PlayerCameraBirdview", typeof(Camera), typeof(PlayerCameraBirdview)).GetComponent<PlayerCameraBirdview>();
+        cameras.playerCameraFirstperson = Child(camera, "PlayerCameraFirstperson", typeof(Camera), typeof(PlayerCameraFirstperson)).GetComponent<PlayerCameraFirstperson>();
+        cameras.playerCameraCar = Child(camera, "PlayerCameraCar", typeof(Camera), typeof(RCC_Camera)).GetComponent<RCC_Camera>();
         GameObject controls = Root("Controls", typeof(Controls));
         Child(Child(controls, "Grid", typeof(Grid)), "GridVisualization", typeof(MeshRenderer));
         None(Child(controls, "GameplayControls", typeof(GameplayControls)).GetComponent<GameplayControls>(), "activeControlsInterface");
@@ -121,6 +175,11 @@ public static class MainScene
         heightLine.helperDot.gameObject.AddComponent<MeshRenderer>();
         Set(assets, "heightLinePrefab", heightLine.gameObject);
         assets.teamCirclePrefab = Prefab("FractionCircle");
+        // The prefab assets of the items that the save of the load-from-JSON button names: the style and two
+        // buildings, which stay where they are put.
+        ItemPrefab("X_Style_Town");
+        ItemPrefab("X_Castle_Base_Large", false);
+        ItemPrefab("X_BuildingOfficeRoundRoof", false);
         Root("EventSystem", typeof(EventSystem));
         BuildCanvas();
         GameObject interactionNotifications = Root("Canvas_InteractionNotifications", typeof(RectTransform), typeof(Canvas), typeof(DesktopKeyNotifications));
@@ -145,6 +204,10 @@ public static class MainScene
         {
             Hidden(canvas, overlay.Name, overlay);
         }
+        // The editor test play's screenshot button, with its key hint.
+        GameObject screenshot = UI(canvas.transform.Find("GuiEditorPlay").gameObject, "Button_Screenshot", typeof(Image), typeof(Button), typeof(TakeScreenshotButton));
+        None(screenshot.GetComponent<TakeScreenshotButton>(), "buttonLoadingCircle");
+        Set(canvas.GetComponentInChildren<GuiEditorPlay>(true), "ScreenshotButtonTextPC", UI(screenshot, "Text", typeof(Text)).GetComponent<Text>());
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
         GameObject notifications = UI(canvas, "DialogueNotifications", typeof(DialogueNotifications));
         Set(notifications.GetComponent<DialogueNotifications>(), "dialogueNotificationTemplate", Template(notifications, "DialogueNotification", typeof(DialogueNotification)));
@@ -167,7 +230,19 @@ public static class MainScene
         GameObject drafts = UI(buildView, "Drafts", typeof(Drafts), typeof(DraftsLoader));
         GameObject createNew = UI(drafts, "CreateNew", typeof(Image), typeof(TemplateDetails));
         createNew.GetComponent<TemplateDetails>().highlight = Hidden(createNew, "Highlight", typeof(Image), typeof(TutorialHighlight));
-        Set(drafts.GetComponent<Drafts>(), "gameTemplate", Template(drafts, "Draft", typeof(GameDetails)));
+        GameDetails draft = (GameDetails)Template(drafts, "Draft", typeof(GameDetails));
+        Set(drafts.GetComponent<Drafts>(), "gameTemplate", draft);
+        // A draft's card: its edit button opens it; its delete button asks first, then the list is loaded again.
+        Button(draft.gameObject, "Button_Edit").onClick.AddPersistentListener(draft, "OpenDraft");
+        Button delete = Button(draft.gameObject, "Button_Delete");
+        DeleteDraftButton deleteDraft = delete.gameObject.AddComponent<DeleteDraftButton>();
+        delete.onClick.AddPersistentListener(deleteDraft, "ShowDeleteConfirmationPopup", draft);
+        Event(deleteDraft, "onDeletion").AddPersistentListener(drafts.GetComponent<Drafts>(), "LoadDraftsIntoList");
+        GameObject fromJson = UI(buildView, "LoadSavegameFromJSON", typeof(LoadSavegameFromJSON));
+        LoadSavegameFromJSONButton loadFromJson = UI(fromJson, "Button_Load", typeof(Image), typeof(Button), typeof(LoadSavegameFromJSONButton)).GetComponent<LoadSavegameFromJSONButton>();
+        loadFromJson.loadPanel = fromJson.GetComponent<LoadSavegameFromJSON>();
+        loadFromJson.jsonString = SavegameJson();
+        None(loadFromJson, "buttonLoadingCircle");
         Set(creatorUI, "views", new View[] { playView.GetComponent<View>(), buildView.GetComponent<View>() });
 
         GameObject collection = Hidden(creator, "Collection", typeof(Collection));
@@ -188,6 +263,11 @@ public static class MainScene
         Set(creatorUI, "fullscreenLoading", Hidden(creator, "FullscreenLoading", typeof(Image)));
         creatorUI.shareController = Hidden(creator, "ShareController", typeof(ShareController)).GetComponent<ShareController>();
         Set(creatorUI, "shareGameOverlay", creatorUI.shareController);
+        // The share overlay's screenshots: the toggle it clones for each, one of which is the share image.
+        GameObject screenshots = UI(creatorUI.shareController.gameObject, "Screenshots", typeof(ScreenshotsController));
+        screenshots.GetComponent<ScreenshotsController>().screenshotsContainer = (RectTransform)screenshots.transform;
+        screenshots.GetComponent<ScreenshotsController>().screenshotTemplate = (Screenshot)Template(screenshots, "Screenshot", typeof(Screenshot));
+        Set(creatorUI.shareController, "screenshotsController", screenshots.GetComponent<ScreenshotsController>());
 
         GameObject menu = UI(creator, "Menu");
         Button(menu, "Button_Play").onClick.AddPersistentListener(creatorUI, "SwitchView", 0);

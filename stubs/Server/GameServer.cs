@@ -78,6 +78,11 @@ namespace GameServerStandIn
                     .Select(r => r.Value)
                     .FirstOrDefault();
             }
+            if (route == null && request.Host.StartsWith("bundles.", StringComparison.Ordinal))
+            {
+                Write(context.Response, 200, new byte[0]);
+                return;
+            }
             if (route == null)
             {
                 Write(context.Response, 404, new { type = "error", message = "Not found: " + request.Path });

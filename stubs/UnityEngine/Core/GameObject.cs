@@ -156,9 +156,10 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
+        // The object it is called on is searched whether it is active or not, as in the engine.
         public Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
-            return GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+            return GetComponent(type) ?? GetComponentsInChildren(type, includeInactive).FirstOrDefault();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
