@@ -78,6 +78,7 @@ namespace GameServerStandIn
                     .Select(r => r.Value)
                     .FirstOrDefault();
             }
+            // The bundle hosts hold a bundle for each asset the game names, with no art in it.
             if (route == null && request.Host.StartsWith("bundles.", StringComparison.Ordinal))
             {
                 Write(context.Response, 200, new byte[0]);
