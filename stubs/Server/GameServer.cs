@@ -78,6 +78,12 @@ namespace GameServerStandIn
                     .Select(r => r.Value)
                     .FirstOrDefault();
             }
+            // The bundle hosts hold a bundle for each asset the game names, with no art in it.
+            if (route == null && request.Host.StartsWith("bundles.", StringComparison.Ordinal))
+            {
+                Write(context.Response, 200, new byte[0]);
+                return;
+            }
             if (route == null)
             {
                 Write(context.Response, 404, new { type = "error", message = "Not found: " + request.Path });
