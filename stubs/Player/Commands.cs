@@ -49,6 +49,19 @@ public sealed class Commands
                     EventSystem.Drag(Find(words[1]), new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
                     Frames(1);
                     break;
+                // A finger on the screen at a point (the scene, where no UI is there): a tap, or a swipe
+                // from one point to another over some frames.
+                case "touch":
+                    Touch(Point(words, 1), Point(words, 1), 0);
+                    break;
+                case "swipe":
+                    Touch(Point(words, 1), Point(words, 3), words.Length > 5 ? int.Parse(words[5]) : 10);
+                    break;
+                // Two fingers' move, pinch (a scale ratio) and twist (degrees), fed to the scene's
+                // transform gestures for some frames.
+                case "gesture":
+                    Gesture(Point(words, 1), float.Parse(words[3], CultureInfo.InvariantCulture), float.Parse(words[4], CultureInfo.InvariantCulture), words.Length > 5 ? int.Parse(words[5]) : 1);
+                    break;
                 case "key":
                     Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? int.Parse(words[2]) : 1);
                     break;
@@ -84,6 +97,41 @@ public sealed class Commands
         {
             PlayerLoop.Frame();
             UnityEngine.Networking.WebTransport.WaitForPending(10000);
+        }
+    }
+
+    static Vector2 Point(string[] words, int at)
+    {
+        return new Vector2(float.Parse(words[at], CultureInfo.InvariantCulture), float.Parse(words[at + 1], CultureInfo.InvariantCulture));
+    }
+
+    // The first finger down at a screen point, moved to another in steps of a frame, lifted there; the
+    // pointer is over the UI only where a raycast target is. A frame after each change, one more after
+    // the lift (when the engine no longer lists the touch).
+    public static void Touch(Vector2 from, Vector2 to, int steps)
+    {
+        EventSystem.pointerOverUI = EventSystem.RaycastUI(from) != null;
+        Input.SetTouch(0, from, true);
+        Frames(1);
+        for (int i = 1; i <= steps; i++)
+        {
+            Input.SetTouch(0, Vector2.Lerp(from, to, i / (float)steps), true);
+            Frames(1);
+        }
+        Input.SetTouch(0, to, false);
+        Frames(2);
+    }
+
+    // One transform of the scene's active two-finger gestures a frame, for some frames.
+    public static void Gesture(Vector2 move, float scale, float rotation, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            foreach (TouchScript.Gestures.ScreenTransformGesture gesture in UnityEngine.Object.FindObjectsOfType<TouchScript.Gestures.ScreenTransformGesture>())
+            {
+                gesture.RaiseTransformed(move, scale, rotation);
+            }
+            Frames(1);
         }
     }
 

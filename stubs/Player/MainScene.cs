@@ -21,6 +21,29 @@ public static class MainScene
     public static void Register()
     {
         SceneManager.Register(Name, Build);
+        Placeholders.prefabParts = ItemPrefab;
+    }
+
+    // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
+    // case), asset name and title; an asset's prefab also its collider and body, and the parts X_Asset
+    // reads without a check: the model with its renderer, animation and anatomy, and the powers.
+    static void ItemPrefab(GameObject prefab)
+    {
+        X_Item item = prefab.GetComponent<X_Item>();
+        if (item == null)
+        {
+            return;
+        }
+        item.slug = prefab.name.ToLowerInvariant();
+        item.assetName = prefab.name;
+        item.name = prefab.name;
+        if (item is X_Asset)
+        {
+            prefab.AddComponent<BoxCollider>();
+            prefab.AddComponent<Rigidbody>();
+            Child(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation), typeof(X_Asset_Anatomy));
+            Child(prefab, "Powers", typeof(X_Asset_Powers));
+        }
     }
 
     static GameObject Root(string name, params Type[] components)
@@ -33,6 +56,11 @@ public static class MainScene
         GameObject child = new GameObject(name, components);
         child.transform.SetParent(parent.transform, false);
         return child;
+    }
+
+    static T CameraChild<T>(Component parent) where T : Component
+    {
+        return Child(parent.gameObject, typeof(T).Name, typeof(Camera), typeof(T)).GetComponent<T>();
     }
 
     // A list's template: an inactive child the list clones.
@@ -110,9 +138,27 @@ public static class MainScene
         ground.transform.localPosition = new Vector3(0f, -0.5f, 0f);
         ground.transform.localScale = new Vector3(100f, 1f, 100f);
         ground.GetComponentInParent<Scene>().ground = ground;
-        GameObject camera = Root("Main Camera", typeof(Camera), typeof(Cameras));
-        camera.tag = "MainCamera";
-        GameObject controls = Root("Controls", typeof(Controls));
+        // The editor camera's rig: the rig turns about the vertical, its container tilts the camera down
+        // onto the scene, the camera sits back on the container's axis (the scenes set how far).
+        EditorCamera editorCamera = Child(Root("Cameras", typeof(Cameras)), "EditorCamera", typeof(EditorCamera)).GetComponent<EditorCamera>();
+        editorCamera.cameraLocalContainer = Child(editorCamera.gameObject, "CameraLocalContainer").transform;
+        editorCamera.cameraLocalContainer.localRotation = Quaternion.Euler(45f, 0f, 0f);
+        editorCamera.mainCamera = Child(editorCamera.cameraLocalContainer.gameObject, "Main Camera", typeof(Camera), typeof(MainCamera)).GetComponent<MainCamera>();
+        editorCamera.mainCamera.tag = "MainCamera";
+        Cameras cameras = editorCamera.GetComponentInParent<Cameras>();
+        cameras.editorCamera = editorCamera;
+        // The players' cameras, each with its camera.
+        cameras.playerCameraBirdview = CameraChild<PlayerCameraBirdview>(cameras);
+        cameras.playerCameraFirstperson = CameraChild<PlayerCameraFirstperson>(cameras);
+        cameras.playerCameraThirdperson = CameraChild<PlayerCameraThirdperson>(cameras);
+        cameras.playerCameraChopper = CameraChild<PlayerCameraChopper>(cameras);
+        cameras.playerCameraTank = CameraChild<RTC_MainCamera>(cameras);
+        cameras.playerCameraCar = CameraChild<RCC_Camera>(cameras);
+        GameObject controls = Root("Controls", typeof(Controls), typeof(TalnovoTouchController), typeof(CameraTouchController));
+        CameraTouchController cameraTouch = controls.GetComponent<CameraTouchController>();
+        cameraTouch.cameraWorldContainer = editorCamera.transform;
+        cameraTouch.mainEditorCamera = editorCamera.cameraLocalContainer;
+        cameraTouch.mainCamera = editorCamera.mainCamera.transform;
         Child(Child(controls, "Grid", typeof(Grid)), "GridVisualization", typeof(MeshRenderer));
         None(Child(controls, "GameplayControls", typeof(GameplayControls)).GetComponent<GameplayControls>(), "activeControlsInterface");
         X_Assets assets = Root("X_Assets", typeof(X_Assets)).GetComponent<X_Assets>();
@@ -165,8 +211,15 @@ public static class MainScene
 
         GameObject buildView = Hidden(creator, "BuildView", typeof(BuildView));
         GameObject drafts = UI(buildView, "Drafts", typeof(Drafts), typeof(DraftsLoader));
-        GameObject createNew = UI(drafts, "CreateNew", typeof(Image), typeof(TemplateDetails));
-        createNew.GetComponent<TemplateDetails>().highlight = Hidden(createNew, "Highlight", typeof(Image), typeof(TutorialHighlight));
+        // The templates: the "Create New" card, which the list puts at the top of the drafts; opening it
+        // opens its template, a new scene of the first style with a block and a character to place.
+        GameObject templates = UI(buildView, "TemplatesList", typeof(TemplatesList));
+        TemplateDetails createNew = UI(templates, "CreateNew", typeof(Image), typeof(Button), typeof(TemplateDetails)).GetComponent<TemplateDetails>();
+        createNew.highlight = Hidden(createNew.gameObject, "Highlight", typeof(Image), typeof(TutorialHighlight));
+        createNew.templateData = new Talnovo.Data.TemplateData { title = "Create New", json_template_data = CreateNewTemplate() };
+        createNew.GetComponent<Button>().onClick.AddPersistentListener(Hidden(creator, "TemplateDetailsOverlay", typeof(TemplateDetailsOverlay)).GetComponent<TemplateDetailsOverlay>(), "Open", createNew);
+        Set(templates.GetComponent<TemplatesList>(), "createNewTemplate", createNew);
+        Set(templates.GetComponent<TemplatesList>(), "draftsList", drafts.transform);
         Set(drafts.GetComponent<Drafts>(), "gameTemplate", Template(drafts, "Draft", typeof(GameDetails)));
         Set(creatorUI, "views", new View[] { playView.GetComponent<View>(), buildView.GetComponent<View>() });
 
@@ -181,7 +234,7 @@ public static class MainScene
         collection.GetComponent<Collection>().itemTemplate = (CollectionItem)Template(items, "Item", typeof(CollectionItem));
         creatorUI.collection = collection.GetComponent<Collection>();
 
-        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(TemplateDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
+        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
         {
             Hidden(creator, overlay.Name, overlay);
         }
@@ -195,6 +248,17 @@ public static class MainScene
         build.onClick.AddPersistentListener(creatorUI, "SwitchView", 1);
         build.onClick.AddPersistentListener(drafts.GetComponent<Drafts>(), "LoadDraftsIntoList");
         Event(creatorUI, "onStart").AddPersistentListener(creatorUI, "SwitchView", 0);
+    }
+
+    // The "Create New" template's scene: no id yet (a new draft), the style, nothing placed, the block and
+    // the character in the inventory.
+    static string CreateNewTemplate()
+    {
+        SaveGame scene = new SaveGame(null) { currentStyleAsset = "x_style_journey1" };
+        scene.assetsInScene.Add(new SaveGameSceneAsset { slug = "x_style_journey1", assetName = "X_Style_Journey1", name = "X_Style_Journey1", scale = Vector3.one });
+        scene.inventoryAssets.Add(new SaveGameInventoryItem("x_cubelightblue", "X_CubeLightBlue", "X_CubeLightBlue"));
+        scene.inventoryAssets.Add(new SaveGameInventoryItem("x_characteraristocrat", "X_CharacterAristocrat", "X_CharacterAristocrat"));
+        return JsonUtility.ToJson(scene);
     }
 
     // The tutorial, on its own canvas: the overlay's cutouts, hidden until a step points at something; its

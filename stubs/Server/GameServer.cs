@@ -21,6 +21,9 @@ namespace GameServerStandIn
 
         public string Url { get; }
 
+        // The hosts the game loads its asset bundles from.
+        static readonly HashSet<string> BundleHosts = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "bundles.example", "bundles.talnovo.example" };
+
         GameServer(int port)
         {
             Url = "http://127.0.0.1:" + port + "/";
@@ -77,6 +80,13 @@ namespace GameServerStandIn
                     .OrderByDescending(r => r.Key.Length)
                     .Select(r => r.Value)
                     .FirstOrDefault();
+            }
+            if (route == null && BundleHosts.Contains(request.Host))
+            {
+                // The bundle host holds a bundle for every asset; with no art, a bundle is known by its
+                // address alone, so its body is empty.
+                Write(context.Response, 200, new byte[0]);
+                return;
             }
             if (route == null)
             {

@@ -107,7 +107,8 @@ namespace UnityEngine.EventSystems
 
         // The start's `drag PATH X Y`: press on the object, move to the screen point in a few steps (a
         // frame after each when called between frames), release there. The drag begins once the pointer
-        // has moved past the drag threshold.
+        // has moved past the drag threshold. The finger is the first touch all the while (the input module
+        // reads it), and the pointer is over the UI only while a raycast target is under it.
         internal static bool Drag(GameObject target, Vector2 screenPoint)
         {
             EventSystem system = Ready("drag", target);
@@ -117,6 +118,7 @@ namespace UnityEngine.EventSystems
             }
             Vector2 start = ScreenCenter(target);
             PointerEventData data = new PointerEventData(system) { position = start, delta = Vector2.zero };
+            Input.SetTouch(0, start, true);
             Press(system, target, data);
             NextFrame();
             Vector2 last = start;
@@ -126,10 +128,13 @@ namespace UnityEngine.EventSystems
                 data.position = p;
                 data.delta = p - last;
                 last = p;
+                Input.SetTouch(0, p, true);
+                pointerOverUI = RaycastUI(p) != null;
                 Move(data);
                 NextFrame();
             }
             data.delta = Vector2.zero;
+            Input.SetTouch(0, screenPoint, false);
             Release(RaycastUI(screenPoint), data);
             return true;
         }

@@ -205,9 +205,9 @@ namespace UnityEngine
             return layers || ignoredPairs.Contains(Pair(a, b));
         }
 
-        // The highest top, no higher than maxTop, of a solid collider (not the controller's own) whose box
+        // The highest top, no higher than maxTop, of a solid collider (not the mover's own) whose box
         // lies under the footprint; null when there is none.
-        internal static float? FloorBelow(CharacterController controller, Bounds footprint, float maxTop)
+        internal static float? FloorBelow(Collider controller, Bounds footprint, float maxTop)
         {
             float? floor = null;
             Vector3 lo = footprint.min, hi = footprint.max;

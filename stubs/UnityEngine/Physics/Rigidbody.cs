@@ -1,5 +1,6 @@
 // Stand-in for the engine's Rigidbody, ForceMode and RigidbodyConstraints (UnityEngine): a body that moves by its
-// velocity (and gravity) each fixed step; forces change the velocity, constraints freeze axes. No solver.
+// velocity (and gravity) each fixed step; forces change the velocity, constraints freeze axes; a falling body
+// comes to rest on the solid collider below it. No other solver.
 using System;
 
 namespace UnityEngine
@@ -199,7 +200,7 @@ namespace UnityEngine
                 }
                 if (linearVelocity != Vector3.zero)
                 {
-                    t.position += linearVelocity * dt;
+                    t.position += Land(linearVelocity * dt);
                 }
                 float speed = spin.magnitude;
                 if (speed > 0f)
@@ -208,6 +209,26 @@ namespace UnityEngine
                 }
             }
             acceleration = velocityChange = angularAcceleration = angularVelocityChange = Vector3.zero;
+        }
+
+        // A downward move stops on the highest top of a solid collider under the body's own collider that
+        // lies below the body's middle (a body sunk into it comes out on top), and the fall ends there.
+        Vector3 Land(Vector3 motion)
+        {
+            Collider own = go.GetComponent<Collider>();
+            if (motion.y >= 0f || own == null || own.isTrigger || !own.enabled)
+            {
+                return motion;
+            }
+            Bounds from = own.WorldBounds();
+            Bounds footprint = new Bounds(from.center + new Vector3(motion.x, 0f, motion.z), from.size);
+            float? floor = Physics.FloorBelow(own, footprint, from.center.y);
+            if (floor.HasValue && from.min.y + motion.y <= floor.Value)
+            {
+                motion.y = floor.Value - from.min.y;
+                linearVelocity.y = 0f;
+            }
+            return motion;
         }
 
         // Zeroes the axes whose freeze bits (x at firstBit, then y, z) are set.
