@@ -105,12 +105,13 @@ public sealed class Commands
         return new Vector2(float.Parse(words[at], CultureInfo.InvariantCulture), float.Parse(words[at + 1], CultureInfo.InvariantCulture));
     }
 
-    // The first finger down at a screen point, moved to another in steps of a frame, lifted there; the
-    // pointer is over the UI only where a raycast target is. A frame after each change, one more after
-    // the lift (when the engine no longer lists the touch).
+    // The first finger down at a screen point, moved to another in steps of a frame, resting there a moment
+    // (as at the end of a drag), lifted; the pointer is over the UI only where a raycast target is. A frame
+    // after each change, one more after the lift (when the engine no longer lists the touch).
     public static void Touch(Vector2 from, Vector2 to, int steps)
     {
         EventSystem.pointerOverUI = EventSystem.RaycastUI(from) != null;
+        System.Console.WriteLine("DEBUG over " + EventSystem.RaycastUI(from)?.name + " " + Game.game.controls.selectAndDrag.GetSelectedAsset());
         Input.SetTouch(0, from, true);
         Frames(1);
         for (int i = 1; i <= steps; i++)
@@ -118,8 +119,13 @@ public sealed class Commands
             Input.SetTouch(0, Vector2.Lerp(from, to, i / (float)steps), true);
             Frames(1);
         }
+        if (steps > 0)
+        {
+            Frames(EventSystem.RestFrames);
+        }
         Input.SetTouch(0, to, false);
         Frames(2);
+        System.Console.WriteLine("DEBUG after sel=" + Game.game.controls.selectAndDrag.GetSelectedAsset() + " touched=" + Game.game.controls.selectAndDrag.TouchedAsset + " assets=" + Game.game.assets.assets.Count + " sub=" + Game.game.gui.guiSubState);
     }
 
     // One transform of the scene's active two-finger gestures a frame, for some frames.

@@ -6,6 +6,7 @@
 using System;
 using System.Reflection;
 using Talnovo.Creator.UI;
+using Talnovo.Multiplayer;
 using Talnovo.UI;
 using Talnovo.UI.Localization;
 using UnityEngine;
@@ -29,6 +30,15 @@ public static class MainScene
     // reads without a check: the model with its renderer, animation and anatomy, and the powers.
     static void ItemPrefab(GameObject prefab)
     {
+        // The network object that the master adds for each asset that moves or fights (Photon/Networking).
+        if (prefab.name == "Networking")
+        {
+            foreach (Type part in new[] { typeof(PhotonView), typeof(X_Asset_Networking), typeof(X_Sync_Transform), typeof(X_Sync_Health), typeof(X_Sync_Ownership), typeof(X_Sync_Power), typeof(X_Sync_Animation), typeof(X_Sync_Attack), typeof(X_Sync_FirstPerson), typeof(X_Sync_Pickup) })
+            {
+                prefab.AddComponent(part);
+            }
+            return;
+        }
         X_Item item = prefab.GetComponent<X_Item>();
         if (item == null)
         {
@@ -41,7 +51,12 @@ public static class MainScene
         {
             prefab.AddComponent<BoxCollider>();
             prefab.AddComponent<Rigidbody>();
-            Child(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation), typeof(X_Asset_Anatomy));
+            X_Asset_Animation model = Child(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation), typeof(X_Asset_Anatomy)).GetComponent<X_Asset_Animation>();
+            // A plain model: no dead, activated or first-person model, no muzzle flash.
+            foreach (string part in new[] { "modelDead", "modelActivated", "modelFirstperson", "muzzleFlash" })
+            {
+                None(model, part);
+            }
             Child(prefab, "Powers", typeof(X_Asset_Powers));
         }
     }
@@ -56,6 +71,15 @@ public static class MainScene
         GameObject child = new GameObject(name, components);
         child.transform.SetParent(parent.transform, false);
         return child;
+    }
+
+    // A handle image on a corner of its parent.
+    static Image Corner(Component parent, string name, Vector2 corner)
+    {
+        RectTransform handle = (RectTransform)UI(parent.gameObject, name, typeof(Image)).transform;
+        handle.anchorMin = handle.anchorMax = corner;
+        handle.anchoredPosition = Vector2.zero;
+        return handle.GetComponent<Image>();
     }
 
     static T CameraChild<T>(Component parent) where T : Component
@@ -159,7 +183,11 @@ public static class MainScene
         cameraTouch.cameraWorldContainer = editorCamera.transform;
         cameraTouch.mainEditorCamera = editorCamera.cameraLocalContainer;
         cameraTouch.mainCamera = editorCamera.mainCamera.transform;
-        Child(Child(controls, "Grid", typeof(Grid)), "GridVisualization", typeof(MeshRenderer));
+        Grid grid = Child(controls, "Grid", typeof(Grid)).GetComponent<Grid>();
+        Child(grid.gameObject, "GridVisualization", typeof(MeshRenderer));
+        // A grid of one unit, on from the start.
+        grid.gridsize = 1f;
+        grid.gridOn = true;
         None(Child(controls, "GameplayControls", typeof(GameplayControls)).GetComponent<GameplayControls>(), "activeControlsInterface");
         X_Assets assets = Root("X_Assets", typeof(X_Assets)).GetComponent<X_Assets>();
         HeightLine heightLine = Prefab("HeightLine").GetComponent<HeightLine>();
@@ -168,6 +196,10 @@ public static class MainScene
         Set(assets, "heightLinePrefab", heightLine.gameObject);
         assets.teamCirclePrefab = Prefab("FractionCircle");
         Root("EventSystem", typeof(EventSystem));
+        // The scene's network view that tells the other players of each asset added.
+        Root("PhotonInstantiate", typeof(PhotonView), typeof(PhotonInstantiate));
+        // The inventory's item prefab: its loading circle is an image.
+        Prefab("AssetInventoryItem").GetComponent<AssetInventoryItem>().buttonLoadingCircle.gameObject.AddComponent<Image>();
         BuildCanvas();
         GameObject interactionNotifications = Root("Canvas_InteractionNotifications", typeof(RectTransform), typeof(Canvas), typeof(DesktopKeyNotifications));
         Hidden(interactionNotifications, "DesktopKeyNotification", typeof(DesktopKeyNotification));
@@ -186,6 +218,15 @@ public static class MainScene
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
         editorButtons.GetComponent<EditorButtons>().collectionButton = Button(editorButtons, "CollectionButton").gameObject;
+        // The touch gizmos round the selected asset: the scale, lift and rotation handles take the
+        // pointer, the frame round the asset does not.
+        TouchGizmos gizmos = UI(editorButtons, "TouchGizmos", typeof(TouchGizmos)).GetComponent<TouchGizmos>();
+        editorButtons.GetComponent<EditorButtons>().touchGizmos = gizmos;
+        gizmos.frame = UI(gizmos.gameObject, "Frame", typeof(Image)).GetComponent<Image>();
+        gizmos.frame.raycastTarget = false;
+        gizmos.scaler = Corner(gizmos.frame, "Scaler", new Vector2(1f, 1f));
+        gizmos.lifter = Corner(gizmos.frame, "Lifter", new Vector2(0f, 1f));
+        gizmos.rotationGizmo = Corner(gizmos.frame, "RotationGizmo", new Vector2(1f, 0f));
         BuildCreatorUI(canvas);
         foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })
         {

@@ -26,6 +26,16 @@ namespace Talnovo.Input {
             ChangeInputDevice<Touchscreen>();
         }
 
+        /// <summary>
+        /// The device last used is the active one: a key moves the handlers to the keyboard, a touch
+        /// back to the touchscreen.
+        /// </summary>
+        private void Update()
+        {
+            if (UnityEngine.Input.anyKeyDown && !(inputDevice is KeyboardAndMouse)) ChangeInputDevice<KeyboardAndMouse>();
+            else if (UnityEngine.Input.touchCount > 0 && !(inputDevice is Touchscreen)) ChangeInputDevice<Touchscreen>();
+        }
+
         private void OnDestroy()
         {
             ClearAllSubscriptions();

@@ -5,7 +5,7 @@
 // of that type, else a new child object named after the field carrying that component (a UI object
 // under a UI object; a blank asset for a non-component type); a null string,
 // array, list or serializable object gets its empty value, as the engine's serializer leaves none null.
-// Only the scripts' fields are filled, not the engine's own components'. A prefab asked for by name is a
+// A field hidden from the inspector gets its empty value, not an object. Only the scripts' fields are filled, not the engine's own components'. A prefab asked for by name is a
 // blank placeholder: a GameObject carrying the project's component class of that name, if there is one.
 using System;
 using System.Collections;
@@ -109,7 +109,8 @@ namespace UnityEngine
             }
             foreach (FieldInfo field in JsonUtility.SerializableFields(component.GetType()))
             {
-                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) || none.Contains((component, field.Name))
+                // A field hidden from the inspector is still serialized: it gets its empty value, but no object.
+                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) && typeof(Object).IsAssignableFrom(field.FieldType) || none.Contains((component, field.Name))
                     || noneTypes.Any(t => t.IsAssignableFrom(field.FieldType)))
                 {
                     continue;

@@ -15,6 +15,9 @@ namespace UnityEngine.EventSystems
         internal const float DragThreshold = 10f;
         internal const int DragSteps = 5;
 
+        // The frames a finger rests at the end of a drag before it lifts.
+        internal const int RestFrames = 20;
+
         static readonly List<EventSystem> systems = new List<EventSystem>();
 
         // Whether the pointer is over the UI: set by the start's tap, drag and type (the pointer was on a
@@ -106,7 +109,7 @@ namespace UnityEngine.EventSystems
         }
 
         // The start's `drag PATH X Y`: press on the object, move to the screen point in a few steps (a
-        // frame after each when called between frames), release there. The drag begins once the pointer
+        // frame after each when called between frames), rest there a moment, release. The drag begins once the pointer
         // has moved past the drag threshold. The finger is the first touch all the while (the input module
         // reads it), and the pointer is over the UI only while a raycast target is under it.
         internal static bool Drag(GameObject target, Vector2 screenPoint)
@@ -134,6 +137,10 @@ namespace UnityEngine.EventSystems
                 NextFrame();
             }
             data.delta = Vector2.zero;
+            for (int i = 0; i < RestFrames; i++)
+            {
+                NextFrame();
+            }
             Input.SetTouch(0, screenPoint, false);
             Release(RaycastUI(screenPoint), data);
             return true;

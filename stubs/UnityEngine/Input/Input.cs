@@ -66,6 +66,12 @@ namespace UnityEngine
             return frameTouches[index];
         }
 
+        // A key or mouse button went down this frame.
+        public static bool anyKeyDown
+        {
+            get { return down.Count > 0; }
+        }
+
         public static bool GetKey(KeyCode key)
         {
             return held.Contains(key);
@@ -166,7 +172,8 @@ namespace UnityEngine
         }
 
         // Puts a finger down on a screen point, moves it there, or lifts it: the next frames see the touch
-        // Began, then Moved or Stationary, then Ended. As in the engine, the first touch also works the mouse.
+        // Began, then Moved or Stationary, then Ended. As in the engine, the first touch also works the mouse,
+        // whose pointer stays where the finger lifted.
         internal static void SetTouch(int fingerId, Vector2 position, bool isDown)
         {
             Finger finger = fingers.FirstOrDefault(f => f.id == fingerId);
@@ -207,7 +214,7 @@ namespace UnityEngine
             UpdateTouches();
             if (frameTouches.Length > 0)
             {
-                position = frameTouches[0].position;
+                position = setPointer = frameTouches[0].position;
                 if (frameTouches[0].phase != TouchPhase.Ended && frameTouches[0].phase != TouchPhase.Canceled)
                 {
                     held.Add(KeyCode.Mouse0);

@@ -1,5 +1,5 @@
-// Stand-in for the engine's PhysicMaterial (UnityEngine): a collider's friction values, held; the stand-in
-// physics has no friction.
+// Stand-in for the engine's PhysicMaterial (UnityEngine): a collider's friction values; the stand-in
+// physics slows a body resting on a floor by its dynamic friction.
 namespace UnityEngine
 {
     public class PhysicMaterial : Object

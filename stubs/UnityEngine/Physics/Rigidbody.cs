@@ -1,6 +1,6 @@
 // Stand-in for the engine's Rigidbody, ForceMode and RigidbodyConstraints (UnityEngine): a body that moves by its
 // velocity (and gravity) each fixed step; forces change the velocity, constraints freeze axes; a falling body
-// comes to rest on the solid collider below it. No other solver.
+// comes to rest on the solid collider below it, where friction slows its sliding. No other solver.
 using System;
 
 namespace UnityEngine
@@ -200,7 +200,7 @@ namespace UnityEngine
                 }
                 if (linearVelocity != Vector3.zero)
                 {
-                    t.position += Land(linearVelocity * dt);
+                    t.position += Land(linearVelocity * dt, dt);
                 }
                 float speed = spin.magnitude;
                 if (speed > 0f)
@@ -212,8 +212,9 @@ namespace UnityEngine
         }
 
         // A downward move stops on the highest top of a solid collider under the body's own collider that
-        // lies below the body's middle (a body sunk into it comes out on top), and the fall ends there.
-        Vector3 Land(Vector3 motion)
+        // lies below the body's middle (a body sunk into it comes out on top), the fall ends there, and the
+        // friction of the body's collider slows its sliding.
+        Vector3 Land(Vector3 motion, float dt)
         {
             Collider own = go.GetComponent<Collider>();
             if (motion.y >= 0f || own == null || own.isTrigger || !own.enabled)
@@ -227,6 +228,11 @@ namespace UnityEngine
             {
                 motion.y = floor.Value - from.min.y;
                 linearVelocity.y = 0f;
+                // Resting on the floor, the body's sliding slows by its friction.
+                Vector3 slide = new Vector3(linearVelocity.x, 0f, linearVelocity.z);
+                float loss = own.material.dynamicFriction * Physics.gravity.magnitude * dt;
+                slide = slide.magnitude <= loss ? Vector3.zero : slide - slide.normalized * loss;
+                linearVelocity = new Vector3(slide.x, 0f, slide.z);
             }
             return motion;
         }
