@@ -9,6 +9,7 @@ public class GUIEditor : Panel
 	public GuiEditorPlay editorPlay;
 	public EditorVictory guiVictory;
 	public EditorFailure guiFailure;
+	public UtilityButtons utilityButtons;
 
 
 	public void Initialization(Game game)
@@ -18,6 +19,7 @@ public class GUIEditor : Panel
 		editorButtons.Initialization(game);
 		guiVictory.Initialization(game);
 		guiFailure.Initialization(game);
+		utilityButtons.Initialization(game);
 	}
 
 	/// <summary>

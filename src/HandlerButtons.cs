@@ -14,6 +14,7 @@ public class HandlerButtons : MonoBehaviour
     public EditorPlayButton editorPlayButton;
     public GameObject toolList;
     public CallHelp callHelp;
+    public WipeAssets wipeAssets;
 
     public void Initialization(Game game)
     {
@@ -23,6 +24,7 @@ public class HandlerButtons : MonoBehaviour
         removeButton.Initialization(game);
         editorPlayButton.Initialization(game);
         callHelp.Initialization(game);
+        wipeAssets.Initialization(game);
     }
 
     public void StartDragging()

@@ -57,6 +57,16 @@ public sealed class Commands
                 case "swipe":
                     Touch(Point(words, 1), Point(words, 3), words.Length > 5 ? int.Parse(words[5]) : 10);
                     break;
+                // The same finger in parts, so that other commands can come between.
+                case "press":
+                    Press(Point(words, 1));
+                    break;
+                case "move":
+                    Move(Point(words, 1), words.Length > 3 ? int.Parse(words[3]) : 10);
+                    break;
+                case "release":
+                    Release();
+                    break;
                 // Two fingers' move, pinch (a scale ratio) and twist (degrees), fed to the scene's
                 // transform gestures for some frames.
                 case "gesture":
@@ -105,25 +115,47 @@ public sealed class Commands
         return new Vector2(float.Parse(words[at], CultureInfo.InvariantCulture), float.Parse(words[at + 1], CultureInfo.InvariantCulture));
     }
 
+    static Vector2 finger;
+
     // The first finger down at a screen point, moved to another in steps of a frame, resting there a moment
-    // (as at the end of a drag), lifted; the pointer is over the UI only where a raycast target is. A frame
-    // after each change, one more after the lift (when the engine no longer lists the touch).
+    // (as at the end of a drag), lifted.
     public static void Touch(Vector2 from, Vector2 to, int steps)
     {
-        EventSystem.pointerOverUI = EventSystem.RaycastUI(from) != null;
-        System.Console.WriteLine("DEBUG over " + EventSystem.RaycastUI(from)?.name + " " + Game.game.controls.selectAndDrag.GetSelectedAsset());
-        Input.SetTouch(0, from, true);
-        Frames(1);
-        for (int i = 1; i <= steps; i++)
-        {
-            Input.SetTouch(0, Vector2.Lerp(from, to, i / (float)steps), true);
-            Frames(1);
-        }
+        Press(from);
         if (steps > 0)
         {
+            Move(to, steps);
             Frames(EventSystem.RestFrames);
         }
-        Input.SetTouch(0, to, false);
+        Release();
+    }
+
+    // The first finger down at a screen point (the pointer is over the UI only where a raycast target is
+    // there), and a frame.
+    public static void Press(Vector2 at)
+    {
+        EventSystem.pointerOverUI = EventSystem.RaycastUI(at) != null;
+        finger = at;
+        Input.SetTouch(0, at, true);
+        Frames(1);
+    }
+
+    // The finger held down moves to a screen point in steps of a frame.
+    public static void Move(Vector2 to, int steps)
+    {
+        Vector2 from = finger;
+        for (int i = 1; i <= steps; i++)
+        {
+            finger = Vector2.Lerp(from, to, i / (float)steps);
+            Input.SetTouch(0, finger, true);
+            Frames(1);
+        }
+    }
+
+    // The finger lifts: a frame that sees the touch end, one more when the engine no longer lists it.
+    public static void Release()
+    {
+        Input.SetTouch(0, finger, false);
         Frames(2);
         System.Console.WriteLine("DEBUG after sel=" + Game.game.controls.selectAndDrag.GetSelectedAsset() + " touched=" + Game.game.controls.selectAndDrag.TouchedAsset + " assets=" + Game.game.assets.assets.Count + " sub=" + Game.game.gui.guiSubState);
     }

@@ -23,6 +23,16 @@ public static class MainScene
     {
         SceneManager.Register(Name, Build);
         Placeholders.prefabParts = ItemPrefab;
+        Placeholders.placeholderPart = Part;
+    }
+
+    // What the parts of the scene's and prefabs' objects hold: a button's loading circle is an image.
+    static void Part(Component part)
+    {
+        if (part is ButtonLoadingCircle)
+        {
+            part.gameObject.AddComponent<Image>();
+        }
     }
 
     // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
@@ -198,8 +208,6 @@ public static class MainScene
         Root("EventSystem", typeof(EventSystem));
         // The scene's network view that tells the other players of each asset added.
         Root("PhotonInstantiate", typeof(PhotonView), typeof(PhotonInstantiate));
-        // The inventory's item prefab: its loading circle is an image.
-        Prefab("AssetInventoryItem").GetComponent<AssetInventoryItem>().buttonLoadingCircle.gameObject.AddComponent<Image>();
         BuildCanvas();
         GameObject interactionNotifications = Root("Canvas_InteractionNotifications", typeof(RectTransform), typeof(Canvas), typeof(DesktopKeyNotifications));
         Hidden(interactionNotifications, "DesktopKeyNotification", typeof(DesktopKeyNotification));

@@ -27,6 +27,10 @@ namespace UnityEngine
         // files give them), as the start registers it: called on each new placeholder prefab.
         internal static Action<GameObject> prefabParts;
 
+        // What a scene or prefab file gives a part that a field names besides its class, as the start
+        // registers it: called on each component made to fill a field.
+        internal static Action<Component> placeholderPart;
+
         internal static Type ComponentType(string name)
         {
             if (componentTypes == null)
@@ -190,6 +194,7 @@ namespace UnityEngine
                     return child.transform;
                 }
                 Component added = child.AddComponent(componentType);
+                placeholderPart?.Invoke(added);
                 foreach (Component c in child.GetComponents<Component>())
                 {
                     Fill(c, asset, depth + 1);
