@@ -21,7 +21,9 @@ public sealed class Commands
     // Runs one command line; false after quit.
     public bool Run(string line)
     {
-        string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        // Words are split at spaces; a word in double quotes may hold spaces ("Main Camera").
+        string[] words = System.Text.RegularExpressions.Regex.Matches(line.Trim(), "\"([^\"]*)\"|\\S+").Cast<System.Text.RegularExpressions.Match>()
+            .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
         if (words.Length == 0 || words[0].StartsWith("#"))
         {
             return true;
@@ -157,7 +159,6 @@ public sealed class Commands
     {
         Input.SetTouch(0, finger, false);
         Frames(2);
-        System.Console.WriteLine("DEBUG after sel=" + Game.game.controls.selectAndDrag.GetSelectedAsset() + " touched=" + Game.game.controls.selectAndDrag.TouchedAsset + " assets=" + Game.game.assets.assets.Count + " sub=" + Game.game.gui.guiSubState);
     }
 
     // One transform of the scene's active two-finger gestures a frame, for some frames.
@@ -275,9 +276,17 @@ public sealed class Commands
         return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z);
     }
 
-    // An object by hierarchy path from a root (Canvas/Gui/...), else the first object of that name.
+    // An object by hierarchy path from a root (Canvas/Gui/...), else the first object of that name; PATH#N is
+    // the Nth object of that name (from 1), for lists of like objects.
     public static GameObject Find(string path)
     {
+        int hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int nth))
+        {
+            string like = path.Substring(0, hash).Split('/').Last();
+            return PlayerLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject)
+                .Where(g => g.name == like && g.activeInHierarchy).Skip(nth - 1).FirstOrDefault() ?? throw new ArgumentException("no object " + path);
+        }
         string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
         foreach (GameObject root in PlayerLoop.Roots().Where(g => g.name == parts[0]))
         {

@@ -4,6 +4,7 @@
 // prefabs with art, the calls wired to events). The stand-in fills the serialized fields still null (see
 // stubs/UnityEngine/Core/Placeholders.cs).
 using System;
+using System.Linq;
 using System.Reflection;
 using Talnovo.Creator.UI;
 using Talnovo.Multiplayer;
@@ -179,6 +180,7 @@ public static class MainScene
         editorCamera.cameraLocalContainer.localRotation = Quaternion.Euler(45f, 0f, 0f);
         editorCamera.mainCamera = Child(editorCamera.cameraLocalContainer.gameObject, "Main Camera", typeof(Camera), typeof(MainCamera)).GetComponent<MainCamera>();
         editorCamera.mainCamera.tag = "MainCamera";
+        editorCamera.mainCamera.transform.localPosition = new Vector3(0f, 0f, -12f);
         Cameras cameras = editorCamera.GetComponentInParent<Cameras>();
         cameras.editorCamera = editorCamera;
         // The players' cameras, each with its camera.
@@ -240,6 +242,11 @@ public static class MainScene
         {
             Hidden(canvas, overlay.Name, overlay);
         }
+        // The team menu's colours, one for each team in the order of Fraction (none, neutral, good, evil).
+        Talnovo.UI.ContextMenu contextMenu = canvas.GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        MenuTeam menuTeam = UI(contextMenu.gameObject, "menuTeam", typeof(MenuTeam)).GetComponent<MenuTeam>();
+        Set(contextMenu, "menuTeam", menuTeam);
+        Set(menuTeam, "teamColors", new[] { Color.white, Color.gray, Color.green, Color.red }.Select(c => new FractionColor { color = c, material = new Material() }).ToArray());
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
         GameObject notifications = UI(canvas, "DialogueNotifications", typeof(DialogueNotifications));
         Set(notifications.GetComponent<DialogueNotifications>(), "dialogueNotificationTemplate", Template(notifications, "DialogueNotification", typeof(DialogueNotification)));

@@ -36,8 +36,8 @@ namespace Talnovo.UI
             // For other assets nothing changes, but the button is still highlighted.
             if (fractionAsset)
             {
-                fractionAsset.SetCustomFaction(factionButton.Fraction);
                 fractionAsset.UpdateSelectionCircle();
+                fractionAsset.SetCustomFaction(factionButton.Fraction);
             }
 
             UpdateButtonsStates(factionButton);
