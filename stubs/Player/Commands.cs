@@ -119,8 +119,11 @@ public sealed class Commands
 
     static Vector2 finger;
 
-    // The first finger down at a screen point, moved to another in steps of a frame, resting there a moment
-    // (as at the end of a drag), lifted.
+    // The frames a finger stays down on a tap.
+    const int TapFrames = 2;
+
+    // The first finger down at a screen point, held a moment (a tap) or moved to another in steps of a frame
+    // and resting there a moment (as at the end of a drag), lifted.
     public static void Touch(Vector2 from, Vector2 to, int steps)
     {
         Press(from);
@@ -128,6 +131,10 @@ public sealed class Commands
         {
             Move(to, steps);
             Frames(EventSystem.RestFrames);
+        }
+        else
+        {
+            Frames(TapFrames);
         }
         Release();
     }

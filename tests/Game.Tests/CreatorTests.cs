@@ -1,0 +1,238 @@
+using System.IO;
+using System.Linq;
+using Talnovo.Conditions;
+using UnityEngine;
+using Xunit;
+
+// The creator's jobs, from the start, with the Player's commands: the "Create New" template opened in
+// the editor, the block placed from the inventory under the finger at (1100, 600), which the grid snaps
+// to (2, 0.5, 1).
+public class CreatorTests
+{
+    static readonly Commands commands = new Commands(TextWriter.Null);
+
+    static void Run(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    // The start, with a Photon client that was never connected (the offline room of an earlier test is gone).
+    static void Load()
+    {
+        PhotonNetwork.Reset();
+        Start.Load();
+    }
+
+    static void AssertAt(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", was " + actual);
+    }
+
+    static X_Asset[] Assets()
+    {
+        return Object.FindObjectsOfType<X_Asset>();
+    }
+
+    // The editor open on the "Create New" template (its build tutorial already done), one item placed.
+    static X_Asset OpenAndPlace(int item = 1)
+    {
+        Load();
+        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30",
+            "drag AssetInventoryItem(Clone)#" + item + " 1100 600", "frames 20");
+        return Assets().Single();
+    }
+
+    [Fact]
+    public void CreateNewOpensTheEditorWithTheTemplatesStyleAndInventory()
+    {
+        Load();
+        Run("tap Tutorial/PartOne/Button_Close", "tap Button_Build_New_Game");
+        Assert.True(Commands.Find("CreateNew/Highlight").activeSelf);
+
+        Run("tap CreateNew", "frames 30");
+
+        Assert.Equal(GuiSubState.editorActive, Game.game.gui.guiSubState);
+        Assert.Equal("Create New", Game.game.loadedTemplate);
+        Assert.IsType<X_Style_Journey1>(Game.game.assets.styleAsset);
+        Assert.Equal(new[] { "x_cubelightblue", "x_characteraristocrat" }, Game.game.gui.guiEditor.editorButtons.inventory.assetInventoryItems.Select(i => i.slug));
+        Assert.True(Game.game.buildTutorialRunning);
+    }
+
+    [Fact]
+    public void AnInventoryItemDraggedIntoTheSceneIsPlacedOnTheGridAndSelected()
+    {
+        X_Asset cube = OpenAndPlace();
+
+        AssertAt(new Vector3(2f, 0.5f, 1f), cube.transform.position);
+        Assert.Same(cube, Game.game.controls.selectAndDrag.GetSelectedAsset());
+        Assert.True(Game.game.gui.GetContextMenu().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ATapOnTheGroundDeselectsAndATapOnTheAssetSelectsIt()
+    {
+        X_Asset cube = OpenAndPlace();
+
+        Run("touch 300 300");
+        Assert.Null(Game.game.controls.selectAndDrag.GetSelectedAsset());
+        Assert.False(Game.game.gui.GetContextMenu().gameObject.activeSelf);
+
+        Run("touch 1100 600");
+        Assert.Same(cube, Game.game.controls.selectAndDrag.GetSelectedAsset());
+        Assert.True(Game.game.gui.GetContextMenu().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DraggingTheSelectedAssetMovesItToTheSnappedPointAndUndoPutsItBack()
+    {
+        X_Asset cube = OpenAndPlace();
+
+        Run("swipe 1100 600 800 500 10", "frames 10");
+        AssertAt(new Vector3(-2f, 0.5f, -1f), cube.transform.position);
+
+        Run("tap undoButton", "frames 10");
+        AssertAt(new Vector3(2f, 0.5f, 1f), Assets().Single().transform.position);
+    }
+
+    [Fact]
+    public void TheRotationGizmoTurnsTheAssetBySnapSteps()
+    {
+        X_Asset cube = OpenAndPlace();
+
+        Run("press 1294 437", "call TouchGizmos TouchGizmos.BeginDragRotateGizmos", "move 1194 437 10", "release");
+
+        Assert.Equal(75f, cube.transform.eulerAngles.y, 3);
+        Assert.Equal(0f, cube.transform.eulerAngles.y % Game.game.controls.grid.rotationSnap, 3);
+    }
+
+    [Fact]
+    public void TheScalerGrowsTheAssetToThreeTimesAtMostWithItsHitpointsAndWeight()
+    {
+        X_Asset cube = OpenAndPlace();
+
+        Run("press 1294 804", "call TouchGizmos TouchGizmos.BeginDragTopRight", "move 1594 1004 10", "release", "frames 30");
+
+        Assert.Equal(3f, cube.transform.localScale.x, 2);
+        Assert.Equal(3f * cube._hitpoints, cube.MaxHitpoints);
+        Assert.Equal(3f * cube.weight, cube.Weight);
+    }
+
+    [Fact]
+    public void ScalingIsClampedToAThirdAndThreeTimesTheStartingScale()
+    {
+        X_Asset cube = OpenAndPlace();
+
+        cube.ScaleRelatively(-5f);
+        Assert.Equal(Vector3.one / 3f, cube.createdScale);
+        cube.ScaleRelatively(0.5f);
+        Assert.Equal(Vector3.one * (1f / 3f + 0.5f), cube.createdScale);
+        cube.ScaleRelatively(10f);
+        Assert.Equal(Vector3.one * 3f, cube.createdScale);
+    }
+
+    [Fact]
+    public void ADoubleTapClonesAndTheXKeyDeletesTheSelectedAsset()
+    {
+        OpenAndPlace();
+
+        Run("touch 1100 600", "touch 1100 600", "frames 30");
+        Assert.Equal(2, Assets().Length);
+
+        Run("key X", "frames 60");
+        Assert.Single(Assets());
+    }
+
+    [Fact]
+    public void NoAssetIsDeletedWhileDeletionIsBlocked()
+    {
+        X_Asset cube = OpenAndPlace();
+        ConditionHandler.AssetDeletion.Block(1);
+        try
+        {
+            Run("key X", "frames 10");
+            Assert.Same(cube, Assets().Single());
+        }
+        finally
+        {
+            ConditionHandler.AssetDeletion.Allow(1);
+        }
+    }
+
+    [Fact]
+    public void DroppingTheAssetOnTheTrashRemovesIt()
+    {
+        OpenAndPlace();
+
+        Run("press 1100 600", "move 900 500 10", "call removeButton RemoveButton.PointerEnter", "release", "frames 10");
+
+        Assert.Empty(Assets());
+    }
+
+    [Fact]
+    public void WipingTheSceneRemovesEveryAssetAndUndoBringsThemBack()
+    {
+        OpenAndPlace();
+
+        Run("call wipeAssets WipeAssets.PressedWipeAssets", "call InfosOverlay InfosOverlay.PressedButton", "frames 10");
+        Assert.Empty(Assets());
+
+        Run("tap undoButton", "frames 10");
+        AssertAt(new Vector3(2f, 0.5f, 1f), Assets().Single().transform.position);
+    }
+
+    [Fact]
+    public void UndoRestoresTheSnapshotsLastFirst()
+    {
+        X_Asset cube = OpenAndPlace();
+        Run("swipe 1100 600 800 500 10", "frames 10", "swipe 800 500 1300 500 10", "frames 10");
+        Vector3 second = cube.transform.position;
+
+        Run("tap undoButton", "frames 10");
+        AssertAt(new Vector3(-2f, 0.5f, -1f), Assets().Single().transform.position);
+        Run("tap undoButton", "frames 10");
+        AssertAt(new Vector3(2f, 0.5f, 1f), Assets().Single().transform.position);
+        Assert.NotEqual(second, Assets().Single().transform.position);
+    }
+
+    [Fact]
+    public void TheGridButtonSwitchesSnappingOff()
+    {
+        Load();
+        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+        Vector3 point = new Vector3(1.4f, 0f, 0.6f);
+
+        Assert.Equal(new Vector3(1f, 0f, 1f), Game.game.controls.grid.GridPosition(point));
+        Run("tap gridButton");
+        Assert.False(Game.game.controls.grid.gridOn);
+        Assert.Equal(point, Game.game.controls.grid.GridPosition(point));
+    }
+
+    [Fact]
+    public void TheCameraPansWithOneFingerAndTurnsAndZoomsWithTwo()
+    {
+        Load();
+        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+        Transform rig = Game.game.controls.cameras.editorCamera.transform;
+        Transform camera = Game.game.controls.cameras.editorCamera.mainCamera.transform;
+
+        Run("swipe 900 500 900 520 10", "frames 30");
+        Assert.True(rig.position.z < -1f);
+
+        Run("gesture 0 0 1.5 20 10", "frames 30");
+        Assert.Equal(200f, rig.eulerAngles.y, 1);
+        Assert.True(camera.localPosition.z > -12f);
+    }
+
+    [Fact]
+    public void TheTeamMenuSetsTheSelectedCharactersTeam()
+    {
+        X_FractionAsset character = (X_FractionAsset)OpenAndPlace(2);
+
+        Run("call menuTeam MenuTeam.SetTeam teamButtonTemplate(Clone)#3");
+
+        Assert.Equal(Fraction.Evil, character.Fraction);
+    }
+}
