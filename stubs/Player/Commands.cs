@@ -21,7 +21,9 @@ public sealed class Commands
     // Runs one command line; false after quit.
     public bool Run(string line)
     {
-        string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        // Words are split at spaces; a word in double quotes may hold spaces ("Main Camera").
+        string[] words = System.Text.RegularExpressions.Regex.Matches(line.Trim(), "\"([^\"]*)\"|\\S+").Cast<System.Text.RegularExpressions.Match>()
+            .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
         if (words.Length == 0 || words[0].StartsWith("#"))
         {
             return true;
@@ -52,6 +54,29 @@ public sealed class Commands
                 case "drag":
                     EventSystem.Drag(Find(words[1]), new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
                     Frames(1);
+                    break;
+                // A finger on the screen at a point (the scene, where no UI is there): a tap, or a swipe
+                // from one point to another over some frames.
+                case "touch":
+                    Touch(Point(words, 1), Point(words, 1), 0);
+                    break;
+                case "swipe":
+                    Touch(Point(words, 1), Point(words, 3), words.Length > 5 ? int.Parse(words[5]) : 10);
+                    break;
+                // The same finger in parts, so that other commands can come between.
+                case "press":
+                    Press(Point(words, 1));
+                    break;
+                case "move":
+                    Move(Point(words, 1), words.Length > 3 ? int.Parse(words[3]) : 10);
+                    break;
+                case "release":
+                    Release();
+                    break;
+                // Two fingers' move, pinch (a scale ratio) and twist (degrees), fed to the scene's
+                // transform gestures for some frames.
+                case "gesture":
+                    Gesture(Point(words, 1), float.Parse(words[3], CultureInfo.InvariantCulture), float.Parse(words[4], CultureInfo.InvariantCulture), words.Length > 5 ? int.Parse(words[5]) : 1);
                     break;
                 case "key":
                     Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? int.Parse(words[2]) : 1);
@@ -88,6 +113,75 @@ public sealed class Commands
         {
             PlayerLoop.Frame();
             UnityEngine.Networking.WebTransport.WaitForPending(10000);
+        }
+    }
+
+    static Vector2 Point(string[] words, int at)
+    {
+        return new Vector2(float.Parse(words[at], CultureInfo.InvariantCulture), float.Parse(words[at + 1], CultureInfo.InvariantCulture));
+    }
+
+    static Vector2 finger;
+
+    // The frames a finger stays down on a tap.
+    const int TapFrames = 2;
+
+    // The first finger down at a screen point, held a moment (a tap) or moved to another in steps of a frame
+    // and resting there a moment (as at the end of a drag), lifted.
+    public static void Touch(Vector2 from, Vector2 to, int steps)
+    {
+        Press(from);
+        if (steps > 0)
+        {
+            Move(to, steps);
+            Frames(EventSystem.RestFrames);
+        }
+        else
+        {
+            Frames(TapFrames);
+        }
+        Release();
+    }
+
+    // The first finger down at a screen point (the pointer is over the UI only where a raycast target is
+    // there), and a frame.
+    public static void Press(Vector2 at)
+    {
+        EventSystem.pointerOverUI = EventSystem.RaycastUI(at) != null;
+        finger = at;
+        Input.SetTouch(0, at, true);
+        Frames(1);
+    }
+
+    // The finger held down moves to a screen point in steps of a frame.
+    public static void Move(Vector2 to, int steps)
+    {
+        Vector2 from = finger;
+        for (int i = 1; i <= steps; i++)
+        {
+            finger = Vector2.Lerp(from, to, i / (float)steps);
+            Input.SetTouch(0, finger, true);
+            Frames(1);
+        }
+    }
+
+    // The finger lifts: a frame that sees the touch end, one more when the engine no longer lists it.
+    public static void Release()
+    {
+        Input.SetTouch(0, finger, false);
+        Frames(2);
+    }
+
+    // One transform of the scene's active two-finger gestures a frame, for some frames.
+    public static void Gesture(Vector2 move, float scale, float rotation, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            foreach (TouchScript.Gestures.ScreenTransformGesture gesture in UnityEngine.Object.FindObjectsOfType<TouchScript.Gestures.ScreenTransformGesture>())
+            {
+                gesture.RaiseTransformed(move, scale, rotation);
+            }
+            Frames(1);
         }
     }
 
@@ -199,9 +293,17 @@ public sealed class Commands
         return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z);
     }
 
-    // An object by hierarchy path from a root (Canvas/Gui/...), else the first object of that name.
+    // An object by hierarchy path from a root (Canvas/Gui/...), else the first object of that name; PATH#N is
+    // the Nth object of that name (from 1), for lists of like objects.
     public static GameObject Find(string path)
     {
+        int hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int nth))
+        {
+            string like = path.Substring(0, hash).Split('/').Last();
+            return PlayerLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject)
+                .Where(g => g.name == like && g.activeInHierarchy).Skip(nth - 1).FirstOrDefault() ?? throw new ArgumentException("no object " + path);
+        }
         string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
         foreach (GameObject root in PlayerLoop.Roots().Where(g => g.name == parts[0]))
         {

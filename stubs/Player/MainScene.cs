@@ -5,8 +5,10 @@
 // stubs/UnityEngine/Core/Placeholders.cs).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Talnovo.Creator.UI;
+using Talnovo.Multiplayer;
 using Talnovo.UI;
 using Talnovo.UI.Localization;
 using UnityEngine;
@@ -35,6 +37,44 @@ public static class MainScene
     {
         SceneManager.Register(Name, Build);
         PhotonPrefabs.Register();
+        Placeholders.prefabParts = ItemPrefab;
+        Placeholders.placeholderPart = Part;
+    }
+
+    // What the parts of the scene's and prefabs' objects hold: a button's loading circle is an image.
+    static void Part(Component part)
+    {
+        if (part is ButtonLoadingCircle)
+        {
+            part.gameObject.AddComponent<Image>();
+        }
+    }
+
+    // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
+    // case), asset name and title; an asset's prefab also its collider and body, and the parts X_Asset
+    // reads without a check: the model with its renderer, animation and anatomy, and the powers.
+    static void ItemPrefab(GameObject prefab)
+    {
+        X_Item item = prefab.GetComponent<X_Item>();
+        if (item == null)
+        {
+            return;
+        }
+        item.slug = prefab.name.ToLowerInvariant();
+        item.assetName = prefab.name;
+        item.name = prefab.name;
+        if (item is X_Asset)
+        {
+            prefab.AddComponent<BoxCollider>();
+            prefab.AddComponent<Rigidbody>();
+            X_Asset_Animation model = Placeholders.PrefabChild(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation), typeof(X_Asset_Anatomy)).GetComponent<X_Asset_Animation>();
+            // A plain model: no dead, activated or first-person model, no muzzle flash.
+            foreach (string part in new[] { "modelDead", "modelActivated", "modelFirstperson", "muzzleFlash" })
+            {
+                None(model, part);
+            }
+            Placeholders.PrefabChild(prefab, "Powers", typeof(X_Asset_Powers));
+        }
     }
 
     static GameObject Root(string name, params Type[] components)
@@ -49,6 +89,20 @@ public static class MainScene
         return child;
     }
 
+    // A handle image on a corner of its parent.
+    static Image Corner(Component parent, string name, Vector2 corner)
+    {
+        RectTransform handle = (RectTransform)UI(parent.gameObject, name, typeof(Image)).transform;
+        handle.anchorMin = handle.anchorMax = corner;
+        handle.anchoredPosition = Vector2.zero;
+        return handle.GetComponent<Image>();
+    }
+
+    static T CameraChild<T>(Component parent) where T : Component
+    {
+        return Child(parent.gameObject, typeof(T).Name, typeof(Camera), typeof(T)).GetComponent<T>();
+    }
+
     // A list's template: an inactive child the list clones.
     static Component Template(GameObject parent, string name, Type component)
     {
@@ -61,40 +115,6 @@ public static class MainScene
     static GameObject Prefab(string name)
     {
         return Placeholders.Prefab(name);
-    }
-
-    // A placed item's prefab asset as its file holds it: its asset name and its bundle's slug (the name in lower
-    // case); a placed asset's also its body, its collider, its anatomy, its powers and its model (with no other
-    // models, no muzzle flash), and whether it moves.
-    static void ItemPrefab(string name, bool moveable = true)
-    {
-        GameObject prefab = Prefab(name);
-        X_Item item = prefab.GetComponent<X_Item>();
-        item.assetName = name;
-        item.slug = name.ToLowerInvariant();
-        if (item is X_Asset asset && prefab.GetComponent<Rigidbody>() == null)
-        {
-            asset.moveable = moveable;
-            prefab.AddComponent<Rigidbody>();
-            prefab.AddComponent<BoxCollider>();
-            Placeholders.Fill(PrefabChild(prefab, "Anatomy", typeof(X_Asset_Anatomy)).GetComponent<X_Asset_Anatomy>(), true);
-            PrefabChild(prefab, "Powers", typeof(X_Asset_Powers));
-            X_Asset_Animation model = PrefabChild(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation)).GetComponent<X_Asset_Animation>();
-            foreach (string field in new[] { "modelDead", "modelActivated", "modelFirstperson", "muzzleFlash" })
-            {
-                None(model, field);
-            }
-            Placeholders.Fill(model, true);
-            model.originalShaders = new System.Collections.Generic.List<Shader>();
-        }
-    }
-
-    static GameObject PrefabChild(GameObject prefab, string name, params Type[] components)
-    {
-        GameObject child = new GameObject(name, components);
-        PlayerLoop.MakeAsset(child);
-        child.transform.SetParent(prefab.transform, false);
-        return child;
     }
 
     // A serialized field that the scene file sets to None (the script sets it when it runs).
@@ -164,18 +184,33 @@ public static class MainScene
         ground.transform.localPosition = new Vector3(0f, -0.5f, 0f);
         ground.transform.localScale = new Vector3(100f, 1f, 100f);
         ground.GetComponentInParent<Scene>().ground = ground;
-        GameObject camera = Root("Main Camera", typeof(Camera), typeof(Cameras));
-        camera.tag = "MainCamera";
-        // The cameras that Cameras switches between, each with its Camera; the editor camera's rig holds the
-        // main camera.
-        Cameras cameras = camera.GetComponent<Cameras>();
-        cameras.editorCamera = Child(camera, "EditorCamera", typeof(EditorCamera)).GetComponent<EditorCamera>();
-        cameras.editorCamera.mainCamera = Child(cameras.editorCamera.gameObject, "MainCamera", typeof(Camera), typeof(MainCamera)).GetComponent<MainCamera>();
-        cameras.playerCameraBirdview = Child(camera, "PlayerCameraBirdview", typeof(Camera), typeof(PlayerCameraBirdview)).GetComponent<PlayerCameraBirdview>();
-        cameras.playerCameraFirstperson = Child(camera, "PlayerCameraFirstperson", typeof(Camera), typeof(PlayerCameraFirstperson)).GetComponent<PlayerCameraFirstperson>();
-        cameras.playerCameraCar = Child(camera, "PlayerCameraCar", typeof(Camera), typeof(RCC_Camera)).GetComponent<RCC_Camera>();
-        GameObject controls = Root("Controls", typeof(Controls));
-        Child(Child(controls, "Grid", typeof(Grid)), "GridVisualization", typeof(MeshRenderer));
+        // The editor camera's rig: the rig turns about the vertical, its container tilts the camera down
+        // onto the scene, the camera sits back on the container's axis (the scenes set how far).
+        EditorCamera editorCamera = Child(Root("Cameras", typeof(Cameras)), "EditorCamera", typeof(EditorCamera)).GetComponent<EditorCamera>();
+        editorCamera.cameraLocalContainer = Child(editorCamera.gameObject, "CameraLocalContainer").transform;
+        editorCamera.cameraLocalContainer.localRotation = Quaternion.Euler(45f, 0f, 0f);
+        editorCamera.mainCamera = Child(editorCamera.cameraLocalContainer.gameObject, "Main Camera", typeof(Camera), typeof(MainCamera)).GetComponent<MainCamera>();
+        editorCamera.mainCamera.tag = "MainCamera";
+        editorCamera.mainCamera.transform.localPosition = new Vector3(0f, 0f, -12f);
+        Cameras cameras = editorCamera.GetComponentInParent<Cameras>();
+        cameras.editorCamera = editorCamera;
+        // The players' cameras, each with its camera.
+        cameras.playerCameraBirdview = CameraChild<PlayerCameraBirdview>(cameras);
+        cameras.playerCameraFirstperson = CameraChild<PlayerCameraFirstperson>(cameras);
+        cameras.playerCameraThirdperson = CameraChild<PlayerCameraThirdperson>(cameras);
+        cameras.playerCameraChopper = CameraChild<PlayerCameraChopper>(cameras);
+        cameras.playerCameraTank = CameraChild<RTC_MainCamera>(cameras);
+        cameras.playerCameraCar = CameraChild<RCC_Camera>(cameras);
+        GameObject controls = Root("Controls", typeof(Controls), typeof(TalnovoTouchController), typeof(CameraTouchController));
+        CameraTouchController cameraTouch = controls.GetComponent<CameraTouchController>();
+        cameraTouch.cameraWorldContainer = editorCamera.transform;
+        cameraTouch.mainEditorCamera = editorCamera.cameraLocalContainer;
+        cameraTouch.mainCamera = editorCamera.mainCamera.transform;
+        Grid grid = Child(controls, "Grid", typeof(Grid)).GetComponent<Grid>();
+        Child(grid.gameObject, "GridVisualization", typeof(MeshRenderer));
+        // A grid of one unit, on from the start.
+        grid.gridsize = 1f;
+        grid.gridOn = true;
         None(Child(controls, "GameplayControls", typeof(GameplayControls)).GetComponent<GameplayControls>(), "activeControlsInterface");
         X_Assets assets = Root("X_Assets", typeof(X_Assets)).GetComponent<X_Assets>();
         HeightLine heightLine = Prefab("HeightLine").GetComponent<HeightLine>();
@@ -183,12 +218,14 @@ public static class MainScene
         heightLine.helperDot.gameObject.AddComponent<MeshRenderer>();
         Set(assets, "heightLinePrefab", heightLine.gameObject);
         assets.teamCirclePrefab = Prefab("FractionCircle");
-        // The prefab assets of the items that the save of the load-from-JSON button names: the style and two
-        // buildings, which stay where they are put.
-        ItemPrefab("X_Style_Town");
-        ItemPrefab("X_Castle_Base_Large", false);
-        ItemPrefab("X_BuildingOfficeRoundRoof", false);
+        // The two buildings of the load-from-JSON button's town stay where they are put.
+        foreach (string building in new[] { "X_Castle_Base_Large", "X_BuildingOfficeRoundRoof" })
+        {
+            Prefab(building).GetComponent<X_Asset>().moveable = false;
+        }
         Root("EventSystem", typeof(EventSystem));
+        // The scene's network view that tells the other players of each asset added.
+        Root("PhotonInstantiate", typeof(PhotonView), typeof(PhotonInstantiate));
         BuildCanvas();
         BuildPauseMenu();
         GameObject interactionNotifications = Root("Canvas_InteractionNotifications", typeof(RectTransform), typeof(Canvas), typeof(DesktopKeyNotifications));
@@ -209,6 +246,15 @@ public static class MainScene
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
         editorButtons.GetComponent<EditorButtons>().collectionButton = Button(editorButtons, "CollectionButton").gameObject;
+        // The touch gizmos round the selected asset: the scale, lift and rotation handles take the
+        // pointer, the frame round the asset does not.
+        TouchGizmos gizmos = UI(editorButtons, "TouchGizmos", typeof(TouchGizmos)).GetComponent<TouchGizmos>();
+        editorButtons.GetComponent<EditorButtons>().touchGizmos = gizmos;
+        gizmos.frame = UI(gizmos.gameObject, "Frame", typeof(Image)).GetComponent<Image>();
+        gizmos.frame.raycastTarget = false;
+        gizmos.scaler = Corner(gizmos.frame, "Scaler", new Vector2(1f, 1f));
+        gizmos.lifter = Corner(gizmos.frame, "Lifter", new Vector2(0f, 1f));
+        gizmos.rotationGizmo = Corner(gizmos.frame, "RotationGizmo", new Vector2(1f, 0f));
         BuildCreatorUI(canvas);
         foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })
         {
@@ -217,8 +263,12 @@ public static class MainScene
         BuildCharacterSelect(canvas.transform.Find("CharacterSelectMenu").GetComponent<CharacterSelectMenu>());
         // The editor test play's screenshot button, with its key hint.
         GameObject screenshot = UI(canvas.transform.Find("GuiEditorPlay").gameObject, "Button_Screenshot", typeof(Image), typeof(Button), typeof(TakeScreenshotButton));
-        None(screenshot.GetComponent<TakeScreenshotButton>(), "buttonLoadingCircle");
         Set(canvas.GetComponentInChildren<GuiEditorPlay>(true), "ScreenshotButtonTextPC", UI(screenshot, "Text", typeof(Text)).GetComponent<Text>());
+        // The team menu's colours, one for each team in the order of Fraction (none, neutral, good, evil).
+        Talnovo.UI.ContextMenu contextMenu = canvas.GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        MenuTeam menuTeam = UI(contextMenu.gameObject, "menuTeam", typeof(MenuTeam)).GetComponent<MenuTeam>();
+        Set(contextMenu, "menuTeam", menuTeam);
+        Set(menuTeam, "teamColors", new[] { Color.white, Color.gray, Color.green, Color.red }.Select(c => new FractionColor { color = c, material = new Material() }).ToArray());
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
         GameObject notifications = UI(canvas, "DialogueNotifications", typeof(DialogueNotifications));
         Set(notifications.GetComponent<DialogueNotifications>(), "dialogueNotificationTemplate", Template(notifications, "DialogueNotification", typeof(DialogueNotification)));
@@ -240,8 +290,15 @@ public static class MainScene
 
         GameObject buildView = Hidden(creator, "BuildView", typeof(BuildView));
         GameObject drafts = UI(buildView, "Drafts", typeof(Drafts), typeof(DraftsLoader));
-        GameObject createNew = UI(drafts, "CreateNew", typeof(Image), typeof(TemplateDetails));
-        createNew.GetComponent<TemplateDetails>().highlight = Hidden(createNew, "Highlight", typeof(Image), typeof(TutorialHighlight));
+        // The templates: the "Create New" card, which the list puts at the top of the drafts; opening it
+        // opens its template, a new scene of the first style with a block and a character to place.
+        GameObject templates = UI(buildView, "TemplatesList", typeof(TemplatesList));
+        TemplateDetails createNew = UI(templates, "CreateNew", typeof(Image), typeof(Button), typeof(TemplateDetails)).GetComponent<TemplateDetails>();
+        createNew.highlight = Hidden(createNew.gameObject, "Highlight", typeof(Image), typeof(TutorialHighlight));
+        createNew.templateData = new Talnovo.Data.TemplateData { title = "Create New", json_template_data = CreateNewTemplate() };
+        createNew.GetComponent<Button>().onClick.AddPersistentListener(Hidden(creator, "TemplateDetailsOverlay", typeof(TemplateDetailsOverlay)).GetComponent<TemplateDetailsOverlay>(), "Open", createNew);
+        Set(templates.GetComponent<TemplatesList>(), "createNewTemplate", createNew);
+        Set(templates.GetComponent<TemplatesList>(), "draftsList", drafts.transform);
         GameDetails draft = (GameDetails)Template(drafts, "Draft", typeof(GameDetails));
         Set(drafts.GetComponent<Drafts>(), "gameTemplate", draft);
         // A draft's card: its edit button opens it; its delete button asks first, then the list is loaded again.
@@ -254,7 +311,6 @@ public static class MainScene
         LoadSavegameFromJSONButton loadFromJson = UI(fromJson, "Button_Load", typeof(Image), typeof(Button), typeof(LoadSavegameFromJSONButton)).GetComponent<LoadSavegameFromJSONButton>();
         loadFromJson.loadPanel = fromJson.GetComponent<LoadSavegameFromJSON>();
         loadFromJson.jsonString = SavegameJson();
-        None(loadFromJson, "buttonLoadingCircle");
         Set(creatorUI, "views", new View[] { playView.GetComponent<View>(), buildView.GetComponent<View>() });
 
         GameObject collection = Hidden(creator, "Collection", typeof(Collection));
@@ -268,7 +324,7 @@ public static class MainScene
         collection.GetComponent<Collection>().itemTemplate = (CollectionItem)Template(items, "Item", typeof(CollectionItem));
         creatorUI.collection = collection.GetComponent<Collection>();
 
-        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(TemplateDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
+        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
         {
             Hidden(creator, overlay.Name, overlay);
         }
@@ -324,6 +380,17 @@ public static class MainScene
         Button start = Button(menu.gameObject, "Button_Start");
         start.onClick.AddPersistentListener(menu, "PressedStart");
         Set(menu, "startButton", start);
+    }
+
+    // The "Create New" template's scene: no id yet (a new draft), the style, nothing placed, the block and
+    // the character in the inventory.
+    static string CreateNewTemplate()
+    {
+        SaveGame scene = new SaveGame(null) { currentStyleAsset = "x_style_journey1" };
+        scene.assetsInScene.Add(new SaveGameSceneAsset { slug = "x_style_journey1", assetName = "X_Style_Journey1", name = "X_Style_Journey1", scale = Vector3.one });
+        scene.inventoryAssets.Add(new SaveGameInventoryItem("x_cubelightblue", "X_CubeLightBlue", "X_CubeLightBlue"));
+        scene.inventoryAssets.Add(new SaveGameInventoryItem("x_characteraristocrat", "X_CharacterAristocrat", "X_CharacterAristocrat"));
+        return JsonUtility.ToJson(scene);
     }
 
     // The tutorial, on its own canvas: the overlay's cutouts, hidden until a step points at something; its

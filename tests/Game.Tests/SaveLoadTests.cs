@@ -52,7 +52,6 @@ public class SaveLoadTests : IDisposable
     {
         string saves = Saves(TownInTheEditor());
         Run("call _Game Game.OnApplicationPause True", "frames 5");
-        PhotonNetwork.offlineMode = false;
         string data = Start.Load();
         foreach (string file in Directory.GetFiles(saves))
         {

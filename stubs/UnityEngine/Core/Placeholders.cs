@@ -4,10 +4,11 @@
 // else a component of that type on the same object, else, for a script's type, the scene's only object
 // of that type, else a new child object named after the field carrying that component (a UI object
 // under a UI object; a blank asset for a non-component type); a null string,
-// array, list or serializable object gets its empty value, as the engine's serializer leaves none null.
-// Only the scripts' fields are filled, not the engine's own components'. A prefab asked for by name is a
-// blank placeholder: a GameObject carrying the project's component class of that name, if there is one,
-// or what the start registers under that name.
+// array, list or serializable object gets its empty value, as the engine's serializer leaves none null; a
+// field hidden from the inspector gets its empty value too, but never an object. Only the scripts' fields
+// are filled, not the engine's own components'. A prefab asked for by name is a blank placeholder: a
+// GameObject carrying the project's component class of that name, if there is one, with the parts the
+// start adds to it (prefabParts), or what the start registers under that name (RegisterPrefab).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +25,15 @@ namespace UnityEngine
         static Type[] componentTypes;
         static readonly HashSet<(Component, string)> none = new HashSet<(Component, string)>();
         static readonly HashSet<Type> noneTypes = new HashSet<Type>();
+
+        // What the project's prefab assets hold besides their class (the parts and values their prefab
+        // files give them), as the start registers it: called on each new placeholder prefab, before its
+        // fields are filled; it adds the prefab's children with PrefabChild.
+        internal static Action<GameObject> prefabParts;
+
+        // What a scene or prefab file gives a part that a field names besides its class, as the start
+        // registers it: called on each component made to fill a field.
+        internal static Action<Component> placeholderPart;
 
         internal static Type ComponentType(string name)
         {
@@ -75,6 +85,7 @@ namespace UnityEngine
                 {
                     prefab.AddComponent(type);
                 }
+                prefabParts?.Invoke(prefab);
                 foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
                 {
                     Fill(c, true);
@@ -141,7 +152,8 @@ namespace UnityEngine
             }
             foreach (FieldInfo field in JsonUtility.SerializableFields(component.GetType()))
             {
-                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) || none.Contains((component, field.Name))
+                // A field hidden from the inspector is still serialized: it gets its empty value, but no object.
+                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) && typeof(Object).IsAssignableFrom(field.FieldType) || none.Contains((component, field.Name))
                     || noneTypes.Any(t => t.IsAssignableFrom(field.FieldType)))
                 {
                     continue;
@@ -221,6 +233,7 @@ namespace UnityEngine
                     return child.transform;
                 }
                 Component added = child.AddComponent(componentType);
+                placeholderPart?.Invoke(added);
                 foreach (Component c in child.GetComponents<Component>())
                 {
                     Fill(c, asset, depth + 1);
