@@ -1,5 +1,6 @@
 // The start's commands: what the engine player and its user would do to the running scene.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -54,6 +55,12 @@ public sealed class Commands
                     break;
                 case "type":
                     EventSystem.Type(Find(words[1]), string.Join(" ", words.Skip(2)));
+                    Frames(1);
+                    break;
+                // The system opening the app by a link: the deep link plugin's native side sends it to the
+                // object named UnityDeeplinks (UnitySendMessage to its onDeeplink).
+                case "deeplink":
+                    PlayerLoop.SendMessage(Find("UnityDeeplinks"), "onDeeplink", words[1]);
                     Frames(1);
                     break;
                 case "screen":
@@ -189,16 +196,22 @@ public sealed class Commands
         return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z);
     }
 
-    // An object by hierarchy path from a root (Canvas/Gui/...), else the first object of that name.
+    // An object by hierarchy path from a root (Canvas/Gui/...), an active one where several share the path
+    // (a list's items), else the first object of that name.
     public static GameObject Find(string path)
     {
-        string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+        string[] parts = path.Trim('/').Split('/');
         foreach (GameObject root in PlayerLoop.Roots().Where(g => g.name == parts[0]))
         {
-            Transform found = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
-            if (found != null)
+            IEnumerable<Transform> found = new[] { root.transform };
+            foreach (string part in parts.Skip(1))
             {
-                return found.gameObject;
+                found = found.SelectMany(t => t.Cast<Transform>()).Where(t => t.name == part).ToArray();
+            }
+            Transform first = found.OrderBy(t => t.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault();
+            if (first != null)
+            {
+                return first.gameObject;
             }
         }
         string name = path.Split('/').Last();

@@ -21,6 +21,29 @@ public static class MainScene
     public static void Register()
     {
         SceneManager.Register(Name, Build);
+        Placeholders.prefabParts = ItemPrefab;
+    }
+
+    // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
+    // case), asset name and title; an asset's prefab also its collider and body, and the parts X_Asset
+    // reads without a check: the model with its renderer, animation and anatomy, and the powers.
+    static void ItemPrefab(GameObject prefab)
+    {
+        X_Item item = prefab.GetComponent<X_Item>();
+        if (item == null)
+        {
+            return;
+        }
+        item.slug = prefab.name.ToLowerInvariant();
+        item.assetName = prefab.name;
+        item.name = prefab.name;
+        if (item is X_Asset)
+        {
+            prefab.AddComponent<BoxCollider>();
+            prefab.AddComponent<Rigidbody>();
+            Child(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation), typeof(X_Asset_Anatomy));
+            Child(prefab, "Powers", typeof(X_Asset_Powers));
+        }
     }
 
     static GameObject Root(string name, params Type[] components)
@@ -128,6 +151,7 @@ public static class MainScene
         BuildTutorial();
         Root("SoundManager", typeof(SoundManager));
         Root("Shop", typeof(TalnovoShop), typeof(TalnovoCatalog));
+        Root("UnityDeeplinks", typeof(UnityDeeplinks));
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -139,7 +163,9 @@ public static class MainScene
         gui.guiEditor = UI(canvas, "GUIEditor", typeof(GUIEditor)).GetComponent<GUIEditor>();
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
-        editorButtons.GetComponent<EditorButtons>().collectionButton = Button(editorButtons, "CollectionButton").gameObject;
+        Button collectionButton = Button(editorButtons, "CollectionButton");
+        collectionButton.onClick.AddPersistentListener(gui, "OpenCollection");
+        editorButtons.GetComponent<EditorButtons>().collectionButton = collectionButton.gameObject;
         BuildCreatorUI(canvas);
         foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })
         {
@@ -159,7 +185,8 @@ public static class MainScene
 
         GameObject playView = UI(creator, "PlayView", typeof(View));
         GameObject channels = UI(playView, "ChannelsList", typeof(ChannelsList), typeof(Talnovo.Web.RemoteJsonLoader));
-        Set(channels.GetComponent<ChannelsList>(), "channelTemplate", Template(channels, "Channel", typeof(ChannelDetails)));
+        ChannelDetails channelTemplate = (ChannelDetails)Template(channels, "Channel", typeof(ChannelDetails));
+        Set(channels.GetComponent<ChannelsList>(), "channelTemplate", channelTemplate);
         Set(channels.GetComponent<ChannelsList>(), "loadingIndicator", Hidden(channels, "LoadingIndicator", typeof(Image), typeof(CreatorLoadingIndicator)).GetComponent<CreatorLoadingIndicator>());
         Set(channels.GetComponent<ChannelsList>(), "loadMoreButton", Button(channels, "Button_LoadMore"));
 
@@ -175,26 +202,109 @@ public static class MainScene
         GameObject categories = Hidden(filters, "CategoryItems", typeof(GameElementCategories));
         Button(filters, "Button_Filters").onClick.AddPersistentListener(categories, "SetActive", true);
         Set(collection.GetComponent<Collection>(), "categoryItems", categories.transform);
-        Set(collection.GetComponent<Collection>(), "categoryItemTemplate", Template(categories, "Category", typeof(CategoryItem)));
         GameObject items = UI(collection, "Items");
         collection.GetComponent<Collection>().itemContainer = (RectTransform)items.transform;
-        collection.GetComponent<Collection>().itemTemplate = (CollectionItem)Template(items, "Item", typeof(CollectionItem));
         creatorUI.collection = collection.GetComponent<Collection>();
+        BuildCollection(creatorUI.collection, categories, items);
 
         foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(TemplateDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
         {
             Hidden(creator, overlay.Name, overlay);
         }
+        BuildCommunity(creator, channelTemplate);
         Set(creatorUI, "fullscreenLoading", Hidden(creator, "FullscreenLoading", typeof(Image)));
         creatorUI.shareController = Hidden(creator, "ShareController", typeof(ShareController)).GetComponent<ShareController>();
         Set(creatorUI, "shareGameOverlay", creatorUI.shareController);
 
+        GameObject loginScreen = BuildLoginScreen(creator);
+        Set(creatorUI.shareController, "loginScreen", loginScreen);
+
         GameObject menu = UI(creator, "Menu");
+        Button(menu, "Button_Account").onClick.AddPersistentListener(loginScreen, "SetActive", true);
         Button(menu, "Button_Play").onClick.AddPersistentListener(creatorUI, "SwitchView", 0);
         Button build = Button(menu, "Button_Build_New_Game");
         build.onClick.AddPersistentListener(creatorUI, "SwitchView", 1);
         build.onClick.AddPersistentListener(drafts.GetComponent<Drafts>(), "LoadDraftsIntoList");
         Event(creatorUI, "onStart").AddPersistentListener(creatorUI, "SwitchView", 0);
+    }
+
+    // The collection's parts: its category and item templates (shown; the collection hides them once its
+    // first answer is in), whose buttons set the category filter and toggle an element on the list to load;
+    // the search field, the buttons to show all categories, load more and load the chosen elements.
+    static void BuildCollection(Collection collection, GameObject categories, GameObject items)
+    {
+        CategoryItem category = UI(categories, "Category", typeof(Button), typeof(CategoryItem)).GetComponent<CategoryItem>();
+        category.GetComponent<Button>().onClick.AddPersistentListener(category, "SetCategoryFilter");
+        Set(collection, "categoryItemTemplate", category);
+        CollectionItem item = UI(items, "Item", typeof(Button), typeof(CollectionItem)).GetComponent<CollectionItem>();
+        item.button = item.GetComponent<Button>();
+        item.button.onClick.AddPersistentListener(item, "Toggle");
+        Event(item, "onCallback").AddPersistentListener(item, "AddToElementsToLoad");
+        Event(item, "offCallback").AddPersistentListener(item, "RemoveFromElementsToLoad");
+        collection.itemTemplate = item;
+        Set(collection, "count", 6);
+        GameObject search = UI(collection.gameObject, "Search", typeof(Image), typeof(InputField), typeof(GameElementSearch));
+        search.GetComponent<InputField>().onEndEdit.AddPersistentListener(search.GetComponent<GameElementSearch>(), "Search");
+        Button(categories, "Button_All").onClick.AddPersistentListener(collection, "UnsetCategoryFilter");
+        Button(collection.gameObject, "Button_LoadMore").onClick.AddPersistentListener(collection, "LoadMore");
+        Button load = Button(collection.gameObject, "Button_Load");
+        load.onClick.AddPersistentListener(collection, "LoadGameElements");
+        load.onClick.AddPersistentListener(collection.transform.root.GetComponent<Gui>(), "CloseCollection");
+    }
+
+    // The community's cards and overlays: a channel card opens the channel's overlay with its featured games;
+    // a game card opens the game's details (like, comment, play, recommended games).
+    static void BuildCommunity(GameObject creator, ChannelDetails channelTemplate)
+    {
+        GameDetailsOverlay details = creator.GetComponentInChildren<GameDetailsOverlay>(true);
+        ChannelDetailsOverlay channel = creator.GetComponentInChildren<ChannelDetailsOverlay>(true);
+        Button openChannel = channelTemplate.gameObject.AddComponent<Button>();
+        openChannel.onClick.AddPersistentListener(channel.gameObject, "SetActive", true);
+        openChannel.onClick.AddPersistentListener(channel, "Open", channelTemplate);
+        Button(channel.gameObject, "Button_Close").onClick.AddPersistentListener(channel.gameObject, "SetActive", false);
+        Set(channel, "gamesList", GamesList(channel.gameObject, "FeaturedGames", details));
+
+        details.gameObject.AddComponent<Talnovo.Web.RemoteJsonLoader>();
+        Button(details.gameObject, "Button_Close").onClick.AddPersistentListener(details, "Close");
+        foreach (string call in new[] { "Play", "Like", "SubmitComment" })
+        {
+            Button button = Button(details.gameObject, "Button_" + call);
+            button.onClick.AddPersistentListener(details, call);
+            Set(details, call == "Play" ? "playButton" : call == "Like" ? "likeButton" : "submitCommentButton", button);
+        }
+        Set(details, "commentTemplate", Template(UI(details.gameObject, "Comments"), "Comment", typeof(Comment)));
+        Set(details, "recommendedGamesList", GamesList(details.gameObject, "RecommendedGames", details));
+    }
+
+    // A list of game cards, each of which opens the game's details.
+    static GamesList GamesList(GameObject parent, string name, GameDetailsOverlay details)
+    {
+        GameObject list = UI(parent, name, typeof(GamesList), typeof(Talnovo.Web.RemoteJsonLoader));
+        GameDetails card = (GameDetails)Template(list, "Game", typeof(GameDetails));
+        Button open = card.gameObject.AddComponent<Button>();
+        open.onClick.AddPersistentListener(details.gameObject, "SetActive", true);
+        open.onClick.AddPersistentListener(details, "Open", card);
+        Set(list.GetComponent<GamesList>(), "gameTemplate", card);
+        return list.GetComponent<GamesList>();
+    }
+
+    // The login screen (hidden until the account button or a share without a user token opens it): the login
+    // and register forms post their input fields, named as the server's fields, and close it when signed in.
+    static GameObject BuildLoginScreen(GameObject creator)
+    {
+        GameObject screen = Hidden(creator, "LoginScreen", typeof(Image));
+        Button(screen, "Button_Close").onClick.AddPersistentListener(screen, "SetActive", false);
+        foreach (string form in new[] { "Login", "Register" })
+        {
+            CreatorAccountController controller = UI(screen, form, typeof(CreatorAccountController)).GetComponent<CreatorAccountController>();
+            controller.apiEndpoint = form == "Login" ? Talnovo.Web.URLs.LoginUrl : Talnovo.Web.URLs.RegisterUrl;
+            controller.formFields = Array.ConvertAll(form == "Login" ? new[] { "username", "password" } : new[] { "username", "email", "password" },
+                field => UI(controller.gameObject, field, typeof(Image), typeof(InputField)).GetComponent<InputField>());
+            controller.formMessage = Hidden(controller.gameObject, "Message", typeof(FormMessage)).GetComponent<FormMessage>();
+            Button(controller.gameObject, "Button_Submit").onClick.AddPersistentListener(controller, "Submit");
+            Event(controller, "submitSuccessCallback").AddPersistentListener(screen, "SetActive", false);
+        }
+        return screen;
     }
 
     // The tutorial, on its own canvas: the overlay's cutouts, hidden until a step points at something; its

@@ -1,6 +1,7 @@
 // Stand-in for the game's web server (the creator-api, account and bundle addresses the scripts call):
 // a plain HTTP server on 127.0.0.1 that keeps what it is sent in memory and answers in the JSON the
-// scripts read. An address it does not serve answers 404 with the server's error form.
+// scripts read (the addresses are in Routes.cs). An address it does not serve answers 404 with the
+// server's error form.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +14,7 @@ using Newtonsoft.Json;
 
 namespace GameServerStandIn
 {
-    public sealed class GameServer : IDisposable
+    public sealed partial class GameServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
         readonly Dictionary<string, Func<Request, object>> routes = new Dictionary<string, Func<Request, object>>();
@@ -38,6 +39,7 @@ namespace GameServerStandIn
                 probe.Stop();
             }
             GameServer server = new GameServer(port);
+            server.Routes();
             server.listener.Start();
             new Thread(server.Serve) { IsBackground = true, Name = "GameServer" }.Start();
             return server;
@@ -73,7 +75,8 @@ namespace GameServerStandIn
             Func<Request, object> route;
             lock (gate)
             {
-                route = routes.Where(r => request.Path.EndsWith(r.Key, StringComparison.Ordinal))
+                // By the address's end, or for a host of its own (bundles.*) by the host's first name.
+                route = routes.Where(r => request.Path.EndsWith(r.Key, StringComparison.Ordinal) || request.Host.StartsWith(r.Key.TrimStart('/') + ".", StringComparison.Ordinal))
                     .OrderByDescending(r => r.Key.Length)
                     .Select(r => r.Value)
                     .FirstOrDefault();
@@ -119,13 +122,15 @@ namespace GameServerStandIn
         public object Body;
     }
 
-    // A request's path, the original host it was meant for, and its form or query fields.
+    // A request's path, the original host it was meant for, and its form or query fields (a file field
+    // also as bytes).
     internal sealed class Request
     {
         public string Path;
         public string Host;
         public string Method;
         public Dictionary<string, string> Fields = new Dictionary<string, string>();
+        public Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 
         public string this[string field]
         {
@@ -146,11 +151,14 @@ namespace GameServerStandIn
             }
             if (http.HasEntityBody)
             {
-                string body = new StreamReader(http.InputStream, Encoding.UTF8).ReadToEnd();
+                MemoryStream bytes = new MemoryStream();
+                http.InputStream.CopyTo(bytes);
+                string body = Encoding.UTF8.GetString(bytes.ToArray());
                 string type = http.ContentType ?? "";
                 if (type.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase))
                 {
-                    ReadMultipart(body, type, request.Fields);
+                    // Read byte for byte (Latin-1), so that files keep their bytes.
+                    ReadMultipart(Encoding.Latin1.GetString(bytes.ToArray()), type, request);
                 }
                 else
                 {
@@ -164,7 +172,7 @@ namespace GameServerStandIn
             return request;
         }
 
-        static void ReadMultipart(string body, string contentType, Dictionary<string, string> fields)
+        static void ReadMultipart(string body, string contentType, Request request)
         {
             string boundary = "--" + contentType.Split(new[] { "boundary=" }, StringSplitOptions.None)[1].Trim('"');
             foreach (string part in body.Split(new[] { boundary }, StringSplitOptions.None))
@@ -182,7 +190,12 @@ namespace GameServerStandIn
                 }
                 string name = head.Substring(nameAt + 6, head.IndexOf('"', nameAt + 6) - nameAt - 6);
                 string value = part.Substring(split + 4);
-                fields[name] = value.EndsWith("\r\n", StringComparison.Ordinal) ? value.Substring(0, value.Length - 2) : value;
+                byte[] data = Encoding.Latin1.GetBytes(value.EndsWith("\r\n", StringComparison.Ordinal) ? value.Substring(0, value.Length - 2) : value);
+                request.Fields[name] = Encoding.UTF8.GetString(data);
+                if (head.Contains("filename=\""))
+                {
+                    request.Files[name] = data;
+                }
             }
         }
     }
