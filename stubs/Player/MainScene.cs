@@ -160,6 +160,7 @@ public static class MainScene
         GameObject canvas = Root("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(Gui));
         Gui gui = canvas.GetComponent<Gui>();
         gui.guiPlay = UI(canvas, "GUIPlay", typeof(GUIPlay)).GetComponent<GUIPlay>();
+        UI(gui.guiPlay.gameObject, "QuickLikeButton", typeof(Image), typeof(Button), typeof(QuickLikeButton));
         gui.guiEditor = UI(canvas, "GUIEditor", typeof(GUIEditor)).GetComponent<GUIEditor>();
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
@@ -188,7 +189,9 @@ public static class MainScene
         ChannelDetails channelTemplate = (ChannelDetails)Template(channels, "Channel", typeof(ChannelDetails));
         Set(channels.GetComponent<ChannelsList>(), "channelTemplate", channelTemplate);
         Set(channels.GetComponent<ChannelsList>(), "loadingIndicator", Hidden(channels, "LoadingIndicator", typeof(Image), typeof(CreatorLoadingIndicator)).GetComponent<CreatorLoadingIndicator>());
-        Set(channels.GetComponent<ChannelsList>(), "loadMoreButton", Button(channels, "Button_LoadMore"));
+        Button loadMoreChannels = Button(channels, "Button_LoadMore");
+        loadMoreChannels.onClick.AddPersistentListener(channels.GetComponent<ChannelsList>(), "LoadMore");
+        Set(channels.GetComponent<ChannelsList>(), "loadMoreButton", loadMoreChannels);
 
         GameObject buildView = Hidden(creator, "BuildView", typeof(BuildView));
         GameObject drafts = UI(buildView, "Drafts", typeof(Drafts), typeof(DraftsLoader));
@@ -218,6 +221,7 @@ public static class MainScene
 
         GameObject loginScreen = BuildLoginScreen(creator);
         Set(creatorUI.shareController, "loginScreen", loginScreen);
+        Button(creatorUI.shareController.gameObject, "Button_Share").onClick.AddPersistentListener(creatorUI.shareController, "ShareGame");
 
         GameObject menu = UI(creator, "Menu");
         Button(menu, "Button_Account").onClick.AddPersistentListener(loginScreen, "SetActive", true);
@@ -272,7 +276,11 @@ public static class MainScene
             button.onClick.AddPersistentListener(details, call);
             Set(details, call == "Play" ? "playButton" : call == "Like" ? "likeButton" : "submitCommentButton", button);
         }
-        Set(details, "commentTemplate", Template(UI(details.gameObject, "Comments"), "Comment", typeof(Comment)));
+        // The author's details and each comment's, each its own.
+        Set(details, "userDetails", UI(details.gameObject, "userDetails", typeof(UserDetails)).GetComponent<UserDetails>());
+        Comment comment = (Comment)Template(UI(details.gameObject, "Comments"), "Comment", typeof(Comment));
+        Set(comment, "userDetails", UI(comment.gameObject, "userDetails", typeof(UserDetails)).GetComponent<UserDetails>());
+        Set(details, "commentTemplate", comment);
         Set(details, "recommendedGamesList", GamesList(details.gameObject, "RecommendedGames", details));
     }
 
@@ -285,6 +293,9 @@ public static class MainScene
         open.onClick.AddPersistentListener(details.gameObject, "SetActive", true);
         open.onClick.AddPersistentListener(details, "Open", card);
         Set(list.GetComponent<GamesList>(), "gameTemplate", card);
+        Button loadMore = Button(list, "Button_LoadMore");
+        loadMore.onClick.AddPersistentListener(list.GetComponent<GamesList>(), "LoadMore");
+        Set(list.GetComponent<GamesList>(), "loadMoreButton", loadMore);
         return list.GetComponent<GamesList>();
     }
 

@@ -68,6 +68,7 @@ namespace GameServerStandIn
         Data data;
         HashSet<string> assetClasses;
 
+        // The data the server starts with, and the addresses it serves.
         void Routes()
         {
             // The seed's scenes are written as JSON objects; the server holds them as the strings it sends.

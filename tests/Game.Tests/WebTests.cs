@@ -1,0 +1,203 @@
+using System;
+using System.IO;
+using System.Linq;
+using Talnovo.Creator.UI;
+using Talnovo.Web.Authentication;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.UI;
+using Xunit;
+
+// The web jobs against the server stand-in, from the start. The server lives as long as the test run, so
+// each test uses its own account names and reads counts relative to what it first sees.
+public class WebTests
+{
+    const string Details = "Canvas/CreatorUI/GameDetailsOverlay";
+    const string Login = "Canvas/CreatorUI/LoginScreen/Login";
+    const string Register = "Canvas/CreatorUI/LoginScreen/Register";
+
+    static void Run(params string[] lines)
+    {
+        Commands commands = new Commands(TextWriter.Null);
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    static string Text(string path)
+    {
+        return Commands.Find(path).GetComponent<Text>().text;
+    }
+
+    static string[] Texts(string list, string field)
+    {
+        return Commands.Find(list).GetComponentsInChildren<Text>().Where(t => t.name == field).Select(t => t.text).ToArray();
+    }
+
+    static string NewName()
+    {
+        return "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+    }
+
+    static void RegisterAs(string name, string password)
+    {
+        Run("tap Canvas/CreatorUI/Menu/Button_Account", "type " + Register + "/username " + name, "type " + Register + "/password " + password, "tap " + Register + "/Button_Submit", "frames 5");
+    }
+
+    [Fact]
+    public void RegisteringAndLoggingInKeepTheUserAndTheirToken()
+    {
+        string name = NewName();
+        Start.Load(60);
+
+        RegisterAs(name, "lovelace");
+        string registered = PlayerPrefs.GetString("user_token");
+        Run("tap Canvas/CreatorUI/Menu/Button_Account", "type " + Login + "/username " + name, "type " + Login + "/password lovelace", "tap " + Login + "/Button_Submit", "frames 5");
+
+        Assert.Equal(name, Game.game.talnovoUserWrapper.user.nickname);
+        Assert.True(Authenticator.HasUserToken());
+        Assert.Equal(Game.game.talnovoUserWrapper.userToken, PlayerPrefs.GetString("user_token"));
+        Assert.NotEqual(registered, PlayerPrefs.GetString("user_token"));
+        Assert.False(Commands.Find("Canvas/CreatorUI/LoginScreen").activeSelf);
+    }
+
+    [Fact]
+    public void TheServersErrorsAreShownInTheFormAndChangeNoSignIn()
+    {
+        string name = NewName();
+        Start.Load(60);
+        RegisterAs(name, "lovelace");
+        string token = PlayerPrefs.GetString("user_token");
+
+        Run("tap Canvas/CreatorUI/Menu/Button_Account", "type " + Login + "/username " + name, "tap " + Login + "/Button_Submit", "frames 5");
+        Assert.Equal("Please enter your username and password.", Text(Login + "/Message/message"));
+
+        Run("type " + Login + "/password babbage", "tap " + Login + "/Button_Submit", "frames 5");
+        Assert.Equal("Wrong username or password.", Text(Login + "/Message/message"));
+
+        Run("type " + Register + "/username " + name.ToUpperInvariant(), "type " + Register + "/password other", "tap " + Register + "/Button_Submit", "frames 5");
+        Assert.Equal("The username " + name.ToUpperInvariant() + " is taken.", Text(Register + "/Message/message"));
+
+        Assert.Equal(token, PlayerPrefs.GetString("user_token"));
+        Assert.Equal(token, Game.game.talnovoUserWrapper.userToken);
+        Assert.True(Commands.Find("Canvas/CreatorUI/LoginScreen").activeSelf);
+    }
+
+    [Fact]
+    public void AChannelsFeaturedGameOpensWithItsAuthorAndRecommendations()
+    {
+        Start.Load(60);
+
+        Assert.Equal(new[] { "Adventures", "Arena" }, Texts("Canvas/CreatorUI/PlayView/ChannelsList", "displayName"));
+        Run("tap Canvas/CreatorUI/PlayView/ChannelsList/Channel(Clone)", "frames 10");
+        Assert.Equal(new[] { "Forest Walk", "Castle Run" }, Texts("Canvas/CreatorUI/ChannelDetailsOverlay/FeaturedGames", "title"));
+
+        Run("tap Canvas/CreatorUI/ChannelDetailsOverlay/FeaturedGames/Game(Clone)", "frames 10");
+
+        Assert.Equal("Forest Walk", Text(Details + "/title"));
+        Assert.Equal("Mara", Text(Details + "/userDetails/nickname"));
+        Assert.Equal("2 games created", Text(Details + "/gamesCount"));
+        Assert.Equal("Castle Run", Texts(Details + "/RecommendedGames", "title").Last());
+        Assert.DoesNotContain("Forest Walk", Texts(Details + "/RecommendedGames", "title"));
+        Assert.True(Commands.Find(Details + "/Button_Play").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void PlayingAGameLoadsItsBundlesAndCountsThePlay()
+    {
+        Start.Load(60);
+        Run("deeplink talnovo://open_game_101", "frames 10");
+        int plays = int.Parse(Text(Details + "/plays"));
+
+        Run("tap " + Details + "/Button_Play", "frames 30");
+
+        Assert.Equal(101, Game.game.currentGameId);
+        Assert.Equal("Castle Run", Game.game.currentGameTitle);
+        Assert.Contains(Game.game.assets.talnovoAssetBundles.LoadedItems, item => item.slug == "x_knight");
+        Assert.Contains(Game.game.assets.talnovoAssetBundles.LoadedItems, item => item.slug == "x_rock");
+        Run("deeplink talnovo://open_game_101", "frames 10");
+        Assert.Equal((plays + 1).ToString(), Text(Details + "/plays"));
+    }
+
+    [Fact]
+    public void AGameIsLikedOncePerDeviceAndCommentsCarryTheirAuthor()
+    {
+        string name = NewName();
+        Start.Load(60);
+        RegisterAs(name, "pw");
+        Run("deeplink talnovo://open_game_102", "frames 10");
+        int likes = int.Parse(Text(Details + "/likes"));
+
+        Run("tap " + Details + "/Button_Like", "frames 5", "tap " + Details + "/Button_Close", "deeplink talnovo://open_game_102", "frames 10", "tap " + Details + "/Button_Like", "frames 5");
+        Run("tap " + Details + "/Button_SubmitComment", "type " + Details + "/comment Nice walk", "tap " + Details + "/Button_SubmitComment", "frames 5");
+
+        Assert.Equal((likes + 1).ToString(), Text(Details + "/likes"));
+        Assert.Equal("Error! You can't submit an empty comment.", Text(Details + "/commentErrorNotification/message"));
+        Assert.StartsWith(name + " [just now:]:\nNice walk", Text(Details + "/Comments/Comment(Clone)/content"));
+        Run("deeplink talnovo://open_game_102", "frames 10");
+        Assert.Equal((likes + 1).ToString(), Text(Details + "/likes"));
+        Assert.Contains(Texts(Details + "/Comments", "content"), c => c.StartsWith(name + " [") && c.EndsWith("]:\nNice walk"));
+    }
+
+    [Fact]
+    public void TheCollectionPagesFiltersSearchesAndLoadsAnElementsBundle()
+    {
+        Start.Load(60);
+        Run("call Canvas Gui.OpenCollection", "frames 5");
+        Assert.Equal(6, Texts("Canvas/CreatorUI/Collection/Items", "elementName").Length);
+        Run("tap Canvas/CreatorUI/Collection/Button_LoadMore", "frames 5");
+        Assert.Equal(8, Texts("Canvas/CreatorUI/Collection/Items", "elementName").Length);
+
+        Run("tap Canvas/CreatorUI/Collection/FiltersContainer/Button_Filters", "tap Canvas/CreatorUI/Collection/FiltersContainer/CategoryItems/Category(Clone)", "frames 5");
+        Assert.Equal(new[] { "Knight", "Alien" }, Texts("Canvas/CreatorUI/Collection/Items", "elementName"));
+        Run("type Canvas/CreatorUI/Collection/Search la", "frames 5");
+        Assert.Equal(new[] { "Knight", "Alien" }, Texts("Canvas/CreatorUI/Collection/Items", "elementName"));
+        Run("type Canvas/CreatorUI/Collection/Search lam", "frames 5");
+        Assert.Equal(new[] { "Lamp" }, Texts("Canvas/CreatorUI/Collection/Items", "elementName"));
+
+        Run("tap Canvas/CreatorUI/Collection/Items/Item(Clone)", "tap Canvas/CreatorUI/Collection/Button_Load", "frames 30");
+
+        Assert.False(Commands.Find("Canvas/CreatorUI/Collection").activeSelf);
+        Assert.Contains(Game.game.assets.talnovoAssetBundles.LoadedItems, item => item.slug == "x_lamp");
+        Assert.Contains(Game.game.gui.GetGuiEditor().editorButtons.inventory.assetInventoryItems, item => item.slug == "x_lamp");
+    }
+
+    [Fact]
+    public void PublishingNeedsTheEditorsVictoryOrTwoPlayableAssets()
+    {
+        Start.Load(60);
+
+        Run("key Alpha1", "key Alpha2", "frames 5");
+
+        Assert.False(Commands.Find("Canvas/CreatorUI/ShareController").activeSelf);
+        Assert.Null(Game.game.GetCreatorUI().shareController.snapshot);
+    }
+
+    [Fact]
+    public void ADeepLinkOpensItsGameAndNeitherABrokenLinkNorAnUnknownGameShowsOne()
+    {
+        Start.Load(60);
+
+        Run("deeplink talnovo://open_game", "frames 10");
+        Assert.False(Commands.Find(Details).activeSelf);
+        Run("deeplink talnovo://open_game_999", "frames 10");
+        Assert.Equal("", Text(Details + "/title"));
+
+        Run("deeplink talnovo://open_game_103", "frames 10");
+        Assert.Equal("Knight Duel", Text(Details + "/title"));
+    }
+
+    [Fact]
+    public void AnalyticsRecordTheHeartbeatAndTheTutorialsEvents()
+    {
+        int hits = GoogleAnalyticsForApps.hits.Count;
+        int events = Analytics.events.Count;
+        Start.Load(60);
+
+        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game");
+
+        Assert.StartsWith("pageview page=/heartbeat/", GoogleAnalyticsForApps.hits[hits]);
+        Assert.Contains(Analytics.events.Skip(events), e => e.Key == "tutorial_create_event" && (string)e.Value["step"] == "build_tab_opened");
+    }
+}
