@@ -216,10 +216,11 @@ public static class MainScene
         }
         BuildCommunity(creator, channelTemplate);
         Set(creatorUI, "fullscreenLoading", Hidden(creator, "FullscreenLoading", typeof(Image)));
-        creatorUI.shareController = Hidden(creator, "ShareController", typeof(ShareController)).GetComponent<ShareController>();
+        // The share overlay and the login screen open over the editor too, which hides the creator's UI.
+        creatorUI.shareController = Hidden(canvas, "ShareController", typeof(ShareController)).GetComponent<ShareController>();
         Set(creatorUI, "shareGameOverlay", creatorUI.shareController);
 
-        GameObject loginScreen = BuildLoginScreen(creator);
+        GameObject loginScreen = BuildLoginScreen(canvas);
         Set(creatorUI.shareController, "loginScreen", loginScreen);
         Button(creatorUI.shareController.gameObject, "Button_Share").onClick.AddPersistentListener(creatorUI.shareController, "ShareGame");
 
@@ -301,9 +302,9 @@ public static class MainScene
 
     // The login screen (hidden until the account button or a share without a user token opens it): the login
     // and register forms post their input fields, named as the server's fields, and close it when signed in.
-    static GameObject BuildLoginScreen(GameObject creator)
+    static GameObject BuildLoginScreen(GameObject canvas)
     {
-        GameObject screen = Hidden(creator, "LoginScreen", typeof(Image));
+        GameObject screen = Hidden(canvas, "LoginScreen", typeof(Image));
         Button(screen, "Button_Close").onClick.AddPersistentListener(screen, "SetActive", false);
         foreach (string form in new[] { "Login", "Register" })
         {

@@ -13,8 +13,8 @@ using Xunit;
 public class WebTests
 {
     const string Details = "Canvas/CreatorUI/GameDetailsOverlay";
-    const string Login = "Canvas/CreatorUI/LoginScreen/Login";
-    const string Register = "Canvas/CreatorUI/LoginScreen/Register";
+    const string Login = "Canvas/LoginScreen/Login";
+    const string Register = "Canvas/LoginScreen/Register";
 
     static void Run(params string[] lines)
     {
@@ -59,7 +59,7 @@ public class WebTests
         Assert.True(Authenticator.HasUserToken());
         Assert.Equal(Game.game.talnovoUserWrapper.userToken, PlayerPrefs.GetString("user_token"));
         Assert.NotEqual(registered, PlayerPrefs.GetString("user_token"));
-        Assert.False(Commands.Find("Canvas/CreatorUI/LoginScreen").activeSelf);
+        Assert.False(Commands.Find("Canvas/LoginScreen").activeSelf);
     }
 
     [Fact]
@@ -81,7 +81,7 @@ public class WebTests
 
         Assert.Equal(token, PlayerPrefs.GetString("user_token"));
         Assert.Equal(token, Game.game.talnovoUserWrapper.userToken);
-        Assert.True(Commands.Find("Canvas/CreatorUI/LoginScreen").activeSelf);
+        Assert.True(Commands.Find("Canvas/LoginScreen").activeSelf);
     }
 
     [Fact]
@@ -170,7 +170,7 @@ public class WebTests
 
         Run("key Alpha1", "key Alpha2", "frames 5");
 
-        Assert.False(Commands.Find("Canvas/CreatorUI/ShareController").activeSelf);
+        Assert.False(Commands.Find("Canvas/ShareController").activeSelf);
         Assert.Null(Game.game.GetCreatorUI().shareController.snapshot);
     }
 
