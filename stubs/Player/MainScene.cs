@@ -21,29 +21,6 @@ public static class MainScene
     public static void Register()
     {
         SceneManager.Register(Name, Build);
-        Placeholders.prefabParts = ItemPrefab;
-    }
-
-    // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
-    // case), asset name and title; an asset's prefab also its collider and body, and the parts X_Asset
-    // reads without a check: the model with its renderer, animation and anatomy, and the powers.
-    static void ItemPrefab(GameObject prefab)
-    {
-        X_Item item = prefab.GetComponent<X_Item>();
-        if (item == null)
-        {
-            return;
-        }
-        item.slug = prefab.name.ToLowerInvariant();
-        item.assetName = prefab.name;
-        item.name = prefab.name;
-        if (item is X_Asset)
-        {
-            prefab.AddComponent<BoxCollider>();
-            prefab.AddComponent<Rigidbody>();
-            Child(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation), typeof(X_Asset_Anatomy));
-            Child(prefab, "Powers", typeof(X_Asset_Powers));
-        }
     }
 
     static GameObject Root(string name, params Type[] components)

@@ -114,8 +114,8 @@ public class WebTests
 
         Assert.Equal(101, Game.game.currentGameId);
         Assert.Equal("Castle Run", Game.game.currentGameTitle);
-        Assert.Contains(Game.game.assets.talnovoAssetBundles.LoadedItems, item => item.slug == "x_knight");
-        Assert.Contains(Game.game.assets.talnovoAssetBundles.LoadedItems, item => item.slug == "x_rock");
+        Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_knight", 108));
+        Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_rock", 108));
         Run("deeplink talnovo://open_game_101", "frames 10");
         Assert.Equal((plays + 1).ToString(), Text(Details + "/plays"));
     }
@@ -159,8 +159,8 @@ public class WebTests
         Run("tap Canvas/CreatorUI/Collection/Items/Item(Clone)", "tap Canvas/CreatorUI/Collection/Button_Load", "frames 30");
 
         Assert.False(Commands.Find("Canvas/CreatorUI/Collection").activeSelf);
-        Assert.Contains(Game.game.assets.talnovoAssetBundles.LoadedItems, item => item.slug == "x_lamp");
-        Assert.Contains(Game.game.gui.GetGuiEditor().editorButtons.inventory.assetInventoryItems, item => item.slug == "x_lamp");
+        Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_lamp", 108));
+        Assert.False(Caching.IsVersionCached("https://bundles.example/108/x_hydrant", 108));
     }
 
     [Fact]

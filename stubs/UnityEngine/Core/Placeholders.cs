@@ -23,10 +23,6 @@ namespace UnityEngine
         static readonly HashSet<(Component, string)> none = new HashSet<(Component, string)>();
         static readonly HashSet<Type> noneTypes = new HashSet<Type>();
 
-        // What the project's prefab assets hold besides their class (the parts and values their prefab
-        // files give them), as the start registers it: called on each new placeholder prefab.
-        internal static Action<GameObject> prefabParts;
-
         internal static Type ComponentType(string name)
         {
             if (componentTypes == null)
@@ -69,11 +65,6 @@ namespace UnityEngine
                 if (type != null)
                 {
                     prefab.AddComponent(type);
-                }
-                prefabParts?.Invoke(prefab);
-                foreach (Transform part in prefab.GetComponentsInChildren<Transform>(true))
-                {
-                    PlayerLoop.MakeAsset(part.gameObject);
                 }
                 foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
                 {
