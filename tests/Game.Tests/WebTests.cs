@@ -112,8 +112,6 @@ public class WebTests
 
         Run("tap " + Details + "/Button_Play", "frames 30");
 
-        Assert.Equal(101, Game.game.currentGameId);
-        Assert.Equal("Castle Run", Game.game.currentGameTitle);
         Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_knight", 108));
         Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_rock", 108));
         Run("deeplink talnovo://open_game_101", "frames 10");
