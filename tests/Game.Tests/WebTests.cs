@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Talnovo.Creator.UI;
 using Talnovo.Web.Authentication;
 using UnityEngine;
 using UnityEngine.Analytics;
