@@ -234,6 +234,7 @@ public static class MainScene
         Root("SoundManager", typeof(SoundManager));
         BuildShop();
         BuildFrameRateGuard();
+        Root("UnityDeeplinks", typeof(UnityDeeplinks));
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -242,10 +243,13 @@ public static class MainScene
         GameObject canvas = Root("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(Gui));
         Gui gui = canvas.GetComponent<Gui>();
         gui.guiPlay = UI(canvas, "GUIPlay", typeof(GUIPlay)).GetComponent<GUIPlay>();
+        UI(gui.guiPlay.gameObject, "QuickLikeButton", typeof(Image), typeof(Button), typeof(QuickLikeButton));
         gui.guiEditor = UI(canvas, "GUIEditor", typeof(GUIEditor)).GetComponent<GUIEditor>();
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
-        editorButtons.GetComponent<EditorButtons>().collectionButton = Button(editorButtons, "CollectionButton").gameObject;
+        Button collectionButton = Button(editorButtons, "CollectionButton");
+        collectionButton.onClick.AddPersistentListener(gui, "OpenCollection");
+        editorButtons.GetComponent<EditorButtons>().collectionButton = collectionButton.gameObject;
         // The touch gizmos round the selected asset: the scale, lift and rotation handles take the
         // pointer, the frame round the asset does not.
         TouchGizmos gizmos = UI(editorButtons, "TouchGizmos", typeof(TouchGizmos)).GetComponent<TouchGizmos>();
@@ -283,9 +287,12 @@ public static class MainScene
 
         GameObject playView = UI(creator, "PlayView", typeof(View));
         GameObject channels = UI(playView, "ChannelsList", typeof(ChannelsList), typeof(Talnovo.Web.RemoteJsonLoader));
-        Set(channels.GetComponent<ChannelsList>(), "channelTemplate", Template(channels, "Channel", typeof(ChannelDetails)));
+        ChannelDetails channelTemplate = (ChannelDetails)Template(channels, "Channel", typeof(ChannelDetails));
+        Set(channels.GetComponent<ChannelsList>(), "channelTemplate", channelTemplate);
         Set(channels.GetComponent<ChannelsList>(), "loadingIndicator", Hidden(channels, "LoadingIndicator", typeof(Image), typeof(CreatorLoadingIndicator)).GetComponent<CreatorLoadingIndicator>());
-        Set(channels.GetComponent<ChannelsList>(), "loadMoreButton", Button(channels, "Button_LoadMore"));
+        Button loadMoreChannels = Button(channels, "Button_LoadMore");
+        loadMoreChannels.onClick.AddPersistentListener(channels.GetComponent<ChannelsList>(), "LoadMore");
+        Set(channels.GetComponent<ChannelsList>(), "loadMoreButton", loadMoreChannels);
         BuildRoomList(UI(playView, "RoomSelectMenuTab", typeof(Talnovo.Multiplayer.RoomSelectMenuTab)).GetComponent<Talnovo.Multiplayer.RoomSelectMenu>());
 
         GameObject buildView = Hidden(creator, "BuildView", typeof(BuildView));
@@ -318,11 +325,10 @@ public static class MainScene
         GameObject categories = Hidden(filters, "CategoryItems", typeof(GameElementCategories));
         Button(filters, "Button_Filters").onClick.AddPersistentListener(categories, "SetActive", true);
         Set(collection.GetComponent<Collection>(), "categoryItems", categories.transform);
-        Set(collection.GetComponent<Collection>(), "categoryItemTemplate", Template(categories, "Category", typeof(CategoryItem)));
         GameObject items = UI(collection, "Items");
         collection.GetComponent<Collection>().itemContainer = (RectTransform)items.transform;
-        collection.GetComponent<Collection>().itemTemplate = (CollectionItem)Template(items, "Item", typeof(CollectionItem));
         creatorUI.collection = collection.GetComponent<Collection>();
+        BuildCollection(creatorUI.collection, categories, items);
 
         foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
         {
@@ -333,8 +339,10 @@ public static class MainScene
         Set(creatorUI, "roomSelect", roomSelect);
         // With no room chosen from the list, the game starts in a new room.
         Button(roomSelect.gameObject, "Button_NewRoom").onClick.AddPersistentListener(roomSelect, "Hide");
+        BuildCommunity(creator, channelTemplate);
         Set(creatorUI, "fullscreenLoading", Hidden(creator, "FullscreenLoading", typeof(Image)));
-        creatorUI.shareController = Hidden(creator, "ShareController", typeof(ShareController)).GetComponent<ShareController>();
+        // The share overlay and the login screen open over the editor too, which hides the creator's UI.
+        creatorUI.shareController = Hidden(canvas, "ShareController", typeof(ShareController)).GetComponent<ShareController>();
         Set(creatorUI, "shareGameOverlay", creatorUI.shareController);
         // The share overlay's screenshots: the toggle it clones for each, one of which is the share image.
         GameObject screenshots = UI(creatorUI.shareController.gameObject, "Screenshots", typeof(ScreenshotsController));
@@ -342,7 +350,12 @@ public static class MainScene
         screenshots.GetComponent<ScreenshotsController>().screenshotTemplate = (Screenshot)Template(screenshots, "Screenshot", typeof(Screenshot));
         Set(creatorUI.shareController, "screenshotsController", screenshots.GetComponent<ScreenshotsController>());
 
+        GameObject loginScreen = BuildLoginScreen(canvas);
+        Set(creatorUI.shareController, "loginScreen", loginScreen);
+        Button(creatorUI.shareController.gameObject, "Button_Share").onClick.AddPersistentListener(creatorUI.shareController, "ShareGame");
+
         GameObject menu = UI(creator, "Menu");
+        Button(menu, "Button_Account").onClick.AddPersistentListener(loginScreen, "SetActive", true);
         Button(menu, "Button_Play").onClick.AddPersistentListener(creatorUI, "SwitchView", 0);
         Button build = Button(menu, "Button_Build_New_Game");
         build.onClick.AddPersistentListener(creatorUI, "SwitchView", 1);
@@ -391,6 +404,92 @@ public static class MainScene
         scene.inventoryAssets.Add(new SaveGameInventoryItem("x_cubelightblue", "X_CubeLightBlue", "X_CubeLightBlue"));
         scene.inventoryAssets.Add(new SaveGameInventoryItem("x_characteraristocrat", "X_CharacterAristocrat", "X_CharacterAristocrat"));
         return JsonUtility.ToJson(scene);
+    }
+
+    // The collection's parts: its category and item templates (shown; the collection hides them once its
+    // first answer is in), whose buttons set the category filter and toggle an element on the list to load;
+    // the search field, the buttons to show all categories, load more and load the chosen elements.
+    static void BuildCollection(Collection collection, GameObject categories, GameObject items)
+    {
+        CategoryItem category = UI(categories, "Category", typeof(Button), typeof(CategoryItem)).GetComponent<CategoryItem>();
+        category.GetComponent<Button>().onClick.AddPersistentListener(category, "SetCategoryFilter");
+        Set(collection, "categoryItemTemplate", category);
+        CollectionItem item = UI(items, "Item", typeof(Button), typeof(CollectionItem)).GetComponent<CollectionItem>();
+        item.button = item.GetComponent<Button>();
+        item.button.onClick.AddPersistentListener(item, "Toggle");
+        Event(item, "onCallback").AddPersistentListener(item, "AddToElementsToLoad");
+        Event(item, "offCallback").AddPersistentListener(item, "RemoveFromElementsToLoad");
+        collection.itemTemplate = item;
+        Set(collection, "count", 6);
+        GameObject search = UI(collection.gameObject, "Search", typeof(Image), typeof(InputField), typeof(GameElementSearch));
+        search.GetComponent<InputField>().onEndEdit.AddPersistentListener(search.GetComponent<GameElementSearch>(), "Search");
+        Button(categories, "Button_All").onClick.AddPersistentListener(collection, "UnsetCategoryFilter");
+        Button(collection.gameObject, "Button_LoadMore").onClick.AddPersistentListener(collection, "LoadMore");
+        Button load = Button(collection.gameObject, "Button_Load");
+        load.onClick.AddPersistentListener(collection, "LoadGameElements");
+        load.onClick.AddPersistentListener(collection.transform.root.GetComponent<Gui>(), "CloseCollection");
+    }
+
+    // The community's cards and overlays: a channel card opens the channel's overlay with its featured games;
+    // a game card opens the game's details (like, comment, play, recommended games).
+    static void BuildCommunity(GameObject creator, ChannelDetails channelTemplate)
+    {
+        GameDetailsOverlay details = creator.GetComponentInChildren<GameDetailsOverlay>(true);
+        ChannelDetailsOverlay channel = creator.GetComponentInChildren<ChannelDetailsOverlay>(true);
+        Button openChannel = channelTemplate.gameObject.AddComponent<Button>();
+        openChannel.onClick.AddPersistentListener(channel.gameObject, "SetActive", true);
+        openChannel.onClick.AddPersistentListener(channel, "Open", channelTemplate);
+        Button(channel.gameObject, "Button_Close").onClick.AddPersistentListener(channel.gameObject, "SetActive", false);
+        Set(channel, "gamesList", GamesList(channel.gameObject, "FeaturedGames", details));
+
+        details.gameObject.AddComponent<Talnovo.Web.RemoteJsonLoader>();
+        Button(details.gameObject, "Button_Close").onClick.AddPersistentListener(details, "Close");
+        foreach (string call in new[] { "Play", "Like", "SubmitComment" })
+        {
+            Button button = Button(details.gameObject, "Button_" + call);
+            button.onClick.AddPersistentListener(details, call);
+            Set(details, call == "Play" ? "playButton" : call == "Like" ? "likeButton" : "submitCommentButton", button);
+        }
+        // The author's details and each comment's, each its own.
+        Set(details, "userDetails", UI(details.gameObject, "userDetails", typeof(UserDetails)).GetComponent<UserDetails>());
+        Comment comment = (Comment)Template(UI(details.gameObject, "Comments"), "Comment", typeof(Comment));
+        Set(comment, "userDetails", UI(comment.gameObject, "userDetails", typeof(UserDetails)).GetComponent<UserDetails>());
+        Set(details, "commentTemplate", comment);
+        Set(details, "recommendedGamesList", GamesList(details.gameObject, "RecommendedGames", details));
+    }
+
+    // A list of game cards, each of which opens the game's details.
+    static GamesList GamesList(GameObject parent, string name, GameDetailsOverlay details)
+    {
+        GameObject list = UI(parent, name, typeof(GamesList), typeof(Talnovo.Web.RemoteJsonLoader));
+        GameDetails card = (GameDetails)Template(list, "Game", typeof(GameDetails));
+        Button open = card.gameObject.AddComponent<Button>();
+        open.onClick.AddPersistentListener(details.gameObject, "SetActive", true);
+        open.onClick.AddPersistentListener(details, "Open", card);
+        Set(list.GetComponent<GamesList>(), "gameTemplate", card);
+        Button loadMore = Button(list, "Button_LoadMore");
+        loadMore.onClick.AddPersistentListener(list.GetComponent<GamesList>(), "LoadMore");
+        Set(list.GetComponent<GamesList>(), "loadMoreButton", loadMore);
+        return list.GetComponent<GamesList>();
+    }
+
+    // The login screen (hidden until the account button or a share without a user token opens it): the login
+    // and register forms post their input fields, named as the server's fields, and close it when signed in.
+    static GameObject BuildLoginScreen(GameObject canvas)
+    {
+        GameObject screen = Hidden(canvas, "LoginScreen", typeof(Image));
+        Button(screen, "Button_Close").onClick.AddPersistentListener(screen, "SetActive", false);
+        foreach (string form in new[] { "Login", "Register" })
+        {
+            CreatorAccountController controller = UI(screen, form, typeof(CreatorAccountController)).GetComponent<CreatorAccountController>();
+            controller.apiEndpoint = form == "Login" ? Talnovo.Web.URLs.LoginUrl : Talnovo.Web.URLs.RegisterUrl;
+            controller.formFields = Array.ConvertAll(form == "Login" ? new[] { "username", "password" } : new[] { "username", "email", "password" },
+                field => UI(controller.gameObject, field, typeof(Image), typeof(InputField)).GetComponent<InputField>());
+            controller.formMessage = Hidden(controller.gameObject, "Message", typeof(FormMessage)).GetComponent<FormMessage>();
+            Button(controller.gameObject, "Button_Submit").onClick.AddPersistentListener(controller, "Submit");
+            Event(controller, "submitSuccessCallback").AddPersistentListener(screen, "SetActive", false);
+        }
+        return screen;
     }
 
     // The tutorial, on its own canvas: the overlay's cutouts, hidden until a step points at something; its

@@ -160,7 +160,7 @@ public class SaveLoadTests : IDisposable
 
         Run("call Canvas/GuiEditorPlay/Button_Screenshot TakeScreenshotButton.OnClick", "frames 2",
             "call _Game SaveGameController.StartScreenshotCoroutine", "wait 3",
-            "call Canvas/CreatorUI/ShareController ShareController.GetScreenshots");
+            "call Canvas/ShareController ShareController.GetScreenshots");
 
         string[] files = Directory.GetFiles(saves, "screen_town-from-json_1024x1024_*.jpg").Select(Path.GetFileName).OrderBy(f => f).ToArray();
         Assert.Equal(new[] { "_0.jpg", "_1.jpg", "_2.jpg", "_3.jpg" }, files.Select(f => f.Substring(f.LastIndexOf('_'))));

@@ -150,7 +150,7 @@ public class ShopTutorialTests
     public void TheTextsComeInTheLanguageChosenElseInEnglish()
     {
         string data = Start.Load();
-        Run("call Canvas/CreatorUI/ShareController ShareController.CancelShare");
+        Run("call Canvas/ShareController ShareController.CancelShare");
         Commands.Frames(60);
         Assert.Equal("Cancel upload", Commands.Find("Canvas/CreatorUI/Modal/title").GetComponent<Text>().text);
 
