@@ -127,8 +127,8 @@ public class Scene : MonoBehaviour
         game.controls.cameras.playerCameraBirdview.GetComponent<Camera>().backgroundColor = style.fogColor;
         game.controls.cameras.playerCameraBirdview.GetComponent<Camera>().farClipPlane = CAMERA_FAR_CLIP_PLANE;
 
-        game.controls.cameras.playerCameraCar.GetComponentInChildren<Camera>().backgroundColor = style.fogColor;
-        game.controls.cameras.playerCameraCar.GetComponentInChildren<Camera>().farClipPlane = CAMERA_FAR_CLIP_PLANE;
+        game.controls.cameras.playerCameraCar.GetComponentInChildren<Camera>(true).backgroundColor = style.fogColor;
+        game.controls.cameras.playerCameraCar.GetComponentInChildren<Camera>(true).farClipPlane = CAMERA_FAR_CLIP_PLANE;
 
         foreach (var groundRenderers in ground.GetComponentsInChildren<MeshRenderer>())
         {

@@ -4,8 +4,10 @@
 // prefabs with art, the calls wired to events). The stand-in fills the serialized fields still null (see
 // stubs/UnityEngine/Core/Placeholders.cs).
 using System;
+using System.Linq;
 using System.Reflection;
 using Talnovo.Creator.UI;
+using Talnovo.Multiplayer;
 using Talnovo.UI;
 using Talnovo.UI.Localization;
 using UnityEngine;
@@ -21,6 +23,70 @@ public static class MainScene
     public static void Register()
     {
         SceneManager.Register(Name, Build);
+        RegisterPrefabs();
+    }
+
+    // What the prefab assets hold besides their script: PUN's prefabs their components; the items of the
+    // asset bundles their names (the bundle's slug and asset name) and, for a placeable asset, a body with
+    // a collider, the model and the anatomy and powers objects its scripts look up.
+    static void RegisterPrefabs()
+    {
+        Placeholders.RegisterPrefab("Photon/PhotonMasterClient", typeof(PhotonView), typeof(PhotonClient), typeof(PhotonGame), typeof(PhotonInstantiate), typeof(PhotonPlayers), typeof(PhotonSceneController));
+        Placeholders.RegisterPrefab("Photon/Networking", typeof(PhotonView), typeof(X_Asset_Networking), typeof(X_Sync_Transform), typeof(X_Sync_Health), typeof(X_Sync_Ownership), typeof(X_Sync_Power), typeof(X_Sync_Animation), typeof(X_Sync_Attack), typeof(X_Sync_FirstPerson), typeof(X_Sync_Pickup), typeof(X_Sync_PlayerName));
+        Placeholders.RegisterPrefab(typeof(X_Sync_PlayerName), prefab => Set(prefab.GetComponent<X_Sync_PlayerName>(), "playerName", UI(Child(prefab, "NameCanvas", typeof(RectTransform), typeof(Canvas)), "PlayerName", typeof(Text)).GetComponent<Text>()));
+        Placeholders.RegisterPrefab(typeof(X_Item), prefab =>
+        {
+            X_Item item = prefab.GetComponent<X_Item>();
+            item.slug = prefab.name.ToLowerInvariant();
+            item.assetName = prefab.name;
+            item.name = prefab.name.Substring(2);
+        });
+        Placeholders.RegisterPrefab(typeof(X_Asset), prefab =>
+        {
+            prefab.AddComponent<Rigidbody>();
+            prefab.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
+            GameObject model = Child(prefab, "Model", typeof(Animator), typeof(X_Asset_Animation));
+            model.GetComponent<X_Asset_Animation>().mainRenderer = Child(model, "Mesh", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+            Child(prefab, "Anatomy", typeof(X_Asset_Anatomy));
+            Child(prefab, "Powers", typeof(X_Asset_Powers));
+        });
+        // A control type names the on-screen controls of its kind (ControlsInterfaceJoystick for
+        // X_Controls_Joystick, ControlsInterfaceBirdview for X_Controls_Joystick_Birdview, ...), where there is one.
+        Placeholders.RegisterPrefab(typeof(X_Controls), prefab =>
+        {
+            Type kind = Placeholders.ComponentType("ControlsInterface" + prefab.name.Substring(prefab.name.LastIndexOf('_') + 1));
+            typeof(X_Controls).GetField("controlsInterfacePrefab", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(prefab.GetComponent<X_Controls>(), kind == null ? null : Placeholders.Prefab(kind.Name).GetComponent(kind));
+        });
+        // The on-screen controls: a canvas with the touch controls (the joystick's knob in its range at the
+        // bottom left, its buttons wired to the Pressed/Released calls) and the desktop's keys (W, A, S, D or
+        // the arrows to move or steer, space to jump, the left mouse button to attack, E to interact).
+        Placeholders.RegisterPrefab(typeof(ControlsInterface), prefab =>
+        {
+            prefab.AddComponent<Canvas>();
+            if (prefab.GetComponent<ControlsInterfaceCar>() != null)
+            {
+                prefab.AddComponent<RCC_MobileButtons>();
+            }
+            GameObject mobile = UI(prefab, "Mobile", typeof(InputMobile));
+            if (prefab.GetComponent<ControlsInterfaceJoystick>() is ControlsInterfaceJoystick joystick)
+            {
+                ((RectTransform)mobile.transform).anchorMin = Vector2.zero;
+                ((RectTransform)mobile.transform).anchorMax = Vector2.one;
+                ((RectTransform)mobile.transform).sizeDelta = Vector2.zero;
+                joystick.joystickRange = (RectTransform)UI(mobile, "JoystickRange").transform;
+                joystick.joystickRange.anchorMin = joystick.joystickRange.anchorMax = Vector2.zero;
+                joystick.joystickRange.anchoredPosition = new Vector2(200f, 200f);
+                joystick.joystickRange.sizeDelta = new Vector2(200f, 200f);
+                joystick.joystickKnob = UI(joystick.joystickRange.gameObject, "Knob", typeof(Image), typeof(JoystickKnob)).GetComponent<JoystickKnob>();
+                joystick.joystickKnob.joystickKnob = joystick.joystickKnob.GetComponent<Image>();
+            }
+            InputDesktop keys = (InputDesktop)UI(prefab, "Desktop", prefab.GetComponent<ControlsInterfaceCar>() != null ? typeof(InputDesktopMappingCar) : typeof(InputDesktopMappingJoystick)).GetComponents<Component>()[1];
+            foreach ((string field, string key) in new[] { ("up", "w"), ("down", "s"), ("left", "a"), ("right", "d"), ("button1", "space"), ("button2", "mouse_0"), ("interact", "e") })
+            {
+                keys.GetType().GetField(field)?.SetValue(keys, key);
+            }
+        });
     }
 
     static GameObject Root(string name, params Type[] components)
@@ -96,12 +162,21 @@ public static class MainScene
         return UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 
+    // One of the game's buttons, without the loading circle that only some of them show.
+    static TalnovoButton TalnovoButton(GameObject parent, string name, Type type)
+    {
+        TalnovoButton button = (TalnovoButton)UI(parent, name, typeof(Image), typeof(Button), type).GetComponent(type);
+        None(button, "buttonLoadingCircle");
+        return button;
+    }
+
     static void Build()
     {
         // The items (placed assets, styles, blueprints, powers) come from asset bundles at run time; the scene
         // holds none.
         Placeholders.None(typeof(X_Item));
         Root("_Game", typeof(Game), typeof(SaveGameController), typeof(SceneController), typeof(SwitchMouseTouch), typeof(TalnovoCoroutineSyncer));
+        Root("Photon", typeof(PhotonManager), typeof(PhotonConnect), typeof(PhotonMatchmaking));
         Root("CurrentUser", typeof(CurrentUser));
         Root("AssetBundles", typeof(AssetBundlesLoader));
         Root("LocalizationManager", typeof(LocalizationManager));
@@ -112,6 +187,16 @@ public static class MainScene
         ground.GetComponentInParent<Scene>().ground = ground;
         GameObject camera = Root("Main Camera", typeof(Camera), typeof(Cameras));
         camera.tag = "MainCamera";
+        // Each camera rig of Cameras holds its own camera (the editor's on its zoomed child), switched on
+        // and off by Cameras.ChangeCamera.
+        Cameras cameras = camera.GetComponent<Cameras>();
+        cameras.editorCamera = Child(camera, "EditorCamera", typeof(EditorCamera)).GetComponent<EditorCamera>();
+        cameras.editorCamera.mainCamera = Child(cameras.editorCamera.gameObject, "MainCamera", typeof(Camera), typeof(MainCamera)).GetComponent<MainCamera>();
+        foreach (string rig in new[] { "playerCameraBirdview", "playerCameraFirstperson", "playerCameraThirdperson", "playerCameraChopper", "playerCameraTank", "playerCameraCar" })
+        {
+            Type type = typeof(Cameras).GetField(rig).FieldType;
+            Set(cameras, rig, Child(camera, char.ToUpperInvariant(rig[0]) + rig.Substring(1), typeof(Camera), type).GetComponent(type));
+        }
         GameObject controls = Root("Controls", typeof(Controls));
         Child(Child(controls, "Grid", typeof(Grid)), "GridVisualization", typeof(MeshRenderer));
         None(Child(controls, "GameplayControls", typeof(GameplayControls)).GetComponent<GameplayControls>(), "activeControlsInterface");
@@ -140,12 +225,22 @@ public static class MainScene
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
         editorButtons.GetComponent<EditorButtons>().collectionButton = Button(editorButtons, "CollectionButton").gameObject;
+        GameObject handlerButtons = UI(editorButtons, "HandlerButtons", typeof(HandlerButtons));
+        editorButtons.GetComponent<EditorButtons>().handlerButtons = handlerButtons.GetComponent<HandlerButtons>();
+        handlerButtons.GetComponent<HandlerButtons>().editorPlayButton = (EditorPlayButton)TalnovoButton(handlerButtons, "EditorPlayButton", typeof(EditorPlayButton));
         BuildCreatorUI(canvas);
         foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })
         {
             Hidden(canvas, overlay.Name, overlay);
         }
+        GuiEditorPlay editorPlay = canvas.transform.Find("GuiEditorPlay").GetComponent<GuiEditorPlay>();
+        editorPlay.editorPlayStopButton = (EditorPlayStopButton)TalnovoButton(editorPlay.gameObject, "EditorPlayStopButton", typeof(EditorPlayStopButton));
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
+        // The team menu's colours, one for each Fraction in its order (None, Neutral, Good, Evil).
+        GameObject contextMenu = canvas.transform.Find("ContextMenu").gameObject;
+        MenuTeam menuTeam = UI(contextMenu, "MenuTeam", typeof(MenuTeam)).GetComponent<MenuTeam>();
+        Set(contextMenu.GetComponent<Talnovo.UI.ContextMenu>(), "menuTeam", menuTeam);
+        Set(menuTeam, "teamColors", new[] { Color.grey, Color.white, new Color(0f, 0f, 1f, 1f), new Color(1f, 0f, 0f, 1f) }.Select(c => new FractionColor { color = c, material = new Material { color = c } }).ToArray());
         GameObject notifications = UI(canvas, "DialogueNotifications", typeof(DialogueNotifications));
         Set(notifications.GetComponent<DialogueNotifications>(), "dialogueNotificationTemplate", Template(notifications, "DialogueNotification", typeof(DialogueNotification)));
     }

@@ -19,6 +19,9 @@ namespace GameServerStandIn
         readonly Dictionary<string, Func<Request, object>> routes = new Dictionary<string, Func<Request, object>>();
         readonly object gate = new object();
 
+        // The host the game downloads its asset bundles from.
+        const string BundleHost = "bundles.example";
+
         public string Url { get; }
 
         GameServer(int port)
@@ -70,6 +73,12 @@ namespace GameServerStandIn
         void Answer(HttpListenerContext context)
         {
             Request request = Request.Read(context.Request);
+            // Every asset bundle the game names is there; it holds no art (the engine's stand-in gives its asset).
+            if (request.Host == BundleHost)
+            {
+                Write(context.Response, 200, Encoding.UTF8.GetBytes(request.Path));
+                return;
+            }
             Func<Request, object> route;
             lock (gate)
             {

@@ -6,7 +6,9 @@
 // under a UI object; a blank asset for a non-component type); a null string,
 // array, list or serializable object gets its empty value, as the engine's serializer leaves none null.
 // Only the scripts' fields are filled, not the engine's own components'. A prefab asked for by name is a
-// blank placeholder: a GameObject carrying the project's component class of that name, if there is one.
+// blank placeholder: a GameObject carrying the project's component class of that name, if there is one,
+// and what the start registers that the prefab assets of that name or class hold (their art, the parts
+// their scripts look up).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,6 +24,8 @@ namespace UnityEngine
         static Type[] componentTypes;
         static readonly HashSet<(Component, string)> none = new HashSet<(Component, string)>();
         static readonly HashSet<Type> noneTypes = new HashSet<Type>();
+        static readonly Dictionary<string, Type[]> namedPrefabs = new Dictionary<string, Type[]>();
+        static readonly Dictionary<Type, Action<GameObject>> classPrefabs = new Dictionary<Type, Action<GameObject>>();
 
         internal static Type ComponentType(string name)
         {
@@ -66,6 +70,20 @@ namespace UnityEngine
                 {
                     prefab.AddComponent(type);
                 }
+                if (namedPrefabs.TryGetValue(name, out Type[] components))
+                {
+                    foreach (Type component in components)
+                    {
+                        prefab.AddComponent(component);
+                    }
+                }
+                foreach (KeyValuePair<Type, Action<GameObject>> parts in classPrefabs)
+                {
+                    if (prefab.GetComponent(parts.Key) != null)
+                    {
+                        parts.Value(prefab);
+                    }
+                }
                 foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
                 {
                     Fill(c, true);
@@ -77,6 +95,18 @@ namespace UnityEngine
             }
             prefabs[name] = prefab;
             return prefab;
+        }
+
+        // A prefab asset that holds these components, asked for by its path (Photon/Networking) or name.
+        internal static void RegisterPrefab(string name, params Type[] components)
+        {
+            namedPrefabs[name.Substring(name.LastIndexOf('/') + 1)] = components;
+        }
+
+        // What every prefab asset with a component of this class (or a subclass) holds besides it.
+        internal static void RegisterPrefab(Type baseClass, Action<GameObject> parts)
+        {
+            classPrefabs[baseClass] = parts;
         }
 
         // A field that the scene file sets to None: left null.
@@ -100,7 +130,8 @@ namespace UnityEngine
             }
             foreach (FieldInfo field in JsonUtility.SerializableFields(component.GetType()))
             {
-                if (field.GetValue(component) != null || field.IsDefined(typeof(HideInInspector)) || none.Contains((component, field.Name))
+                // A hidden field is still serialized: only an object reference stays as the code sets it.
+                if (field.GetValue(component) != null || (field.IsDefined(typeof(HideInInspector)) && typeof(Object).IsAssignableFrom(field.FieldType)) || none.Contains((component, field.Name))
                     || noneTypes.Any(t => t.IsAssignableFrom(field.FieldType)))
                 {
                     continue;

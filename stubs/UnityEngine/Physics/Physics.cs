@@ -205,15 +205,16 @@ namespace UnityEngine
             return layers || ignoredPairs.Contains(Pair(a, b));
         }
 
-        // The highest top, no higher than maxTop, of a solid collider (not the controller's own) whose box
+        // The highest top, no higher than maxTop, of a solid collider (not one of the mover's own) whose box
         // lies under the footprint; null when there is none.
-        internal static float? FloorBelow(CharacterController controller, Bounds footprint, float maxTop)
+        internal static float? FloorBelow(Collider mover, Bounds footprint, float maxTop)
         {
             float? floor = null;
             Vector3 lo = footprint.min, hi = footprint.max;
+            Transform root = mover.attachedRigidbody != null ? mover.attachedRigidbody.transform : mover.transform;
             foreach (Collider c in Colliders())
             {
-                if (c.isTrigger || IsPartOf(c.transform, controller.transform) || Ignored(c, controller))
+                if (c.isTrigger || IsPartOf(c.transform, root) || Ignored(c, mover))
                 {
                     continue;
                 }

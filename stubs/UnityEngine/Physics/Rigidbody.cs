@@ -1,6 +1,8 @@
 // Stand-in for the engine's Rigidbody, ForceMode and RigidbodyConstraints (UnityEngine): a body that moves by its
-// velocity (and gravity) each fixed step; forces change the velocity, constraints freeze axes. No solver.
+// velocity (and gravity) each fixed step; forces change the velocity, constraints freeze axes; a body moving
+// down onto a solid collider's top rests on it. No solver.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -197,6 +199,7 @@ namespace UnityEngine
                 {
                     spin = spin.normalized * MaxAngularVelocity;
                 }
+                Rest(dt);
                 if (linearVelocity != Vector3.zero)
                 {
                     t.position += linearVelocity * dt;
@@ -208,6 +211,24 @@ namespace UnityEngine
                 }
             }
             acceleration = velocityChange = angularAcceleration = angularVelocityChange = Vector3.zero;
+        }
+
+        // A resting contact: a body moving down onto the top of a solid collider stops on it.
+        void Rest(float dt)
+        {
+            Collider own = linearVelocity.y < 0f ? go.GetComponents<Collider>().FirstOrDefault(c => c.Live && !c.isTrigger) : null;
+            if (own == null)
+            {
+                return;
+            }
+            Bounds from = own.WorldBounds();
+            Vector3 motion = linearVelocity * dt;
+            float? floor = Physics.FloorBelow(own, new Bounds(from.center + new Vector3(motion.x, 0f, motion.z), from.size), from.min.y);
+            if (floor.HasValue && from.min.y + motion.y <= floor.Value)
+            {
+                transform.position += new Vector3(0f, floor.Value - from.min.y, 0f);
+                linearVelocity.y = 0f;
+            }
         }
 
         // Zeroes the axes whose freeze bits (x at firstBit, then y, z) are set.
