@@ -50,6 +50,19 @@ public static class MainScene
             Child(prefab, "Anatomy", typeof(X_Asset_Anatomy));
             Child(prefab, "Powers", typeof(X_Asset_Powers));
         });
+        // A character melees, but for the archers, which shoot the game's projectile (a trigger that flies
+        // forward and hits what it passes).
+        Placeholders.RegisterPrefab(typeof(X_CharacterAsset), prefab =>
+        {
+            X_CharacterAsset character = prefab.GetComponent<X_CharacterAsset>();
+            character.projectile = prefab.name.Contains("Archer") ? Placeholders.Prefab("Projectile").GetComponent<Projectile>() : null;
+            None(character, "projectile");
+        });
+        Placeholders.RegisterPrefab(typeof(Projectile), prefab =>
+        {
+            prefab.AddComponent<SphereCollider>().isTrigger = true;
+            Set(prefab.GetComponent<Projectile>(), "speed", 0.5f);
+        });
         // A control type names the on-screen controls of its kind (ControlsInterfaceJoystick for
         // X_Controls_Joystick, ControlsInterfaceBirdview for X_Controls_Joystick_Birdview, ...), where there is one.
         Placeholders.RegisterPrefab(typeof(X_Controls), prefab =>
@@ -225,6 +238,9 @@ public static class MainScene
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
         editorButtons.GetComponent<EditorButtons>().collectionButton = Button(editorButtons, "CollectionButton").gameObject;
+        // The editor's victory and failure screens show over the play view, not in the editor's panel.
+        gui.guiEditor.guiVictory = UI(canvas, "EditorVictory", typeof(EditorVictory)).GetComponent<EditorVictory>();
+        gui.guiEditor.guiFailure = UI(canvas, "EditorFailure", typeof(EditorFailure)).GetComponent<EditorFailure>();
         GameObject handlerButtons = UI(editorButtons, "HandlerButtons", typeof(HandlerButtons));
         editorButtons.GetComponent<EditorButtons>().handlerButtons = handlerButtons.GetComponent<HandlerButtons>();
         handlerButtons.GetComponent<HandlerButtons>().editorPlayButton = (EditorPlayButton)TalnovoButton(handlerButtons, "EditorPlayButton", typeof(EditorPlayButton));
