@@ -251,7 +251,7 @@ public class SceneController : MonoBehaviour {
             X_Asset x_asset = ((X_Asset)item);
             foreach (SaveGamePower power in sceneAsset.assignedPowers)
             {
-                X_Power powerToLoad = x_asset.powers.GetPowerBySlug(power.slug) ?? x_asset.powers.AddPower((X_Power)game.assets.talnovoAssetBundles.GetLoadedItemBySlug(power.slug));
+                X_Power powerToLoad = x_asset.powers.GetPowerBySlug(power.slug);
                 if (powerToLoad == null)
                 {
                     Debug.LogWarning("Power not found: " + power.slug);
@@ -461,6 +461,7 @@ public class SceneController : MonoBehaviour {
         newAsset.DialogueData = sceneAsset.dialogueData;
 
         newAsset.CheckIfNeedsNotificationAndAdd();
+        sceneAsset.assignedPowers.ForEach(power => newAsset.powers.AddPower((X_Power)game.assets.talnovoAssetBundles.GetLoadedItemBySlug(power.slug)));
         newAsset.OnRestoreSnapshot();
         return newAsset;
     }

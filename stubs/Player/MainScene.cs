@@ -47,7 +47,10 @@ public static class MainScene
             prefab.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
             GameObject model = Child(prefab, "Model", typeof(Animator), typeof(X_Asset_Animation));
             model.GetComponent<X_Asset_Animation>().mainRenderer = Child(model, "Mesh", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-            Child(prefab, "Anatomy", typeof(X_Asset_Anatomy));
+            // No head or rotation bones: the body turns as a whole.
+            X_Asset_Anatomy anatomy = Child(prefab, "Anatomy", typeof(X_Asset_Anatomy)).GetComponent<X_Asset_Anatomy>();
+            None(anatomy, "head");
+            None(anatomy, "rotationBody");
             Child(prefab, "Powers", typeof(X_Asset_Powers));
         });
         // A character melees, but for the archers, which shoot the game's projectile (a trigger that flies
@@ -55,6 +58,7 @@ public static class MainScene
         Placeholders.RegisterPrefab(typeof(X_CharacterAsset), prefab =>
         {
             X_CharacterAsset character = prefab.GetComponent<X_CharacterAsset>();
+            prefab.GetComponentInChildren<Animator>().runtimeAnimatorController = CharacterAnimations();
             character.projectile = prefab.name.Contains("Archer") ? Placeholders.Prefab("Projectile").GetComponent<Projectile>() : null;
             None(character, "projectile");
         });
@@ -173,6 +177,17 @@ public static class MainScene
     static Button Button(GameObject parent, string name)
     {
         return UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
+    }
+
+    // A character's animations: it idles, runs (Forward), jumps and dies; its one-second attack strikes
+    // halfway through (the TriggerAttack event).
+    static RuntimeAnimatorController CharacterAnimations()
+    {
+        return new RuntimeAnimatorController
+        {
+            parameters = new[] { "idle", "run", "attack", "jump", "die", "Forward" }.Select(p => new AnimatorControllerParameter { name = p }).ToArray(),
+            clips = new[] { "idle", "run", "attack", "jump", "die" }.Select(c => new AnimationClip { name = c, length = 1f, events = c == "attack" ? new[] { (0.5f, "TriggerAttack") } : new (float, string)[0] }).ToArray()
+        };
     }
 
     // One of the game's buttons, without the loading circle that only some of them show.

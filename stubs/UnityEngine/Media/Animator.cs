@@ -1,8 +1,12 @@
 // Stand-in for the engine's Animator and its state types (UnityEngine): it holds the parameter values set
-// on it and plays nothing. With no controller assets here, runtimeAnimatorController stays null, the
-// controller has no parameters and no clips, and the current state is the empty one (all zero), as the
-// engine reports for an Animator that plays no controller.
+// on it and draws nothing. Without a controller (none is loaded from art here) it has no parameters and
+// its current state is the empty one (all zero), as the engine reports for an Animator that plays no
+// controller. With the controller a prefab's art gives it, a trigger enters the state of the clip of that
+// name, whose time runs each frame (the clip loops) and whose animation events are sent to the Animator's
+// object each time they pass.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -11,12 +15,39 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly HashSet<string> triggers = new HashSet<string>();
+        static bool hooked;
+        AnimationClip state;
+        float stateTime;
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; internal set; }
+        public Animator()
+        {
+            if (!hooked)
+            {
+                hooked = true;
+                PlayerLoop.endOfFrame += () =>
+                {
+                    foreach (Animator animator in PlayerLoop.FindObjects(typeof(Animator), false).Cast<Animator>().ToList())
+                    {
+                        if (animator.isActiveAndEnabled)
+                        {
+                            animator.Step();
+                        }
+                    }
+                };
+            }
+        }
+
+        [SerializeField] RuntimeAnimatorController m_Controller;
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            internal set { m_Controller = value; }
+        }
 
         public AnimatorControllerParameter[] parameters
         {
-            get { return new AnimatorControllerParameter[0]; }
+            get { return runtimeAnimatorController != null ? runtimeAnimatorController.parameters : new AnimatorControllerParameter[0]; }
         }
 
         public static int StringToHash(string name)
@@ -47,7 +78,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo();
+            return state == null ? new AnimatorStateInfo() : new AnimatorStateInfo { shortNameHash = StringToHash(state.name), normalizedTime = stateTime / state.length, length = state.length, speed = 1f };
         }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
@@ -60,6 +91,38 @@ namespace UnityEngine
         {
             floats.Clear();
             triggers.Clear();
+            state = null;
+        }
+
+        // The animation step at the end of a frame: a set trigger enters its clip's state; the state's time
+        // runs and the events it passes are sent.
+        void Step()
+        {
+            if (runtimeAnimatorController == null)
+            {
+                return;
+            }
+            foreach (AnimationClip clip in runtimeAnimatorController.clips)
+            {
+                if (triggers.Remove(clip.name))
+                {
+                    state = clip;
+                    stateTime = 0f;
+                }
+            }
+            if (state == null)
+            {
+                return;
+            }
+            float from = stateTime;
+            stateTime += Time.deltaTime;
+            foreach ((float time, string function) in state.events)
+            {
+                if (Math.Floor((stateTime - time) / state.length) > Math.Floor((from - time) / state.length))
+                {
+                    PlayerLoop.SendMessage(gameObject, function, null);
+                }
+            }
         }
     }
 
@@ -81,12 +144,18 @@ namespace UnityEngine
         public string name { get; internal set; } = "";
     }
 
+    // A controller: its parameters, and a clip for each state a trigger of the clip's name enters.
     public class RuntimeAnimatorController : Object
     {
+        internal AnimatorControllerParameter[] parameters = new AnimatorControllerParameter[0];
+        internal AnimationClip[] clips = new AnimationClip[0];
     }
 
     public class AnimationClip : Object
     {
         public float length { get; internal set; }
+
+        // The clip's animation events: the time and the function sent.
+        internal (float, string)[] events = new (float, string)[0];
     }
 }
