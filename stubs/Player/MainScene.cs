@@ -264,6 +264,17 @@ public static class MainScene
         {
             Hidden(canvas, overlay.Name, overlay);
         }
+        // The character selection: a row for each playable character (its name button asks for that
+        // character) and the start button.
+        CharacterSelectMenu characterSelect = canvas.transform.Find("CharacterSelectMenu").GetComponent<CharacterSelectMenu>();
+        CharacterSelectField field = (CharacterSelectField)Template(characterSelect.gameObject, "CharacterSelectField", typeof(CharacterSelectField));
+        Set(characterSelect, "selectFieldTemplate", field);
+        Button free = Button(field.gameObject, "PlayerNameFreeButton");
+        free.onClick.AddPersistentListener(field, "PressedOwnershipButton");
+        Set(field, "playerNameFreeButton", free);
+        Button start = Button(characterSelect.gameObject, "StartButton");
+        start.onClick.AddPersistentListener(characterSelect, "PressedStart");
+        Set(characterSelect, "startButton", start);
         GuiEditorPlay editorPlay = canvas.transform.Find("GuiEditorPlay").GetComponent<GuiEditorPlay>();
         editorPlay.editorPlayStopButton = (EditorPlayStopButton)TalnovoButton(editorPlay.gameObject, "EditorPlayStopButton", typeof(EditorPlayStopButton));
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
