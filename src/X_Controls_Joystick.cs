@@ -81,7 +81,7 @@ public class X_Controls_Joystick : X_Controls_CharacterController
 	{
 		if( asset.characterAsset && !isAttackLocked )
 		{
-			if( asset.characterAsset.Behavior.actionState == ActionState.Walk )
+			if( asset.characterAsset.Behavior.actionState == ActionState.Idle )
 			{
 				asset.characterAsset.Behavior.GoAttackWithoutAnimationSwitch();
 				normalizedMaxTime = 1f;

@@ -1,0 +1,181 @@
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+// The play mode jobs: a scene saved as a draft (Data/*.json, placeholder assets of the program's classes)
+// is opened from the build tab's drafts and played in the editor with the Player's commands.
+public class PlayModeTests
+{
+    const string Play = "tap Canvas/GUIEditor/EditorButtons/HandlerButtons/EditorPlayButton";
+    const string Walk = "drag Knob 200 400";
+
+    // Starts the game as the Player does (a client that never connected), with the save among the drafts,
+    // and opens it in the editor.
+    static Game Open(string save, [CallerFilePath] string source = "")
+    {
+        PhotonNetwork.Reset();
+        string data = Start.Load();
+        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", save + ".json"), Path.Combine(data, "TalnovoSavegames", save + ".txt"));
+        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100");
+        return Game.game;
+    }
+
+    static void Run(params string[] lines)
+    {
+        Commands commands = new Commands(TextWriter.Null);
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    static X_Asset Asset(int id)
+    {
+        return Game.game.assets.GetAssetById(id);
+    }
+
+    [Fact]
+    public void ThePlayButtonHandsTheEditorCameraToThePlayersAndStopGoesBack()
+    {
+        Game game = Open("play");
+        Assert.Equal(GuiSubState.editorActive, game.gui.guiSubState);
+
+        Run(Play);
+
+        Assert.Equal(GuiSubState.editorPlay, game.gui.guiSubState);
+        Assert.Same(game.controls.cameras.playerCameraBirdview.GetComponent<Camera>(), game.controls.cameras.activeCamera);
+        Assert.False(game.controls.cameras.editorCamera.gameObject.activeSelf);
+
+        Run("tap Canvas/GuiEditorPlay/EditorPlayStopButton");
+
+        Assert.Equal(GuiSubState.editorActive, game.gui.guiSubState);
+        Assert.True(game.controls.cameras.editorCamera.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheCharacterSelectionHandsTheChosenCharacterToThePlayer()
+    {
+        Game game = Open("select");
+        Run(Play);
+        Assert.True(game.gui.characterSelect.isActiveAndEnabled);
+
+        Run("tap Canvas/CharacterSelectMenu/CharacterSelectField(Clone)/PlayerNameFreeButton", "tap Canvas/CharacterSelectMenu/StartButton", "wait 5", Walk, "frames 10");
+
+        Assert.Same(Asset(2), game.assets.currentPlayerAsset);
+        Assert.Equal(GuiSubState.editorPlay, game.gui.guiSubState);
+        Assert.True(Asset(2).transform.position.z > 0.05f);
+        Assert.Equal(Vector3.zero, Asset(1).transform.position);
+    }
+
+    [Fact]
+    public void TheJoystickKnobWalksTheCharacterTheWayItIsPushed()
+    {
+        Open("play");
+        Run(Play, "wait 2", Walk, Walk, "frames 30");
+
+        Vector3 knight = Asset(1).transform.position;
+        Assert.InRange(knight.z, 1f, 2f);
+        Assert.Equal(0f, knight.x, 2);
+        Assert.Equal(0f, knight.y, 2);
+    }
+
+    [Fact]
+    public void AnEnemyChargesTheNearestCharacterOfAnotherFactionAndHitsIt()
+    {
+        Open("fight");
+        Run(Play, "wait 6");
+
+        Assert.InRange(Asset(2).transform.position.x, 1.9f, 2.1f);
+        Assert.InRange(Asset(1).CurrentHitpoints, 20f, 80f);
+    }
+
+    [Fact]
+    public void ThePlayersDeathFailsTheGame()
+    {
+        Game game = Open("fight");
+        Run(Play, "wait 12");
+
+        Assert.True(Asset(1).isDead);
+        Assert.Equal(GuiSubState.editorFailure, game.gui.guiSubState);
+        Assert.True(game.gui.guiEditor.guiFailure.isActiveAndEnabled);
+        Assert.Equal("Score: 0", game.gui.guiEditor.guiFailure.scoreText.text);
+    }
+
+    [Fact]
+    public void APickupWalkedOntoIsPickedUpForItsPoints()
+    {
+        Game game = Open("play");
+        Run(Play, "wait 2", Walk, "frames 30");
+
+        Assert.Null(Asset(3));
+        Assert.Equal(10f, game.gui.guiPlay.guiIngame.score);
+    }
+
+    [Fact]
+    public void PassingTheLastCheckpointWinsAndUnlocksTheSingleplayerShare()
+    {
+        Game game = Open("play");
+        Run(Play, "wait 2", Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, "frames 30");
+
+        Assert.Equal(GuiSubState.editorVictory, game.gui.guiSubState);
+        Assert.Equal("Score: 10", game.gui.guiEditor.guiVictory.scoreText.text);
+        Assert.True(game.GetCreatorUI().shareController.IsShareSingleplayerAllowed());
+    }
+
+    [Fact]
+    public void DamageSparesTheOwnFactionImmunitiesAndTheInvincibleAndHealingStopsAtTheMaximum()
+    {
+        Open("fight");
+        Run(Play);
+        X_FractionAsset knight = (X_FractionAsset)Asset(1);
+        X_FractionAsset orc = (X_FractionAsset)Asset(2);
+
+        orc.CustomFraction = Fraction.Good;
+        orc.DealDamage(knight, 30f, Vector3.zero, false, 0f);
+        Assert.Equal(100f, knight.CurrentHitpoints);
+
+        orc.CustomFraction = Fraction.Evil;
+        orc.DealDamage(knight, 30f, Vector3.zero, false, 0f);
+        Assert.Equal(70f, knight.CurrentHitpoints);
+
+        knight.immunities = new[] { "fire" };
+        knight.TakeDamage(30f, "fire", orc);
+        knight.invincible = true;
+        knight.TakeDamage(30f, "none", orc);
+        Assert.Equal(70f, knight.CurrentHitpoints);
+
+        knight.GainHealthpoints(50f);
+        Assert.Equal(100f, knight.CurrentHitpoints);
+    }
+
+    [Fact]
+    public void TheScoreCountsOnlyInPlayAndNeverGoesBelowZero()
+    {
+        Game game = Open("play");
+        game.controls.gameMechanics.DoPoinzBig(5);
+        Assert.Equal(0f, game.gui.guiPlay.guiIngame.score);
+
+        Run(Play);
+        game.controls.gameMechanics.DoPoinzBig(5);
+        game.controls.gameMechanics.DoPoinzSmall(-20, Asset(1).transform);
+
+        Assert.Equal(0f, game.gui.guiPlay.guiIngame.score);
+    }
+
+    [Fact]
+    public void TheFirstEndOfAGameStands()
+    {
+        Game game = Open("play");
+        game.gui.CallVictory();
+        Assert.Equal(GuiSubState.editorActive, game.gui.guiSubState);
+
+        Run(Play);
+        game.gui.CallFailure("Out of time");
+        game.gui.CallVictory();
+
+        Assert.Equal(GuiSubState.editorFailure, game.gui.guiSubState);
+        Assert.Equal("Out of time", game.gui.guiEditor.guiFailure.scoreText.text);
+        Assert.False(game.gui.guiEditor.guiVictory.isActiveAndEnabled);
+    }
+}
