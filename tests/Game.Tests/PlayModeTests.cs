@@ -91,6 +91,19 @@ public class PlayModeTests
     }
 
     [Fact]
+    public void EnemiesChargeRoundARockOrStandGuardFacingThePlayer()
+    {
+        Open("ai");
+        Run(Play, "wait 8");
+
+        Vector3 orc = Asset(2).transform.position;
+        Assert.True(orc.magnitude < 3.5f);
+        Assert.True(Mathf.Abs(orc.x - orc.z) > 0.5f);
+        Assert.Equal(new Vector3(-3f, 0f, 3f), Asset(4).transform.position);
+        Assert.Equal(315f, Asset(4).transform.eulerAngles.y, 1);
+    }
+
+    [Fact]
     public void ThePlayersDeathFailsTheGame()
     {
         Game game = Open("fight");
