@@ -126,6 +126,23 @@ public class PlayModeTests
     }
 
     [Fact]
+    public void AHitBombExplodesOnItsNeighboursAndPassingAScoringBannerScores()
+    {
+        Game game = Open("powers");
+        string attack = "call ControlsInterfaceBirdview(Clone) ControlsInterfaceBirdview.";
+        Run(Play, attack + "PressedAttackButton", "frames 2", attack + "ReleasedAttackButton", attack + "PressedAttackButton", "frames 40", attack + "ReleasedAttackButton", "frames 60");
+
+        Assert.Null(Asset(2));
+        Assert.True(Asset(3).isDead);
+        Assert.Equal(200f, Asset(1).CurrentHitpoints);
+        Assert.Equal(50f, game.gui.guiPlay.guiIngame.score);
+
+        Run(Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, "frames 30");
+
+        Assert.Equal(250f, game.gui.guiPlay.guiIngame.score);
+    }
+
+    [Fact]
     public void PassingTheLastCheckpointWinsAndUnlocksTheSingleplayerShare()
     {
         Game game = Open("play");

@@ -10,6 +10,8 @@ namespace UnityEngine
     {
         // The engine's default limit on a body's spin, in radians per second.
         const float MaxAngularVelocity = 7f;
+        // The engine's default contact offset: a body this far into a top still rests on it.
+        const float ContactOffset = 0.01f;
 
         [SerializeField] float m_Mass = 1f;
         [SerializeField] float m_Drag;
@@ -223,7 +225,7 @@ namespace UnityEngine
             }
             Bounds from = own.WorldBounds();
             Vector3 motion = linearVelocity * dt;
-            float? floor = Physics.FloorBelow(own, new Bounds(from.center + new Vector3(motion.x, 0f, motion.z), from.size), from.min.y);
+            float? floor = Physics.FloorBelow(own, new Bounds(from.center + new Vector3(motion.x, 0f, motion.z), from.size), from.min.y + ContactOffset);
             if (floor.HasValue && from.min.y + motion.y <= floor.Value)
             {
                 transform.position += new Vector3(0f, floor.Value - from.min.y, 0f);
