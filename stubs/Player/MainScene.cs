@@ -53,6 +53,14 @@ public static class MainScene
             None(anatomy, "rotationBody");
             Child(prefab, "Powers", typeof(X_Asset_Powers));
         });
+        // The cars drive with the car controller (the tank and the chopper have their own).
+        Placeholders.RegisterPrefab(typeof(X_VehicleAsset), prefab =>
+        {
+            if (!(prefab.GetComponent<X_VehicleAsset>() is X_Tank || prefab.GetComponent<X_VehicleAsset>() is X_Chopper))
+            {
+                prefab.AddComponent<RCC_CarControllerV3>();
+            }
+        });
         // A character melees, but for the archers, which shoot the game's projectile (a trigger that flies
         // forward and hits what it passes).
         Placeholders.RegisterPrefab(typeof(X_CharacterAsset), prefab =>
@@ -67,6 +75,8 @@ public static class MainScene
             prefab.AddComponent<SphereCollider>().isTrigger = true;
             Set(prefab.GetComponent<Projectile>(), "speed", 0.5f);
         });
+        // The art of the target lines: a drawn line.
+        Placeholders.RegisterPrefab(typeof(PowerTargetLine), prefab => Child(prefab, "Line", typeof(MeshRenderer)));
         // A control type names the on-screen controls of its kind (ControlsInterfaceJoystick for
         // X_Controls_Joystick, ControlsInterfaceBirdview for X_Controls_Joystick_Birdview, ...), where there is one.
         Placeholders.RegisterPrefab(typeof(X_Controls), prefab =>
@@ -81,11 +91,16 @@ public static class MainScene
         Placeholders.RegisterPrefab(typeof(ControlsInterface), prefab =>
         {
             prefab.AddComponent<Canvas>();
+            GameObject mobile = UI(prefab, "Mobile", typeof(InputMobile));
             if (prefab.GetComponent<ControlsInterfaceCar>() != null)
             {
-                prefab.AddComponent<RCC_MobileButtons>();
+                // Steering at the bottom left, brake and gas at the bottom right.
+                RCC_MobileButtons buttons = prefab.AddComponent<RCC_MobileButtons>();
+                buttons.leftButton = CarButton(mobile, "Left", 200f);
+                buttons.rightButton = CarButton(mobile, "Right", 400f);
+                buttons.brakeButton = CarButton(mobile, "Brake", 1520f);
+                buttons.gasButton = CarButton(mobile, "Gas", 1720f);
             }
-            GameObject mobile = UI(prefab, "Mobile", typeof(InputMobile));
             if (prefab.GetComponent<ControlsInterfaceJoystick>() is ControlsInterfaceJoystick joystick)
             {
                 ((RectTransform)mobile.transform).anchorMin = Vector2.zero;
@@ -188,6 +203,15 @@ public static class MainScene
             parameters = new[] { "idle", "run", "attack", "jump", "die", "Forward" }.Select(p => new AnimatorControllerParameter { name = p }).ToArray(),
             clips = new[] { "idle", "run", "attack", "jump", "die" }.Select(c => new AnimationClip { name = c, length = 1f, events = c == "attack" ? new[] { (0.5f, "TriggerAttack") } : new (float, string)[0] }).ToArray()
         };
+    }
+
+    // A car button held while pressed, on the bottom row at x.
+    static RCC_UIController CarButton(GameObject mobile, string name, float x)
+    {
+        RectTransform rect = (RectTransform)UI(mobile, name, typeof(Image), typeof(RCC_UIController)).transform;
+        rect.anchorMin = rect.anchorMax = Vector2.zero;
+        rect.anchoredPosition = new Vector2(x, 150f);
+        return rect.GetComponent<RCC_UIController>();
     }
 
     // One of the game's buttons, without the loading circle that only some of them show.

@@ -80,6 +80,18 @@ public class PlayModeTests
         Assert.Equal(0f, knight.y, 2);
     }
 
+    [Theory]
+    [InlineData("car", "drag Gas 300 300")]
+    [InlineData("chopper", "call ControlsInterfaceChopper(Clone) ControlsInterfaceChopper.PressedJumpButton")]
+    [InlineData("runner", "frames 20")]
+    public void TheVehiclesAndTheRunnerGoForwardFromTheirControls(string save, string input)
+    {
+        Open(save);
+        Run(Play, "frames 20", input, "frames 20", Walk, Walk, "frames 10");
+
+        Assert.True(Asset(1).transform.position.z > 0.2f);
+    }
+
     [Fact]
     public void AnEnemyChargesTheNearestCharacterOfAnotherFactionAndHitsIt()
     {

@@ -8,10 +8,10 @@ public class RCC_MobileButtons : MonoBehaviour
     public RCC_CarControllerV3[] carControllers;
 
     // The buttons of this control, set by whoever builds the scene.
-    internal RCC_UIController gasButton;
-    internal RCC_UIController brakeButton;
-    internal RCC_UIController leftButton;
-    internal RCC_UIController rightButton;
+    [SerializeField] internal RCC_UIController gasButton;
+    [SerializeField] internal RCC_UIController brakeButton;
+    [SerializeField] internal RCC_UIController leftButton;
+    [SerializeField] internal RCC_UIController rightButton;
 
     bool wasHeld;
 
