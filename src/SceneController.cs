@@ -461,6 +461,7 @@ public class SceneController : MonoBehaviour {
         newAsset.DialogueData = sceneAsset.dialogueData;
 
         newAsset.CheckIfNeedsNotificationAndAdd();
+        sceneAsset.assignedPowers.ForEach(power => newAsset.powers.AddPower((X_Power)game.assets.talnovoAssetBundles.GetLoadedItemBySlug(power.slug)));
         newAsset.OnRestoreSnapshot();
         return newAsset;
     }

@@ -37,7 +37,7 @@ public static class MainScene
     {
         SceneManager.Register(Name, Build);
         PhotonPrefabs.Register();
-        Placeholders.prefabParts = ItemPrefab;
+        Placeholders.prefabParts = PrefabParts;
         Placeholders.placeholderPart = Part;
     }
 
@@ -50,30 +50,110 @@ public static class MainScene
         }
     }
 
+    // What the project's prefab assets hold besides their class: the items of the asset bundles, the
+    // projectile, the target lines' art (a drawn line) and the on-screen controls.
+    static void PrefabParts(GameObject prefab)
+    {
+        if (prefab.GetComponent<X_Item>() != null)
+        {
+            ItemPrefab(prefab);
+        }
+        if (prefab.GetComponent<Projectile>() != null)
+        {
+            // The game's projectile: a trigger that flies forward and hits what it passes.
+            prefab.AddComponent<SphereCollider>().isTrigger = true;
+            Set(prefab.GetComponent<Projectile>(), "speed", 0.5f);
+        }
+        if (prefab.GetComponent<PowerTargetLine>() != null)
+        {
+            Placeholders.PrefabChild(prefab, "Line", typeof(MeshRenderer));
+        }
+        if (prefab.GetComponent<ControlsInterface>() != null)
+        {
+            ControlsPrefab(prefab);
+        }
+    }
+
     // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
-    // case), asset name and title; an asset's prefab also its collider and body, and the parts X_Asset
-    // reads without a check: the model with its renderer, animation and anatomy, and the powers.
+    // case), asset name and title; an asset's prefab also its body with a collider, and the parts X_Asset
+    // reads without a check: the model with its animator and renderer, the anatomy and the powers. A car
+    // drives with the car controller (the tank and the chopper have their own); a character has its
+    // animations and melees, but for the archers, which shoot the game's projectile. A control type names
+    // the on-screen controls of its kind (ControlsInterfaceJoystick for X_Controls_Joystick,
+    // ControlsInterfaceBirdview for X_Controls_Joystick_Birdview, ...), where there is one.
     static void ItemPrefab(GameObject prefab)
     {
         X_Item item = prefab.GetComponent<X_Item>();
-        if (item == null)
-        {
-            return;
-        }
         item.slug = prefab.name.ToLowerInvariant();
         item.assetName = prefab.name;
-        item.name = prefab.name;
+        item.name = prefab.name.Substring(2);
         if (item is X_Asset)
         {
-            prefab.AddComponent<BoxCollider>();
             prefab.AddComponent<Rigidbody>();
-            X_Asset_Animation model = Placeholders.PrefabChild(prefab, "Model", typeof(MeshRenderer), typeof(X_Asset_Animation), typeof(X_Asset_Anatomy)).GetComponent<X_Asset_Animation>();
+            prefab.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
+            X_Asset_Animation model = Placeholders.PrefabChild(prefab, "Model", typeof(Animator), typeof(X_Asset_Animation)).GetComponent<X_Asset_Animation>();
+            model.mainRenderer = Placeholders.PrefabChild(model.gameObject, "Mesh", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
             // A plain model: no dead, activated or first-person model, no muzzle flash.
             foreach (string part in new[] { "modelDead", "modelActivated", "modelFirstperson", "muzzleFlash" })
             {
                 None(model, part);
             }
+            // No head or rotation bones: the body turns as a whole.
+            X_Asset_Anatomy anatomy = Placeholders.PrefabChild(prefab, "Anatomy", typeof(X_Asset_Anatomy)).GetComponent<X_Asset_Anatomy>();
+            None(anatomy, "head");
+            None(anatomy, "rotationBody");
             Placeholders.PrefabChild(prefab, "Powers", typeof(X_Asset_Powers));
+        }
+        if (item is X_VehicleAsset && !(item is X_Tank || item is X_Chopper))
+        {
+            prefab.AddComponent<RCC_CarControllerV3>();
+        }
+        if (item is X_CharacterAsset character)
+        {
+            prefab.GetComponentInChildren<Animator>().runtimeAnimatorController = CharacterAnimations();
+            character.projectile = prefab.name.Contains("Archer") ? Prefab("Projectile").GetComponent<Projectile>() : null;
+            None(character, "projectile");
+        }
+        if (item is X_Controls controls)
+        {
+            Type kind = Placeholders.ComponentType("ControlsInterface" + prefab.name.Substring(prefab.name.LastIndexOf('_') + 1));
+            Set(controls, "controlsInterfacePrefab", kind == null ? null : Prefab(kind.Name).GetComponent(kind));
+        }
+    }
+
+    // The on-screen controls: a canvas with the touch controls (the joystick's knob in its range at the
+    // bottom left; the car's steering at the bottom left, brake and gas at the bottom right, held while
+    // pressed) and the desktop's keys (W, A, S, D or the arrows to move or steer, space to jump, the left
+    // mouse button to attack, E to interact).
+    static void ControlsPrefab(GameObject prefab)
+    {
+        prefab.AddComponent<Canvas>();
+        GameObject mobile = Placeholders.PrefabChild(prefab, "Mobile", typeof(RectTransform), typeof(InputMobile));
+        if (prefab.GetComponent<ControlsInterfaceCar>() != null)
+        {
+            RCC_MobileButtons buttons = prefab.AddComponent<RCC_MobileButtons>();
+            buttons.leftButton = CarButton(mobile, "Left", 200f);
+            buttons.rightButton = CarButton(mobile, "Right", 400f);
+            buttons.brakeButton = CarButton(mobile, "Brake", 1520f);
+            buttons.gasButton = CarButton(mobile, "Gas", 1720f);
+        }
+        if (prefab.GetComponent<ControlsInterfaceJoystick>() is ControlsInterfaceJoystick joystick)
+        {
+            ((RectTransform)mobile.transform).anchorMin = Vector2.zero;
+            ((RectTransform)mobile.transform).anchorMax = Vector2.one;
+            ((RectTransform)mobile.transform).sizeDelta = Vector2.zero;
+            joystick.joystickRange = (RectTransform)Placeholders.PrefabChild(mobile, "JoystickRange", typeof(RectTransform)).transform;
+            joystick.joystickRange.anchorMin = joystick.joystickRange.anchorMax = Vector2.zero;
+            joystick.joystickRange.anchoredPosition = new Vector2(200f, 200f);
+            joystick.joystickRange.sizeDelta = new Vector2(200f, 200f);
+            joystick.joystickKnob = Placeholders.PrefabChild(joystick.joystickRange.gameObject, "Knob", typeof(RectTransform), typeof(Image), typeof(JoystickKnob)).GetComponent<JoystickKnob>();
+            joystick.joystickKnob.joystickKnob = joystick.joystickKnob.GetComponent<Image>();
+        }
+        Type mapping = prefab.GetComponent<ControlsInterfaceCar>() != null ? typeof(InputDesktopMappingCar) : typeof(InputDesktopMappingJoystick);
+        InputDesktop keys = (InputDesktop)Placeholders.PrefabChild(prefab, "Desktop", typeof(RectTransform), mapping).GetComponent(mapping);
+        foreach ((string field, string key) in new[] { ("up", "w"), ("down", "s"), ("left", "a"), ("right", "d"), ("button1", "space"), ("button2", "mouse_0"), ("interact", "e") })
+        {
+            keys.GetType().GetField(field)?.SetValue(keys, key);
         }
     }
 
@@ -169,6 +249,26 @@ public static class MainScene
         return UI(parent, name, typeof(Image), typeof(Button)).GetComponent<Button>();
     }
 
+    // A character's animations: it idles, runs (Forward), jumps and dies; its one-second attack strikes
+    // halfway through (the TriggerAttack event).
+    static RuntimeAnimatorController CharacterAnimations()
+    {
+        return new RuntimeAnimatorController
+        {
+            parameters = new[] { "idle", "run", "attack", "jump", "die", "Forward" }.Select(p => new AnimatorControllerParameter { name = p }).ToArray(),
+            clips = new[] { "idle", "run", "attack", "jump", "die" }.Select(c => new AnimationClip { name = c, length = 1f, events = c == "attack" ? new[] { (0.5f, "TriggerAttack") } : new (float, string)[0] }).ToArray()
+        };
+    }
+
+    // A car button held while pressed, on the bottom row at x.
+    static RCC_UIController CarButton(GameObject mobile, string name, float x)
+    {
+        RectTransform rect = (RectTransform)Placeholders.PrefabChild(mobile, name, typeof(RectTransform), typeof(Image), typeof(RCC_UIController)).transform;
+        rect.anchorMin = rect.anchorMax = Vector2.zero;
+        rect.anchoredPosition = new Vector2(x, 150f);
+        return rect.GetComponent<RCC_UIController>();
+    }
+
     static void Build()
     {
         // The items (placed assets, styles, blueprints, powers) come from asset bundles at run time; the scene
@@ -259,20 +359,28 @@ public static class MainScene
         gizmos.scaler = Corner(gizmos.frame, "Scaler", new Vector2(1f, 1f));
         gizmos.lifter = Corner(gizmos.frame, "Lifter", new Vector2(0f, 1f));
         gizmos.rotationGizmo = Corner(gizmos.frame, "RotationGizmo", new Vector2(1f, 0f));
+        // The editor's victory and failure screens show over the play view, not in the editor's panel.
+        gui.guiEditor.guiVictory = UI(canvas, "EditorVictory", typeof(EditorVictory)).GetComponent<EditorVictory>();
+        gui.guiEditor.guiFailure = UI(canvas, "EditorFailure", typeof(EditorFailure)).GetComponent<EditorFailure>();
+        GameObject handlerButtons = UI(editorButtons, "HandlerButtons", typeof(HandlerButtons));
+        editorButtons.GetComponent<EditorButtons>().handlerButtons = handlerButtons.GetComponent<HandlerButtons>();
+        handlerButtons.GetComponent<HandlerButtons>().editorPlayButton = UI(handlerButtons, "EditorPlayButton", typeof(Image), typeof(Button), typeof(EditorPlayButton)).GetComponent<EditorPlayButton>();
         BuildCreatorUI(canvas);
         foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })
         {
             Hidden(canvas, overlay.Name, overlay);
         }
         BuildCharacterSelect(canvas.transform.Find("CharacterSelectMenu").GetComponent<CharacterSelectMenu>());
+        GuiEditorPlay editorPlay = canvas.transform.Find("GuiEditorPlay").GetComponent<GuiEditorPlay>();
+        editorPlay.editorPlayStopButton = UI(editorPlay.gameObject, "EditorPlayStopButton", typeof(Image), typeof(Button), typeof(EditorPlayStopButton)).GetComponent<EditorPlayStopButton>();
         // The editor test play's screenshot button, with its key hint.
-        GameObject screenshot = UI(canvas.transform.Find("GuiEditorPlay").gameObject, "Button_Screenshot", typeof(Image), typeof(Button), typeof(TakeScreenshotButton));
-        Set(canvas.GetComponentInChildren<GuiEditorPlay>(true), "ScreenshotButtonTextPC", UI(screenshot, "Text", typeof(Text)).GetComponent<Text>());
+        GameObject screenshot = UI(editorPlay.gameObject, "Button_Screenshot", typeof(Image), typeof(Button), typeof(TakeScreenshotButton));
+        Set(editorPlay, "ScreenshotButtonTextPC", UI(screenshot, "Text", typeof(Text)).GetComponent<Text>());
         // The team menu's colours, one for each team in the order of Fraction (none, neutral, good, evil).
         Talnovo.UI.ContextMenu contextMenu = canvas.GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
         MenuTeam menuTeam = UI(contextMenu.gameObject, "menuTeam", typeof(MenuTeam)).GetComponent<MenuTeam>();
         Set(contextMenu, "menuTeam", menuTeam);
-        Set(menuTeam, "teamColors", new[] { Color.white, Color.gray, Color.green, Color.red }.Select(c => new FractionColor { color = c, material = new Material() }).ToArray());
+        Set(menuTeam, "teamColors", new[] { Color.white, Color.gray, Color.green, Color.red }.Select(c => new FractionColor { color = c, material = new Material { color = c } }).ToArray());
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
         GameObject notifications = UI(canvas, "DialogueNotifications", typeof(DialogueNotifications));
         Set(notifications.GetComponent<DialogueNotifications>(), "dialogueNotificationTemplate", Template(notifications, "DialogueNotification", typeof(DialogueNotification)));

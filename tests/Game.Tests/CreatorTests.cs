@@ -6,7 +6,7 @@ using Xunit;
 
 // The creator's jobs, from the start, with the Player's commands: the "Create New" template opened in
 // the editor, the block placed from the inventory under the finger at (1100, 600), which the grid snaps
-// to (2, 0.5, 1).
+// to (2, 0, 1), standing on the ground.
 public class CreatorTests
 {
     static readonly Commands commands = new Commands(TextWriter.Null);
@@ -66,7 +66,7 @@ public class CreatorTests
     {
         X_Asset cube = OpenAndPlace();
 
-        AssertAt(new Vector3(2f, 0.5f, 1f), cube.transform.position);
+        AssertAt(new Vector3(2f, 0f, 1f), cube.transform.position);
         Assert.Same(cube, Game.game.controls.selectAndDrag.GetSelectedAsset());
         Assert.True(Game.game.gui.GetContextMenu().gameObject.activeSelf);
     }
@@ -91,10 +91,10 @@ public class CreatorTests
         X_Asset cube = OpenAndPlace();
 
         Run("swipe 1100 600 800 500 10", "frames 10");
-        AssertAt(new Vector3(-2f, 0.5f, -1f), cube.transform.position);
+        AssertAt(new Vector3(-2f, 0f, -1f), cube.transform.position);
 
         Run("tap undoButton", "frames 10");
-        AssertAt(new Vector3(2f, 0.5f, 1f), Assets().Single().transform.position);
+        AssertAt(new Vector3(2f, 0f, 1f), Assets().Single().transform.position);
     }
 
     [Fact]
@@ -180,7 +180,7 @@ public class CreatorTests
         Assert.Empty(Assets());
 
         Run("tap undoButton", "frames 10");
-        AssertAt(new Vector3(2f, 0.5f, 1f), Assets().Single().transform.position);
+        AssertAt(new Vector3(2f, 0f, 1f), Assets().Single().transform.position);
     }
 
     [Fact]
@@ -191,9 +191,9 @@ public class CreatorTests
         Vector3 second = cube.transform.position;
 
         Run("tap undoButton", "frames 10");
-        AssertAt(new Vector3(-2f, 0.5f, -1f), Assets().Single().transform.position);
+        AssertAt(new Vector3(-2f, 0f, -1f), Assets().Single().transform.position);
         Run("tap undoButton", "frames 10");
-        AssertAt(new Vector3(2f, 0.5f, 1f), Assets().Single().transform.position);
+        AssertAt(new Vector3(2f, 0f, 1f), Assets().Single().transform.position);
         Assert.NotEqual(second, Assets().Single().transform.position);
     }
 

@@ -2,6 +2,7 @@
 // velocity (and gravity) each fixed step; forces change the velocity, constraints freeze axes; a falling body
 // comes to rest on the solid collider below it, where friction slows its sliding. No other solver.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -211,13 +212,13 @@ namespace UnityEngine
             acceleration = velocityChange = angularAcceleration = angularVelocityChange = Vector3.zero;
         }
 
-        // A downward move stops on the highest top of a solid collider under the body's own collider that
+        // A downward move stops on the highest top of a solid collider under the body's own solid collider that
         // lies below the body's middle (a body sunk into it comes out on top), the fall ends there, and the
         // friction of the body's collider slows its sliding.
         Vector3 Land(Vector3 motion, float dt)
         {
-            Collider own = go.GetComponent<Collider>();
-            if (motion.y >= 0f || own == null || own.isTrigger || !own.enabled)
+            Collider own = motion.y < 0f ? go.GetComponents<Collider>().FirstOrDefault(c => c.Live && !c.isTrigger) : null;
+            if (own == null)
             {
                 return motion;
             }
