@@ -20,9 +20,11 @@ namespace Talnovo.Input {
         private readonly List<Action<GameButton>> buttonReleasedInvocationList = new List<Action<GameButton>>(capacity: 100);
 
         /// <summary>
-        /// The touchscreen is the starting device.
+        /// The touchscreen is the starting device. The keyboard is there from the start too, updated after
+        /// this controller, so the key that switches to it also counts.
         /// </summary>
         public void Initialization() {
+            gameObject.GetOrAddComponent<KeyboardAndMouse>();
             ChangeInputDevice<Touchscreen>();
         }
 
