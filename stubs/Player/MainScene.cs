@@ -335,6 +335,7 @@ public static class MainScene
         BuildShop();
         BuildFrameRateGuard();
         Root("UnityDeeplinks", typeof(UnityDeeplinks));
+        PlaceCollectionOverEditor();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -667,5 +668,13 @@ public static class MainScene
         FrameRateController guard = Child(game, "FrameRateController", typeof(FrameRateController)).GetComponent<FrameRateController>();
         Event(guard, "onLowFrameRate").AddPersistentListener(game.GetComponent<Game>(), "OnLowFramerate");
         Event(guard, "onHighFrameRate").AddPersistentListener(game.GetComponent<Game>(), "OnRegularFramerate");
+    }
+
+    // The collection opens from the editor's collection button too, which a restored scene's hidden creator's
+    // UI would hide: it sits on the main canvas, as the share overlay does.
+    static void PlaceCollectionOverEditor()
+    {
+        Transform canvas = GameObject.Find("Canvas").transform;
+        canvas.GetComponentInChildren<Collection>(true).transform.SetParent(canvas, false);
     }
 }
