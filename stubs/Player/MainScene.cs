@@ -671,10 +671,12 @@ public static class MainScene
     }
 
     // The collection opens from the editor's collection button too, which a restored scene's hidden creator's
-    // UI would hide: it sits on the main canvas, as the share overlay does.
+    // UI would hide: it sits on the main canvas, as the share overlay does, next before the creator's UI.
     static void PlaceCollectionOverEditor()
     {
         Transform canvas = GameObject.Find("Canvas").transform;
-        canvas.GetComponentInChildren<Collection>(true).transform.SetParent(canvas, false);
+        Transform collection = canvas.GetComponentInChildren<Collection>(true).transform;
+        collection.SetParent(canvas, false);
+        collection.SetSiblingIndex(canvas.Find("CreatorUI").GetSiblingIndex());
     }
 }
