@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The web jobs that rest on the creator and play mode: playing a shared game, placing a collection's element,
+// publishing a game and opening it by its new id. The server lives as long as the test run.
+public class WebMoreTests
+{
+    const string Details = "Canvas/CreatorUI/GameDetailsOverlay";
+    const string Walk = "drag Knob 200 400";
+
+    static void Run(params string[] lines)
+    {
+        Commands commands = new Commands(TextWriter.Null);
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    static string Text(string path)
+    {
+        return Commands.Find(path).GetComponent<Text>().text;
+    }
+
+    // Starts the game with the save among the drafts, signs a new user up and opens the draft in the editor.
+    static void OpenDraftSignedIn(string save, [CallerFilePath] string source = "")
+    {
+        string data = Start.Load(60);
+        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", save + ".json"), Path.Combine(data, "TalnovoSavegames", save + ".txt"));
+        string name = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Run("tap Canvas/CreatorUI/Menu/Button_Account", "type Canvas/LoginScreen/Register/username " + name, "type Canvas/LoginScreen/Register/password pw", "tap Canvas/LoginScreen/Register/Button_Submit", "frames 5");
+        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100");
+    }
+
+    // Shares the open share overlay under a title, goes back to the main menu and opens the game by its new id.
+    static void ShareAndOpen(string title)
+    {
+        Run("type Canvas/ShareController/gameTitle " + title, "tap Canvas/ShareController/Button_Share", "frames 10");
+        string id = Commands.Find("Canvas/ShareController/permalink").GetComponent<InputField>().text.Split('/').Last();
+        Run("key Escape", "tap Button_QuitEditor", "frames 10", "deeplink talnovo://open_game_" + id, "frames 10");
+    }
+
+    [Fact]
+    public void PlayingAGameFromItsDetailsRestoresItsSceneAndPlaysIt()
+    {
+        Start.Load(60);
+
+        Run("deeplink talnovo://open_game_102", "frames 10", "tap " + Details + "/Button_Play", "frames 60");
+
+        Assert.Equal(GuiSubState.playPlay, Game.game.gui.guiSubState);
+        Assert.Equal("x_alien", Game.game.assets.currentPlayerAsset.slug);
+        Assert.Equal("x_style_town", Game.game.assets.styleAsset.slug);
+        Assert.Contains(Game.game.assets.assets, a => a.slug == "x_acacia_tree_1");
+    }
+
+    [Fact]
+    public void AnElementLoadedFromTheCollectionInTheEditorIsPlacedFromTheInventory()
+    {
+        Start.Load(60);
+        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+
+        Run("tap CollectionButton", "frames 5", "type Canvas/Collection/Search lam", "frames 5", "tap Canvas/Collection/Items/Item(Clone)", "tap Canvas/Collection/Button_Load", "frames 30");
+        Run("drag AssetInventoryItem(Clone)#3 1100 600", "frames 20");
+
+        Assert.Contains(Game.game.gui.GetGuiEditor().editorButtons.inventory.assetInventoryItems, i => i.slug == "x_lamp");
+        Assert.Contains(Game.game.assets.assets, a => a.slug == "x_lamp");
+    }
+
+    [Fact]
+    public void AGameWonInTheEditorIsPublishedAndOpensByItsNewId()
+    {
+        OpenDraftSignedIn("play");
+        Run("tap Canvas/GUIEditor/EditorButtons/HandlerButtons/EditorPlayButton", "wait 2");
+        Run(Enumerable.Repeat(Walk, 15).Append("frames 30").ToArray());
+
+        Run("key Alpha1", "key Alpha1", "frames 5");
+        ShareAndOpen("Knight's Path");
+
+        Assert.Equal("Knight's Path", Text(Details + "/title"));
+    }
+
+    [Fact]
+    public void AGameWithTwoPlayableAssetsIsPublishedAsMultiplayer()
+    {
+        OpenDraftSignedIn("select");
+
+        Run("key Alpha2", "key Alpha2", "frames 5");
+        Assert.True(Game.game.GetCreatorUI().shareController.snapshot.isMultiplayer);
+        ShareAndOpen("Two Heroes");
+
+        Assert.Equal("Two Heroes", Text(Details + "/title"));
+    }
+}
