@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using Talnovo.Multiplayer;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// The multiplayer game from the start: the seed game "Knight Duel" (two playable knights) opened by its
+// deep link, played in a new room; the character choice's countdown, the game on the network, its end.
+public class MultiplayerMoreTests : IDisposable
+{
+    public MultiplayerMoreTests()
+    {
+        Fresh();
+    }
+
+    public void Dispose()
+    {
+        Fresh();
+    }
+
+    static void Fresh()
+    {
+        PhotonNetwork.Reset();
+        PhotonMatchmaking.currentRoomName = null;
+    }
+
+    [Fact]
+    public void TheDuelsCharacterChoiceCountsDownOnTheNetworkClockAndStartsTheGame()
+    {
+        Duel();
+        Assert.Equal(2, Object.FindObjectsOfType<CharacterSelectField>().Length);
+        Assert.Same(Knight(1), PhotonPlayers.myPlayerInfo.asset);
+
+        Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 3.8");
+        Assert.True(PhotonGame.countdown.isActive);
+        Run("wait 0.4");
+
+        Assert.False(PhotonGame.countdown.isActive);
+        Assert.False(Game.game.gui.characterSelect.gameObject.activeSelf);
+        Assert.Equal(GuiSubState.playPlay, Game.game.gui.guiSubState);
+        Assert.True(PhotonGame.IsGameRunning);
+    }
+
+    // The host closes the room; each knight has its network object; only the owner's hit lowers hit points.
+    [Fact]
+    public void TheStartedDuelsKnightsAreOnTheNetworkAndOnlyTheOwnersHitCounts()
+    {
+        Duel();
+        Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
+        X_Asset mine = Knight(1);
+        X_Asset other = Knight(2);
+
+        Assert.False(PhotonNetwork.room.IsOpen);
+        Assert.Contains(mine.networking, PhotonInstantiate.allNetObjects);
+        Assert.Contains(other.networking, PhotonInstantiate.allNetObjects);
+        Assert.True(mine.networking.isInit && mine.networking.IsPlayer);
+        mine.TakeDamage(30f);
+        Assert.Equal(70f, mine.CurrentHitpoints);
+
+        PhotonPlayer guest = new PhotonPlayer();
+        PhotonNetwork.room.Add(guest);
+        other.networking.photonView.ownerId = guest.ID;
+        other.TakeDamage(30f);
+        Assert.Equal(100f, other.CurrentHitpoints);
+    }
+
+    [Fact]
+    public void ThePlayersDeathShowsTheFailureScreenAndLeavingGoesBackToTheLobby()
+    {
+        Duel();
+        Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
+
+        Knight(1).TakeDamage(200f);
+        Run("frames 60");
+        Assert.Equal(GuiSubState.playFailure, Game.game.gui.guiSubState);
+        Assert.True(Game.game.gui.guiPlay.guiFailure.isActiveAndEnabled);
+        Assert.Equal(X_Asset_Networking.GameStates.failure, PhotonPlayers.myPlayerInfo.asset.networking.ownerState);
+
+        Run("call Canvas/PauseMenu PauseMenu.PressedQuitEditor", "frames 5");
+        Assert.False(PhotonNetwork.inRoom);
+        Assert.True(PhotonNetwork.insideLobby);
+        Assert.Equal(GuiState.mainMenu, Game.game.gui.guiState);
+    }
+
+    // Game 103 opened by its deep link and played in a new room, up to the character choice.
+    static void Duel()
+    {
+        Start.Load(20);
+        Run("deeplink talnovo://open_game_103", "frames 60", "tap Canvas/CreatorUI/GameDetailsOverlay/Button_Play", "frames 60",
+            "tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom", "frames 30");
+    }
+
+    static X_Asset Knight(int id)
+    {
+        return Game.game.assets.GetAssetById(id);
+    }
+
+    static void Run(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            new Commands(Console.Out).Run(command);
+        }
+    }
+}
