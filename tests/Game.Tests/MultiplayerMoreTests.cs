@@ -83,6 +83,28 @@ public class MultiplayerMoreTests : IDisposable
         Assert.Equal(GuiState.mainMenu, Game.game.gui.guiState);
     }
 
+    // A guest joins and gets the other knight; its knight's fall, as the guest's client sends it, leaves the
+    // host's faction alone: the host's check wins the game for the host.
+    [Fact]
+    public void WhenTheGuestsKnightFallsTheHostWins()
+    {
+        Duel();
+        PhotonPlayer guest = new PhotonPlayer();
+        PhotonNetwork.room.Add(guest);
+        PhotonNetwork.SendMonoMessage("OnPhotonPlayerConnected", guest);
+        Run("frames 5");
+        Assert.Same(Knight(2), PhotonPlayers.playerInfos.Single(p => p.photonPlayer == guest).asset);
+        Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
+
+        Knight(2).networking.photonView.RPC("RpcSyncFailure", PhotonTargets.All);
+        Run("frames 2");
+
+        Assert.Equal(GuiSubState.playVictory, Game.game.gui.guiSubState);
+        Assert.True(Game.game.gui.guiPlay.guiVictory.isActiveAndEnabled);
+        Assert.Equal(X_Asset_Networking.GameStates.victory, PhotonPlayers.myPlayerInfo.asset.networking.ownerState);
+        Assert.False(PhotonGame.IsGameRunning);
+    }
+
     // Game 103 opened by its deep link and played in a new room, up to the character choice.
     static void Duel()
     {
