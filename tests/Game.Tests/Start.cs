@@ -6,7 +6,7 @@ using Talnovo.Conditions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// Starts the game as the Player does, as a new process would: the server stand-in, a fresh data folder,
+// Starts the game as the Player does, as a new process would: a new server stand-in, a fresh data folder,
 // no condition blocked and no offline room left by an earlier test, the main scene.
 static class Start
 {
@@ -14,11 +14,9 @@ static class Start
 
     public static string Load(int frames = 120)
     {
-        if (server == null)
-        {
-            server = GameServer.Start();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-        }
+        server?.Dispose();
+        server = GameServer.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
         string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
         foreach (FieldInfo set in typeof(ConditionHandler).GetFields())
