@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The screenshots from the start: the editor's test play, its periodic shots and the B key's manual one.
+public class SaveLoadMoreTests : IDisposable
+{
+    static readonly Commands commands = new Commands(TextWriter.Null);
+
+    // Offline mode and the paused time are the network's and the engine's, not the scene's.
+    public void Dispose()
+    {
+        PhotonNetwork.offlineMode = false;
+        Time.timeScale = 1f;
+    }
+
+    [Fact]
+    public void TheTestPlayAndTheBKeyWriteScreenshotsOfTheScene()
+    {
+        string saves = Path.Combine(Start.Load(), "TalnovoSavegames");
+        foreach (string line in new[] { "tap Button_Build_New_Game", "tap Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load", "frames 100",
+            "call Canvas Gui.PressedEditorCancel", "frames 5", "tap EditorPlayButton", "wait 4" })
+        {
+            commands.Run(line);
+        }
+        Assert.Empty(Directory.GetFiles(saves, "*_0.jpg"));
+
+        commands.Run("key B");
+        commands.Run("frames 2");
+
+        string[] shots = Directory.GetFiles(saves, "screen_town-from-json_1024x1024_*.jpg").Select(f => f.Substring(f.LastIndexOf('_'))).OrderBy(f => f).ToArray();
+        Assert.Equal(new[] { "_0.jpg", "_1.jpg", "_2.jpg", "_3.jpg" }, shots);
+        byte[] manual = File.ReadAllBytes(Path.Combine(saves, "screen_town-from-json_1024x1024_0.jpg"));
+        Assert.Equal(new byte[] { 0xFF, 0xD8 }, manual.Take(2));
+    }
+}
