@@ -503,11 +503,11 @@ public static class MainScene
         Set(menu, "startButton", start);
     }
 
-    // The "Create New" template's scene: no id yet (a new draft), the style, nothing placed, the block and
+    // The "Create New" template's scene: no id yet ("-1", the id the quick save reads as a new draft), the style, nothing placed, the block and
     // the character in the inventory.
     static string CreateNewTemplate()
     {
-        SaveGame scene = new SaveGame(null) { currentStyleAsset = "x_style_journey1" };
+        SaveGame scene = new SaveGame("-1") { currentStyleAsset = "x_style_journey1" };
         scene.assetsInScene.Add(new SaveGameSceneAsset { slug = "x_style_journey1", assetName = "X_Style_Journey1", name = "X_Style_Journey1", scale = Vector3.one });
         scene.inventoryAssets.Add(new SaveGameInventoryItem("x_cubelightblue", "X_CubeLightBlue", "X_CubeLightBlue"));
         scene.inventoryAssets.Add(new SaveGameInventoryItem("x_characteraristocrat", "X_CharacterAristocrat", "X_CharacterAristocrat"));
