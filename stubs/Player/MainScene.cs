@@ -119,6 +119,7 @@ public static class MainScene
             Type kind = Placeholders.ComponentType("ControlsInterface" + prefab.name.Substring(prefab.name.LastIndexOf('_') + 1));
             Set(controls, "controlsInterfacePrefab", kind == null ? null : Prefab(kind.Name).GetComponent(kind));
         }
+        LootPrefab(item);
     }
 
     // The on-screen controls: a canvas with the touch controls (the joystick's knob in its range at the
@@ -667,5 +668,14 @@ public static class MainScene
         FrameRateController guard = Child(game, "FrameRateController", typeof(FrameRateController)).GetComponent<FrameRateController>();
         Event(guard, "onLowFrameRate").AddPersistentListener(game.GetComponent<Game>(), "OnLowFramerate");
         Event(guard, "onHighFrameRate").AddPersistentListener(game.GetComponent<Game>(), "OnRegularFramerate");
+    }
+
+    // The loot an asset's prefab drops when it dies: a treasure barrel holds three gems.
+    static void LootPrefab(X_Item item)
+    {
+        if (item is X_TreasureBarrel barrel)
+        {
+            barrel.allLoot = new[] { new Loot { itemSlug = "x_gem1", amount = 3 } };
+        }
     }
 }

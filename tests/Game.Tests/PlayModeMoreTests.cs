@@ -1,0 +1,40 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Xunit;
+
+// More play mode jobs: a scene saved as a draft (Data/*.json) opened from the build tab's drafts and played
+// in the editor with the Player's commands.
+public class PlayModeMoreTests
+{
+    const string Play = "tap Canvas/GUIEditor/EditorButtons/HandlerButtons/EditorPlayButton";
+
+    // Starts the game as the Player does, with the save among the drafts, opens it and plays it.
+    static Game Open(string save, [CallerFilePath] string source = "")
+    {
+        string data = Start.Load();
+        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", save + ".json"), Path.Combine(data, "TalnovoSavegames", save + ".txt"));
+        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100", Play, "wait 2");
+        return Game.game;
+    }
+
+    static void Run(params string[] lines)
+    {
+        Commands commands = new Commands(TextWriter.Null);
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    [Fact]
+    public void ADestroyedTreasureBarrelDropsItsLoot()
+    {
+        Game game = Open("loot");
+
+        Run("call X_Assets/X_TreasureBarrel(Clone) X_TreasureBarrel.TakeDamage 500", "wait 3");
+
+        Assert.DoesNotContain(game.assets.assets, asset => asset is X_TreasureBarrel);
+        Assert.Equal(3, game.assets.assets.Count(asset => asset is X_Gem1));
+    }
+}
