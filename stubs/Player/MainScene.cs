@@ -120,6 +120,7 @@ public static class MainScene
             Set(controls, "controlsInterfacePrefab", kind == null ? null : Prefab(kind.Name).GetComponent(kind));
         }
         LootPrefab(item);
+        TankPrefab(item);
     }
 
     // The on-screen controls: a canvas with the touch controls (the joystick's knob in its range at the
@@ -676,6 +677,22 @@ public static class MainScene
         if (item is X_TreasureBarrel barrel)
         {
             barrel.allLoot = new[] { new Loot { itemSlug = "x_gem1", amount = 3 } };
+        }
+    }
+
+    // What a tank's prefab holds: the tank controller and its gun, the wheel colliders' object, a muzzle at
+    // the front of the gun (the model faces forward) and the game's projectile as its shell.
+    static void TankPrefab(X_Item item)
+    {
+        if (item is X_Tank tank)
+        {
+            tank.gameObject.AddComponent<RTC_TankController>();
+            tank.gameObject.AddComponent<RTC_TankGunController>();
+            Placeholders.PrefabChild(tank.gameObject, "Wheel Colliders");
+            Transform muzzle = Placeholders.PrefabChild(tank.gameObject, "Muzzle").transform;
+            muzzle.localPosition = new Vector3(0f, 1f, 1.5f);
+            tank.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
+            Set(tank, "projectile", Prefab("Projectile").GetComponent<Projectile>());
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using UnityEngine;
 using Xunit;
 
 // More play mode jobs: a scene saved as a draft (Data/*.json) opened from the build tab's drafts and played
@@ -36,5 +37,19 @@ public class PlayModeMoreTests
 
         Assert.DoesNotContain(game.assets.assets, asset => asset is X_TreasureBarrel);
         Assert.Equal(3, game.assets.assets.Count(asset => asset is X_Gem1));
+    }
+
+    [Fact]
+    public void TheTankDrivesFromTheKeysUnderItsCameraAndFiresItsGun()
+    {
+        Game game = Open("tank");
+        X_Tank tank = game.assets.assets.OfType<X_Tank>().Single();
+
+        Run("key W 60", "key Mouse0");
+
+        Assert.Same(game.controls.cameras.playerCameraTank.GetComponent<Camera>(), game.controls.cameras.activeCamera);
+        Assert.True(tank.transform.position.z > 1f);
+        Projectile shell = (Projectile)PlayerLoop.FindObjects(typeof(Projectile), false).Single();
+        Assert.True(shell.transform.position.z > tank.transform.position.z + 1f);
     }
 }
