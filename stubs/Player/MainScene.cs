@@ -72,6 +72,7 @@ public static class MainScene
         {
             ControlsPrefab(prefab);
         }
+        EquipmentCirclePrefab(prefab);
     }
 
     // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
@@ -121,6 +122,7 @@ public static class MainScene
         }
         LootPrefab(item);
         TankPrefab(item);
+        SlingshotPrefab(item);
     }
 
     // The on-screen controls: a canvas with the touch controls (the joystick's knob in its range at the
@@ -693,6 +695,26 @@ public static class MainScene
             muzzle.localPosition = new Vector3(0f, 1f, 1.5f);
             tank.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
             Set(tank, "projectile", Prefab("Projectile").GetComponent<Projectile>());
+        }
+    }
+
+    // The equipment circle's art: the ring image it shows over its holder.
+    static void EquipmentCirclePrefab(GameObject prefab)
+    {
+        if (prefab.GetComponent<EquipmentCircle>() != null)
+        {
+            prefab.AddComponent<Image>();
+        }
+    }
+
+    // What a slingshot's prefab holds: the muzzle between its forks, where the loaded shot rests.
+    static void SlingshotPrefab(X_Item item)
+    {
+        if (item is X_Slingshot slingshot)
+        {
+            Transform muzzle = Placeholders.PrefabChild(slingshot.gameObject, "Muzzle").transform;
+            muzzle.localPosition = new Vector3(0f, 1f, 0f);
+            slingshot.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
         }
     }
 }
