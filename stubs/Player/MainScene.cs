@@ -72,7 +72,7 @@ public static class MainScene
         {
             ControlsPrefab(prefab);
         }
-        EquipmentCirclePrefab(prefab);
+        MorePrefabParts(prefab);
     }
 
     // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
@@ -120,9 +120,6 @@ public static class MainScene
             Type kind = Placeholders.ComponentType("ControlsInterface" + prefab.name.Substring(prefab.name.LastIndexOf('_') + 1));
             Set(controls, "controlsInterfacePrefab", kind == null ? null : Prefab(kind.Name).GetComponent(kind));
         }
-        LootPrefab(item);
-        TankPrefab(item);
-        SlingshotPrefab(item);
     }
 
     // The on-screen controls: a canvas with the touch controls (the joystick's knob in its range at the
@@ -715,6 +712,19 @@ public static class MainScene
             Transform muzzle = Placeholders.PrefabChild(slingshot.gameObject, "Muzzle").transform;
             muzzle.localPosition = new Vector3(0f, 1f, 0f);
             slingshot.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
+        }
+    }
+
+    // The prefab parts the play mode's further jobs need: the equipment circle's art, an item's loot, the
+    // tank's and the slingshot's parts.
+    static void MorePrefabParts(GameObject prefab)
+    {
+        EquipmentCirclePrefab(prefab);
+        if (prefab.GetComponent<X_Item>() is X_Item item)
+        {
+            LootPrefab(item);
+            TankPrefab(item);
+            SlingshotPrefab(item);
         }
     }
 }
