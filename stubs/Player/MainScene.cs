@@ -72,6 +72,7 @@ public static class MainScene
         {
             ControlsPrefab(prefab);
         }
+        MorePrefabParts(prefab);
     }
 
     // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
@@ -678,5 +679,63 @@ public static class MainScene
         Transform collection = canvas.GetComponentInChildren<Collection>(true).transform;
         collection.SetParent(canvas, false);
         collection.SetSiblingIndex(canvas.Find("CreatorUI").GetSiblingIndex());
+    }
+
+    // The loot an asset's prefab drops when it dies: a treasure barrel holds three gems.
+    static void LootPrefab(X_Item item)
+    {
+        if (item is X_TreasureBarrel barrel)
+        {
+            barrel.allLoot = new[] { new Loot { itemSlug = "x_gem1", amount = 3 } };
+        }
+    }
+
+    // What a tank's prefab holds: the tank controller and its gun, the wheel colliders' object, a muzzle at
+    // the front of the gun (the model faces forward) and the game's projectile as its shell.
+    static void TankPrefab(X_Item item)
+    {
+        if (item is X_Tank tank)
+        {
+            tank.gameObject.AddComponent<RTC_TankController>();
+            tank.gameObject.AddComponent<RTC_TankGunController>();
+            Placeholders.PrefabChild(tank.gameObject, "Wheel Colliders");
+            Transform muzzle = Placeholders.PrefabChild(tank.gameObject, "Muzzle").transform;
+            muzzle.localPosition = new Vector3(0f, 1f, 1.5f);
+            tank.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
+            Set(tank, "projectile", Prefab("Projectile").GetComponent<Projectile>());
+        }
+    }
+
+    // The equipment circle's art: the ring image it shows over its holder.
+    static void EquipmentCirclePrefab(GameObject prefab)
+    {
+        if (prefab.GetComponent<EquipmentCircle>() != null)
+        {
+            prefab.AddComponent<Image>();
+        }
+    }
+
+    // What a slingshot's prefab holds: the muzzle between its forks, where the loaded shot rests.
+    static void SlingshotPrefab(X_Item item)
+    {
+        if (item is X_Slingshot slingshot)
+        {
+            Transform muzzle = Placeholders.PrefabChild(slingshot.gameObject, "Muzzle").transform;
+            muzzle.localPosition = new Vector3(0f, 1f, 0f);
+            slingshot.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
+        }
+    }
+
+    // The prefab parts the play mode's further jobs need: the equipment circle's art, an item's loot, the
+    // tank's and the slingshot's parts.
+    static void MorePrefabParts(GameObject prefab)
+    {
+        EquipmentCirclePrefab(prefab);
+        if (prefab.GetComponent<X_Item>() is X_Item item)
+        {
+            LootPrefab(item);
+            TankPrefab(item);
+            SlingshotPrefab(item);
+        }
     }
 }

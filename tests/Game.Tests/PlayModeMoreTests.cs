@@ -1,0 +1,66 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+// More play mode jobs: a scene saved as a draft (Data/*.json) opened from the build tab's drafts and played
+// in the editor with the Player's commands.
+public class PlayModeMoreTests
+{
+    const string Play = "tap Canvas/GUIEditor/EditorButtons/HandlerButtons/EditorPlayButton";
+
+    // Starts the game as the Player does, with the save among the drafts, opens it and plays it.
+    static Game Open(string save, [CallerFilePath] string source = "")
+    {
+        string data = Start.Load();
+        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", save + ".json"), Path.Combine(data, "TalnovoSavegames", save + ".txt"));
+        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100", Play, "wait 2");
+        return Game.game;
+    }
+
+    static void Run(params string[] lines)
+    {
+        Commands commands = new Commands(TextWriter.Null);
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    [Fact]
+    public void ADestroyedTreasureBarrelDropsItsLoot()
+    {
+        Game game = Open("loot");
+
+        Run("call X_Assets/X_TreasureBarrel(Clone) X_TreasureBarrel.TakeDamage 500", "wait 3");
+
+        Assert.DoesNotContain(game.assets.assets, asset => asset is X_TreasureBarrel);
+        Assert.Equal(3, game.assets.assets.Count(asset => asset is X_Gem1));
+    }
+
+    [Fact]
+    public void TheTankDrivesFromTheKeysUnderItsCameraAndFiresItsGun()
+    {
+        Game game = Open("tank");
+        X_Tank tank = game.assets.assets.OfType<X_Tank>().Single();
+
+        Run("key W 60", "key Mouse0");
+
+        Assert.Same(game.controls.cameras.playerCameraTank.GetComponent<Camera>(), game.controls.cameras.activeCamera);
+        Assert.True(tank.transform.position.z > 1f);
+        Projectile shell = (Projectile)PlayerLoop.FindObjects(typeof(Projectile), false).Single();
+        Assert.True(shell.transform.position.z > tank.transform.position.z + 1f);
+    }
+
+    [Fact]
+    public void ASlingshotWithItsControlsLoadsAndPlays()
+    {
+        Game game = Open("sling");
+        X_Slingshot slingshot = game.assets.assets.OfType<X_Slingshot>().Single();
+
+        Assert.True(slingshot.isInitialized);
+        Assert.Equal(GuiSubState.editorPlay, game.gui.guiSubState);
+        Assert.Same(slingshot, game.assets.currentPlayerAsset);
+    }
+}
