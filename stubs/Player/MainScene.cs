@@ -726,6 +726,30 @@ public static class MainScene
         }
     }
 
+    // What a slingshot's prefab and its controls hold to charge and shoot: the box round the slingshot that
+    // a press must hit, the holder its shots are stacked in, and the controls' flight calculator, a wide
+    // plane through the slingshot facing the camera that the charging finger is read on; a shot costs 10
+    // points.
+    static void SlingshotChargingPrefab(GameObject prefab)
+    {
+        if (prefab.GetComponent<X_Slingshot>() is X_Slingshot slingshot)
+        {
+            slingshot.slingshotShootingBox = Placeholders.PrefabChild(slingshot.gameObject, "ShootingBox", typeof(BoxCollider));
+            slingshot.slingshotShootingBox.GetComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
+            slingshot.slingshotShootingBox.transform.localPosition = new Vector3(0f, 1f, 0f);
+            slingshot.slingshotStackingHolder = Placeholders.PrefabChild(slingshot.gameObject, "StackingHolder", typeof(MeshRenderer), typeof(EquipmentHolder)).GetComponent<EquipmentHolder>();
+            slingshot.slingshotStackingHolder.equipHolderType = X_Asset.EquipType.Slingshot;
+        }
+        if (prefab.GetComponent<X_Controls_Slingshoot>() is X_Controls_Slingshoot controls)
+        {
+            controls.flightCalculator = Placeholders.PrefabChild(prefab, "FlightCalculator", typeof(BoxCollider));
+            controls.flightCalculator.layer = LayerMask.NameToLayer("Ignore Raycast");
+            controls.flightCalculator.GetComponent<BoxCollider>().size = new Vector3(1000f, 1000f, 0.1f);
+            controls.flightCalculatorOnly = LayerMask.GetMask("Ignore Raycast");
+            controls.poinzCostOnShoot = 10;
+        }
+    }
+
     // The prefab parts the play mode's further jobs need: the equipment circle's art, an item's loot, the
     // tank's and the slingshot's parts.
     static void MorePrefabParts(GameObject prefab)
@@ -737,5 +761,6 @@ public static class MainScene
             TankPrefab(item);
             SlingshotPrefab(item);
         }
+        SlingshotChargingPrefab(prefab);
     }
 }
