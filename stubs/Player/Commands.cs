@@ -52,6 +52,11 @@ public sealed class Commands
                     EventSystem.Tap(Find(words[1]));
                     Frames(1);
                     break;
+                // A long press: the pointer stays down on the object for that time.
+                case "hold":
+                    EventSystem.Hold(Find(words[1]), (int)Math.Ceiling(float.Parse(words[2], CultureInfo.InvariantCulture) / PlayerLoop.FrameStep));
+                    Frames(1);
+                    break;
                 case "drag":
                     EventSystem.Drag(Find(words[1]), new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
                     Frames(1);

@@ -1,5 +1,5 @@
 // Stand-in for the engine's EventSystem (UnityEngine.EventSystems): the selected object, and the pointer
-// events of the start's tap, drag and type commands, delivered as the engine's input module does: to the
+// events of the start's tap, hold, drag and type commands, delivered as the engine's input module does: to the
 // handlers on the object under the pointer or its nearest parent that has one, and only to an object a
 // raycast could reach (active, under an enabled canvas, not behind a canvas group that lets rays through).
 using System;
@@ -104,6 +104,24 @@ namespace UnityEngine.EventSystems
             Vector2 at = ScreenCenter(target);
             PointerEventData data = new PointerEventData(system) { position = at, delta = Vector2.zero };
             Press(system, target, data);
+            Release(target, data);
+            return true;
+        }
+
+        // The start's `hold PATH SECONDS`: as tap, with the given frames between the press and the release.
+        internal static bool Hold(GameObject target, int frames)
+        {
+            EventSystem system = Ready("hold", target);
+            if (system == null)
+            {
+                return false;
+            }
+            PointerEventData data = new PointerEventData(system) { position = ScreenCenter(target), delta = Vector2.zero };
+            Press(system, target, data);
+            for (int i = 0; i < frames; i++)
+            {
+                NextFrame();
+            }
             Release(target, data);
             return true;
         }
