@@ -337,6 +337,7 @@ public static class MainScene
         BuildFrameRateGuard();
         Root("UnityDeeplinks", typeof(UnityDeeplinks));
         PlaceCollectionOverEditor();
+        BuildContextMenuStats();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -762,5 +763,23 @@ public static class MainScene
             SlingshotPrefab(item);
         }
         SlingshotChargingPrefab(prefab);
+    }
+
+    // The context menu's stats panel, opened by its stats button: one row a stat (hitpoints, jump power,
+    // attack power, charging and shooting distance), each a slider and its number; a slider's change sets
+    // the stat (its onValueChanged).
+    static void BuildContextMenuStats()
+    {
+        Talnovo.UI.ContextMenu contextMenu = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        GameObject stats = Hidden(contextMenu.gameObject, "menuStats", typeof(MenuStats));
+        foreach (Type item in new[] { typeof(HealthpointsStatsItem), typeof(JumpPowerStatsItem), typeof(AttackPowerStatsItem), typeof(ChargingDistanceStatsItem), typeof(ShootingDistanceStatsItem) })
+        {
+            GameObject row = UI(stats, item.Name, item);
+            UI(row, "Slider", typeof(Slider));
+            UI(row, "Number", typeof(Text));
+        }
+        Button statsButton = Button(contextMenu.gameObject, "menuStatsButton");
+        Set(contextMenu, "menuStatsButton", statsButton);
+        statsButton.onClick.AddPersistentListener(stats, "SetActive", true);
     }
 }

@@ -1,0 +1,69 @@
+using System.IO;
+using System.Linq;
+using Talnovo.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The context menu of the character placed in the editor (the "Create New" template, the second inventory
+// item dragged into the scene at (1100, 600)), driven with the Player's commands.
+public class ContextMenuTests
+{
+    static readonly Commands commands = new Commands(TextWriter.Null);
+
+    static void Run(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    static void OpenEditor()
+    {
+        PhotonNetwork.Reset();
+        Start.Load();
+        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+    }
+
+    static X_CharacterAsset PlaceCharacter()
+    {
+        OpenEditor();
+        Run("drag AssetInventoryItem(Clone)#2 1100 600", "frames 20");
+        return Object.FindObjectsOfType<X_CharacterAsset>().Single();
+    }
+
+    [Fact]
+    public void TheStatsSlidersRangeFromHalfToDoubleAndSetTheCharactersStats()
+    {
+        X_CharacterAsset character = PlaceCharacter();
+
+        Run("tap Canvas/ContextMenu/menuStatsButton");
+        Slider hitpoints = Commands.Find("Canvas/ContextMenu/menuStats/HealthpointsStatsItem/Slider").GetComponent<Slider>();
+        Assert.Equal((50f, 200f, 100f), (hitpoints.minValue, hitpoints.maxValue, hitpoints.value));
+        foreach (string stat in new[] { "Healthpoints", "JumpPower", "AttackPower", "ChargingDistance", "ShootingDistance" })
+        {
+            Run("call Canvas/ContextMenu/menuStats/" + stat + "StatsItem/Slider Slider.set_value 8", "call Canvas/ContextMenu/menuStats/" + stat + "StatsItem " + stat + "StatsItem.SetStat");
+        }
+
+        Assert.Equal(50, (int)character.CustomMaxHitpoints);
+        Assert.Equal((2f, 10f, 8f, 8f), (character.CustomJumpPower.Value, character.CustomAttackPower.Value, character.CustomChargingDistance.Value, character.CustomShootingDistance.Value));
+        Assert.Equal("8", Commands.Find("Canvas/ContextMenu/menuStats/ShootingDistanceStatsItem/Number").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void TheContextMenuOpensOnlyForAFreeOrOwnedAsset()
+    {
+        X_CharacterAsset character = PlaceCharacter();
+        // The placed character stands for an asset the shop sells: tapped again, its menu stays closed.
+        character.slug = "x_knighthero";
+        Run("touch 300 300", "touch 1100 600");
+
+        Assert.Same(character, Game.game.controls.selectAndDrag.GetSelectedAsset());
+        Assert.False(Game.game.gui.GetContextMenu().gameObject.activeSelf);
+
+        CurrentUser.currentUser.iapProductIDs.Add("x_knighthero");
+        Run("touch 300 300", "touch 1100 600");
+        Assert.True(Game.game.gui.GetContextMenu().gameObject.activeSelf);
+    }
+}
