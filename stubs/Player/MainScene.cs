@@ -338,6 +338,7 @@ public static class MainScene
         Root("UnityDeeplinks", typeof(UnityDeeplinks));
         PlaceCollectionOverEditor();
         BuildContextMenuStats();
+        BuildContextMenuBehaviours();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -781,5 +782,24 @@ public static class MainScene
         Button statsButton = Button(contextMenu.gameObject, "menuStatsButton");
         Set(contextMenu, "menuStatsButton", statsButton);
         statsButton.onClick.AddPersistentListener(stats, "SetActive", true);
+    }
+
+    // The context menu's behaviours panel, opened by its behaviours button: a toggle button for each AI
+    // behaviour, setting it on the selected character.
+    static void BuildContextMenuBehaviours()
+    {
+        Talnovo.UI.ContextMenu contextMenu = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        MenuBehaviours menu = Hidden(contextMenu.gameObject, "menuBehaviours", typeof(MenuBehaviours)).GetComponent<MenuBehaviours>();
+        Set(contextMenu, "menuBehaviours", menu);
+        foreach (Talnovo.Ai.AiBehaviorType behaviour in Enum.GetValues(typeof(Talnovo.Ai.AiBehaviorType)))
+        {
+            BehaviourButton button = UI(menu.gameObject, behaviour.ToString(), typeof(Image), typeof(Button), typeof(BehaviourButton)).GetComponent<BehaviourButton>();
+            button.behaviour = behaviour;
+            menu.behaviourButtons.Add(button);
+            button.GetComponent<Button>().onClick.AddPersistentListener(menu, "SetBehaviour", button);
+        }
+        Button open = Button(contextMenu.gameObject, "menuBehavioursButton");
+        Set(contextMenu, "menuBehavioursButton", open);
+        open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
     }
 }

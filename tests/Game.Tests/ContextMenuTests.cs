@@ -66,4 +66,17 @@ public class ContextMenuTests
         Run("touch 300 300", "touch 1100 600");
         Assert.True(Game.game.gui.GetContextMenu().gameObject.activeSelf);
     }
+
+    [Fact]
+    public void ABehaviourButtonSetsTheCharactersBehaviourAndATapOnTheSetOneClearsIt()
+    {
+        X_CharacterAsset character = PlaceCharacter();
+
+        Run("tap Canvas/ContextMenu/menuBehavioursButton", "tap Canvas/ContextMenu/menuBehaviours/Patrolling", "tap Canvas/ContextMenu/menuBehaviours/StandGuard");
+        Assert.Equal(Talnovo.Ai.AiBehaviorType.StandGuard, character.CustomAiBehavior);
+        Assert.False(Commands.Find("Canvas/ContextMenu/menuBehaviours/Patrolling").GetComponent<BehaviourButton>().IsOn());
+
+        Run("tap Canvas/ContextMenu/menuBehaviours/StandGuard");
+        Assert.Null(character.CustomAiBehavior);
+    }
 }
