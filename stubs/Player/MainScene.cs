@@ -73,6 +73,7 @@ public static class MainScene
             ControlsPrefab(prefab);
         }
         MorePrefabParts(prefab);
+        SkinsPrefab(prefab);
     }
 
     // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
@@ -801,5 +802,14 @@ public static class MainScene
         Button open = Button(contextMenu.gameObject, "menuBehavioursButton");
         Set(contextMenu, "menuBehavioursButton", open);
         open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
+    }
+
+    // The aristocrat's bundle holds a second skin, a red one, besides its model's own.
+    static void SkinsPrefab(GameObject prefab)
+    {
+        if (prefab.GetComponent<X_CharacterAristocrat>() is X_CharacterAristocrat aristocrat)
+        {
+            aristocrat.skins = new[] { new Skin { color = Color.red } };
+        }
     }
 }

@@ -79,4 +79,16 @@ public class ContextMenuTests
         Run("tap Canvas/ContextMenu/menuBehaviours/StandGuard");
         Assert.Null(character.CustomAiBehavior);
     }
+
+    [Fact]
+    public void TheSkinsMenuShowsAButtonForEachSkinAndAppliesTheChosenOne()
+    {
+        X_CharacterAsset character = PlaceCharacter();
+
+        Assert.True(Commands.Find("Canvas/ContextMenu/menuSkinsButton").activeSelf);
+        Run("call Canvas/ContextMenu/menuSkins MenuSkins.SetSkin skinsButton(Clone)#2");
+
+        Assert.Same(character.assetSkins[1], character.activeSkin);
+        Assert.Equal(Color.red, character.activeSkin.color);
+    }
 }
