@@ -91,4 +91,19 @@ public class ContextMenuTests
         Assert.Same(character.assetSkins[1], character.activeSkin);
         Assert.Equal(Color.red, character.activeSkin.color);
     }
+
+    [Fact]
+    public void TheControlsMenuMakesTheCharacterThePlayerAndTheDialogueCreatorOpensForASecondCharacter()
+    {
+        X_CharacterAsset player = PlaceCharacter();
+        Run("call Canvas/ContextMenu/menuControls MenuControls.IsPlayable True");
+        Assert.Same(player, Game.game.assets.currentPlayerAsset);
+
+        Run("drag AssetInventoryItem(Clone)#2 800 600", "frames 20", "call Canvas/ContextMenu ContextMenu.OpenDialogueCreator", "frames 2");
+
+        Assert.NotSame(player, Game.game.controls.selectAndDrag.GetSelectedAsset());
+        Assert.True(Commands.Find("Canvas/DialogueCreator").activeSelf);
+        Assert.True(Commands.Find("Canvas/DialogueCreator/dialogue/otherTemplate(Clone)").activeSelf);
+        Assert.Equal("CharacterAristocrat", Commands.Find("Canvas/DialogueCreator/nameLabel").GetComponent<Text>().text);
+    }
 }
