@@ -73,6 +73,7 @@ public static class MainScene
             ControlsPrefab(prefab);
         }
         MorePrefabParts(prefab);
+        SkinsPrefab(prefab);
     }
 
     // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
@@ -337,6 +338,8 @@ public static class MainScene
         BuildFrameRateGuard();
         Root("UnityDeeplinks", typeof(UnityDeeplinks));
         PlaceCollectionOverEditor();
+        BuildContextMenuStats();
+        BuildContextMenuBehaviours();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -762,5 +765,51 @@ public static class MainScene
             SlingshotPrefab(item);
         }
         SlingshotChargingPrefab(prefab);
+    }
+
+    // The context menu's stats panel, opened by its stats button: one row a stat (hitpoints, jump power,
+    // attack power, charging and shooting distance), each a slider and its number; a slider's change sets
+    // the stat (its onValueChanged).
+    static void BuildContextMenuStats()
+    {
+        Talnovo.UI.ContextMenu contextMenu = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        GameObject stats = Hidden(contextMenu.gameObject, "menuStats", typeof(MenuStats));
+        foreach (Type item in new[] { typeof(HealthpointsStatsItem), typeof(JumpPowerStatsItem), typeof(AttackPowerStatsItem), typeof(ChargingDistanceStatsItem), typeof(ShootingDistanceStatsItem) })
+        {
+            GameObject row = UI(stats, item.Name, item);
+            UI(row, "Slider", typeof(Slider));
+            UI(row, "Number", typeof(Text));
+        }
+        Button statsButton = Button(contextMenu.gameObject, "menuStatsButton");
+        Set(contextMenu, "menuStatsButton", statsButton);
+        statsButton.onClick.AddPersistentListener(stats, "SetActive", true);
+    }
+
+    // The context menu's behaviours panel, opened by its behaviours button: a toggle button for each AI
+    // behaviour, setting it on the selected character.
+    static void BuildContextMenuBehaviours()
+    {
+        Talnovo.UI.ContextMenu contextMenu = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        MenuBehaviours menu = Hidden(contextMenu.gameObject, "menuBehaviours", typeof(MenuBehaviours)).GetComponent<MenuBehaviours>();
+        Set(contextMenu, "menuBehaviours", menu);
+        foreach (Talnovo.Ai.AiBehaviorType behaviour in Enum.GetValues(typeof(Talnovo.Ai.AiBehaviorType)))
+        {
+            BehaviourButton button = UI(menu.gameObject, behaviour.ToString(), typeof(Image), typeof(Button), typeof(BehaviourButton)).GetComponent<BehaviourButton>();
+            button.behaviour = behaviour;
+            menu.behaviourButtons.Add(button);
+            button.GetComponent<Button>().onClick.AddPersistentListener(menu, "SetBehaviour", button);
+        }
+        Button open = Button(contextMenu.gameObject, "menuBehavioursButton");
+        Set(contextMenu, "menuBehavioursButton", open);
+        open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
+    }
+
+    // The aristocrat's bundle holds a second skin, a red one, besides its model's own.
+    static void SkinsPrefab(GameObject prefab)
+    {
+        if (prefab.GetComponent<X_CharacterAristocrat>() is X_CharacterAristocrat aristocrat)
+        {
+            aristocrat.skins = new[] { new Skin { color = Color.red } };
+        }
     }
 }

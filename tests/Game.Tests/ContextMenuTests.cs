@@ -1,0 +1,109 @@
+using System.IO;
+using System.Linq;
+using Talnovo.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The context menu of the character placed in the editor (the "Create New" template, the second inventory
+// item dragged into the scene at (1100, 600)), driven with the Player's commands.
+public class ContextMenuTests
+{
+    static readonly Commands commands = new Commands(TextWriter.Null);
+
+    static void Run(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    static void OpenEditor()
+    {
+        PhotonNetwork.Reset();
+        Start.Load();
+        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+    }
+
+    static X_CharacterAsset PlaceCharacter()
+    {
+        OpenEditor();
+        Run("drag AssetInventoryItem(Clone)#2 1100 600", "frames 20");
+        return Object.FindObjectsOfType<X_CharacterAsset>().Single();
+    }
+
+    [Fact]
+    public void TheStatsSlidersRangeFromHalfToDoubleAndSetTheCharactersStats()
+    {
+        X_CharacterAsset character = PlaceCharacter();
+
+        Run("tap Canvas/ContextMenu/menuStatsButton");
+        Slider hitpoints = Commands.Find("Canvas/ContextMenu/menuStats/HealthpointsStatsItem/Slider").GetComponent<Slider>();
+        Assert.Equal((50f, 200f, 100f), (hitpoints.minValue, hitpoints.maxValue, hitpoints.value));
+        foreach (string stat in new[] { "Healthpoints", "JumpPower", "AttackPower", "ChargingDistance", "ShootingDistance" })
+        {
+            Run("call Canvas/ContextMenu/menuStats/" + stat + "StatsItem/Slider Slider.set_value 8", "call Canvas/ContextMenu/menuStats/" + stat + "StatsItem " + stat + "StatsItem.SetStat");
+        }
+
+        Assert.Equal(50, (int)character.CustomMaxHitpoints);
+        Assert.Equal((2f, 10f, 8f, 8f), (character.CustomJumpPower.Value, character.CustomAttackPower.Value, character.CustomChargingDistance.Value, character.CustomShootingDistance.Value));
+        Assert.Equal("8", Commands.Find("Canvas/ContextMenu/menuStats/ShootingDistanceStatsItem/Number").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void TheContextMenuOpensOnlyForAFreeOrOwnedAsset()
+    {
+        X_CharacterAsset character = PlaceCharacter();
+        // The placed character stands for an asset the shop sells: tapped again, its menu stays closed.
+        character.slug = "x_knighthero";
+        Run("touch 300 300", "touch 1100 600");
+
+        Assert.Same(character, Game.game.controls.selectAndDrag.GetSelectedAsset());
+        Assert.False(Game.game.gui.GetContextMenu().gameObject.activeSelf);
+
+        CurrentUser.currentUser.iapProductIDs.Add("x_knighthero");
+        Run("touch 300 300", "touch 1100 600");
+        Assert.True(Game.game.gui.GetContextMenu().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ABehaviourButtonSetsTheCharactersBehaviourAndATapOnTheSetOneClearsIt()
+    {
+        X_CharacterAsset character = PlaceCharacter();
+
+        Run("tap Canvas/ContextMenu/menuBehavioursButton", "tap Canvas/ContextMenu/menuBehaviours/Patrolling", "tap Canvas/ContextMenu/menuBehaviours/StandGuard");
+        Assert.Equal(Talnovo.Ai.AiBehaviorType.StandGuard, character.CustomAiBehavior);
+        Assert.False(Commands.Find("Canvas/ContextMenu/menuBehaviours/Patrolling").GetComponent<BehaviourButton>().IsOn());
+
+        Run("tap Canvas/ContextMenu/menuBehaviours/StandGuard");
+        Assert.Null(character.CustomAiBehavior);
+    }
+
+    [Fact]
+    public void TheSkinsMenuShowsAButtonForEachSkinAndAppliesTheChosenOne()
+    {
+        X_CharacterAsset character = PlaceCharacter();
+
+        Assert.True(Commands.Find("Canvas/ContextMenu/menuSkinsButton").activeSelf);
+        Run("call Canvas/ContextMenu/menuSkins MenuSkins.SetSkin skinsButton(Clone)#2");
+
+        Assert.Same(character.assetSkins[1], character.activeSkin);
+        Assert.Equal(Color.red, character.activeSkin.color);
+    }
+
+    [Fact]
+    public void TheControlsMenuMakesTheCharacterThePlayerAndTheDialogueCreatorOpensForASecondCharacter()
+    {
+        X_CharacterAsset player = PlaceCharacter();
+        Run("call Canvas/ContextMenu/menuControls MenuControls.IsPlayable True");
+        Assert.Same(player, Game.game.assets.currentPlayerAsset);
+
+        Run("drag AssetInventoryItem(Clone)#2 800 600", "frames 20", "call Canvas/ContextMenu ContextMenu.OpenDialogueCreator", "frames 2");
+
+        Assert.NotSame(player, Game.game.controls.selectAndDrag.GetSelectedAsset());
+        Assert.True(Commands.Find("Canvas/DialogueCreator").activeSelf);
+        Assert.True(Commands.Find("Canvas/DialogueCreator/dialogue/otherTemplate(Clone)").activeSelf);
+        Assert.Equal("CharacterAristocrat", Commands.Find("Canvas/DialogueCreator/nameLabel").GetComponent<Text>().text);
+    }
+}
