@@ -24,8 +24,8 @@ namespace AssetBundles
             return new AssetBundleLoadOperation(null);
         }
 
-        // The manager downloads the bundle from BaseDownloadingUrl + assetBundleName before handing out
-        // the asset; with no web requests in the stand-in engine yet, the load is done at once.
+        // The manager would download the bundle from BaseDownloadingUrl + assetBundleName before handing
+        // out the asset; with no bundle files, the load is done at once and hands out the placeholder.
         public static AssetBundleLoadAssetOperation LoadAssetAsync(string assetBundleName, string assetName, Type type)
         {
             loadedBundles.Add(assetBundleName);
