@@ -677,6 +677,11 @@ public class Gui : MonoBehaviour
 	{
 		Time.timeScale = 1;
 		game.sceneController.CancelLoading();
+		// Leaving the editor quick-saves here: after the switch below the main menu state no longer sees the editor.
+		if (guiState == GuiState.editor)
+		{
+			game.saveGameController.QuickSave(true);
+		}
 		// Switching to playPause first deactivates gameplay controls and stops screenshots.
 		ChangeSubState(GuiSubState.playPause);
 

@@ -105,6 +105,18 @@ public class SaveLoadTests : IDisposable
     }
 
     [Fact]
+    public void LeavingTheEditorForTheMainMenuQuickSavesTheScene()
+    {
+        string saves = Saves(TownInTheEditor());
+
+        Run("key Escape", "tap Canvas/PauseMenu/Button_QuitEditor", "frames 10");
+
+        Assert.Equal(GuiState.mainMenu, Game.game.gui.guiState);
+        SaveGame save = JsonUtility.FromJson<SaveGame>(File.ReadAllText(Path.Combine(saves, "town-from-json.txt")));
+        Assert.Contains(save.assetsInScene, a => a.slug == "x_castle_base_large");
+    }
+
+    [Fact]
     public void TheBuildViewListsTheSavedDrafts()
     {
         RestartWithTheQuickSave();
