@@ -42,7 +42,11 @@ public sealed class Commands
                     break;
                 case "call":
                     object result = Call(Find(words[1]), words[2], words.Skip(3).ToArray());
-                    if (result != null && !(result is System.Collections.IEnumerator))
+                    if (result is object[] items)
+                    {
+                        output.WriteLine("= [" + string.Join(", ", items.Select(Show)) + "]");
+                    }
+                    else if (result != null && !(result is System.Collections.IEnumerator))
                     {
                         output.WriteLine("= " + Show(result));
                     }
@@ -95,6 +99,14 @@ public sealed class Commands
                 // object named UnityDeeplinks (UnitySendMessage to its onDeeplink).
                 case "deeplink":
                     PlayerLoop.SendMessage(Find("UnityDeeplinks"), "onDeeplink", words[1]);
+                    Frames(1);
+                    break;
+                // Another player's client joins this client's room: the servers add the player and tell
+                // the clients in the room.
+                case "guest":
+                    PhotonPlayer guest = new PhotonPlayer();
+                    PhotonNetwork.room.Add(guest);
+                    PhotonNetwork.SendMonoMessage("OnPhotonPlayerConnected", guest);
                     Frames(1);
                     break;
                 case "screen":

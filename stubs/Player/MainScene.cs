@@ -74,6 +74,7 @@ public static class MainScene
         }
         MorePrefabParts(prefab);
         SkinsPrefab(prefab);
+        KnightPrefab(prefab);
     }
 
     // What the project's item prefabs hold: the item's slug (its bundle's name, the class name in lower
@@ -810,6 +811,15 @@ public static class MainScene
         if (prefab.GetComponent<X_CharacterAristocrat>() is X_CharacterAristocrat aristocrat)
         {
             aristocrat.skins = new[] { new Skin { color = Color.red } };
+        }
+    }
+
+    // The knight's bundle starts it with its hit points shown (a starting power), which a multiplayer game syncs.
+    static void KnightPrefab(GameObject prefab)
+    {
+        if (prefab.GetComponent<X_Knight>() is X_Knight knight)
+        {
+            knight.startingPowers = new[] { "x_showhealthpoints" };
         }
     }
 }

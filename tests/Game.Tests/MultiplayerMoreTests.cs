@@ -89,11 +89,8 @@ public class MultiplayerMoreTests : IDisposable
     public void WhenTheGuestsKnightFallsTheHostWins()
     {
         Duel();
-        PhotonPlayer guest = new PhotonPlayer();
-        PhotonNetwork.room.Add(guest);
-        PhotonNetwork.SendMonoMessage("OnPhotonPlayerConnected", guest);
-        Run("frames 5");
-        Assert.Same(Knight(2), PhotonPlayers.playerInfos.Single(p => p.photonPlayer == guest).asset);
+        Run("guest", "frames 5");
+        Assert.Same(Knight(2), PhotonPlayers.playerInfos.Single(p => p.photonPlayer != PhotonNetwork.player).asset);
         Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
 
         Knight(2).networking.photonView.RPC("RpcSyncFailure", PhotonTargets.All);
@@ -103,6 +100,23 @@ public class MultiplayerMoreTests : IDisposable
         Assert.True(Game.game.gui.guiPlay.guiVictory.isActiveAndEnabled);
         Assert.Equal(X_Asset_Networking.GameStates.victory, PhotonPlayers.myPlayerInfo.asset.networking.ownerState);
         Assert.False(PhotonGame.IsGameRunning);
+    }
+
+    // With a guest in the room the host's hit knight sends its hit points; a copy that reads that update, as
+    // the guest's client sends its own knight's, takes them.
+    [Fact]
+    public void AKnightsHitPointsAfterAHitAreSyncedToItsCopies()
+    {
+        Duel();
+        Run("guest", "tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
+
+        Knight(1).TakeDamage(30f);
+        Run("frames 5");
+        object[] update = Knight(1).networking.photonView.lastUpdate;
+        Assert.Contains(70f, update);
+
+        Knight(2).networking.photonView.Deserialize(update);
+        Assert.Equal(70f, Knight(2).CurrentHitpoints);
     }
 
     // Game 103 opened by its deep link and played in a new room, up to the character choice.

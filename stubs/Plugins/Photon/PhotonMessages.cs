@@ -52,6 +52,11 @@ public class PhotonStream
         data.Add(obj);
     }
 
+    internal object[] ToArray()
+    {
+        return data.ToArray();
+    }
+
     public object ReceiveNext()
     {
         if (write)

@@ -160,7 +160,7 @@ public static class PhotonNetwork
         }
     }
 
-    static int ServerTimestamp
+    internal static int ServerTimestamp
     {
         get { return (int)Math.Round(Time.realtimeSinceStartup * 1000.0); }
     }

@@ -151,6 +151,9 @@ public class PhotonView : Photon.MonoBehaviour
         return true;
     }
 
+    // The last update this client wrote for the other clients, as the servers hand it on.
+    internal object[] lastUpdate { get; private set; }
+
     // One update of the observed components (those a prefab file would list: here every IPunObservable of
     // the GameObject), written for the other clients; none are in this process to read it.
     internal void Serialize(PhotonMessageInfo info)
@@ -159,6 +162,17 @@ public class PhotonView : Photon.MonoBehaviour
         foreach (IPunObservable observed in GetComponents<IPunObservable>())
         {
             observed.OnPhotonSerializeView(stream, info);
+        }
+        lastUpdate = stream.ToArray();
+    }
+
+    // An update the owner's client wrote for this view, read by the observed components in the same order.
+    internal void Deserialize(object[] update)
+    {
+        PhotonStream stream = new PhotonStream(false, update);
+        foreach (IPunObservable observed in GetComponents<IPunObservable>())
+        {
+            observed.OnPhotonSerializeView(stream, new PhotonMessageInfo(PhotonNetwork.ServerTimestamp));
         }
     }
 }
