@@ -340,6 +340,7 @@ public static class MainScene
         PlaceCollectionOverEditor();
         BuildContextMenuStats();
         BuildContextMenuBehaviours();
+        BuildStyles();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -508,12 +509,15 @@ public static class MainScene
         Set(menu, "startButton", start);
     }
 
-    // The "Create New" template's scene: no id yet ("-1", the id the quick save reads as a new draft), the style, nothing placed, the block and
-    // the character in the inventory.
+    // The "Create New" template's scene: no id yet ("-1", the id the quick save reads as a new draft), the styles to
+    // choose from (the first the scene's), nothing placed, the block and the character in the inventory.
     static string CreateNewTemplate()
     {
         SaveGame scene = new SaveGame("-1") { currentStyleAsset = "x_style_journey1" };
-        scene.assetsInScene.Add(new SaveGameSceneAsset { slug = "x_style_journey1", assetName = "X_Style_Journey1", name = "X_Style_Journey1", scale = Vector3.one });
+        foreach (string style in new[] { "X_Style_Journey1", "X_Style_Town", "X_Style_Winter", "X_Style_Scifi" })
+        {
+            scene.assetsInScene.Add(new SaveGameSceneAsset { slug = style.ToLowerInvariant(), assetName = style, name = style, scale = Vector3.one });
+        }
         scene.inventoryAssets.Add(new SaveGameInventoryItem("x_cubelightblue", "X_CubeLightBlue", "X_CubeLightBlue"));
         scene.inventoryAssets.Add(new SaveGameInventoryItem("x_characteraristocrat", "X_CharacterAristocrat", "X_CharacterAristocrat"));
         return JsonUtility.ToJson(scene);
@@ -811,5 +815,27 @@ public static class MainScene
         {
             aristocrat.skins = new[] { new Skin { color = Color.red } };
         }
+    }
+
+    // The editor's style switch, which opens the context menu's styles menu, and that menu: the style button it
+    // clones under its template for each loaded style (a click sets that style) and its close button; the
+    // context menu's reset closes it and shows the main menu again.
+    static void BuildStyles()
+    {
+        EditorButtons editorButtons = GameObject.Find("Canvas").GetComponentInChildren<EditorButtons>(true);
+        GameObject styleSwitch = UI(editorButtons.gameObject, "StyleSwitch", typeof(Image), typeof(Button), typeof(StyleSwitch));
+        styleSwitch.GetComponent<Button>().onClick.AddPersistentListener(styleSwitch.GetComponent<StyleSwitch>(), "SwitchStyle");
+        Talnovo.UI.ContextMenu contextMenu = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        GameObject main = UI(contextMenu.gameObject, "menuMain", typeof(ContextMenuMain));
+        MenuStyles menu = Hidden(contextMenu.gameObject, "menuStyles", typeof(MenuStyles)).GetComponent<MenuStyles>();
+        Set(contextMenu, "menuMain", main.GetComponent<ContextMenuMain>());
+        Set(contextMenu, "menuStyles", menu);
+        StyleButton button = (StyleButton)Template(menu.gameObject, "StyleButton", typeof(StyleButton));
+        button.icon = button.gameObject.AddComponent<Image>();
+        button.gameObject.AddComponent<Button>().onClick.AddPersistentListener(menu, "SetStyle", button);
+        Set(menu, "styleButtonPrefab", button);
+        Button(menu.gameObject, "Button_Close").onClick.AddPersistentListener(menu, "DeselectAsset");
+        Event(contextMenu, "onReset").AddPersistentListener(menu.gameObject, "SetActive", false);
+        Event(contextMenu, "onReset").AddPersistentListener(main, "SetActive", true);
     }
 }
