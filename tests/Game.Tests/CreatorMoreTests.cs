@@ -1,0 +1,52 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// More of the creator's jobs, from the start, with the Player's commands: a style chosen with the editor's
+// style switch for the "Create New" template (which offers four), and the lift gizmo raising a building of
+// the load-from-JSON town (a building cannot be moved along the ground, so it has the lift gizmo).
+public class CreatorMoreTests
+{
+    static readonly Commands commands = new Commands(TextWriter.Null);
+
+    static void Run(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    [Fact]
+    public void AStyleChosenInTheStylesMenuRestylesTheSceneAndIsSavedWithIt()
+    {
+        PhotonNetwork.Reset();
+        string saves = Path.Combine(Start.Load(), "TalnovoSavegames");
+        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30",
+            "tap StyleSwitch");
+        Assert.Equal(4, Commands.Find("Canvas/ContextMenu/menuStyles").transform.Cast<Transform>().Count(b => b.name == "StyleButton(Clone)" && b.gameObject.activeSelf));
+
+        Run("tap StyleButton(Clone)#2", "frames 5");
+        X_Style_Town town = Assert.IsType<X_Style_Town>(Game.game.assets.styleAsset);
+        // The scene's stylizing half-fades the style's colour for the editor's gradient.
+        Assert.Equal(0.5f, town.mainColor.a);
+
+        Run("key Escape", "tap Canvas/PauseMenu/Button_QuitEditor", "frames 10");
+        SaveGame save = JsonUtility.FromJson<SaveGame>(File.ReadAllText(Directory.GetFiles(saves, "*.txt").Single()));
+        Assert.Equal("x_style_town", save.currentStyleAsset);
+    }
+
+    [Fact]
+    public void TheLiftGizmoRaisesTheSelectedBuildingWhichStaysUp()
+    {
+        PhotonNetwork.Reset();
+        Start.Load();
+        Run("tap Button_Build_New_Game", "tap Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load", "frames 100", "call Canvas Gui.PressedEditorCancel", "frames 5",
+            "touch 1095 690", "press 912 891", "call TouchGizmos TouchGizmos.BeginDragLift", "move 912 1041 10", "release", "frames 30");
+
+        X_Asset castle = Game.game.controls.selectAndDrag.GetSelectedAsset();
+        Assert.Equal("x_castle_base_large", castle.slug);
+        Assert.True(Vector3.Distance(new Vector3(2f, 1.5f, 3f), castle.transform.position) < 0.01f, "was " + castle.transform.position);
+    }
+}
