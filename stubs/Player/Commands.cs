@@ -109,6 +109,12 @@ public sealed class Commands
                     PhotonNetwork.SendMonoMessage("OnPhotonPlayerConnected", guest);
                     Frames(1);
                     break;
+                // The client's room as the Photon servers hold it.
+                case "room":
+                    Room room = PhotonNetwork.room;
+                    output.WriteLine(room == null ? "no room" : room.Name + ": " + room.PlayerCount + " of " + room.MaxPlayers + " players, open " + room.IsOpen + ", "
+                        + string.Join(", ", room.CustomProperties.Keys.Cast<object>().Select(k => k + " = " + Show(room.CustomProperties[k]))));
+                    break;
                 case "screen":
                     output.Write(ScreenText());
                     break;
