@@ -340,6 +340,7 @@ public static class MainScene
         PlaceCollectionOverEditor();
         BuildContextMenuStats();
         BuildContextMenuBehaviours();
+        BuildDialogueCreator();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -811,5 +812,32 @@ public static class MainScene
         {
             aristocrat.skins = new[] { new Skin { color = Color.red } };
         }
+    }
+
+    // The dialogue creator's dialogue: a hidden bubble template for each speaker (its input field ends the
+    // edit with Done, its button opens it again with Edit), the confirm button that saves and closes, and
+    // the next button that shows a played dialogue's next bubble.
+    static void BuildDialogueCreator()
+    {
+        Talnovo.DialogueSystem.DialogueCreator creator = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.DialogueSystem.DialogueCreator>(true);
+        Talnovo.DialogueSystem.Dialogue dialogue = UI(creator.gameObject, "dialogue", typeof(Talnovo.DialogueSystem.Dialogue)).GetComponent<Talnovo.DialogueSystem.Dialogue>();
+        Set(creator, "dialogue", dialogue);
+        foreach (string name in new[] { "otherTemplate", "playerTemplate" })
+        {
+            Talnovo.DialogueSystem.Bubble bubble = (Talnovo.DialogueSystem.Bubble)Template(dialogue.gameObject, name, typeof(Talnovo.DialogueSystem.Bubble));
+            Set(dialogue, name, bubble);
+            InputField field = UI(bubble.gameObject, "inputField", typeof(InputField)).GetComponent<InputField>();
+            Set(bubble, "inputField", field);
+            field.onEndEdit.AddPersistentListener(bubble, "Done");
+            Button edit = Button(bubble.gameObject, "button");
+            Set(bubble, "button", edit);
+            edit.onClick.AddPersistentListener(bubble, "Edit");
+        }
+        Button confirm = Button(dialogue.gameObject, "confirmButton");
+        Set(dialogue, "confirmButton", confirm);
+        confirm.onClick.AddPersistentListener(creator, "SaveAndClose");
+        Button next = Button(dialogue.gameObject, "nextBubbleButton");
+        Set(dialogue, "nextBubbleButton", next);
+        next.onClick.AddPersistentListener(dialogue, "ShowNextDialogueBubble");
     }
 }

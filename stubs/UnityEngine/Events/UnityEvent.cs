@@ -109,6 +109,11 @@ namespace UnityEngine.Events
                 MethodInfo method = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                     .FirstOrDefault(m => m.Name == call.methodName && m.GetParameters().Length == arguments.Length
                         && m.GetParameters().Select((p, i) => arguments[i] == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(arguments[i])).All(ok => ok));
+                // A method that takes nothing, wired to an event with arguments, is called without them.
+                if (method == null && !call.hasArgument && (method = call.target.GetType().GetMethod(call.methodName, Type.EmptyTypes)) != null)
+                {
+                    arguments = new object[0];
+                }
                 if (method == null)
                 {
                     Debug.LogError("Invalid method " + call.methodName + " on " + call.target.name + " wired to an event.");
