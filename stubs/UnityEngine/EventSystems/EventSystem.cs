@@ -180,7 +180,7 @@ namespace UnityEngine.EventSystems
                 return false;
             }
             system.SetSelectedGameObject(field.gameObject, new BaseEventData(system));
-            field.ActivateInputField();
+            field.Focus();
             if (!field.isFocused)
             {
                 Debug.LogWarning("type " + PathOf(target) + ": the InputField is not interactable");

@@ -1,6 +1,7 @@
 // Stand-in for the engine's InputField (UnityEngine.UI): the text, focus and events of a one-line edit
-// box. Setting text invokes onValueChanged; a focused field that loses focus (or is deactivated) ends the
-// edit and invokes onEndEdit. The start's `type` command types into it through EventSystem.Type.
+// box. Setting text invokes onValueChanged; selecting it focuses it in its next LateUpdate; a focused field
+// that loses focus (or is deactivated) ends the edit and invokes onEndEdit. The start's `type` command
+// types into it through EventSystem.Type.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -14,6 +15,7 @@ namespace UnityEngine.UI
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
         bool focused;
+        bool activateNextUpdate;
 
         public string text
         {
@@ -45,7 +47,27 @@ namespace UnityEngine.UI
             get { return focused; }
         }
 
+        // As the engine's: the field takes the focus in its next LateUpdate, so one deactivated in the same
+        // frame never had the focus and ends no edit.
         public void ActivateInputField()
+        {
+            if (isActiveAndEnabled && IsInteractable())
+            {
+                activateNextUpdate = true;
+            }
+        }
+
+        void LateUpdate()
+        {
+            if (activateNextUpdate && !focused)
+            {
+                Focus();
+            }
+            activateNextUpdate = false;
+        }
+
+        // The field taking the focus (the start's typing waits for it).
+        internal void Focus()
         {
             if (!isActiveAndEnabled || !IsInteractable())
             {
@@ -57,6 +79,7 @@ namespace UnityEngine.UI
             {
                 system.SetSelectedGameObject(gameObject, null);
             }
+            activateNextUpdate = false;
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -79,7 +102,7 @@ namespace UnityEngine.UI
         // each character changes the value, then the edit ends.
         internal void Type(string typed)
         {
-            ActivateInputField();
+            Focus();
             if (!focused)
             {
                 return;
