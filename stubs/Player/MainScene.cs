@@ -816,7 +816,8 @@ public static class MainScene
 
     // The dialogue creator's dialogue: a hidden bubble template for each speaker (its input field ends the
     // edit with Done, its button opens it again with Edit), the confirm button that saves and closes, and
-    // the next button that shows a played dialogue's next bubble.
+    // the next button that shows a played dialogue's next bubble; a character's dialogue notification in
+    // play is a button that starts its dialogue.
     static void BuildDialogueCreator()
     {
         Talnovo.DialogueSystem.DialogueCreator creator = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.DialogueSystem.DialogueCreator>(true);
@@ -839,5 +840,8 @@ public static class MainScene
         Button next = Button(dialogue.gameObject, "nextBubbleButton");
         Set(dialogue, "nextBubbleButton", next);
         next.onClick.AddPersistentListener(dialogue, "ShowNextDialogueBubble");
+        DialogueNotification notification = GameObject.Find("Canvas").GetComponentInChildren<DialogueNotification>(true);
+        notification.gameObject.AddComponent<Image>();
+        notification.gameObject.AddComponent<Button>().onClick.AddPersistentListener(notification, "OnClick");
     }
 }
