@@ -342,6 +342,7 @@ public static class MainScene
         BuildContextMenuStats();
         BuildContextMenuBehaviours();
         BuildStyles();
+        BuildDialogueCreator();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -847,5 +848,36 @@ public static class MainScene
         Button(menu.gameObject, "Button_Close").onClick.AddPersistentListener(menu, "DeselectAsset");
         Event(contextMenu, "onReset").AddPersistentListener(menu.gameObject, "SetActive", false);
         Event(contextMenu, "onReset").AddPersistentListener(main, "SetActive", true);
+    }
+
+    // The dialogue creator's dialogue: a hidden bubble template for each speaker (its input field ends the
+    // edit with Done, its button opens it again with Edit), the confirm button that saves and closes, and
+    // the next button that shows a played dialogue's next bubble; a character's dialogue notification in
+    // play is a button that starts its dialogue.
+    static void BuildDialogueCreator()
+    {
+        Talnovo.DialogueSystem.DialogueCreator creator = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.DialogueSystem.DialogueCreator>(true);
+        Talnovo.DialogueSystem.Dialogue dialogue = UI(creator.gameObject, "dialogue", typeof(Talnovo.DialogueSystem.Dialogue)).GetComponent<Talnovo.DialogueSystem.Dialogue>();
+        Set(creator, "dialogue", dialogue);
+        foreach (string name in new[] { "otherTemplate", "playerTemplate" })
+        {
+            Talnovo.DialogueSystem.Bubble bubble = (Talnovo.DialogueSystem.Bubble)Template(dialogue.gameObject, name, typeof(Talnovo.DialogueSystem.Bubble));
+            Set(dialogue, name, bubble);
+            InputField field = UI(bubble.gameObject, "inputField", typeof(InputField)).GetComponent<InputField>();
+            Set(bubble, "inputField", field);
+            field.onEndEdit.AddPersistentListener(bubble, "Done");
+            Button edit = Button(bubble.gameObject, "button");
+            Set(bubble, "button", edit);
+            edit.onClick.AddPersistentListener(bubble, "Edit");
+        }
+        Button confirm = Button(dialogue.gameObject, "confirmButton");
+        Set(dialogue, "confirmButton", confirm);
+        confirm.onClick.AddPersistentListener(creator, "SaveAndClose");
+        Button next = Button(dialogue.gameObject, "nextBubbleButton");
+        Set(dialogue, "nextBubbleButton", next);
+        next.onClick.AddPersistentListener(dialogue, "ShowNextDialogueBubble");
+        DialogueNotification notification = GameObject.Find("Canvas").GetComponentInChildren<DialogueNotification>(true);
+        notification.gameObject.AddComponent<Image>();
+        notification.gameObject.AddComponent<Button>().onClick.AddPersistentListener(notification, "OnClick");
     }
 }
