@@ -21,11 +21,7 @@ public class RTC_MainCamera : MonoBehaviour
     float pitch = 15f;
     Transform orbiting;
 
-    // Follows the object of the given controls, which sit on their asset.
-    public void StartControls(Component controls)
-    {
-        currentTank = controls.transform;
-    }
+
 
     void LateUpdate()
     {

@@ -118,7 +118,8 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-        public int refreshRate;
+        internal int refreshRate;
+
 
         public override string ToString()
         {

@@ -38,13 +38,13 @@ namespace UnityEngine
             }
         }
 
-        public string tag
+        internal string tag
         {
             get { return go.tag; }
             set { go.tag = value; }
         }
 
-        public bool CompareTag(string tag)
+        internal bool CompareTag(string tag)
         {
             return go.tag == tag;
         }
@@ -74,17 +74,14 @@ namespace UnityEngine
             return go.GetComponentInChildren<T>(includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            return go.GetComponentInChildren(type, includeInactive);
-        }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return go.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public T GetComponentInParent<T>()
+        internal T GetComponentInParent<T>()
+
         {
             return go.GetComponentInParent<T>();
         }

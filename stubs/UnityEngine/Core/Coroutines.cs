@@ -65,9 +65,10 @@ namespace UnityEngine
     {
         internal Func<bool> done;
 
-        public bool isDone
+        internal bool isDone
         {
             get { return done == null || done(); }
+
         }
     }
 

@@ -31,7 +31,8 @@ namespace UnityEngine
             output("[Error] " + message);
         }
 
-        public static void LogException(Exception exception)
+        internal static void LogException(Exception exception)
+
         {
             exceptionCount++;
             output("[Exception] " + Shorter(exception.ToString()));

@@ -14,7 +14,7 @@ namespace UnityEngine
         bool active = true;
         Transform cachedTransform;
 
-        public string tag = "Untagged";
+        internal string tag = "Untagged";
         public int layer;
 
         public GameObject() : this("New Game Object")
@@ -72,10 +72,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
 
         internal void Attach(Component component)
         {
@@ -124,7 +120,7 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in components)
             {
@@ -136,17 +132,17 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
+        internal Component GetComponent(string type)
         {
             return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         }
 
-        public T[] GetComponents<T>()
+        internal T[] GetComponents<T>()
         {
             return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
         }
 
-        public Component[] GetComponents(Type type)
+        internal Component[] GetComponents(Type type)
         {
             return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         }
@@ -157,7 +153,7 @@ namespace UnityEngine
         }
 
         // The object it is called on is searched whether it is active or not, as in the engine.
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
+        Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
             return GetComponent(type) ?? GetComponentsInChildren(type, includeInactive).FirstOrDefault();
         }
@@ -167,7 +163,7 @@ namespace UnityEngine
             return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             List<Component> found = new List<Component>();
             Collect(this, type, includeInactive, found);
@@ -187,12 +183,13 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
+        internal T GetComponentInParent<T>()
         {
             return (T)(object)GetComponentInParent(typeof(T));
         }
 
-        public Component GetComponentInParent(Type type)
+        Component GetComponentInParent(Type type)
+
         {
             for (Transform t = transform; t != null; t = t.parent)
             {

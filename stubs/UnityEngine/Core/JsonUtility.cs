@@ -37,7 +37,8 @@ namespace UnityEngine
             return (T)FromJson(json, typeof(T));
         }
 
-        public static object FromJson(string json, Type type)
+        static object FromJson(string json, Type type)
+
         {
             if (string.IsNullOrEmpty(json))
             {

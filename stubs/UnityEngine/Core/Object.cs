@@ -88,42 +88,25 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, parent, null, null, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, null, null, instantiateInWorldSpace);
-        }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, null, position, rotation, true);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, position, rotation, true);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, null, null, false);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, null, position, rotation, true);
-        }
 
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));
         }
 
-        public static Object FindObjectOfType(Type type)
+        static Object FindObjectOfType(Type type)
         {
             return PlayerLoop.FindObjects(type, false).FirstOrDefault();
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        internal static T[] FindObjectsOfType<T>() where T : Object
+
         {
             return PlayerLoop.FindObjects(typeof(T), false).Cast<T>().ToArray();
         }

@@ -92,22 +92,18 @@ namespace UnityEngine
             return b == 0f ? a : a / b;
         }
 
-        public Transform root
+        internal Transform root
         {
             get { return parentTransform == null ? this : parentTransform.root; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
 
         public Transform GetChild(int index)
         {
             return children[index];
         }
 
-        public int GetSiblingIndex()
+        internal int GetSiblingIndex()
         {
             return parentTransform != null ? parentTransform.children.IndexOf(this) : 0;
         }
@@ -205,10 +201,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
 
         public Vector3 up
         {
@@ -221,7 +213,7 @@ namespace UnityEngine
             return parentTransform == null ? p : parentTransform.TransformPoint(p);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             p = Quaternion.Inverse(localRot) * (p - localPos);
@@ -239,7 +231,7 @@ namespace UnityEngine
         }
 
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
         }
@@ -267,17 +259,6 @@ namespace UnityEngine
             Rotate(new Vector3(x, y, z), relativeTo);
         }
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self)
-            {
-                localRotation = localRot * Quaternion.AngleAxis(angle, axis);
-            }
-            else
-            {
-                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-            }
-        }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
@@ -291,7 +272,8 @@ namespace UnityEngine
             LookAt(worldPosition, Vector3.up);
         }
 
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        void LookAt(Vector3 worldPosition, Vector3 worldUp)
+
         {
             Vector3 direction = worldPosition - position;
             if (direction != Vector3.zero)

@@ -97,7 +97,8 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(call);
         }
 
-        protected void InvokePersistentCalls(params object[] eventArguments)
+        internal void InvokePersistentCalls(params object[] eventArguments)
+
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {

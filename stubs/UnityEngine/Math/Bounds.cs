@@ -11,7 +11,8 @@ namespace UnityEngine
         [JsonProperty("center")] private Vector3 m_Center;
         [JsonProperty("extents")] private Vector3 m_Extents;
 
-        public Bounds(Vector3 center, Vector3 size)
+        internal Bounds(Vector3 center, Vector3 size)
+
         {
             m_Center = center;
             m_Extents = size * 0.5f;

@@ -8,22 +8,22 @@ namespace UnityEngine
     [JsonObject(MemberSerialization.OptIn)]
     public struct Matrix4x4
     {
-        [JsonProperty] public float m00;
-        [JsonProperty] public float m10;
-        [JsonProperty] public float m20;
-        [JsonProperty] public float m30;
-        [JsonProperty] public float m01;
-        [JsonProperty] public float m11;
-        [JsonProperty] public float m21;
-        [JsonProperty] public float m31;
-        [JsonProperty] public float m02;
-        [JsonProperty] public float m12;
-        [JsonProperty] public float m22;
-        [JsonProperty] public float m32;
-        [JsonProperty] public float m03;
-        [JsonProperty] public float m13;
-        [JsonProperty] public float m23;
-        [JsonProperty] public float m33;
+        [JsonProperty] internal float m00;
+        [JsonProperty] internal float m10;
+        [JsonProperty] internal float m20;
+        [JsonProperty] internal float m30;
+        [JsonProperty] internal float m01;
+        [JsonProperty] internal float m11;
+        [JsonProperty] internal float m21;
+        [JsonProperty] internal float m31;
+        [JsonProperty] internal float m02;
+        [JsonProperty] internal float m12;
+        [JsonProperty] internal float m22;
+        [JsonProperty] internal float m32;
+        [JsonProperty] internal float m03;
+        [JsonProperty] internal float m13;
+        [JsonProperty] internal float m23;
+        [JsonProperty] internal float m33;
 
         public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs)
         {

@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-        public Quaternion normalized => Normalized(x, y, z, w);
+        internal Quaternion normalized => Normalized(x, y, z, w);
 
         public Vector3 eulerAngles
         {
@@ -84,7 +84,7 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-        public static Quaternion Inverse(Quaternion rotation) => new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w);
+        internal static Quaternion Inverse(Quaternion rotation) => new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w);
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
@@ -100,7 +100,8 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        internal static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+
         {
             float mag = forward.magnitude;
             if (mag < 1e-5f)

@@ -33,7 +33,7 @@ namespace UnityEngine
         public static Vector3 up => new Vector3(0f, 1f, 0f);
         public static Vector3 down => new Vector3(0f, -1f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
-        public static Vector3 right => new Vector3(1f, 0f, 0f);
+        internal static Vector3 right => new Vector3(1f, 0f, 0f);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
@@ -45,7 +45,8 @@ namespace UnityEngine
             return mag > kEpsilon ? value / mag : zero;
         }
 
-        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        internal static Vector3 Scale(Vector3 a, Vector3 b)
+ => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static float Dot(Vector3 lhs, Vector3 rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
 

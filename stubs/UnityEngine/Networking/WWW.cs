@@ -1,7 +1,7 @@
 // Stand-in for the engine's WWW (UnityEngine): the older download object, run on a UnityWebRequest; a
 // coroutine that yields it resumes once it ended.
 using System;
-using System.Net;
+
 using UnityEngine.Networking;
 
 namespace UnityEngine
@@ -34,10 +34,6 @@ namespace UnityEngine
             return new WWW(url, UnityWebRequest.GetAssetBundle(url, (uint)version, 0));
         }
 
-        public static string UnEscapeURL(string s)
-        {
-            return WebUtility.UrlDecode(s);
-        }
 
         internal bool isDone
         {
