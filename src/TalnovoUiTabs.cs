@@ -30,15 +30,10 @@ public class TalnovoUiTabs : MonoBehaviour
 
     /// <summary>
     /// Selects a tab as a click on it does. The tab is linked to this holder first, since a switch
-    /// can come before Initialization; an index without a tab switches nothing.
+    /// can come before Initialization.
     /// </summary>
     public void SwitchTab( int index )
     {
-        if ( index < 0 || index >= tabs.Length )
-        {
-            return;
-        }
-
         tabs[index].AssignTabHolder( this ).OnClick();
     }
 }

@@ -3,25 +3,19 @@ using UnityEngine;
 
 namespace Talnovo.Input {
     /// <summary>
-    /// Input from the on-screen controls (such as TankMobileUI): they press and release buttons and
-    /// set axes here. A button held for LONG_PRESS_SECONDS also raises ButtonPressedLong, once per
-    /// press.
+    /// Input from the on-screen buttons, which press and release the game's buttons here; no
+    /// on-screen control sets an axis. A button held for LONG_PRESS_SECONDS also raises
+    /// ButtonPressedLong, once per press.
     /// </summary>
     public class Touchscreen : InputDevice {
         private const float LONG_PRESS_SECONDS = 0.5f;
 
-        private readonly Dictionary<GameAxis, float> axes = new Dictionary<GameAxis, float>();
         private readonly Dictionary<GameButton, float> pressStartTimes = new Dictionary<GameButton, float>();
         private readonly List<GameButton> longPressed = new List<GameButton>();
 
         public override float GetAxis(GameAxis axis)
         {
-            return axes.TryGetValue(axis, out float value) ? value : 0;
-        }
-
-        public void SetAxis(GameAxis axis, float value)
-        {
-            axes[axis] = Mathf.Clamp(value, -1f, 1f);
+            return 0;
         }
 
         /// <summary>

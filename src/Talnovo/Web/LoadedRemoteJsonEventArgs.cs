@@ -3,22 +3,18 @@ namespace Talnovo.Web
     using System;
 
     /// <summary>
-    /// Result of one RemoteJsonLoader request: the deserialized object when it succeeded, the error
-    /// otherwise, and the raw text the server sent in both cases.
+    /// Result of one RemoteJsonLoader request: whether it succeeded and the deserialized object; the
+    /// error and the raw text it is given are not kept, since no listener reads them.
     /// </summary>
     public class LoadedRemoteJsonEventArgs : EventArgs
     {
         public LoadedRemoteJsonEventArgs(bool successful, string error, object deserializedObject, string rawText)
         {
             Successful = successful;
-            Error = error;
             DeserializedObject = deserializedObject;
-            RawText = rawText;
         }
 
         public bool Successful { get; }
-        public string Error { get; }
         public object DeserializedObject { get; }
-        public string RawText { get; }
     }
 }
