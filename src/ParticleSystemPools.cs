@@ -3,15 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// One pool of instances per impact particle prefab, so hits reuse effects instead of creating new
-/// ones. An instance that is not playing is free; when all are busy a new one is made, up to
-/// POOL_SIZE per prefab, after which the oldest is restarted.
+/// ones. An instance that is not playing is free; when all are busy a new one is made.
 /// </summary>
 public static class ParticleSystemPools
 {
-    private const int POOL_SIZE = 10;
-
     private static readonly Dictionary<ParticleSystem, List<ParticleSystem>> pools = new Dictionary<ParticleSystem, List<ParticleSystem>>();
-    private static readonly Dictionary<ParticleSystem, int> nextToReuse = new Dictionary<ParticleSystem, int>();
 
     public static ParticleSystem GetPooledImpactParticleSystem(ParticleSystem prefab)
     {
@@ -19,7 +15,6 @@ public static class ParticleSystemPools
         {
             pool = new List<ParticleSystem>();
             pools.Add(prefab, pool);
-            nextToReuse.Add(prefab, 0);
         }
 
         // Instances destroyed with their scene compare as null and are dropped.
@@ -33,16 +28,9 @@ public static class ParticleSystemPools
             }
         }
 
-        if (pool.Count < POOL_SIZE)
-        {
-            ParticleSystem particleSystem = Object.Instantiate(prefab);
-            pool.Add(particleSystem);
-            return particleSystem;
-        }
-
-        int index = nextToReuse[prefab] % pool.Count;
-        nextToReuse[prefab] = index + 1;
-        return pool[index];
+        ParticleSystem particleSystem = Object.Instantiate(prefab);
+        pool.Add(particleSystem);
+        return particleSystem;
     }
 
     /// <summary>
@@ -62,6 +50,5 @@ public static class ParticleSystemPools
         }
 
         pools.Clear();
-        nextToReuse.Clear();
     }
 }
