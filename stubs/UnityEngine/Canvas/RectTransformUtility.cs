@@ -35,5 +35,19 @@ namespace UnityEngine
             local = rect.InverseTransformPoint(origin + Vector3.forward * distance);
             return true;
         }
+
+        // The centre of the transform's rect in world space (screen pixels under a screen-space canvas); a
+        // plain Transform's position.
+        internal static Vector3 WorldCenter(Transform t)
+        {
+            RectTransform rt = t as RectTransform;
+            if (rt == null)
+            {
+                return t.position;
+            }
+            Vector3[] corners = new Vector3[4];
+            rt.GetWorldCorners(corners);
+            return (corners[0] + corners[2]) / 2f;
+        }
     }
 }

@@ -96,27 +96,23 @@ namespace UnityEngine.EventSystems
         // event system is active or the pointer could not reach the object.
         internal static bool Tap(GameObject target)
         {
-            EventSystem system = Ready("tap", target);
-            if (system == null)
-            {
-                return false;
-            }
-            Vector2 at = ScreenCenter(target);
-            PointerEventData data = new PointerEventData(system) { position = at, delta = Vector2.zero };
-            Press(system, target, data);
-            Release(target, data);
-            return true;
+            return Hold("tap", target, 0);
         }
 
         // The start's `hold PATH SECONDS`: as tap, with the given frames between the press and the release.
         internal static bool Hold(GameObject target, int frames)
         {
-            EventSystem system = Ready("hold", target);
+            return Hold("hold", target, frames);
+        }
+
+        static bool Hold(string command, GameObject target, int frames)
+        {
+            EventSystem system = Ready(command, target);
             if (system == null)
             {
                 return false;
             }
-            PointerEventData data = new PointerEventData(system) { position = ScreenCenter(target), delta = Vector2.zero };
+            PointerEventData data = new PointerEventData(system) { position = RectTransformUtility.WorldCenter(target.transform), delta = Vector2.zero };
             Press(system, target, data);
             for (int i = 0; i < frames; i++)
             {
@@ -137,7 +133,7 @@ namespace UnityEngine.EventSystems
             {
                 return false;
             }
-            Vector2 start = ScreenCenter(target);
+            Vector2 start = RectTransformUtility.WorldCenter(target.transform);
             PointerEventData data = new PointerEventData(system) { position = start, delta = Vector2.zero };
             Input.SetTouch(0, start, true);
             Press(system, target, data);
@@ -279,18 +275,6 @@ namespace UnityEngine.EventSystems
                 }
             }
             return underCanvas ? null : "the object is under no canvas";
-        }
-
-        static Vector2 ScreenCenter(GameObject target)
-        {
-            RectTransform rt = target.transform as RectTransform;
-            if (rt == null)
-            {
-                return target.transform.position;
-            }
-            Vector3[] corners = new Vector3[4];
-            rt.GetWorldCorners(corners);
-            return (corners[0] + corners[2]) / 2f;
         }
 
         // The press: a press on something that cannot be selected clears the selection; the pointer-down

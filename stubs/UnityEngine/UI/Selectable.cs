@@ -44,7 +44,7 @@ namespace UnityEngine.UI
         public Selectable FindSelectableOnDown()
         {
             Vector3 direction = transform.rotation * Vector3.down;
-            Vector3 from = Center(this);
+            Vector3 from = RectTransformUtility.WorldCenter(transform);
             float best = float.NegativeInfinity;
             Selectable found = null;
             foreach (Selectable other in FindObjectsOfType<Selectable>())
@@ -53,7 +53,7 @@ namespace UnityEngine.UI
                 {
                     continue;
                 }
-                Vector3 toOther = Center(other) - from;
+                Vector3 toOther = RectTransformUtility.WorldCenter(other.transform) - from;
                 float ahead = Vector3.Dot(direction, toOther);
                 if (ahead <= 0f)
                 {
@@ -67,18 +67,6 @@ namespace UnityEngine.UI
                 }
             }
             return found;
-        }
-
-        static Vector3 Center(Selectable s)
-        {
-            RectTransform rt = s.transform as RectTransform;
-            if (rt == null)
-            {
-                return s.transform.position;
-            }
-            Vector3[] corners = new Vector3[4];
-            rt.GetWorldCorners(corners);
-            return (corners[0] + corners[2]) / 2f;
         }
 
         internal bool IsInteractable()
