@@ -23,49 +23,25 @@ namespace UnityEngine
         public Vector2 anchorMin
         {
             get { return m_AnchorMin; }
-            set
-            {
-                if (!m_AnchorMin.Equals(value))
-                {
-                    Resize(() => m_AnchorMin = value);
-                }
-            }
+            set { Resize(m_AnchorMin, value, v => m_AnchorMin = v); }
         }
 
         public Vector2 anchorMax
         {
             get { return m_AnchorMax; }
-            set
-            {
-                if (!m_AnchorMax.Equals(value))
-                {
-                    Resize(() => m_AnchorMax = value);
-                }
-            }
+            set { Resize(m_AnchorMax, value, v => m_AnchorMax = v); }
         }
 
         public Vector2 pivot
         {
             get { return m_Pivot; }
-            set
-            {
-                if (!m_Pivot.Equals(value))
-                {
-                    Resize(() => m_Pivot = value);
-                }
-            }
+            set { Resize(m_Pivot, value, v => m_Pivot = v); }
         }
 
         public Vector2 sizeDelta
         {
             get { return m_SizeDelta; }
-            set
-            {
-                if (!m_SizeDelta.Equals(value))
-                {
-                    Resize(() => m_SizeDelta = value);
-                }
-            }
+            set { Resize(m_SizeDelta, value, v => m_SizeDelta = v); }
         }
 
         public Vector2 anchoredPosition
@@ -140,7 +116,7 @@ namespace UnityEngine
             fourCornersArray[3] = TransformPoint(new Vector3(r.x + r.width, r.y, 0f));
         }
 
-        internal Rect LocalRect()
+        Rect LocalRect()
         {
             Vector2 size = Size(ParentRect());
             return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
@@ -217,9 +193,18 @@ namespace UnityEngine
             m_LaidOutLocalPosition = localPosition;
         }
 
+        // A new value of the size, anchors or pivot; the same value lays nothing out.
+        void Resize(Vector2 current, Vector2 value, System.Action<Vector2> set)
+        {
+            if (!current.Equals(value))
+            {
+                Resize(() => set(value));
+            }
+        }
+
         // A change of this rect's size, anchors or pivot: the children keep their anchored positions
         // and sizes in the new rect, as in the engine.
-        internal void Resize(System.Action change)
+        void Resize(System.Action change)
         {
             SyncChain();
             List<RectTransform> below = new List<RectTransform>();
