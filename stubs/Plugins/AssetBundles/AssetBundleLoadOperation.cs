@@ -1,6 +1,6 @@
 // Stand-in for the AssetBundle Manager's load operations (namespace AssetBundles): a coroutine can wait
-// on one until it is done, then take the loaded asset from it.
-using System;
+// on one until it is done, then take the loaded asset from it. With no bundle files to download, each is
+// done as soon as it is made.
 using System.Collections;
 using UnityEngine;
 
@@ -8,17 +8,8 @@ namespace AssetBundles
 {
     public class AssetBundleLoadOperation : IEnumerator
     {
-        // Null for an operation that is done as soon as it is made.
-        readonly Func<bool> done;
-
-        internal AssetBundleLoadOperation(Func<bool> done)
+        internal AssetBundleLoadOperation()
         {
-            this.done = done;
-        }
-
-        internal bool IsDone
-        {
-            get { return done == null || done(); }
         }
 
         object IEnumerator.Current
@@ -28,7 +19,7 @@ namespace AssetBundles
 
         bool IEnumerator.MoveNext()
         {
-            return !IsDone;
+            return false;
         }
 
         void IEnumerator.Reset()
@@ -40,16 +31,15 @@ namespace AssetBundles
     {
         readonly string assetName;
 
-        internal AssetBundleLoadAssetOperation(Func<bool> done, string assetName) : base(done)
+        internal AssetBundleLoadAssetOperation(string assetName)
         {
             this.assetName = assetName;
         }
 
-        // The asset once loaded: the placeholder prefab of the asset's name. Null before the load is
-        // done.
+        // The asset loaded: the placeholder prefab of the asset's name.
         public T GetAsset<T>() where T : UnityEngine.Object
         {
-            return IsDone ? Placeholders.Prefab(assetName) as T : null;
+            return Placeholders.Prefab(assetName) as T;
         }
     }
 }

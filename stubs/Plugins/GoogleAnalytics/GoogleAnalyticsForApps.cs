@@ -8,15 +8,8 @@ public class GoogleAnalyticsForApps
     // Every hit the game made, in order, as its log line.
     internal static readonly List<string> hits = new List<string>();
 
-    internal readonly string profileId;
-    internal readonly string appName;
-    internal readonly string appVersion;
-
     public GoogleAnalyticsForApps(string profileId, string appName, string appVersion, MonoBehaviour owner)
     {
-        this.profileId = profileId;
-        this.appName = appName;
-        this.appVersion = appVersion;
     }
 
     public void TrackEvent(string category, string action, string label, int value = 0)

@@ -53,6 +53,6 @@ public class RCC_MobileButtons : MonoBehaviour
 
     static float ButtonInput(RCC_UIController button)
     {
-        return button != null ? button.input : 0f;
+        return button != null && button.pressing ? 1f : 0f;
     }
 }

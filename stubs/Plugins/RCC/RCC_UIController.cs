@@ -16,9 +16,4 @@ public class RCC_UIController : MonoBehaviour, IPointerDownHandler, IPointerUpHa
     {
         pressing = false;
     }
-
-    internal float input
-    {
-        get { return pressing ? 1f : 0f; }
-    }
 }

@@ -21,8 +21,6 @@ public class RTC_MainCamera : MonoBehaviour
     float pitch = 15f;
     Transform orbiting;
 
-
-
     void LateUpdate()
     {
         if (currentTank == null)
