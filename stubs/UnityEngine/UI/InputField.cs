@@ -66,7 +66,7 @@ namespace UnityEngine.UI
             activateNextUpdate = false;
         }
 
-        // The field taking the focus (the start's typing waits for it).
+        // The field taking the focus at once (the start's typing does so before it types).
         internal void Focus()
         {
             if (!isActiveAndEnabled || !IsInteractable())
@@ -98,15 +98,10 @@ namespace UnityEngine.UI
             m_OnEndEdit.Invoke(m_Text);
         }
 
-        // Typing into the field: focusing it selects all of its text, so the first character replaces it;
-        // each character changes the value, then the edit ends.
+        // Typing into the focused field: focusing it selected all of its text, so the first character
+        // replaces it; each character changes the value, then the edit ends.
         internal void Type(string typed)
         {
-            Focus();
-            if (!focused)
-            {
-                return;
-            }
             string start = "";
             foreach (char c in typed)
             {
