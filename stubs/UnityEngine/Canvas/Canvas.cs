@@ -1,5 +1,5 @@
 // Stand-in for the engine's Canvas (UnityEngine): a root canvas is screen space: its RectTransform covers
-// the screen (Screen.width x Screen.height) at the scale factor; nothing is drawn.
+// the screen (Screen.width x Screen.height) unscaled (no CanvasScaler scales it here); nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,11 +10,9 @@ namespace UnityEngine
         static readonly List<Canvas> enabledCanvases = new List<Canvas>();
         static bool driving;
 
-        [SerializeField] float m_ScaleFactor = 1f;
-
         public float scaleFactor
         {
-            get { return m_ScaleFactor; }
+            get { return 1f; }
         }
 
         // The engine lays out its canvases here; the stand-in's only layout is the root canvases' rect.
@@ -52,7 +50,7 @@ namespace UnityEngine
                 {
                     if (canvas != null && canvas.isRootCanvas && canvas.transform is RectTransform rt)
                     {
-                        rt.DriveAsRootCanvas(canvas.m_ScaleFactor);
+                        rt.DriveAsRootCanvas();
                     }
                 }
             }

@@ -234,9 +234,9 @@ namespace UnityEngine
         }
 
         // A screen-space root canvas covers the screen: world units are screen pixels.
-        internal void DriveAsRootCanvas(float scaleFactor)
+        internal void DriveAsRootCanvas()
         {
-            Vector2 size = new Vector2(Screen.width / scaleFactor, Screen.height / scaleFactor);
+            Vector2 size = new Vector2(Screen.width, Screen.height);
             Vector3 center = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
             bool laidOut = m_AnchorMin == Vector2.zero && m_AnchorMax == Vector2.zero && m_Pivot == new Vector2(0.5f, 0.5f)
                 && m_SizeDelta == size && position == center;
@@ -253,7 +253,7 @@ namespace UnityEngine
             });
             if (parent == null)
             {
-                localScale = new Vector3(scaleFactor, scaleFactor, scaleFactor);
+                localScale = Vector3.one;
                 rotation = Quaternion.identity;
             }
             position = center;
