@@ -32,10 +32,6 @@ namespace UnityEngine.UI
         {
             [SerializeField] string m_Text;
 
-            OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
                 m_Text = text;
