@@ -1,5 +1,5 @@
-// Stand-in for the UniWebView plugin (2.x API): this player has no web view. It holds the address and
-// insets; Load, Show and Hide do nothing.
+// Stand-in for the UniWebView plugin (2.x API): this player has no web view. It holds the address;
+// Load, Show and Hide do nothing.
 using UnityEngine;
 
 public class UniWebView : MonoBehaviour
