@@ -81,7 +81,6 @@ namespace UnityEngine
         public Vector3 position
         {
             get { return transform.position; }
-            set { transform.position = value; }
         }
 
         public void MovePosition(Vector3 position)
@@ -96,18 +95,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    acceleration += force / m_Mass;
-                    break;
-                case ForceMode.Impulse:
-                    velocityChange += force / m_Mass;
-                    break;
-                case ForceMode.VelocityChange:
-                    velocityChange += force;
-                    break;
-            }
+            Add(force, mode, ref acceleration, ref velocityChange);
         }
 
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
@@ -118,18 +106,7 @@ namespace UnityEngine
         // The stand-in has no inertia tensor: a torque turns a body as a force moves it, by its mass.
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    angularAcceleration += torque / m_Mass;
-                    break;
-                case ForceMode.Impulse:
-                    angularVelocityChange += torque / m_Mass;
-                    break;
-                case ForceMode.VelocityChange:
-                    angularVelocityChange += torque;
-                    break;
-            }
+            Add(torque, mode, ref angularAcceleration, ref angularVelocityChange);
         }
 
         public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force)
@@ -161,6 +138,24 @@ namespace UnityEngine
         // Nothing to reset: the stand-in keeps no inertia tensor.
         public void ResetInertiaTensor()
         {
+        }
+
+        // A force (per second, by the mass) goes to the rate; an impulse (by the mass) or a velocity change goes
+        // to the change applied at once in the next step.
+        void Add(Vector3 amount, ForceMode mode, ref Vector3 rate, ref Vector3 change)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force:
+                    rate += amount / m_Mass;
+                    break;
+                case ForceMode.Impulse:
+                    change += amount / m_Mass;
+                    break;
+                case ForceMode.VelocityChange:
+                    change += amount;
+                    break;
+            }
         }
 
         internal bool Live
