@@ -96,7 +96,7 @@ namespace UnityEngine
         }
 
         // The live colliders of the scene, in scene order.
-        internal static List<Collider> Colliders()
+        static List<Collider> Colliders()
         {
             return PlayerLoop.FindObjects(typeof(Collider), false).Cast<Collider>().Where(c => c.Live).ToList();
         }
@@ -170,17 +170,11 @@ namespace UnityEngine
         {
             foreach (Collider c in Colliders())
             {
-                if (InMask(c, layerMask) && (ClosestPoint(c.WorldBounds(), position) - position).magnitude <= radius)
+                if (InMask(c, layerMask) && (c.ClosestPointOnBounds(position) - position).magnitude <= radius)
                 {
                     yield return c;
                 }
             }
-        }
-
-        static Vector3 ClosestPoint(Bounds box, Vector3 p)
-        {
-            Vector3 lo = box.min, hi = box.max;
-            return new Vector3(Mathf.Clamp(p.x, lo.x, hi.x), Mathf.Clamp(p.y, lo.y, hi.y), Mathf.Clamp(p.z, lo.z, hi.z));
         }
 
         static float Get(Vector3 v, int axis)
