@@ -128,7 +128,6 @@ namespace UnityEngine
         public bool convex
         {
             get { return m_Convex; }
-            set { m_Convex = value; }
         }
     }
 
@@ -141,19 +140,16 @@ namespace UnityEngine
         public Vector3 center
         {
             get { return m_Center; }
-            set { m_Center = value; }
         }
 
         public float radius
         {
             get { return m_Radius; }
-            set { m_Radius = value; }
         }
 
         public float suspensionDistance
         {
             get { return m_SuspensionDistance; }
-            set { m_SuspensionDistance = value; }
         }
 
         internal override Bounds WorldBounds()
