@@ -15,8 +15,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> setHeld = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> pressedSince = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> releasedSince = new HashSet<KeyCode>();
-        static Vector2 setPointer;
-        static float setScroll;
         static readonly List<Finger> fingers = new List<Finger>();
 
         // What this frame reads.
@@ -25,7 +23,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         static Vector2 pointer;
         static Vector2 pointerDelta;
-        static float scroll;
         static Touch[] frameTouches = new Touch[0];
 
         sealed class Finger
@@ -131,7 +128,8 @@ namespace UnityEngine
                 case "Mouse Y":
                     return pointerDelta.y * MouseSensitivity;
                 case "Mouse ScrollWheel":
-                    return scroll * MouseSensitivity;
+                    // No command of the start turns the wheel.
+                    return 0f;
                 default:
                     throw new ArgumentException("Input Axis " + axisName + " is not setup.\n To change the input settings use: Edit -> Settings -> Input");
             }
@@ -153,24 +151,6 @@ namespace UnityEngine
             }
         }
 
-        // Moves the pointer to a screen point and holds the left mouse button down or lets it go.
-        internal static void SetMouse(Vector2 position, bool isDown)
-        {
-            setPointer = position;
-            SetKey(KeyCode.Mouse0, isDown);
-        }
-
-        internal static void SetMouseButton(int button, bool isDown)
-        {
-            SetKey(MouseKey(button), isDown);
-        }
-
-        // Turns the scroll wheel for the next frame.
-        internal static void SetScroll(float delta)
-        {
-            setScroll += delta;
-        }
-
         // Puts a finger down on a screen point, moves it there, or lifts it: the next frames see the touch
         // Began, then Moved or Stationary, then Ended. As in the engine, the first touch also works the mouse,
         // whose pointer stays where the finger lifted.
@@ -187,20 +167,7 @@ namespace UnityEngine
             finger.down = isDown;
         }
 
-        // Lets every key, button and finger go.
-        internal static void ReleaseAll()
-        {
-            foreach (KeyCode key in setHeld.ToArray())
-            {
-                SetKey(key, false);
-            }
-            foreach (Finger finger in fingers)
-            {
-                finger.down = false;
-            }
-        }
-
-        internal static void BeginFrame()
+        static void BeginFrame()
         {
             HashSet<KeyCode> before = held;
             held = new HashSet<KeyCode>(setHeld);
@@ -210,11 +177,11 @@ namespace UnityEngine
             up.UnionWith(releasedSince);
             pressedSince.Clear();
             releasedSince.Clear();
-            Vector2 position = setPointer;
+            Vector2 position = pointer;
             UpdateTouches();
             if (frameTouches.Length > 0)
             {
-                position = setPointer = frameTouches[0].position;
+                position = frameTouches[0].position;
                 if (frameTouches[0].phase != TouchPhase.Ended && frameTouches[0].phase != TouchPhase.Canceled)
                 {
                     held.Add(KeyCode.Mouse0);
@@ -236,8 +203,6 @@ namespace UnityEngine
             }
             pointerDelta = position - pointer;
             pointer = position;
-            scroll = setScroll;
-            setScroll = 0f;
         }
 
         static void UpdateTouches()
@@ -267,7 +232,7 @@ namespace UnityEngine
                 }
                 Vector2 delta = phase == TouchPhase.Began ? Vector2.zero : finger.position - last.Value.position;
                 finger.pressed = false;
-                finger.touch = new Touch(finger.id, finger.position, delta, phase, 1);
+                finger.touch = new Touch(finger.id, finger.position, delta, phase);
                 list.Add(finger.touch.Value);
             }
             frameTouches = list.ToArray();

@@ -7,15 +7,13 @@ namespace UnityEngine
         readonly Vector2 m_Position;
         readonly Vector2 m_PositionDelta;
         readonly TouchPhase m_Phase;
-        readonly int m_TapCount;
 
-        internal Touch(int fingerId, Vector2 position, Vector2 deltaPosition, TouchPhase phase, int tapCount)
+        internal Touch(int fingerId, Vector2 position, Vector2 deltaPosition, TouchPhase phase)
         {
             m_FingerId = fingerId;
             m_Position = position;
             m_PositionDelta = deltaPosition;
             m_Phase = phase;
-            m_TapCount = tapCount;
         }
 
         public int fingerId
@@ -38,9 +36,10 @@ namespace UnityEngine
             get { return m_Phase; }
         }
 
+        // Each touch of the start is a single tap.
         public int tapCount
         {
-            get { return m_TapCount; }
+            get { return 1; }
         }
     }
 
