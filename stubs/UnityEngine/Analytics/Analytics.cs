@@ -1,5 +1,5 @@
-// Stand-in for the engine's Analytics (UnityEngine.Analytics): each event is recorded here and logged;
-// nothing is sent.
+// Stand-in for the engine's Analytics, AnalyticsEvent and AnalyticsResult (UnityEngine.Analytics): each event is recorded
+// here and logged; nothing is sent.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -17,14 +17,9 @@ namespace UnityEngine.Analytics
 
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
-            return Record(customEventName, eventData);
-        }
-
-        internal static AnalyticsResult Record(string name, IDictionary<string, object> eventData)
-        {
             Dictionary<string, object> data = eventData == null ? new Dictionary<string, object>() : new Dictionary<string, object>(eventData);
-            events.Add(new KeyValuePair<string, Dictionary<string, object>>(name, data));
-            Debug.Log("[Analytics] " + name + " {" + string.Join(", ", data.Select(e => e.Key + "=" + e.Value)) + "}");
+            events.Add(new KeyValuePair<string, Dictionary<string, object>>(customEventName, data));
+            Debug.Log("[Analytics] " + customEventName + " {" + string.Join(", ", data.Select(e => e.Key + "=" + e.Value)) + "}");
             return AnalyticsResult.Ok;
         }
     }
@@ -33,7 +28,7 @@ namespace UnityEngine.Analytics
     {
         public static AnalyticsResult Custom(string eventName, IDictionary<string, object> eventData = null)
         {
-            return Analytics.Record(eventName, eventData);
+            return Analytics.CustomEvent(eventName, eventData);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine.Audio
 
         AudioMixer()
         {
-            groups.Add(new AudioMixerGroup(this, "Master"));
+            groups.Add(new AudioMixerGroup("Master"));
         }
 
         // The engine matches the sub path against each group's path below the mixer ("Master/...").
@@ -27,7 +27,7 @@ namespace UnityEngine.Audio
             {
                 string trimmed = subPath.Trim('/');
                 string path = trimmed.StartsWith("Master", StringComparison.OrdinalIgnoreCase) ? trimmed : "Master/" + trimmed;
-                AudioMixerGroup group = new AudioMixerGroup(this, path);
+                AudioMixerGroup group = new AudioMixerGroup(path);
                 groups.Add(group);
                 found = new[] { group };
             }
@@ -37,7 +37,6 @@ namespace UnityEngine.Audio
 
     public class AudioMixerGroup : Object
     {
-        internal readonly AudioMixer mixer;
         internal readonly string path;
 
         AudioMixerGroup()
@@ -45,9 +44,8 @@ namespace UnityEngine.Audio
             path = "";
         }
 
-        internal AudioMixerGroup(AudioMixer mixer, string path)
+        internal AudioMixerGroup(string path)
         {
-            this.mixer = mixer;
             this.path = path;
             name = path.Substring(path.LastIndexOf('/') + 1);
         }
