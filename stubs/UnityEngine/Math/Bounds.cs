@@ -12,7 +12,6 @@ namespace UnityEngine
         [JsonProperty("extents")] private Vector3 m_Extents;
 
         internal Bounds(Vector3 center, Vector3 size)
-
         {
             m_Center = center;
             m_Extents = size * 0.5f;

@@ -101,7 +101,6 @@ namespace UnityEngine
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
         internal static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-
         {
             float mag = forward.magnitude;
             if (mag < 1e-5f)

@@ -45,8 +45,7 @@ namespace UnityEngine
             return mag > kEpsilon ? value / mag : zero;
         }
 
-        internal static Vector3 Scale(Vector3 a, Vector3 b)
- => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static float Dot(Vector3 lhs, Vector3 rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
 
