@@ -73,10 +73,8 @@ namespace UnityEngine
             if (motion.y <= 0f)
             {
                 Bounds from = WorldBounds();
-                Vector3 horizontal = new Vector3(motion.x, 0f, motion.z);
-                Bounds footprint = new Bounds(from.center + horizontal, from.size);
                 float foot = from.min.y;
-                float? floor = Physics.FloorBelow(this, footprint, foot + m_StepOffset);
+                float? floor = Physics.FloorBelow(this, from, motion, foot + m_StepOffset);
                 if (floor.HasValue && foot + motion.y <= floor.Value + m_SkinWidth)
                 {
                     motion.y = floor.Value - foot;

@@ -68,6 +68,16 @@ namespace UnityEngine
             get { return !destroyed && go != null && !go.destroyed && m_Enabled && go.activeInHierarchy; }
         }
 
+        // What a hit or a contact with this collider reports: its body's transform if it has one, else its own.
+        internal Transform BodyTransform
+        {
+            get
+            {
+                Rigidbody body = attachedRigidbody;
+                return body != null ? body.transform : transform;
+            }
+        }
+
         // The shape's box in its own space: a collider with no shape of its own (a mesh) is a unit box.
         internal virtual Bounds LocalBox()
         {
@@ -91,9 +101,12 @@ namespace UnityEngine
             return world;
         }
 
-        internal static float MaxAbs(Vector3 v)
+        // A sphere stays a sphere when turned: the world box is the scaled radius around the centre.
+        internal Bounds SphereBounds(Vector3 center, float radius)
         {
-            return Mathf.Max(Mathf.Abs(v.x), Mathf.Max(Mathf.Abs(v.y), Mathf.Abs(v.z)));
+            Vector3 scale = transform.lossyScale;
+            float r = radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
+            return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
         }
     }
 
@@ -113,11 +126,9 @@ namespace UnityEngine
         [SerializeField] internal Vector3 center;
         [SerializeField] internal float radius = 0.5f;
 
-        // A sphere stays a sphere when turned: the world box is the scaled radius around the centre.
         internal override Bounds WorldBounds()
         {
-            float r = radius * MaxAbs(transform.lossyScale);
-            return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
+            return SphereBounds(center, radius);
         }
     }
 
@@ -154,8 +165,7 @@ namespace UnityEngine
 
         internal override Bounds WorldBounds()
         {
-            float r = m_Radius * MaxAbs(transform.lossyScale);
-            return new Bounds(transform.TransformPoint(m_Center), Vector3.one * (2f * r));
+            return SphereBounds(m_Center, m_Radius);
         }
     }
 }

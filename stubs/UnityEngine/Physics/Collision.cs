@@ -22,11 +22,7 @@ namespace UnityEngine
 
         public Transform transform
         {
-            get
-            {
-                Rigidbody body = other.attachedRigidbody;
-                return body != null ? body.transform : other.transform;
-            }
+            get { return other.BodyTransform; }
         }
 
         public GameObject gameObject

@@ -200,12 +200,13 @@ namespace UnityEngine
         }
 
         // The highest top, no higher than maxTop, of a solid collider (not one of the mover's own) whose box
-        // lies under the footprint; null when there is none.
-        internal static float? FloorBelow(Collider mover, Bounds footprint, float maxTop)
+        // lies under the mover's box moved sideways by the motion; null when there is none.
+        internal static float? FloorBelow(Collider mover, Bounds from, Vector3 motion, float maxTop)
         {
             float? floor = null;
+            Bounds footprint = new Bounds(from.center + new Vector3(motion.x, 0f, motion.z), from.size);
             Vector3 lo = footprint.min, hi = footprint.max;
-            Transform root = mover.attachedRigidbody != null ? mover.attachedRigidbody.transform : mover.transform;
+            Transform root = mover.BodyTransform;
             foreach (Collider c in Colliders())
             {
                 if (c.isTrigger || IsPartOf(c.transform, root) || Ignored(c, mover))

@@ -26,11 +26,7 @@ namespace UnityEngine
 
         public Transform transform
         {
-            get
-            {
-                Rigidbody body = m_Collider != null ? m_Collider.attachedRigidbody : null;
-                return body != null ? body.transform : m_Collider != null ? m_Collider.transform : null;
-            }
+            get { return m_Collider != null ? m_Collider.BodyTransform : null; }
         }
     }
 }

@@ -218,8 +218,7 @@ namespace UnityEngine
                 return motion;
             }
             Bounds from = own.WorldBounds();
-            Bounds footprint = new Bounds(from.center + new Vector3(motion.x, 0f, motion.z), from.size);
-            float? floor = Physics.FloorBelow(own, footprint, from.center.y);
+            float? floor = Physics.FloorBelow(own, from, motion, from.center.y);
             if (floor.HasValue && from.min.y + motion.y <= floor.Value)
             {
                 motion.y = floor.Value - from.min.y;
