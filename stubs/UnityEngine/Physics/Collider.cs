@@ -8,7 +8,7 @@ namespace UnityEngine
         [SerializeField] bool m_IsTrigger;
         PhysicMaterial instanceMaterial;
 
-        public Collider()
+        internal Collider()
         {
             Physics.Hook();
         }

@@ -25,7 +25,7 @@ namespace UnityEngine
         Vector3? nextPosition;
         Quaternion? nextRotation;
 
-        public Rigidbody()
+        internal Rigidbody()
         {
             Physics.Hook();
         }
