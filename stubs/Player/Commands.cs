@@ -158,7 +158,7 @@ public sealed class Commands
 
     // The first finger down at a screen point, held a moment (a tap) or moved to another in steps of a frame
     // and resting there a moment (as at the end of a drag), lifted.
-    public static void Touch(Vector2 from, Vector2 to, int steps)
+    static void Touch(Vector2 from, Vector2 to, int steps)
     {
         Press(from);
         if (steps > 0)
@@ -175,7 +175,7 @@ public sealed class Commands
 
     // The first finger down at a screen point (the pointer is over the UI only where a raycast target is
     // there), and a frame.
-    public static void Press(Vector2 at)
+    static void Press(Vector2 at)
     {
         EventSystem.pointerOverUI = EventSystem.RaycastUI(at) != null;
         finger = at;
@@ -184,7 +184,7 @@ public sealed class Commands
     }
 
     // The finger held down moves to a screen point in steps of a frame.
-    public static void Move(Vector2 to, int steps)
+    static void Move(Vector2 to, int steps)
     {
         Vector2 from = finger;
         for (int i = 1; i <= steps; i++)
@@ -196,14 +196,14 @@ public sealed class Commands
     }
 
     // The finger lifts: a frame that sees the touch end, one more when the engine no longer lists it.
-    public static void Release()
+    static void Release()
     {
         Input.SetTouch(0, finger, false);
         Frames(2);
     }
 
     // One transform of the scene's active two-finger gestures a frame, for some frames.
-    public static void Gesture(Vector2 move, float scale, float rotation, int frames)
+    static void Gesture(Vector2 move, float scale, float rotation, int frames)
     {
         for (int i = 0; i < frames; i++)
         {
@@ -216,7 +216,7 @@ public sealed class Commands
     }
 
     // Holds a key down for some frames, lets it go and runs one more frame.
-    public static void Key(KeyCode key, int frames)
+    static void Key(KeyCode key, int frames)
     {
         Input.SetKey(key, true);
         Frames(frames);
@@ -229,7 +229,7 @@ public sealed class Commands
     // indented by depth, with their path; hidden ones (inactive, a disabled canvas, a canvas group at
     // alpha 0) are left out. Then the scene's objects (the roots not on a canvas and the placed assets)
     // with their positions.
-    public static string ScreenText()
+    static string ScreenText()
     {
         StringBuilder text = new StringBuilder();
         foreach (GameObject root in PlayerLoop.Roots().Where(r => r.activeSelf && r.GetComponent<Canvas>() != null))
@@ -308,7 +308,7 @@ public sealed class Commands
         return what == "" ? null : what;
     }
 
-    static string PathOf(GameObject go)
+    public static string PathOf(GameObject go)
     {
         string path = go.name;
         for (Transform t = go.transform.parent; t != null; t = t.parent)
@@ -358,7 +358,7 @@ public sealed class Commands
     }
 
     // What a scene's inspector-wired event calls: Component.Method with the arguments given.
-    public static object Call(GameObject target, string componentAndMethod, string[] args)
+    static object Call(GameObject target, string componentAndMethod, string[] args)
     {
         string[] parts = componentAndMethod.Split('.');
         Component component = target.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == parts[0])
@@ -401,7 +401,7 @@ public sealed class Commands
     }
 
     // One object's transform and its components' public fields.
-    public static string Print(GameObject go)
+    static string Print(GameObject go)
     {
         StringBuilder text = new StringBuilder();
         Transform t = go.transform;

@@ -1,34 +1,17 @@
-using System.IO;
 using System.Linq;
 using Talnovo.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Start;
 
 // The context menu of the character placed in the editor (the "Create New" template, the second inventory
 // item dragged into the scene at (1100, 600)), driven with the Player's commands.
 public class ContextMenuTests
 {
-    static readonly Commands commands = new Commands(TextWriter.Null);
-
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
-    static void OpenEditor()
-    {
-        PhotonNetwork.Reset();
-        Start.Load();
-        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
-    }
-
     static X_CharacterAsset PlaceCharacter()
     {
-        OpenEditor();
+        CreateNew();
         Run("drag AssetInventoryItem(Clone)#2 1100 600", "frames 20");
         return Object.FindObjectsOfType<X_CharacterAsset>().Single();
     }

@@ -2,29 +2,18 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // More of the creator's jobs, from the start, with the Player's commands: a style chosen with the editor's
 // style switch for the "Create New" template (which offers four), and the lift gizmo raising a building of
 // the load-from-JSON town (a building cannot be moved along the ground, so it has the lift gizmo).
 public class CreatorMoreTests
 {
-    static readonly Commands commands = new Commands(TextWriter.Null);
-
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
     [Fact]
     public void AStyleChosenInTheStylesMenuRestylesTheSceneAndIsSavedWithIt()
     {
-        PhotonNetwork.Reset();
-        string saves = Path.Combine(Start.Load(), "TalnovoSavegames");
-        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30",
-            "tap StyleSwitch");
+        string saves = Path.Combine(CreateNew(), "TalnovoSavegames");
+        Run("tap StyleSwitch");
         Assert.Equal(4, Commands.Find("Canvas/ContextMenu/menuStyles").transform.Cast<Transform>().Count(b => b.name == "StyleButton(Clone)" && b.gameObject.activeSelf));
 
         Run("tap StyleButton(Clone)#2", "frames 5");

@@ -1,31 +1,14 @@
-using System.IO;
 using System.Linq;
 using Talnovo.Conditions;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // The creator's jobs, from the start, with the Player's commands: the "Create New" template opened in
 // the editor, the block placed from the inventory under the finger at (1100, 600), which the grid snaps
 // to (2, 0, 1), standing on the ground.
 public class CreatorTests
 {
-    static readonly Commands commands = new Commands(TextWriter.Null);
-
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
-    // The start, with a Photon client that was never connected (the offline room of an earlier test is gone).
-    static void Load()
-    {
-        PhotonNetwork.Reset();
-        Start.Load();
-    }
-
     static void AssertAt(Vector3 expected, Vector3 actual)
     {
         Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", was " + actual);
@@ -39,16 +22,16 @@ public class CreatorTests
     // The editor open on the "Create New" template (its build tutorial already done), one item placed.
     static X_Asset OpenAndPlace(int item = 1)
     {
-        Load();
-        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30",
-            "drag AssetInventoryItem(Clone)#" + item + " 1100 600", "frames 20");
+        CreateNew();
+        Run("drag AssetInventoryItem(Clone)#" + item + " 1100 600", "frames 20");
         return Assets().Single();
     }
 
     [Fact]
     public void CreateNewOpensTheEditorWithTheTemplatesStyleAndInventory()
     {
-        Load();
+        PhotonNetwork.Reset();
+        Start.Load();
         Run("tap Tutorial/PartOne/Button_Close", "tap Button_Build_New_Game");
         Assert.True(Commands.Find("CreateNew/Highlight").activeSelf);
 
@@ -200,8 +183,7 @@ public class CreatorTests
     [Fact]
     public void TheGridButtonSwitchesSnappingOff()
     {
-        Load();
-        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+        CreateNew();
         Vector3 point = new Vector3(1.4f, 0f, 0.6f);
 
         Assert.Equal(new Vector3(1f, 0f, 1f), Game.game.controls.grid.GridPosition(point));
@@ -213,8 +195,7 @@ public class CreatorTests
     [Fact]
     public void TheCameraPansWithOneFingerAndTurnsAndZoomsWithTwo()
     {
-        Load();
-        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+        CreateNew();
         Transform rig = Game.game.controls.cameras.editorCamera.transform;
         Transform camera = Game.game.controls.cameras.editorCamera.mainCamera.transform;
 

@@ -1,10 +1,10 @@
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Talnovo.DialogueSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Start;
 
 // The dialogue job, from the start, with the Player's commands: the draft Data/powers.json opened in the
 // editor, its orc (at (0, 0, -3), under the finger at (960, 350)) selected and its dialogue written in the
@@ -13,23 +13,12 @@ public class DialogueTests
 {
     const string Bubbles = "Canvas/DialogueCreator/dialogue/";
 
-    static void Run(params string[] lines)
-    {
-        Commands commands = new Commands(TextWriter.Null);
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
     // The draft opened in the editor and the orc's two lines typed; returns the game's data folder.
-    static string WriteDialogue([CallerFilePath] string source = "")
+    static string WriteDialogue()
     {
         PhotonNetwork.Reset();
-        string data = Start.Load();
-        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", "powers.json"), Path.Combine(data, "TalnovoSavegames", "powers.txt"));
-        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100",
-            "touch 960 350", "frames 10", "call Canvas/ContextMenu ContextMenu.OpenDialogueCreator", "frames 10",
+        string data = OpenDraft("powers");
+        Run("touch 960 350", "frames 10", "call Canvas/ContextMenu ContextMenu.OpenDialogueCreator", "frames 10",
             "type " + Bubbles + "otherTemplate(Clone) Halt, knight", "frames 5", "type " + Bubbles + "playerTemplate(Clone) Let me pass", "frames 5");
         return data;
     }

@@ -3,6 +3,7 @@ using System.Linq;
 using Talnovo.Multiplayer;
 using UnityEngine;
 using Xunit;
+using static Start;
 using Object = UnityEngine.Object;
 
 // The multiplayer game from the start: the seed game "Knight Duel" (two playable knights) opened by its
@@ -11,18 +12,12 @@ public class MultiplayerMoreTests : IDisposable
 {
     public MultiplayerMoreTests()
     {
-        Fresh();
+        FreshNetwork();
     }
 
     public void Dispose()
     {
-        Fresh();
-    }
-
-    static void Fresh()
-    {
-        PhotonNetwork.Reset();
-        PhotonMatchmaking.currentRoomName = null;
+        FreshNetwork();
     }
 
     [Fact]
@@ -130,13 +125,5 @@ public class MultiplayerMoreTests : IDisposable
     static X_Asset Knight(int id)
     {
         return Game.game.assets.GetAssetById(id);
-    }
-
-    static void Run(params string[] commands)
-    {
-        foreach (string command in commands)
-        {
-            new Commands(Console.Out).Run(command);
-        }
     }
 }

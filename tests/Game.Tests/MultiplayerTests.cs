@@ -7,6 +7,7 @@ using Talnovo.Multiplayer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Start;
 using Object = UnityEngine.Object;
 
 // The multiplayer jobs on the Photon stand-in: connecting and the lobby, offline mode, rooms with their
@@ -16,19 +17,12 @@ public class MultiplayerTests : IDisposable
 {
     public MultiplayerTests()
     {
-        Fresh();
+        FreshNetwork();
     }
 
     public void Dispose()
     {
-        Fresh();
-    }
-
-    // A new process: a client that never connected, servers with no rooms, no room chosen.
-    static void Fresh()
-    {
-        PhotonNetwork.Reset();
-        PhotonMatchmaking.currentRoomName = null;
+        FreshNetwork();
     }
 
     [Fact]
@@ -88,7 +82,7 @@ public class MultiplayerTests : IDisposable
         Commands.Frames(2);
         RoomSelectField row = Rows(global::Game.game.GetCreatorUI().GetRoomSelect()).Single();
         Assert.Equal("Arena" + Environment.NewLine + "by Sam", Texts(row)[0]);
-        Run("tap " + Path(row.gameObject));
+        Run("tap " + Commands.PathOf(row.gameObject));
         Commands.Frames(5);
 
         Assert.Equal("r1", PhotonMatchmaking.currentRoomName);
@@ -142,12 +136,12 @@ public class MultiplayerTests : IDisposable
         RemoteRoom("r1", 7, "Arena", "Sam", 1, 2, true);
         Start.Load();
         Play(Game(true));
-        Run("tap " + Path(Rows(global::Game.game.GetCreatorUI().GetRoomSelect()).Single().gameObject));
+        Run("tap " + Commands.PathOf(Rows(global::Game.game.GetCreatorUI().GetRoomSelect()).Single().gameObject));
         Commands.Frames(5);
         global::Game.game.gui.characterSelect.Show();
         Assert.False(Commands.Find("Canvas/CharacterSelectMenu/Button_Start").activeSelf);
 
-        Fresh();
+        FreshNetwork();
         Start.Load();
         Play(Game(true));
         Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
@@ -198,11 +192,6 @@ public class MultiplayerTests : IDisposable
         Assert.Equal(GuiState.mainMenu, global::Game.game.gui.guiState);
     }
 
-    static void Run(string command)
-    {
-        new Commands(Console.Out).Run(command);
-    }
-
     // A published game with no placed assets, for two players when it is a multiplayer game.
     static SaveGame Game(bool multiplayer)
     {
@@ -241,10 +230,5 @@ public class MultiplayerTests : IDisposable
     static string[] Texts(RoomSelectField row)
     {
         return new[] { "FieldText", "PlayerCountText" }.Select(n => row.transform.Find(n).GetComponent<Text>().text).ToArray();
-    }
-
-    static string Path(GameObject go)
-    {
-        return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
     }
 }

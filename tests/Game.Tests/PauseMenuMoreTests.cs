@@ -1,24 +1,10 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // The pause menu from the keyboard: Esc in the editor, in a played game and in the editor's test play.
 public class PauseMenuMoreTests
 {
-    static void Run(params string[] lines)
-    {
-        Commands commands = new Commands(TextWriter.Null);
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
-    static bool Shown(string path)
-    {
-        return Commands.Find(path).activeInHierarchy;
-    }
-
     [Fact]
     public void TheFirstEscInTheEditorOpensThePauseMenuAndAfterATouchEscStillDoes()
     {

@@ -1,8 +1,7 @@
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // More play mode jobs: a scene saved as a draft (Data/*.json) opened from the build tab's drafts and played
 // in the editor with the Player's commands.
@@ -11,21 +10,11 @@ public class PlayModeMoreTests
     const string Play = "tap Canvas/GUIEditor/EditorButtons/HandlerButtons/EditorPlayButton";
 
     // Starts the game as the Player does, with the save among the drafts, opens it and plays it.
-    static Game Open(string save, [CallerFilePath] string source = "")
+    static Game Open(string save)
     {
-        string data = Start.Load();
-        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", save + ".json"), Path.Combine(data, "TalnovoSavegames", save + ".txt"));
-        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100", Play, "wait 2");
+        OpenDraft(save);
+        Run(Play, "wait 2");
         return Game.game;
-    }
-
-    static void Run(params string[] lines)
-    {
-        Commands commands = new Commands(TextWriter.Null);
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
     }
 
     [Fact]

@@ -1,7 +1,6 @@
-using System.IO;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // The play mode jobs: a scene saved as a draft (Data/*.json, placeholder assets of the program's classes)
 // is opened from the build tab's drafts and played in the editor with the Player's commands.
@@ -11,21 +10,10 @@ public class PlayModeTests
     const string Walk = "drag Knob 200 400";
 
     // Starts the game as the Player does, with the save among the drafts, and opens it in the editor.
-    static Game Open(string save, [CallerFilePath] string source = "")
+    static Game Open(string save)
     {
-        string data = Start.Load();
-        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", save + ".json"), Path.Combine(data, "TalnovoSavegames", save + ".txt"));
-        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100");
+        OpenDraft(save);
         return Game.game;
-    }
-
-    static void Run(params string[] lines)
-    {
-        Commands commands = new Commands(TextWriter.Null);
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
     }
 
     static X_Asset Asset(int id)

@@ -3,12 +3,11 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // The screenshots from the start: the editor's test play, its periodic shots and the B key's manual one.
 public class SaveLoadMoreTests : IDisposable
 {
-    static readonly Commands commands = new Commands(TextWriter.Null);
-
     // Offline mode and the paused time are the network's and the engine's, not the scene's.
     public void Dispose()
     {
@@ -20,15 +19,11 @@ public class SaveLoadMoreTests : IDisposable
     public void TheTestPlayAndTheBKeyWriteScreenshotsOfTheScene()
     {
         string saves = Path.Combine(Start.Load(), "TalnovoSavegames");
-        foreach (string line in new[] { "tap Button_Build_New_Game", "tap Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load", "frames 100",
-            "call Canvas Gui.PressedEditorCancel", "frames 5", "tap EditorPlayButton", "wait 4" })
-        {
-            commands.Run(line);
-        }
+        Run("tap Button_Build_New_Game", "tap Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load", "frames 100",
+            "call Canvas Gui.PressedEditorCancel", "frames 5", "tap EditorPlayButton", "wait 4");
         Assert.Empty(Directory.GetFiles(saves, "*_0.jpg"));
 
-        commands.Run("key B");
-        commands.Run("frames 2");
+        Run("key B", "frames 2");
 
         string[] shots = Directory.GetFiles(saves, "screen_town-from-json_1024x1024_*.jpg").Select(f => f.Substring(f.LastIndexOf('_'))).OrderBy(f => f).ToArray();
         Assert.Equal(new[] { "_0.jpg", "_1.jpg", "_2.jpg", "_3.jpg" }, shots);
@@ -40,13 +35,8 @@ public class SaveLoadMoreTests : IDisposable
     [Fact]
     public void TheCreateNewTemplatesFirstDraftGetsItsOwnId()
     {
-        PhotonNetwork.Reset();
-        string saves = Path.Combine(Start.Load(), "TalnovoSavegames");
-        foreach (string line in new[] { "tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game",
-            "tap CreateNew", "frames 30", "drag AssetInventoryItem(Clone)#1 1100 600", "frames 20" })
-        {
-            commands.Run(line);
-        }
+        string saves = Path.Combine(CreateNew(), "TalnovoSavegames");
+        Run("drag AssetInventoryItem(Clone)#1 1100 600", "frames 20");
 
         string draft = Assert.Single(Directory.GetFiles(saves, "*.txt"));
         Assert.True(Guid.TryParse(Path.GetFileNameWithoutExtension(draft), out _), draft);

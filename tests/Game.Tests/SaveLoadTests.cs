@@ -8,6 +8,7 @@ using Talnovo.Creator.UI;
 using Talnovo.DialogueSystem;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // The save and load jobs, from the start: the build view's load-from-JSON button (its town save), the
 // quick save, the drafts list, opening and deleting a draft, and the screenshots.
@@ -16,21 +17,11 @@ public class SaveLoadTests : IDisposable
     const string LoadButton = "Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load";
     const string Draft = "Canvas/CreatorUI/BuildView/Drafts/Draft(Clone)";
 
-    static readonly Commands commands = new Commands(TextWriter.Null);
-
     // Restore, offline mode and the paused time are the engine's and the network's, not the scene's.
     public void Dispose()
     {
         PhotonNetwork.offlineMode = false;
         Time.timeScale = 1f;
-    }
-
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
     }
 
     static string Saves(string data)

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Talnovo.UI.Localization;
 using UnityEngine;
@@ -7,6 +6,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Start;
 
 // The shop, the tutorial, the localized texts, the pause menu and the settings, from the start.
 public class ShopTutorialTests
@@ -21,16 +21,6 @@ public class ShopTutorialTests
         MainScene.Register();
         SceneManager.LoadScene(MainScene.Name);
         Commands.Frames(frames);
-    }
-
-    static void Run(string line)
-    {
-        new Commands(TextWriter.Null).Run(line);
-    }
-
-    static bool Shown(string path)
-    {
-        return Commands.Find(path).activeInHierarchy;
     }
 
     // The creator's pause button: it presses the touchscreen's pause button.

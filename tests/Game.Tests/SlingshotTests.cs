@@ -1,34 +1,16 @@
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // The slingshot's controls: a press on the slingshot charges the shot stacked in it, the release shoots it.
 public class SlingshotTests
 {
-    static void Run(params string[] lines)
-    {
-        Commands commands = new Commands(TextWriter.Null);
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
-    static string Source([CallerFilePath] string source = "")
-    {
-        return source;
-    }
-
     [Fact]
     public void APressOnTheSlingshotChargesItsStackedShotAndTheReleaseShootsItForPoints()
     {
-        string data = Start.Load();
-        string source = Source();
-        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", "slingloaded.json"), Path.Combine(data, "TalnovoSavegames", "slingloaded.txt"));
-        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100",
-            "tap Canvas/GUIEditor/EditorButtons/HandlerButtons/EditorPlayButton", "wait 2");
+        OpenDraft("slingloaded");
+        Run("tap Canvas/GUIEditor/EditorButtons/HandlerButtons/EditorPlayButton", "wait 2");
         Game game = Game.game;
         X_Slingshot slingshot = game.assets.assets.OfType<X_Slingshot>().Single();
         X_TreasureBarrel shot = game.assets.assets.OfType<X_TreasureBarrel>().Single();

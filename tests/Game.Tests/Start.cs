@@ -1,13 +1,16 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using GameServerStandIn;
 using Talnovo.Conditions;
+using Talnovo.Multiplayer;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 // Starts the game as the Player does, as a new process would: a new server stand-in, a fresh data folder,
-// no condition blocked and no offline room left by an earlier test, the main scene.
+// no condition blocked and no offline room left by an earlier test, the main scene. The tests' shared
+// steps: the Player's command lines, the starts that open a draft or the "Create New" template.
 static class Start
 {
     static GameServer server;
@@ -29,5 +32,58 @@ static class Start
         SceneManager.LoadScene(MainScene.Name);
         Commands.Frames(frames);
         return data;
+    }
+
+    // Runs the Player's command lines.
+    public static void Run(params string[] lines)
+    {
+        Commands commands = new Commands(TextWriter.Null);
+        foreach (string line in lines)
+        {
+            commands.Run(line);
+        }
+    }
+
+    public static bool Shown(string path)
+    {
+        return Commands.Find(path).activeInHierarchy;
+    }
+
+    // A new process's network: a client that never connected, servers with no rooms, no room chosen.
+    public static void FreshNetwork()
+    {
+        PhotonNetwork.Reset();
+        PhotonMatchmaking.currentRoomName = null;
+    }
+
+    // Starts the game with the save Data/NAME.json among the drafts; returns the data folder.
+    public static string LoadWithDraft(string save, int frames = 120)
+    {
+        string data = Load(frames);
+        File.Copy(Path.Combine(Folder(), "Data", save + ".json"), Path.Combine(data, "TalnovoSavegames", save + ".txt"));
+        return data;
+    }
+
+    // Starts the game with the save among the drafts and opens it in the editor from the build tab.
+    public static string OpenDraft(string save)
+    {
+        string data = LoadWithDraft(save);
+        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100");
+        return data;
+    }
+
+    // Starts the game with a Photon client that was never connected (the offline room of an earlier test is
+    // gone) and opens the editor on the "Create New" template, its build tutorial already done.
+    public static string CreateNew()
+    {
+        PhotonNetwork.Reset();
+        string data = Load();
+        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+        return data;
+    }
+
+    static string Folder([CallerFilePath] string source = "")
+    {
+        return Path.GetDirectoryName(source);
     }
 }

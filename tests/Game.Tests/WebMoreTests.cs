@@ -1,10 +1,8 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Start;
+using static WebTests;
 
 // The web jobs that rest on the creator and play mode: playing a shared game, placing a collection's element,
 // publishing a game and opening it by its new id. The server lives as long as the test run.
@@ -13,27 +11,11 @@ public class WebMoreTests
     const string Details = "Canvas/CreatorUI/GameDetailsOverlay";
     const string Walk = "drag Knob 200 400";
 
-    static void Run(params string[] lines)
-    {
-        Commands commands = new Commands(TextWriter.Null);
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
-    static string Text(string path)
-    {
-        return Commands.Find(path).GetComponent<Text>().text;
-    }
-
     // Starts the game with the save among the drafts, signs a new user up and opens the draft in the editor.
-    static void OpenDraftSignedIn(string save, [CallerFilePath] string source = "")
+    static void OpenDraftSignedIn(string save)
     {
-        string data = Start.Load(60);
-        File.Copy(Path.Combine(Path.GetDirectoryName(source), "Data", save + ".json"), Path.Combine(data, "TalnovoSavegames", save + ".txt"));
-        string name = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Run("tap Canvas/CreatorUI/Menu/Button_Account", "type Canvas/LoginScreen/Register/username " + name, "type Canvas/LoginScreen/Register/password pw", "tap Canvas/LoginScreen/Register/Button_Submit", "frames 5");
+        LoadWithDraft(save, 60);
+        RegisterAs(NewName(), "pw");
         Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100");
     }
 

@@ -1,11 +1,11 @@
 using System;
-using System.IO;
 using System.Linq;
 using Talnovo.Web.Authentication;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
+using static Start;
 
 // The web jobs against the server stand-in, from the start. The server lives as long as the test run, so
 // each test uses its own account names and reads counts relative to what it first sees.
@@ -15,16 +15,7 @@ public class WebTests
     const string Login = "Canvas/LoginScreen/Login";
     const string Register = "Canvas/LoginScreen/Register";
 
-    static void Run(params string[] lines)
-    {
-        Commands commands = new Commands(TextWriter.Null);
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
-    static string Text(string path)
+    internal static string Text(string path)
     {
         return Commands.Find(path).GetComponent<Text>().text;
     }
@@ -34,12 +25,12 @@ public class WebTests
         return Commands.Find(list).GetComponentsInChildren<Text>().Where(t => t.name == field).Select(t => t.text).ToArray();
     }
 
-    static string NewName()
+    internal static string NewName()
     {
         return "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
     }
 
-    static void RegisterAs(string name, string password)
+    internal static void RegisterAs(string name, string password)
     {
         Run("tap Canvas/CreatorUI/Menu/Button_Account", "type " + Register + "/username " + name, "type " + Register + "/password " + password, "tap " + Register + "/Button_Submit", "frames 5");
     }
