@@ -50,13 +50,17 @@ public static class MainScene
         }
     }
 
-    // What the project's prefab assets hold besides their class: the items of the asset bundles, the
-    // projectile, the target lines' art (a drawn line) and the on-screen controls.
+    // What the project's prefab assets hold besides their class: the items of the asset bundles (with an
+    // item's loot, the tank's and the slingshot's parts, the aristocrat's skins, the knight's starting
+    // power), the projectile, the target lines' art (a drawn line), the on-screen controls and the
+    // equipment circle's art.
     static void PrefabParts(GameObject prefab)
     {
-        if (prefab.GetComponent<X_Item>() != null)
+        if (prefab.GetComponent<X_Item>() is X_Item item)
         {
             ItemPrefab(prefab);
+            LootPrefab(item);
+            TankPrefab(item);
         }
         if (prefab.GetComponent<Projectile>() != null)
         {
@@ -72,7 +76,8 @@ public static class MainScene
         {
             ControlsPrefab(prefab);
         }
-        MorePrefabParts(prefab);
+        EquipmentCirclePrefab(prefab);
+        SlingshotPrefab(prefab);
         SkinsPrefab(prefab);
         KnightPrefab(prefab);
     }
@@ -99,12 +104,12 @@ public static class MainScene
             // A plain model: no dead, activated or first-person model, no muzzle flash.
             foreach (string part in new[] { "modelDead", "modelActivated", "modelFirstperson", "muzzleFlash" })
             {
-                None(model, part);
+                Placeholders.None(model, part);
             }
             // No head or rotation bones: the body turns as a whole.
             X_Asset_Anatomy anatomy = Placeholders.PrefabChild(prefab, "Anatomy", typeof(X_Asset_Anatomy)).GetComponent<X_Asset_Anatomy>();
-            None(anatomy, "head");
-            None(anatomy, "rotationBody");
+            Placeholders.None(anatomy, "head");
+            Placeholders.None(anatomy, "rotationBody");
             Placeholders.PrefabChild(prefab, "Powers", typeof(X_Asset_Powers));
         }
         if (item is X_VehicleAsset && !(item is X_Tank || item is X_Chopper))
@@ -114,13 +119,13 @@ public static class MainScene
         if (item is X_CharacterAsset character)
         {
             prefab.GetComponentInChildren<Animator>().runtimeAnimatorController = CharacterAnimations();
-            character.projectile = prefab.name.Contains("Archer") ? Prefab("Projectile").GetComponent<Projectile>() : null;
-            None(character, "projectile");
+            character.projectile = prefab.name.Contains("Archer") ? Placeholders.Prefab("Projectile").GetComponent<Projectile>() : null;
+            Placeholders.None(character, "projectile");
         }
         if (item is X_Controls controls)
         {
             Type kind = Placeholders.ComponentType("ControlsInterface" + prefab.name.Substring(prefab.name.LastIndexOf('_') + 1));
-            Set(controls, "controlsInterfacePrefab", kind == null ? null : Prefab(kind.Name).GetComponent(kind));
+            Set(controls, "controlsInterfacePrefab", kind == null ? null : Placeholders.Prefab(kind.Name).GetComponent(kind));
         }
     }
 
@@ -189,25 +194,11 @@ public static class MainScene
     // A list's template: an inactive child the list clones.
     static Component Template(GameObject parent, string name, Type component)
     {
-        GameObject template = Child(parent, name, typeof(RectTransform), component);
-        template.SetActive(false);
-        return template.GetComponent(component);
-    }
-
-    // A prefab asset of the project's component class of that name (see Placeholders.Prefab).
-    static GameObject Prefab(string name)
-    {
-        return Placeholders.Prefab(name);
-    }
-
-    // A serialized field that the scene file sets to None (the script sets it when it runs).
-    static void None(Component component, string field)
-    {
-        Placeholders.None(component, field);
+        return Hidden(parent, name, component).GetComponent(component);
     }
 
     // A serialized field the scene file sets, also a private one of a base class.
-    static void Set(Component component, string field, object value)
+    internal static void Set(Component component, string field, object value)
     {
         FieldInfo info = null;
         for (Type type = component.GetType(); info == null; type = type.BaseType)
@@ -314,17 +305,17 @@ public static class MainScene
         // A grid of one unit, on from the start.
         grid.gridsize = 1f;
         grid.gridOn = true;
-        None(Child(controls, "GameplayControls", typeof(GameplayControls)).GetComponent<GameplayControls>(), "activeControlsInterface");
+        Placeholders.None(Child(controls, "GameplayControls", typeof(GameplayControls)).GetComponent<GameplayControls>(), "activeControlsInterface");
         X_Assets assets = Root("X_Assets", typeof(X_Assets)).GetComponent<X_Assets>();
-        HeightLine heightLine = Prefab("HeightLine").GetComponent<HeightLine>();
+        HeightLine heightLine = Placeholders.Prefab("HeightLine").GetComponent<HeightLine>();
         heightLine.heightLine.gameObject.AddComponent<MeshRenderer>();
         heightLine.helperDot.gameObject.AddComponent<MeshRenderer>();
         Set(assets, "heightLinePrefab", heightLine.gameObject);
-        assets.teamCirclePrefab = Prefab("FractionCircle");
+        assets.teamCirclePrefab = Placeholders.Prefab("FractionCircle");
         // The two buildings of the load-from-JSON button's town stay where they are put.
         foreach (string building in new[] { "X_Castle_Base_Large", "X_BuildingOfficeRoundRoof" })
         {
-            Prefab(building).GetComponent<X_Asset>().moveable = false;
+            Placeholders.Prefab(building).GetComponent<X_Asset>().moveable = false;
         }
         Root("EventSystem", typeof(EventSystem));
         // The scene's network view that tells the other players of each asset added.
@@ -708,10 +699,8 @@ public static class MainScene
             tank.gameObject.AddComponent<RTC_TankController>();
             tank.gameObject.AddComponent<RTC_TankGunController>();
             Placeholders.PrefabChild(tank.gameObject, "Wheel Colliders");
-            Transform muzzle = Placeholders.PrefabChild(tank.gameObject, "Muzzle").transform;
-            muzzle.localPosition = new Vector3(0f, 1f, 1.5f);
-            tank.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
-            Set(tank, "projectile", Prefab("Projectile").GetComponent<Projectile>());
+            Muzzle(tank, new Vector3(0f, 1f, 1.5f));
+            Set(tank, "projectile", Placeholders.Prefab("Projectile").GetComponent<Projectile>());
         }
     }
 
@@ -724,25 +713,23 @@ public static class MainScene
         }
     }
 
-    // What a slingshot's prefab holds: the muzzle between its forks, where the loaded shot rests.
-    static void SlingshotPrefab(X_Item item)
+    // An asset's one muzzle, a child at that point, in its anatomy.
+    static void Muzzle(X_Asset asset, Vector3 at)
     {
-        if (item is X_Slingshot slingshot)
-        {
-            Transform muzzle = Placeholders.PrefabChild(slingshot.gameObject, "Muzzle").transform;
-            muzzle.localPosition = new Vector3(0f, 1f, 0f);
-            slingshot.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
-        }
+        Transform muzzle = Placeholders.PrefabChild(asset.gameObject, "Muzzle").transform;
+        muzzle.localPosition = at;
+        asset.GetComponentInChildren<X_Asset_Anatomy>().muzzles = new[] { muzzle };
     }
 
-    // What a slingshot's prefab and its controls hold to charge and shoot: the box round the slingshot that
-    // a press must hit, the holder its shots are stacked in, and the controls' flight calculator, a wide
-    // plane through the slingshot facing the camera that the charging finger is read on; a shot costs 10
-    // points.
-    static void SlingshotChargingPrefab(GameObject prefab)
+    // What a slingshot's prefab and its controls hold to charge and shoot: the muzzle between its forks,
+    // where the loaded shot rests, the box round the slingshot that a press must hit, the holder its shots
+    // are stacked in, and the controls' flight calculator, a wide plane through the slingshot facing the
+    // camera that the charging finger is read on; a shot costs 10 points.
+    static void SlingshotPrefab(GameObject prefab)
     {
         if (prefab.GetComponent<X_Slingshot>() is X_Slingshot slingshot)
         {
+            Muzzle(slingshot, new Vector3(0f, 1f, 0f));
             slingshot.slingshotShootingBox = Placeholders.PrefabChild(slingshot.gameObject, "ShootingBox", typeof(BoxCollider));
             slingshot.slingshotShootingBox.GetComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
             slingshot.slingshotShootingBox.transform.localPosition = new Vector3(0f, 1f, 0f);
@@ -757,20 +744,6 @@ public static class MainScene
             controls.flightCalculatorOnly = LayerMask.GetMask("Ignore Raycast");
             controls.poinzCostOnShoot = 10;
         }
-    }
-
-    // The prefab parts the play mode's further jobs need: the equipment circle's art, an item's loot, the
-    // tank's and the slingshot's parts.
-    static void MorePrefabParts(GameObject prefab)
-    {
-        EquipmentCirclePrefab(prefab);
-        if (prefab.GetComponent<X_Item>() is X_Item item)
-        {
-            LootPrefab(item);
-            TankPrefab(item);
-            SlingshotPrefab(item);
-        }
-        SlingshotChargingPrefab(prefab);
     }
 
     // The context menu's stats panel, opened by its stats button: one row a stat (hitpoints, jump power,

@@ -3,7 +3,6 @@
 // Placeholders.RegisterPrefab). PhotonConnect.OnJoinedRoom instantiates "Photon/PhotonMasterClient", the
 // room's one object of the game's network classes; PhotonInstantiate instantiates "Photon/Networking",
 // an asset's network object with its sync components.
-using System.Reflection;
 using Talnovo.Multiplayer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,6 +17,6 @@ public static class PhotonPrefabs
         // The player's name tag: a text on a canvas of its own, which X_Sync_PlayerName destroys with itself.
         GameObject canvas = Placeholders.PrefabChild(networking, "Canvas", typeof(RectTransform), typeof(Canvas));
         Text playerName = Placeholders.PrefabChild(canvas, "PlayerName", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
-        typeof(X_Sync_PlayerName).GetField("playerName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(networking.GetComponent<X_Sync_PlayerName>(), playerName);
+        MainScene.Set(networking.GetComponent<X_Sync_PlayerName>(), "playerName", playerName);
     }
 }
