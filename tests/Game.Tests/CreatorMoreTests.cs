@@ -30,9 +30,8 @@ public class CreatorMoreTests
     public void TheLiftGizmoRaisesTheSelectedBuildingWhichStaysUp()
     {
         PhotonNetwork.Reset();
-        Start.Load();
-        Run("tap Button_Build_New_Game", "tap Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load", "frames 100", "call Canvas Gui.PressedEditorCancel", "frames 5",
-            "touch 1095 690", "press 912 891", "call TouchGizmos TouchGizmos.BeginDragLift", "move 912 1041 10", "release", "frames 30");
+        TownInTheEditor();
+        Run("touch 1095 690", "press 912 891", "call TouchGizmos TouchGizmos.BeginDragLift", "move 912 1041 10", "release", "frames 30");
 
         X_Asset castle = Game.game.controls.selectAndDrag.GetSelectedAsset();
         Assert.Equal("x_castle_base_large", castle.slug);

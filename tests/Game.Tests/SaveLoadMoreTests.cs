@@ -18,9 +18,8 @@ public class SaveLoadMoreTests : IDisposable
     [Fact]
     public void TheTestPlayAndTheBKeyWriteScreenshotsOfTheScene()
     {
-        string saves = Path.Combine(Start.Load(), "TalnovoSavegames");
-        Run("tap Button_Build_New_Game", "tap Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load", "frames 100",
-            "call Canvas Gui.PressedEditorCancel", "frames 5", "tap EditorPlayButton", "wait 4");
+        string saves = Path.Combine(TownInTheEditor(), "TalnovoSavegames");
+        Run("tap EditorPlayButton", "wait 4");
         Assert.Empty(Directory.GetFiles(saves, "*_0.jpg"));
 
         Run("key B", "frames 2");

@@ -29,15 +29,6 @@ public class SaveLoadTests : IDisposable
         return Path.Combine(data, "TalnovoSavegames");
     }
 
-    // The town of the load-from-JSON button, restored, and the editor back in build mode (what the test
-    // play's stop button calls).
-    static string TownInTheEditor()
-    {
-        string data = Start.Load();
-        Run("tap Button_Build_New_Game", "tap " + LoadButton, "frames 100", "call Canvas Gui.PressedEditorCancel", "frames 5");
-        return data;
-    }
-
     // The town quick saved by the app's pause, then a new start of the game with the same saves.
     static string RestartWithTheQuickSave()
     {

@@ -10,7 +10,8 @@ using UnityEngine.SceneManagement;
 
 // Starts the game as the Player does, as a new process would: a new server stand-in, a fresh data folder,
 // no condition blocked and no offline room left by an earlier test, the main scene. The tests' shared
-// steps: the Player's command lines, the starts that open a draft or the "Create New" template.
+// steps: the Player's command lines, the starts that open a draft, the "Create New" template or the
+// load-from-JSON town in the editor.
 static class Start
 {
     static GameServer server;
@@ -79,6 +80,15 @@ static class Start
         PhotonNetwork.Reset();
         string data = Load();
         Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+        return data;
+    }
+
+    // Starts the game and restores the town of the load-from-JSON button, the editor back in build mode (what
+    // the test play's stop button calls); returns the data folder.
+    public static string TownInTheEditor()
+    {
+        string data = Load();
+        Run("tap Button_Build_New_Game", "tap Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load", "frames 100", "call Canvas Gui.PressedEditorCancel", "frames 5");
         return data;
     }
 
