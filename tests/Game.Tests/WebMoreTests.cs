@@ -8,7 +8,6 @@ using static WebTests;
 // publishing a game and opening it by its new id. The server lives as long as the test run.
 public class WebMoreTests
 {
-    const string Details = "Canvas/CreatorUI/GameDetailsOverlay";
     const string Walk = "drag Knob 200 400";
 
     // Starts the game with the save among the drafts, signs a new user up and opens the draft in the editor.

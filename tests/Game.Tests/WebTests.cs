@@ -11,7 +11,7 @@ using static Start;
 // each test uses its own account names and reads counts relative to what it first sees.
 public class WebTests
 {
-    const string Details = "Canvas/CreatorUI/GameDetailsOverlay";
+    internal const string Details = "Canvas/CreatorUI/GameDetailsOverlay";
     const string Login = "Canvas/LoginScreen/Login";
     const string Register = "Canvas/LoginScreen/Register";
 
