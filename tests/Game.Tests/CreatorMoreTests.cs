@@ -2,29 +2,18 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // More of the creator's jobs, from the start, with the Player's commands: a style chosen with the editor's
 // style switch for the "Create New" template (which offers four), and the lift gizmo raising a building of
 // the load-from-JSON town (a building cannot be moved along the ground, so it has the lift gizmo).
 public class CreatorMoreTests
 {
-    static readonly Commands commands = new Commands(TextWriter.Null);
-
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
     [Fact]
     public void AStyleChosenInTheStylesMenuRestylesTheSceneAndIsSavedWithIt()
     {
-        PhotonNetwork.Reset();
-        string saves = Path.Combine(Start.Load(), "TalnovoSavegames");
-        Run("tap Tutorial/PartOne/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone", "tap Button_Build_New_Game", "tap CreateNew", "frames 30",
-            "tap StyleSwitch");
+        string saves = Path.Combine(CreateNew(), "TalnovoSavegames");
+        Run("tap StyleSwitch");
         Assert.Equal(4, Commands.Find("Canvas/ContextMenu/menuStyles").transform.Cast<Transform>().Count(b => b.name == "StyleButton(Clone)" && b.gameObject.activeSelf));
 
         Run("tap StyleButton(Clone)#2", "frames 5");
@@ -41,9 +30,8 @@ public class CreatorMoreTests
     public void TheLiftGizmoRaisesTheSelectedBuildingWhichStaysUp()
     {
         PhotonNetwork.Reset();
-        Start.Load();
-        Run("tap Button_Build_New_Game", "tap Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load", "frames 100", "call Canvas Gui.PressedEditorCancel", "frames 5",
-            "touch 1095 690", "press 912 891", "call TouchGizmos TouchGizmos.BeginDragLift", "move 912 1041 10", "release", "frames 30");
+        TownInTheEditor();
+        Run("touch 1095 690", "press 912 891", "call TouchGizmos TouchGizmos.BeginDragLift", "move 912 1041 10", "release", "frames 30");
 
         X_Asset castle = Game.game.controls.selectAndDrag.GetSelectedAsset();
         Assert.Equal("x_castle_base_large", castle.slug);

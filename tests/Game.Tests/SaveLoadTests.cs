@@ -8,6 +8,7 @@ using Talnovo.Creator.UI;
 using Talnovo.DialogueSystem;
 using UnityEngine;
 using Xunit;
+using static Start;
 
 // The save and load jobs, from the start: the build view's load-from-JSON button (its town save), the
 // quick save, the drafts list, opening and deleting a draft, and the screenshots.
@@ -16,8 +17,6 @@ public class SaveLoadTests : IDisposable
     const string LoadButton = "Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load";
     const string Draft = "Canvas/CreatorUI/BuildView/Drafts/Draft(Clone)";
 
-    static readonly Commands commands = new Commands(TextWriter.Null);
-
     // Restore, offline mode and the paused time are the engine's and the network's, not the scene's.
     public void Dispose()
     {
@@ -25,26 +24,9 @@ public class SaveLoadTests : IDisposable
         Time.timeScale = 1f;
     }
 
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            commands.Run(line);
-        }
-    }
-
     static string Saves(string data)
     {
         return Path.Combine(data, "TalnovoSavegames");
-    }
-
-    // The town of the load-from-JSON button, restored, and the editor back in build mode (what the test
-    // play's stop button calls).
-    static string TownInTheEditor()
-    {
-        string data = Start.Load();
-        Run("tap Button_Build_New_Game", "tap " + LoadButton, "frames 100", "call Canvas Gui.PressedEditorCancel", "frames 5");
-        return data;
     }
 
     // The town quick saved by the app's pause, then a new start of the game with the same saves.
