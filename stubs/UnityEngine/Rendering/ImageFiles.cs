@@ -1,4 +1,4 @@
-// Stand-in for the engine's image file codecs (UnityEngine): PNG files written here (zlib from the .NET
+// Stand-in for the engine's image file codecs (UnityEngine): blank PNG files (screenshots) written here (zlib from the .NET
 // library), baseline JPEG files through the JpegLibrary package, and PNG/JPEG files read through the
 // StbImageSharp package. Pixels are kept as the engine keeps them, rows from the bottom up.
 using System;
@@ -14,39 +14,21 @@ namespace UnityEngine
 {
     internal static class ImageFiles
     {
-        static readonly uint[] crcTable = MakeCrcTable();
-
         static byte ToByte(float value)
         {
             return (byte)Math.Round(Mathf.Clamp01(value) * 255f);
         }
 
-        // A PNG file of width x height pixels (null pixels: a blank image), with or without alpha.
-        internal static void WritePng(Stream output, int width, int height, bool alpha, Color[] pixels)
+        // A blank (black) RGB PNG file of width x height pixels.
+        internal static void WritePng(Stream output, int width, int height)
         {
-            int channels = alpha ? 4 : 3;
             MemoryStream compressed = new MemoryStream();
             using (ZLibStream zlib = new ZLibStream(compressed, CompressionLevel.Fastest, true))
             {
-                byte[] row = new byte[1 + width * channels];
-                for (int y = height - 1; y >= 0; y--)
+                // Each row: filter type 0 (none) then its samples, all zero.
+                byte[] row = new byte[1 + width * 3];
+                for (int y = 0; y < height; y++)
                 {
-                    // Filter type 0 (none) then the samples of the row, top row first.
-                    if (pixels != null)
-                    {
-                        for (int x = 0; x < width; x++)
-                        {
-                            Color c = pixels[y * width + x];
-                            int i = 1 + x * channels;
-                            row[i] = ToByte(c.r);
-                            row[i + 1] = ToByte(c.g);
-                            row[i + 2] = ToByte(c.b);
-                            if (alpha)
-                            {
-                                row[i + 3] = ToByte(c.a);
-                            }
-                        }
-                    }
                     zlib.Write(row, 0, row.Length);
                 }
             }
@@ -55,7 +37,7 @@ namespace UnityEngine
             BigEndian(header, 0, (uint)width);
             BigEndian(header, 4, (uint)height);
             header[8] = 8;
-            header[9] = (byte)(alpha ? 6 : 2);
+            header[9] = 2;
             WriteChunk(output, "IHDR", header, header.Length);
             WriteChunk(output, "IDAT", compressed.GetBuffer(), (int)compressed.Length);
             WriteChunk(output, "IEND", new byte[0], 0);
@@ -69,8 +51,7 @@ namespace UnityEngine
             byte[] typeBytes = Encoding.ASCII.GetBytes(type);
             output.Write(typeBytes, 0, 4);
             output.Write(data, 0, length);
-            uint crc = Crc(0xFFFFFFFFu, typeBytes, typeBytes.Length);
-            crc = Crc(crc, data, length) ^ 0xFFFFFFFFu;
+            uint crc = Crc32.Compute(data, 0, length, Crc32.Compute(typeBytes, 0, typeBytes.Length));
             BigEndian(word, 0, crc);
             output.Write(word, 0, 4);
         }
@@ -81,30 +62,6 @@ namespace UnityEngine
             buffer[offset + 1] = (byte)(value >> 16);
             buffer[offset + 2] = (byte)(value >> 8);
             buffer[offset + 3] = (byte)value;
-        }
-
-        static uint[] MakeCrcTable()
-        {
-            uint[] table = new uint[256];
-            for (uint n = 0; n < 256; n++)
-            {
-                uint c = n;
-                for (int k = 0; k < 8; k++)
-                {
-                    c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-                }
-                table[n] = c;
-            }
-            return table;
-        }
-
-        static uint Crc(uint crc, byte[] data, int length)
-        {
-            for (int i = 0; i < length; i++)
-            {
-                crc = crcTable[(crc ^ data[i]) & 0xFF] ^ (crc >> 8);
-            }
-            return crc;
         }
 
         // A baseline JPEG file (YCbCr, no subsampling, the standard tables scaled to the quality).

@@ -13,7 +13,7 @@ namespace UnityEngine
             string path = Path.IsPathRooted(filename) ? filename : Path.Combine(Application.persistentDataPath, filename);
             using (FileStream file = File.Create(path))
             {
-                ImageFiles.WritePng(file, Screen.width * scale, Screen.height * scale, false, null);
+                ImageFiles.WritePng(file, Screen.width * scale, Screen.height * scale);
             }
         }
     }
