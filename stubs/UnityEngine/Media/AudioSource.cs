@@ -1,6 +1,5 @@
 // Stand-in for the engine's AudioSource, AudioClip and AudioListener (UnityEngine): they hold their
-// settings and play no sound. A source counts as playing from Play until its clip's length has passed
-// (for ever while it loops).
+// settings and play no sound.
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -16,7 +15,6 @@ namespace UnityEngine
         [SerializeField] float m_MinDistance = 1f;
         [SerializeField] float m_MaxDistance = 500f;
         [SerializeField] AudioRolloffMode m_RolloffMode = AudioRolloffMode.Logarithmic;
-        float playedAt = float.NaN;
 
         public AudioClip clip
         {
@@ -72,27 +70,14 @@ namespace UnityEngine
             set { m_RolloffMode = value; }
         }
 
-        // For the start program and tests: what the source would be sounding now.
-        internal bool playing
-        {
-            get
-            {
-                return !float.IsNaN(playedAt) && m_Clip != null && isActiveAndEnabled
-                    && (m_Loop || Time.time - playedAt < m_Clip.length);
-            }
-        }
-
+        // Plays no sound: there is none here.
         public void Play()
         {
-            playedAt = Time.time;
         }
     }
 
     public sealed class AudioClip : Object
     {
-        // A blank clip holds no samples, so its length is 0 seconds.
-        public float length { get; internal set; }
-
         // There is no sample data loaded to release.
         public bool UnloadAudioData()
         {
@@ -102,13 +87,7 @@ namespace UnityEngine
 
     public sealed class AudioListener : Behaviour
     {
-        static float masterVolume = 1f;
-
-        public static float volume
-        {
-            get { return masterVolume; }
-            set { masterVolume = value; }
-        }
+        public static float volume { get; set; } = 1f;
     }
 
     public enum AudioRolloffMode
