@@ -34,7 +34,7 @@ namespace UnityEngine.Networking
         }
 
         // Called once, on the player's thread, when the request has ended.
-        internal virtual void Finished(WebResponse r)
+        internal virtual void Finished()
         {
         }
 
@@ -72,13 +72,7 @@ namespace UnityEngine.Networking
 
         public static Texture2D GetContent(UnityWebRequest www)
         {
-            DownloadHandlerTexture handler = Checked<DownloadHandlerTexture>(www);
-            return handler.texture;
-        }
-
-        // The engine's rule for GetContent: only a finished, successful request of this handler's kind.
-        internal static T Checked<T>(UnityWebRequest www) where T : DownloadHandler
-        {
+            // The engine's rule: only a finished, successful request of this handler's kind.
             if (www == null)
             {
                 throw new NullReferenceException("Cannot get content from a null UnityWebRequest object");
@@ -91,11 +85,11 @@ namespace UnityEngine.Networking
             {
                 throw new InvalidOperationException(www.error);
             }
-            if (!(www.downloadHandler is T handler))
+            if (!(www.downloadHandler is DownloadHandlerTexture handler))
             {
-                throw new InvalidOperationException("Cannot get content from a UnityWebRequest without a " + typeof(T).Name);
+                throw new InvalidOperationException("Cannot get content from a UnityWebRequest without a " + nameof(DownloadHandlerTexture));
             }
-            return handler;
+            return handler.texture;
         }
     }
 
@@ -117,9 +111,9 @@ namespace UnityEngine.Networking
             get { return Caching.IsVersionCached(url, version); }
         }
 
-        internal override void Finished(WebResponse r)
+        internal override void Finished()
         {
-            if (r.error == null && r.code < 400)
+            if (succeeded)
             {
                 Caching.Store(url, version);
             }
@@ -131,20 +125,14 @@ namespace UnityEngine.Networking
             {
                 if (bundle == null && succeeded)
                 {
-                    bundle = Named(url);
+                    // A bundle holds no art here: it is known by its name, the last segment of its address.
+                    Uri uri = WebTransport.Parse(url);
+                    string path = uri != null ? Uri.UnescapeDataString(uri.AbsolutePath) : url ?? "";
+                    string name = path.TrimEnd('/');
+                    bundle = new AssetBundle(name.Substring(name.LastIndexOf('/') + 1));
                 }
                 return bundle;
             }
-        }
-
-        // A bundle holds no art here: it is known by its name, the last segment of its address.
-        internal static AssetBundle Named(string url)
-        {
-            Uri uri = WebTransport.Parse(url);
-            string path = uri != null ? Uri.UnescapeDataString(uri.AbsolutePath) : url ?? "";
-            string name = path.TrimEnd('/');
-            name = name.Substring(name.LastIndexOf('/') + 1);
-            return new AssetBundle(name);
         }
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine.Networking
         DownloadHandler handler;
         Task<WebResponse> task;
         bool finished;
-        bool disposed;
 
         internal UnityWebRequest(string url, string method, DownloadHandler downloadHandler)
         {
@@ -75,7 +74,7 @@ namespace UnityEngine.Networking
                 if (!finished)
                 {
                     finished = true;
-                    handler?.Finished(task.Result);
+                    handler?.Finished();
                 }
                 return task.Result;
             }
@@ -94,11 +93,6 @@ namespace UnityEngine.Networking
         public bool isHttpError
         {
             get { return response != null && response.error == null && response.code >= 400; }
-        }
-
-        internal long responseCode
-        {
-            get { return response?.code ?? 0; }
         }
 
         public string error
@@ -141,20 +135,12 @@ namespace UnityEngine.Networking
             return new UnityWebRequestAsyncOperation(this);
         }
 
-        internal void Abort()
+        // A request still running is aborted.
+        public void Dispose()
         {
             if (task != null && !task.IsCompleted)
             {
                 cancel.Cancel();
-            }
-        }
-
-        public void Dispose()
-        {
-            if (!disposed)
-            {
-                disposed = true;
-                Abort();
             }
         }
     }

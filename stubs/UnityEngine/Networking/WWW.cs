@@ -9,29 +9,26 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly UnityWebRequest request;
-        readonly string url;
-        AssetBundle bundle;
 
         public WWW(string url)
-            : this(url, UnityWebRequest.Get(url))
+            : this(UnityWebRequest.Get(url))
         {
         }
 
         public WWW(string url, WWWForm form)
-            : this(url, UnityWebRequest.Post(url, form))
+            : this(UnityWebRequest.Post(url, form))
         {
         }
 
-        WWW(string url, UnityWebRequest request)
+        WWW(UnityWebRequest request)
         {
-            this.url = url;
             this.request = request;
             request.SendWebRequest();
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
-            return new WWW(url, UnityWebRequest.GetAssetBundle(url, (uint)version, 0));
+            return new WWW(UnityWebRequest.GetAssetBundle(url, (uint)version, 0));
         }
 
 
@@ -66,20 +63,10 @@ namespace UnityEngine
             get { return isDone ? request.downloadHandler.text : ""; }
         }
 
+        // The bundle of a LoadFromCacheOrDownload, once it ended.
         public AssetBundle assetBundle
         {
-            get
-            {
-                if (request.downloadHandler is DownloadHandlerAssetBundle handler)
-                {
-                    return handler.assetBundle;
-                }
-                if (bundle == null && isDone && request.downloadHandler.succeeded)
-                {
-                    bundle = DownloadHandlerAssetBundle.Named(url);
-                }
-                return bundle;
-            }
+            get { return (request.downloadHandler as DownloadHandlerAssetBundle)?.assetBundle; }
         }
 
         public void LoadImageIntoTexture(Texture2D texture)

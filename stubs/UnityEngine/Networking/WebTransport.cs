@@ -58,20 +58,15 @@ namespace UnityEngine.Networking
             AutomaticDecompression = DecompressionMethods.All
         });
 
+        // Requests still running.
         static int pending;
         static bool warnedServer;
-
-        // Requests still running.
-        internal static int Pending
-        {
-            get { return Volatile.Read(ref pending); }
-        }
 
         // The start program's and tests' hook: waits until no request is running, at most the given
         // time; true when none is left.
         internal static bool WaitForPending(int millisecondsTimeout)
         {
-            return SpinWait.SpinUntil(() => Pending == 0, millisecondsTimeout);
+            return SpinWait.SpinUntil(() => Volatile.Read(ref pending) == 0, millisecondsTimeout);
         }
 
         internal static Task<WebResponse> Send(string method, string url, byte[] body, Dictionary<string, string> headers, CancellationToken token)
