@@ -78,6 +78,9 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
+        // A blank clip holds no samples, so its length is 0 seconds.
+        public float length { get; }
+
         // There is no sample data loaded to release.
         public bool UnloadAudioData()
         {
