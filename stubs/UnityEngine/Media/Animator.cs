@@ -15,26 +15,21 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly HashSet<string> triggers = new HashSet<string>();
-        static bool hooked;
         AnimationClip state;
         float stateTime;
 
-        public Animator()
+        static Animator()
         {
-            if (!hooked)
+            PlayerLoop.endOfFrame += () =>
             {
-                hooked = true;
-                PlayerLoop.endOfFrame += () =>
+                foreach (Animator animator in PlayerLoop.FindObjects(typeof(Animator), false).Cast<Animator>().ToList())
                 {
-                    foreach (Animator animator in PlayerLoop.FindObjects(typeof(Animator), false).Cast<Animator>().ToList())
+                    if (animator.isActiveAndEnabled)
                     {
-                        if (animator.isActiveAndEnabled)
-                        {
-                            animator.Step();
-                        }
+                        animator.Step();
                     }
-                };
-            }
+                }
+            };
         }
 
         [SerializeField] RuntimeAnimatorController m_Controller;

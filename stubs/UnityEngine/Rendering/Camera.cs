@@ -170,15 +170,10 @@ namespace UnityEngine
             return new Vector3(PixelX + (ndcX + 1f) * 0.5f * pixelWidth, PixelY + (ndcY + 1f) * 0.5f * pixelHeight, -view.z);
         }
 
-        // The inverse of WorldToScreenPoint: z is the distance in world units in front of the camera.
-        internal Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return transform.position + transform.rotation * LocalPoint(position, position.z);
-        }
-
+        // The ray through a screen point, from where it meets the near plane.
         public Ray ScreenPointToRay(Vector3 position)
         {
-            Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 origin = transform.position + transform.rotation * LocalPoint(position, nearClipPlane);
             Vector3 direction = orthographic ? transform.forward : origin - transform.position;
             return new Ray(origin, direction);
         }
