@@ -96,7 +96,6 @@ namespace UnityEngine
     public enum AudioRolloffMode
     {
         Logarithmic = 0,
-        Linear = 1,
-        Custom = 2
+        Linear = 1
     }
 }
