@@ -147,11 +147,8 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal readonly UnityWebRequest webRequest;
-
         internal UnityWebRequestAsyncOperation(UnityWebRequest webRequest)
         {
-            this.webRequest = webRequest;
             done = () => webRequest.isDone;
         }
     }
