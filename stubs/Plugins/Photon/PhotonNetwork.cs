@@ -153,11 +153,7 @@ public static class PhotonNetwork
     // while the game's time is paused.
     public static double time
     {
-        get
-        {
-            uint u = (uint)ServerTimestamp;
-            return u / 1000.0;
-        }
+        get { return new PhotonMessageInfo(ServerTimestamp).timestamp; }
     }
 
     internal static int ServerTimestamp
@@ -289,17 +285,10 @@ public static class PhotonNetwork
     {
         if (offline)
         {
-            if (currentRoom != null)
-            {
-                Debug.LogError("CreateRoom failed. In offline mode you still have to leave a room to enter another.");
-                return false;
-            }
-            EnterRoom(new Room(roomName, roomOptions, null, autoCleanUpPlayerObjects), true);
-            return true;
+            return EnterOfflineRoom("CreateRoom", roomName, roomOptions);
         }
-        if (state != ClientState.ConnectedToMaster)
+        if (!OnMasterServer("CreateRoom"))
         {
-            Debug.LogError("CreateRoom failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
             return false;
         }
         TypedLobby roomLobby = typedLobby ?? (inLobby ? lobby : TypedLobby.Default);
@@ -322,17 +311,10 @@ public static class PhotonNetwork
     {
         if (offline)
         {
-            if (currentRoom != null)
-            {
-                Debug.LogError("JoinRoom failed. In offline mode you still have to leave a room to enter another.");
-                return false;
-            }
-            EnterRoom(new Room(roomName, null, null, autoCleanUpPlayerObjects), true);
-            return true;
+            return EnterOfflineRoom("JoinRoom", roomName, null);
         }
-        if (state != ClientState.ConnectedToMaster)
+        if (!OnMasterServer("JoinRoom"))
         {
-            Debug.LogError("JoinRoom failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
             return false;
         }
         if (string.IsNullOrEmpty(roomName))
@@ -357,6 +339,28 @@ public static class PhotonNetwork
             EnterRoom(found, false);
         });
         return true;
+    }
+
+    // Offline, creating or joining a room enters a new one at once (OnCreatedRoom, OnJoinedRoom), as in PUN.
+    static bool EnterOfflineRoom(string operation, string roomName, RoomOptions roomOptions)
+    {
+        if (currentRoom != null)
+        {
+            Debug.LogError(operation + " failed. In offline mode you still have to leave a room to enter another.");
+            return false;
+        }
+        EnterRoom(new Room(roomName, roomOptions, null, autoCleanUpPlayerObjects), true);
+        return true;
+    }
+
+    static bool OnMasterServer(string operation)
+    {
+        if (state == ClientState.ConnectedToMaster)
+        {
+            return true;
+        }
+        Debug.LogError(operation + " failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
+        return false;
     }
 
     // Leaves the room; online the client then goes back to the master server (OnConnectedToMaster).
@@ -429,10 +433,6 @@ public static class PhotonNetwork
                 view.ownerId = 0;
             }
         }
-        foreach (PhotonView view in go.GetComponentsInChildren<PhotonView>(true))
-        {
-            view.instantiationData = data;
-        }
         instantiated.RemoveAll(g => g == null);
         instantiated.Add(go);
         PlayerLoop.SendMessage(go, "OnPhotonInstantiate", new PhotonMessageInfo(ServerTimestamp));
@@ -452,8 +452,8 @@ public static class PhotonNetwork
         throw new InvalidOperationException("AllocateSceneViewID() failed. Was not able to find unused view ID.");
     }
 
-    // An RPC goes to the targets in this process: this client is all of All*, and the master client when
-    // it is master; there are no Others. Through the server (online ...ViaServer) it comes back at the end
+    // An RPC goes to the targets in this process: this client is one of All*, and the master client when
+    // it is master; the clients of Others (and of other players) are not here. Through the server (online ...ViaServer) it comes back at the end
     // of the frame. Buffering keeps RPCs for clients that join later; none can join here.
     internal static void RPC(PhotonView view, string methodName, PhotonTargets target, object[] parameters)
     {

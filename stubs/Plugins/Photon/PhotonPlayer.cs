@@ -1,5 +1,6 @@
 // Stand-in for PUN Classic's PhotonPlayer: a player of a room, numbered by the room (its actor ID, -1
-// outside a room). The one client in this process is the only player there is.
+// outside a room). The local player is the one client in this process; other players (the guests the
+// start and the tests add) are only entries of the room.
 public class PhotonPlayer
 {
     internal int actorId = -1;
@@ -29,7 +30,7 @@ public class PhotonPlayer
 
     public string NickName { get; set; } = "";
 
-    // The player of that actor ID: in this process only the local player can be found.
+    // The player of that actor ID: the local player, or a player of the client's room.
     internal static PhotonPlayer Find(int id)
     {
         Room room = PhotonNetwork.room;

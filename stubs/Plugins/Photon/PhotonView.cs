@@ -16,7 +16,6 @@ public class PhotonView : Photon.MonoBehaviour
     // Set on the prefab while PhotonNetwork instantiates it, so the copy has them from its Awake on.
     [SerializeField] internal int viewIdField;
     [SerializeField] internal int ownerId;
-    internal object[] instantiationData;
 
     public int viewID
     {
@@ -27,12 +26,7 @@ public class PhotonView : Photon.MonoBehaviour
     // master client's.
     public bool IsMine
     {
-        get { return ownerId == PhotonNetwork.player.ID || (!IsOwnerActive && PhotonNetwork.isMasterClient); }
-    }
-
-    bool IsOwnerActive
-    {
-        get { return ownerId != 0 && PhotonNetwork.room != null && PhotonNetwork.room.players.Any(p => p.ID == ownerId); }
+        get { return ownerId == PhotonNetwork.player.ID || (Owner == null && PhotonNetwork.isMasterClient); }
     }
 
     public PhotonPlayer Owner
