@@ -51,122 +51,33 @@ internal static class PhotonServer
     }
 
     // The where-clause of an SQL lobby's query, over the listed properties (C0 ... C9): comparisons
-    // (=, <>, !=, <, <=, >, >=) of properties, numbers and 'strings', joined by AND, OR, NOT and parentheses.
-    // A property the room does not list is NULL, and no comparison with NULL holds.
-    sealed class SqlFilter
+    // (=, <>, !=, <, <=, >, >=) of a property with a number or a 'string', joined by AND. A property the
+    // room does not list is NULL, and no comparison with NULL holds.
+    static class SqlFilter
     {
-        static readonly string[] comparisons = { "=", "==", "<>", "!=", "<", "<=", ">", ">=" };
-        readonly List<string> tokens;
-        int at;
-
-        SqlFilter(string text)
-        {
-            tokens = Regex.Matches(text, @"\s*('[^']*'|""[^""]*""|<>|!=|<=|>=|==|[=<>()]|-?\d+(\.\d+)?|\w+|\S)")
-                .Cast<Match>().Select(m => m.Groups[1].Value).ToList();
-        }
-
         internal static Func<Hashtable, bool> Parse(string text)
         {
-            SqlFilter parser = new SqlFilter(text);
-            Func<Hashtable, bool> filter = parser.Or();
-            if (parser.at < parser.tokens.Count)
-            {
-                throw new FormatException("unexpected '" + parser.tokens[parser.at] + "' in \"" + text + "\"");
-            }
-            return filter;
+            Func<Hashtable, bool>[] comparisons = Regex.Split(text.Trim(), @"\s+AND\s+", RegexOptions.IgnoreCase).Select(Comparison).ToArray();
+            return p => comparisons.All(c => c(p));
         }
 
-        string Next
+        static Func<Hashtable, bool> Comparison(string text)
         {
-            get { return at < tokens.Count ? tokens[at] : null; }
-        }
-
-        bool Accept(string word)
-        {
-            if (!string.Equals(Next, word, StringComparison.OrdinalIgnoreCase))
+            Match m = Regex.Match(text, @"^(\w+)\s*(==?|<>|!=|<=|>=|<|>)\s*('[^']*'|-?\d+(\.\d+)?)$");
+            if (!m.Success)
             {
-                return false;
+                throw new FormatException("can't read \"" + text + "\"");
             }
-            at++;
-            return true;
-        }
-
-        Func<Hashtable, bool> Or()
-        {
-            Func<Hashtable, bool> left = And();
-            while (Accept("OR"))
-            {
-                Func<Hashtable, bool> a = left, b = And();
-                left = p => a(p) || b(p);
-            }
-            return left;
-        }
-
-        Func<Hashtable, bool> And()
-        {
-            Func<Hashtable, bool> left = Not();
-            while (Accept("AND"))
-            {
-                Func<Hashtable, bool> a = left, b = Not();
-                left = p => a(p) && b(p);
-            }
-            return left;
-        }
-
-        Func<Hashtable, bool> Not()
-        {
-            if (Accept("NOT"))
-            {
-                Func<Hashtable, bool> inner = Not();
-                return p => !inner(p);
-            }
-            if (Accept("("))
-            {
-                Func<Hashtable, bool> inner = Or();
-                if (!Accept(")"))
-                {
-                    throw new FormatException("')' missing");
-                }
-                return inner;
-            }
-            Func<Hashtable, object> left = Operand();
-            string op = Next;
-            if (!comparisons.Contains(op))
-            {
-                throw new FormatException("a comparison is missing before '" + op + "'");
-            }
-            at++;
-            Func<Hashtable, object> right = Operand();
-            return p => Compare(left(p), op, right(p));
-        }
-
-        Func<Hashtable, object> Operand()
-        {
-            string token = Next;
-            if (token == null)
-            {
-                throw new FormatException("the filter ends too early");
-            }
-            at++;
-            if (token[0] == '\'' || token[0] == '"')
-            {
-                string text = token.Substring(1, token.Length - 2);
-                return p => text;
-            }
-            if (double.TryParse(token, NumberStyles.Float, CultureInfo.InvariantCulture, out double number))
-            {
-                return p => number;
-            }
-            if (Regex.IsMatch(token, @"^[A-Za-z_]\w*$"))
-            {
-                return p => p[token];
-            }
-            throw new FormatException("unexpected '" + token + "'");
+            string key = m.Groups[1].Value;
+            string op = m.Groups[2].Value;
+            string token = m.Groups[3].Value;
+            object value = token[0] == '\'' ? token.Substring(1, token.Length - 2) : (object)double.Parse(token, NumberStyles.Float, CultureInfo.InvariantCulture);
+            return p => Compare(p[key], op, value);
         }
 
         static bool Compare(object a, string op, object b)
         {
-            if (a == null || b == null)
+            if (a == null)
             {
                 return false;
             }
