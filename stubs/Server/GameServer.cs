@@ -18,7 +18,6 @@ namespace GameServerStandIn
     {
         readonly HttpListener listener = new HttpListener();
         readonly Dictionary<string, Func<Request, object>> routes = new Dictionary<string, Func<Request, object>>();
-        readonly object gate = new object();
 
         public string Url { get; }
 
@@ -28,16 +27,13 @@ namespace GameServerStandIn
             listener.Prefixes.Add(Url);
         }
 
-        // Starts on the port given, or on a free one.
-        public static GameServer Start(int port = 0)
+        // Starts on a free port.
+        public static GameServer Start()
         {
-            if (port == 0)
-            {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-            }
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             GameServer server = new GameServer(port);
             server.Routes();
             server.listener.Start();
@@ -60,44 +56,32 @@ namespace GameServerStandIn
                 }
                 try
                 {
-                    Answer(context);
+                    Write(context.Response, Answer(Request.Read(context.Request)));
                 }
                 catch (Exception e)
                 {
-                    Write(context.Response, 500, new { type = "error", message = e.Message });
+                    Write(context.Response, Error(500, e.Message));
                 }
             }
         }
 
-        void Answer(HttpListenerContext context)
+        // The one serving thread answers the requests one at a time: by the address's end, or for a host
+        // of its own (bundles.*) by the host's first name.
+        object Answer(Request request)
         {
-            Request request = Request.Read(context.Request);
-            Func<Request, object> route;
-            lock (gate)
-            {
-                // By the address's end, or for a host of its own (bundles.*) by the host's first name.
-                route = routes.Where(r => request.Path.EndsWith(r.Key, StringComparison.Ordinal) || request.Host.StartsWith(r.Key.TrimStart('/') + ".", StringComparison.Ordinal))
-                    .OrderByDescending(r => r.Key.Length)
-                    .Select(r => r.Value)
-                    .FirstOrDefault();
-            }
-            if (route == null)
-            {
-                Write(context.Response, 404, new { type = "error", message = "Not found: " + request.Path });
-                return;
-            }
-            object answer;
-            lock (gate)
-            {
-                answer = route(request);
-            }
-            Write(context.Response, answer is Status s ? s.Code : 200, answer is Status st ? st.Body : answer);
+            Func<Request, object> route = routes.Where(r => request.Path.EndsWith(r.Key, StringComparison.Ordinal) || request.Host.StartsWith(r.Key.TrimStart('/') + ".", StringComparison.Ordinal))
+                .OrderByDescending(r => r.Key.Length)
+                .Select(r => r.Value)
+                .FirstOrDefault();
+            return route == null ? NotFound(request) : route(request);
         }
 
-        static void Write(HttpListenerResponse response, int status, object body)
+        static void Write(HttpListenerResponse response, object answer)
         {
+            Status status = answer as Status;
+            object body = status == null ? answer : status.Body;
             byte[] bytes = body as byte[] ?? Encoding.UTF8.GetBytes(body as string ?? JsonConvert.SerializeObject(body));
-            response.StatusCode = status;
+            response.StatusCode = status == null ? 200 : status.Code;
             response.ContentType = body is byte[] ? "application/octet-stream" : "application/json";
             response.ContentLength64 = bytes.Length;
             response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -128,7 +112,6 @@ namespace GameServerStandIn
     {
         public string Path;
         public string Host;
-        public string Method;
         public Dictionary<string, string> Fields = new Dictionary<string, string>();
         public Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 
@@ -142,8 +125,7 @@ namespace GameServerStandIn
             Request request = new Request
             {
                 Path = http.Url.AbsolutePath.TrimEnd('/'),
-                Host = http.Headers["X-Original-Host"] ?? http.Url.Host,
-                Method = http.HttpMethod
+                Host = http.Headers["X-Original-Host"] ?? http.Url.Host
             };
             foreach (string key in http.QueryString.AllKeys.Where(k => k != null))
             {
@@ -153,7 +135,6 @@ namespace GameServerStandIn
             {
                 MemoryStream bytes = new MemoryStream();
                 http.InputStream.CopyTo(bytes);
-                string body = Encoding.UTF8.GetString(bytes.ToArray());
                 string type = http.ContentType ?? "";
                 if (type.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase))
                 {
@@ -162,7 +143,7 @@ namespace GameServerStandIn
                 }
                 else
                 {
-                    foreach (string pair in body.Split('&').Where(p => p.Length > 0))
+                    foreach (string pair in Encoding.UTF8.GetString(bytes.ToArray()).Split('&').Where(p => p.Length > 0))
                     {
                         string[] kv = pair.Split(new[] { '=' }, 2);
                         request.Fields[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";

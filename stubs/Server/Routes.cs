@@ -19,7 +19,7 @@ namespace GameServerStandIn
         sealed class User
         {
             public int ID;
-            public string nickname, email, description = "", profile_picture = "", salt, hash, token;
+            public string nickname, description = "", profile_picture = "", salt, hash, token;
             public int coinz, poinz_build, poinz_play;
         }
 
@@ -31,7 +31,7 @@ namespace GameServerStandIn
 
         sealed class Game
         {
-            public int ID, author_id, channel_id, likes, plays, highscore, image;
+            public int ID, author_id, channel_id, likes, plays, image;
             public string title, description = "", date, scene_data;
         }
 
@@ -50,7 +50,7 @@ namespace GameServerStandIn
         sealed class Element
         {
             public int ID;
-            public string title, description = "", slug;
+            public string title, slug;
             public List<string> category_slugs = new List<string>();
         }
 
@@ -93,14 +93,12 @@ namespace GameServerStandIn
 
             // Published games, their channels, likes, plays and comments.
             Route("/games", Games);
-            Route("/search", r => new { array = Page(data.games.Where(g => Has(g.title, r["search_term"])), r).Select(g => GameData(g, r, false)).ToArray() });
             Route("/get-game", r => Find(data.games, g => g.ID, r["game_id"]) is Game g ? g.scene_data : NotFound(r));
             Route("/channels", r => new { array = Page(data.channels, r).Select(c => new { c.ID, c.display_name, c.description, cover_picture = Images(""), profile_picture = Images("") }).ToArray() });
             Route("/like-game", r => Find(data.games, g => g.ID, r["game_id"]) is Game g ? (++g.likes).ToString() : NotFound(r));
             Route("/register-play", r => Find(data.games, g => g.ID, r["game_id"]) is Game g ? (++g.plays).ToString() : NotFound(r));
             Route("/comments", Comments);
             Route("/share-game", Share);
-            Route("/upload-screenshot", r => r.Files.TryGetValue("scene_screenshot", out byte[] file) ? Upload(file).ToString() : Error(400, "No screenshot sent."));
             Route("/uploads", r => int.TryParse(r["file"], out int id) && data.uploads.TryGetValue(id, out byte[] file) ? file : NotFound(r));
 
             // The collection of game elements, and their asset bundles (https://bundles.../VERSION/SLUG).
@@ -178,7 +176,7 @@ namespace GameServerStandIn
             {
                 return Error(409, "The username " + r["username"] + " is taken.");
             }
-            User user = new User { ID = data.users.Max(u => u.ID) + 1, nickname = r["username"], email = r["email"], salt = Convert.ToBase64String(RandomNumberGenerator.GetBytes(16)) };
+            User user = new User { ID = data.users.Max(u => u.ID) + 1, nickname = r["username"], salt = Convert.ToBase64String(RandomNumberGenerator.GetBytes(16)) };
             user.hash = Hash(r["password"], user.salt);
             data.users.Add(user);
             return SignedIn(user);
@@ -234,7 +232,6 @@ namespace GameServerStandIn
                 g.description,
                 g.likes,
                 g.plays,
-                g.highscore,
                 g.author_id,
                 image_attachment_sizes = Images(g.image == 0 ? "" : "https://" + r.Host + "/uploads?file=" + g.image),
                 g.date,
@@ -268,10 +265,6 @@ namespace GameServerStandIn
             if (!(Find(data.games, g => g.ID, r["game_id"]) is Game game))
             {
                 return NotFound(r);
-            }
-            if (r["action"] != "post_comment")
-            {
-                return data.comments.Where(c => c.post_id == game.ID).Select(CommentData).ToArray();
             }
             if (string.IsNullOrWhiteSpace(r["content"]))
             {
@@ -311,7 +304,7 @@ namespace GameServerStandIn
 
         object Elements(IEnumerable<Element> elements, Request r)
         {
-            return new { game_elements = Page(elements.OrderBy(e => e.ID), r).Select(e => new { e.ID, e.title, e.description, e.slug, icon = Images(""), iconUrl = "", e.category_slugs }).ToArray() };
+            return new { game_elements = Page(elements.OrderBy(e => e.ID), r).Select(e => new { e.ID, e.title, e.slug, icon = Images(""), e.category_slugs }).ToArray() };
         }
 
         // An asset bundle is built for each X_ item class of the program (slug x_knight for X_Knight; the
