@@ -185,7 +185,6 @@ public static class PhotonNetwork
         Later(() =>
         {
             state = ClientState.ConnectedToMaster;
-            SendMonoMessage("OnConnectedToPhoton");
             SendMonoMessage("OnConnectedToMaster");
         });
         return true;
@@ -461,24 +460,23 @@ public static class PhotonNetwork
         {
             return;
         }
-        PhotonMessageInfo info = new PhotonMessageInfo(ServerTimestamp);
         switch (target)
         {
             case PhotonTargets.All:
             case PhotonTargets.AllBuffered:
-                view.ExecuteRpc(methodName, parameters, info);
+                view.ExecuteRpc(methodName, parameters);
                 break;
             case PhotonTargets.MasterClient:
                 if (isMasterClient)
                 {
-                    view.ExecuteRpc(methodName, parameters, info);
+                    view.ExecuteRpc(methodName, parameters);
                 }
                 break;
             case PhotonTargets.AllViaServer:
             case PhotonTargets.AllBufferedViaServer:
                 if (offline)
                 {
-                    view.ExecuteRpc(methodName, parameters, info);
+                    view.ExecuteRpc(methodName, parameters);
                 }
                 else
                 {
@@ -487,7 +485,7 @@ public static class PhotonNetwork
                     {
                         if (view != null && currentRoom == sentIn)
                         {
-                            view.ExecuteRpc(methodName, parameters, info);
+                            view.ExecuteRpc(methodName, parameters);
                         }
                     });
                 }
@@ -508,7 +506,7 @@ public static class PhotonNetwork
         }
         if (targetPlayer.ID == localPlayer.ID)
         {
-            view.ExecuteRpc(methodName, parameters, new PhotonMessageInfo(ServerTimestamp));
+            view.ExecuteRpc(methodName, parameters);
         }
     }
 
@@ -568,11 +566,7 @@ public static class PhotonNetwork
     static void LeaveLobby()
     {
         roomList = new RoomInfo[0];
-        if (inLobby)
-        {
-            inLobby = false;
-            SendMonoMessage("OnLeftLobby");
-        }
+        inLobby = false;
     }
 
     // PUN's SendMonoMessage: the callback goes to every active GameObject with a MonoBehaviour.

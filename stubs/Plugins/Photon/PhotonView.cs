@@ -54,9 +54,9 @@ public class PhotonView : Photon.MonoBehaviour
         PhotonNetwork.RPC(this, methodName, targetPlayer, parameters);
     }
 
-    // Calls the [PunRPC] methods of that name whose parameters take the arguments (with a
-    // PhotonMessageInfo last where the method has one) on the MonoBehaviours of this GameObject.
-    internal void ExecuteRpc(string methodName, object[] parameters, PhotonMessageInfo info)
+    // Calls the [PunRPC] methods of that name whose parameters take the arguments on the MonoBehaviours
+    // of this GameObject.
+    internal void ExecuteRpc(string methodName, object[] parameters)
     {
         parameters = parameters ?? new object[0];
         int found = 0;
@@ -66,8 +66,7 @@ public class PhotonView : Photon.MonoBehaviour
             foreach (MethodInfo method in RpcMethods(behaviour.GetType(), methodName))
             {
                 found++;
-                object[] arguments = Arguments(method.GetParameters(), parameters, info);
-                if (arguments == null)
+                if (!Takes(method.GetParameters(), parameters))
                 {
                     continue;
                 }
@@ -75,7 +74,7 @@ public class PhotonView : Photon.MonoBehaviour
                 object result;
                 try
                 {
-                    result = method.Invoke(behaviour, arguments);
+                    result = method.Invoke(behaviour, parameters);
                 }
                 catch (TargetInvocationException e)
                 {
@@ -109,35 +108,15 @@ public class PhotonView : Photon.MonoBehaviour
         return methods;
     }
 
-    static object[] Arguments(ParameterInfo[] wanted, object[] parameters, PhotonMessageInfo info)
+    static bool Takes(ParameterInfo[] wanted, object[] parameters)
     {
-        if (wanted.Length == parameters.Length && TypesMatch(wanted, parameters))
+        if (wanted.Length != parameters.Length)
         {
-            return parameters;
+            return false;
         }
-        if (wanted.Length == parameters.Length + 1 && wanted[wanted.Length - 1].ParameterType == typeof(PhotonMessageInfo)
-            && TypesMatch(wanted, parameters))
-        {
-            return parameters.Concat(new object[] { info }).ToArray();
-        }
-        if (wanted.Length == 1 && wanted[0].ParameterType.IsArray)
-        {
-            return new object[] { parameters };
-        }
-        return null;
-    }
-
-    static bool TypesMatch(ParameterInfo[] wanted, object[] parameters)
-    {
         for (int i = 0; i < parameters.Length; i++)
         {
-            if (parameters[i] == null)
-            {
-                continue;
-            }
-            Type type = wanted[i].ParameterType;
-            Type given = parameters[i].GetType();
-            if (!type.IsAssignableFrom(given) && !(type.IsEnum && Enum.GetUnderlyingType(type).IsAssignableFrom(given)))
+            if (parameters[i] != null && !wanted[i].ParameterType.IsAssignableFrom(parameters[i].GetType()))
             {
                 return false;
             }

@@ -122,28 +122,14 @@ public class Room : RoomInfo
         set { open = value; }
     }
 
-    // Sets the room's properties; every client in the room is told with OnPhotonCustomRoomPropertiesChanged
-    // (at once offline, when the server's event comes back online).
+    // Sets (or, for a null value, removes) the room's properties.
     public bool SetCustomProperties(Hashtable propertiesToSet)
     {
         if (propertiesToSet == null)
         {
             return false;
         }
-        Hashtable changed = new Hashtable();
-        foreach (KeyValuePair<object, object> change in propertiesToSet.Where(c => c.Key is string))
-        {
-            changed[change.Key] = change.Value;
-        }
-        Merge(properties, changed);
-        if (PhotonNetwork.offlineMode)
-        {
-            PhotonNetwork.SendMonoMessage("OnPhotonCustomRoomPropertiesChanged", changed);
-        }
-        else
-        {
-            PhotonNetwork.Later(() => PhotonNetwork.SendMonoMessage("OnPhotonCustomRoomPropertiesChanged", changed));
-        }
+        Merge(properties, propertiesToSet);
         return true;
     }
 
