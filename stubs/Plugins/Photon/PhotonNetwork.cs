@@ -73,8 +73,7 @@ public static class PhotonNetwork
             {
                 DropRoom();
             }
-            inLobby = false;
-            roomList = new RoomInfo[0];
+            LeaveLobby();
             state = ClientState.Disconnected;
             offline = value;
             if (value)
@@ -100,7 +99,7 @@ public static class PhotonNetwork
 
     public static bool insideLobby
     {
-        get { return !offline && inLobby; }
+        get { return inLobby; }
     }
 
     public static bool isMasterClient
@@ -240,7 +239,7 @@ public static class PhotonNetwork
     // The room list the lobby (or the last GetCustomRoomList) gave.
     public static RoomInfo[] GetRoomList()
     {
-        return offline ? new RoomInfo[0] : roomList.ToArray();
+        return roomList.ToArray();
     }
 
     public static bool GetCustomRoomList(TypedLobby typedLobby, string sqlLobbyFilter)
