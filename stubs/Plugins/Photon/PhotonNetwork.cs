@@ -451,8 +451,9 @@ public static class PhotonNetwork
     }
 
     // An RPC goes to the targets in this process: this client is one of All*, and the master client when
-    // it is master; the clients of Others (and of other players) are not here. Through the server (online ...ViaServer) it comes back at the end
-    // of the frame. Buffering keeps RPCs for clients that join later; none can join here.
+    // it is master; the clients of Others (and of other players) are not here. Through the server (online
+    // ...ViaServer) it comes back at the end of the frame. Buffering keeps RPCs for clients that join
+    // later; none of those is in this process.
     internal static void RPC(PhotonView view, string methodName, PhotonTargets target, object[] parameters)
     {
         if (!CanSend(methodName))
