@@ -73,8 +73,7 @@ public static class PhotonNetwork
             {
                 DropRoom();
             }
-            inLobby = false;
-            roomList = new RoomInfo[0];
+            LeaveLobby();
             state = ClientState.Disconnected;
             offline = value;
             if (value)
@@ -100,7 +99,7 @@ public static class PhotonNetwork
 
     public static bool insideLobby
     {
-        get { return !offline && inLobby; }
+        get { return inLobby; }
     }
 
     public static bool isMasterClient
@@ -153,11 +152,7 @@ public static class PhotonNetwork
     // while the game's time is paused.
     public static double time
     {
-        get
-        {
-            uint u = (uint)ServerTimestamp;
-            return u / 1000.0;
-        }
+        get { return new PhotonMessageInfo(ServerTimestamp).timestamp; }
     }
 
     internal static int ServerTimestamp
@@ -189,7 +184,6 @@ public static class PhotonNetwork
         Later(() =>
         {
             state = ClientState.ConnectedToMaster;
-            SendMonoMessage("OnConnectedToPhoton");
             SendMonoMessage("OnConnectedToMaster");
         });
         return true;
@@ -245,7 +239,7 @@ public static class PhotonNetwork
     // The room list the lobby (or the last GetCustomRoomList) gave.
     public static RoomInfo[] GetRoomList()
     {
-        return offline ? new RoomInfo[0] : roomList.ToArray();
+        return roomList.ToArray();
     }
 
     public static bool GetCustomRoomList(TypedLobby typedLobby, string sqlLobbyFilter)
@@ -289,17 +283,10 @@ public static class PhotonNetwork
     {
         if (offline)
         {
-            if (currentRoom != null)
-            {
-                Debug.LogError("CreateRoom failed. In offline mode you still have to leave a room to enter another.");
-                return false;
-            }
-            EnterRoom(new Room(roomName, roomOptions, null, autoCleanUpPlayerObjects), true);
-            return true;
+            return EnterOfflineRoom("CreateRoom", roomName, roomOptions);
         }
-        if (state != ClientState.ConnectedToMaster)
+        if (!OnMasterServer("CreateRoom"))
         {
-            Debug.LogError("CreateRoom failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
             return false;
         }
         TypedLobby roomLobby = typedLobby ?? (inLobby ? lobby : TypedLobby.Default);
@@ -322,17 +309,10 @@ public static class PhotonNetwork
     {
         if (offline)
         {
-            if (currentRoom != null)
-            {
-                Debug.LogError("JoinRoom failed. In offline mode you still have to leave a room to enter another.");
-                return false;
-            }
-            EnterRoom(new Room(roomName, null, null, autoCleanUpPlayerObjects), true);
-            return true;
+            return EnterOfflineRoom("JoinRoom", roomName, null);
         }
-        if (state != ClientState.ConnectedToMaster)
+        if (!OnMasterServer("JoinRoom"))
         {
-            Debug.LogError("JoinRoom failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
             return false;
         }
         if (string.IsNullOrEmpty(roomName))
@@ -357,6 +337,28 @@ public static class PhotonNetwork
             EnterRoom(found, false);
         });
         return true;
+    }
+
+    // Offline, creating or joining a room enters a new one at once (OnCreatedRoom, OnJoinedRoom), as in PUN.
+    static bool EnterOfflineRoom(string operation, string roomName, RoomOptions roomOptions)
+    {
+        if (currentRoom != null)
+        {
+            Debug.LogError(operation + " failed. In offline mode you still have to leave a room to enter another.");
+            return false;
+        }
+        EnterRoom(new Room(roomName, roomOptions, null, autoCleanUpPlayerObjects), true);
+        return true;
+    }
+
+    static bool OnMasterServer(string operation)
+    {
+        if (state == ClientState.ConnectedToMaster)
+        {
+            return true;
+        }
+        Debug.LogError(operation + " failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
+        return false;
     }
 
     // Leaves the room; online the client then goes back to the master server (OnConnectedToMaster).
@@ -429,10 +431,6 @@ public static class PhotonNetwork
                 view.ownerId = 0;
             }
         }
-        foreach (PhotonView view in go.GetComponentsInChildren<PhotonView>(true))
-        {
-            view.instantiationData = data;
-        }
         instantiated.RemoveAll(g => g == null);
         instantiated.Add(go);
         PlayerLoop.SendMessage(go, "OnPhotonInstantiate", new PhotonMessageInfo(ServerTimestamp));
@@ -452,33 +450,33 @@ public static class PhotonNetwork
         throw new InvalidOperationException("AllocateSceneViewID() failed. Was not able to find unused view ID.");
     }
 
-    // An RPC goes to the targets in this process: this client is all of All*, and the master client when
-    // it is master; there are no Others. Through the server (online ...ViaServer) it comes back at the end
-    // of the frame. Buffering keeps RPCs for clients that join later; none can join here.
+    // An RPC goes to the targets in this process: this client is one of All*, and the master client when
+    // it is master; the clients of Others (and of other players) are not here. Through the server (online
+    // ...ViaServer) it comes back at the end of the frame. Buffering keeps RPCs for clients that join
+    // later; none of those is in this process.
     internal static void RPC(PhotonView view, string methodName, PhotonTargets target, object[] parameters)
     {
         if (!CanSend(methodName))
         {
             return;
         }
-        PhotonMessageInfo info = new PhotonMessageInfo(ServerTimestamp);
         switch (target)
         {
             case PhotonTargets.All:
             case PhotonTargets.AllBuffered:
-                view.ExecuteRpc(methodName, parameters, info);
+                view.ExecuteRpc(methodName, parameters);
                 break;
             case PhotonTargets.MasterClient:
                 if (isMasterClient)
                 {
-                    view.ExecuteRpc(methodName, parameters, info);
+                    view.ExecuteRpc(methodName, parameters);
                 }
                 break;
             case PhotonTargets.AllViaServer:
             case PhotonTargets.AllBufferedViaServer:
                 if (offline)
                 {
-                    view.ExecuteRpc(methodName, parameters, info);
+                    view.ExecuteRpc(methodName, parameters);
                 }
                 else
                 {
@@ -487,7 +485,7 @@ public static class PhotonNetwork
                     {
                         if (view != null && currentRoom == sentIn)
                         {
-                            view.ExecuteRpc(methodName, parameters, info);
+                            view.ExecuteRpc(methodName, parameters);
                         }
                     });
                 }
@@ -508,7 +506,7 @@ public static class PhotonNetwork
         }
         if (targetPlayer.ID == localPlayer.ID)
         {
-            view.ExecuteRpc(methodName, parameters, new PhotonMessageInfo(ServerTimestamp));
+            view.ExecuteRpc(methodName, parameters);
         }
     }
 
@@ -568,11 +566,7 @@ public static class PhotonNetwork
     static void LeaveLobby()
     {
         roomList = new RoomInfo[0];
-        if (inLobby)
-        {
-            inLobby = false;
-            SendMonoMessage("OnLeftLobby");
-        }
+        inLobby = false;
     }
 
     // PUN's SendMonoMessage: the callback goes to every active GameObject with a MonoBehaviour.
