@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldSpace)
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
             {
@@ -24,12 +24,9 @@ namespace UnityEngine
                 return copy;
             }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            bool wasBuilding = PlayerLoop.building;
-            PlayerLoop.building = true;
-            GameObject rootCopy;
-            try
+            GameObject rootCopy = PlayerLoop.Building(() =>
             {
-                rootCopy = CopyTree(sourceRoot, map);
+                GameObject copy = CopyTree(sourceRoot, map);
                 foreach (KeyValuePair<Object, Object> pair in map)
                 {
                     if (pair.Key is Component && !(pair.Key is Transform))
@@ -37,16 +34,13 @@ namespace UnityEngine
                         CopyFields(pair.Key, pair.Value, map);
                     }
                 }
-            }
-            finally
-            {
-                PlayerLoop.building = wasBuilding;
-            }
+                return copy;
+            });
             rootCopy.name = sourceRoot.name + "(Clone)";
             Transform t = rootCopy.transform;
             if (parent != null)
             {
-                t.SetParent(parent, worldSpace);
+                t.SetParent(parent, false);
             }
             if (position.HasValue)
             {

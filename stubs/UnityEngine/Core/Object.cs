@@ -80,18 +80,18 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, null, null, false);
+            return (T)Cloner.Clone(original, null, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Clone(original, parent, null, null, false);
+            return (T)Cloner.Clone(original, parent, null, null);
         }
 
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Cloner.Clone(original, null, position, rotation, true);
+            return (T)Cloner.Clone(original, null, position, rotation);
         }
 
 

@@ -62,23 +62,18 @@ namespace UnityEngine
         // A prefab asset: outside the scene, its fields filled like a scene object's.
         internal static GameObject Prefab(string name)
         {
-            if (prefabs.TryGetValue(name, out GameObject prefab) && prefab != null)
+            if (prefabs.TryGetValue(name, out GameObject found) && found != null)
             {
-                if (registered.Remove(prefab))
+                if (registered.Remove(found))
                 {
-                    foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
-                    {
-                        Fill(c, true);
-                    }
+                    FillTree(found, true);
                 }
-                return prefab;
+                return found;
             }
             Type type = ComponentType(name);
-            bool wasBuilding = PlayerLoop.building;
-            PlayerLoop.building = true;
-            try
+            return PlayerLoop.Building(() =>
             {
-                prefab = new GameObject(type != null ? type.Name : name);
+                GameObject prefab = new GameObject(type != null ? type.Name : name);
                 PlayerLoop.MakeAsset(prefab);
                 prefabs[name] = prefab;
                 if (type != null)
@@ -86,17 +81,9 @@ namespace UnityEngine
                     prefab.AddComponent(type);
                 }
                 prefabParts?.Invoke(prefab);
-                foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
-                {
-                    Fill(c, true);
-                }
-            }
-            finally
-            {
-                PlayerLoop.building = wasBuilding;
-            }
-            prefabs[name] = prefab;
-            return prefab;
+                FillTree(prefab, true);
+                return prefab;
+            });
         }
 
         // A prefab asset that the project's files hold under a name no class has (PUN's network prefabs, loaded
@@ -113,9 +100,7 @@ namespace UnityEngine
         // A child object of a prefab asset, as the prefab's file holds it.
         internal static GameObject PrefabChild(GameObject parent, string name, params Type[] components)
         {
-            bool wasBuilding = PlayerLoop.building;
-            PlayerLoop.building = true;
-            try
+            return PlayerLoop.Building(() =>
             {
                 GameObject child = new GameObject(name, components);
                 PlayerLoop.MakeAsset(child);
@@ -124,11 +109,7 @@ namespace UnityEngine
                     child.transform.SetParent(parent.transform, false);
                 }
                 return child;
-            }
-            finally
-            {
-                PlayerLoop.building = wasBuilding;
-            }
+            });
         }
 
         // A field that the scene file sets to None: left null.
@@ -142,6 +123,15 @@ namespace UnityEngine
         internal static void None(Type type)
         {
             noneTypes.Add(type);
+        }
+
+        // Fills the fields of every component of an object and its children, inactive ones too.
+        internal static void FillTree(GameObject root, bool asset)
+        {
+            foreach (Component c in root.GetComponentsInChildren<Component>(true))
+            {
+                Fill(c, asset);
+            }
         }
 
         internal static void Fill(Component component, bool asset, int depth = 0)
@@ -277,8 +267,7 @@ namespace UnityEngine
                 {
                     if (field.GetValue(value) == null && !typeof(Object).IsAssignableFrom(field.FieldType))
                     {
-                        field.SetValue(value, field.FieldType == typeof(string) || field.FieldType.IsArray || field.FieldType.IsGenericType
-                            || field.FieldType.GetConstructor(Type.EmptyTypes) != null ? Value(null, field.Name, field.FieldType, true, depth + 1) : null);
+                        field.SetValue(value, Value(null, field.Name, field.FieldType, true, depth + 1));
                     }
                 }
             }

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal const float FrameStep = 0.02f;
 
         static readonly List<GameObject> roots = new List<GameObject>();
-        static readonly HashSet<GameObject> all = new HashSet<GameObject>();
         static readonly List<Component> pendingStart = new List<Component>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
@@ -30,8 +29,22 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
-            all.Add(go);
             roots.Add(go);
+        }
+
+        // Makes objects (a prefab, a copy) with their components kept asleep, as while a scene is built.
+        internal static T Building<T>(Func<T> make)
+        {
+            bool wasBuilding = building;
+            building = true;
+            try
+            {
+                return make();
+            }
+            finally
+            {
+                building = wasBuilding;
+            }
         }
 
         internal static void AddRoot(GameObject go)
@@ -47,7 +60,6 @@ namespace UnityEngine
         {
             go.isAsset = true;
             roots.Remove(go);
-            all.Remove(go);
         }
 
         internal static void RemoveRoot(GameObject go)
@@ -256,7 +268,6 @@ namespace UnityEngine
                     parent.children.Remove(go.transform);
                 }
                 roots.Remove(go);
-                all.Remove(go);
                 go.destroyed = true;
             }
             else if (obj is Component c)

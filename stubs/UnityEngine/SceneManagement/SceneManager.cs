@@ -94,10 +94,7 @@ namespace UnityEngine.SceneManagement
                 List<GameObject> created = PlayerLoop.Roots().Where(g => !before.Contains(g)).ToList();
                 foreach (GameObject root in created)
                 {
-                    foreach (Component c in root.GetComponentsInChildren<Component>(true))
-                    {
-                        Placeholders.Fill(c, false);
-                    }
+                    Placeholders.FillTree(root, false);
                 }
             }
             finally
