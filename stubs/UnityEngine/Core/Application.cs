@@ -120,7 +120,6 @@ namespace UnityEngine
         public int height;
         internal int refreshRate;
 
-
         public override string ToString()
         {
             return width + " x " + height + " @ " + refreshRate + "Hz";

@@ -74,14 +74,12 @@ namespace UnityEngine
             return go.GetComponentInChildren<T>(includeInactive);
         }
 
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return go.GetComponentsInChildren<T>(includeInactive);
         }
 
         internal T GetComponentInParent<T>()
-
         {
             return go.GetComponentInParent<T>();
         }

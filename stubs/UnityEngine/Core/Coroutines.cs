@@ -68,7 +68,6 @@ namespace UnityEngine
         internal bool isDone
         {
             get { return done == null || done(); }
-
         }
     }
 

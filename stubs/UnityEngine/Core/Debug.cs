@@ -32,7 +32,6 @@ namespace UnityEngine
         }
 
         internal static void LogException(Exception exception)
-
         {
             exceptionCount++;
             output("[Exception] " + Shorter(exception.ToString()));

@@ -17,10 +17,6 @@ namespace UnityEngine
         internal string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -71,7 +67,6 @@ namespace UnityEngine
                 PlayerLoop.Sleep(this);
             }
         }
-
 
         internal void Attach(Component component)
         {
@@ -149,13 +144,8 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        // The object it is called on is searched whether it is active or not, as in the engine.
-        Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            return GetComponent(type) ?? GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+            // The object it is called on is searched whether it is active or not, as in the engine.
+            return (T)(object)(GetComponent(typeof(T)) ?? GetComponentsInChildren(typeof(T), includeInactive).FirstOrDefault());
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -185,21 +175,15 @@ namespace UnityEngine
 
         internal T GetComponentInParent<T>()
         {
-            return (T)(object)GetComponentInParent(typeof(T));
-        }
-
-        Component GetComponentInParent(Type type)
-
-        {
             for (Transform t = transform; t != null; t = t.parent)
             {
-                Component c = t.gameObject.GetComponent(type);
+                Component c = t.gameObject.GetComponent(typeof(T));
                 if (c != null)
                 {
-                    return c;
+                    return (T)(object)c;
                 }
             }
-            return null;
+            return default;
         }
 
         public static GameObject Find(string name)

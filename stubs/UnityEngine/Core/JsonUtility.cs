@@ -38,7 +38,6 @@ namespace UnityEngine
         }
 
         static object FromJson(string json, Type type)
-
         {
             if (string.IsNullOrEmpty(json))
             {

@@ -88,25 +88,17 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, parent, null, null);
         }
 
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, null, position, rotation);
         }
 
-
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        static Object FindObjectOfType(Type type)
-        {
-            return PlayerLoop.FindObjects(type, false).FirstOrDefault();
+            return (T)PlayerLoop.FindObjects(typeof(T), false).FirstOrDefault();
         }
 
         internal static T[] FindObjectsOfType<T>() where T : Object
-
         {
             return PlayerLoop.FindObjects(typeof(T), false).Cast<T>().ToArray();
         }

@@ -97,7 +97,6 @@ namespace UnityEngine
             get { return parentTransform == null ? this : parentTransform.root; }
         }
 
-
         public Transform GetChild(int index)
         {
             return children[index];
@@ -201,7 +200,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
@@ -230,15 +228,10 @@ namespace UnityEngine
             return TransformDirection(new Vector3(x, y, z));
         }
 
-
-        void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
         public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
         {
-            Translate(new Vector3(x, y, z), relativeTo);
+            Vector3 translation = new Vector3(x, y, z);
+            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
         }
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
@@ -259,7 +252,6 @@ namespace UnityEngine
             Rotate(new Vector3(x, y, z), relativeTo);
         }
 
-
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -269,22 +261,16 @@ namespace UnityEngine
 
         public void LookAt(Vector3 worldPosition)
         {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        void LookAt(Vector3 worldPosition, Vector3 worldUp)
-
-        {
             Vector3 direction = worldPosition - position;
             if (direction != Vector3.zero)
             {
-                rotation = Quaternion.LookRotation(direction, worldUp);
+                rotation = Quaternion.LookRotation(direction, Vector3.up);
             }
         }
 
         public void LookAt(Transform target)
         {
-            LookAt(target.position, Vector3.up);
+            LookAt(target.position);
         }
     }
 

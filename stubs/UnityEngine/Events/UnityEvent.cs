@@ -98,7 +98,6 @@ namespace UnityEngine.Events
         }
 
         internal void InvokePersistentCalls(params object[] eventArguments)
-
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
             {
