@@ -103,13 +103,9 @@ namespace UnityEngine
             return PlayerLoop.FindObjects(typeof(T), false).Cast<T>().ToArray();
         }
 
-        // Like the engine's, the array is of the type asked for, so a caller may cast it to that type's array.
         public static Object[] FindObjectsOfType(Type type)
         {
-            Object[] found = PlayerLoop.FindObjects(type, false).ToArray();
-            Array typed = Array.CreateInstance(type, found.Length);
-            Array.Copy(found, typed, found.Length);
-            return (Object[])typed;
+            return PlayerLoop.FindArray(type, false);
         }
     }
 }

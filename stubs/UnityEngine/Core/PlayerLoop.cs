@@ -110,6 +110,16 @@ namespace UnityEngine
             }
         }
 
+        // As the engine's Find*OfType(Type) give it: an array of the type asked for, so a caller may cast it
+        // to that type's array.
+        internal static Object[] FindArray(Type type, bool includeInactive)
+        {
+            Object[] found = FindObjects(type, includeInactive).ToArray();
+            Array typed = Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return (Object[])typed;
+        }
+
         internal static MethodInfo FindMethod(Type type, string name)
         {
             if (!methods.TryGetValue((type, name), out MethodInfo found))
