@@ -171,26 +171,31 @@ namespace UnityEngine
 
             public object GetValue(object target)
             {
-                object value = field.GetValue(target);
-                if (value != null)
-                {
-                    return value;
-                }
-                Type t = field.FieldType;
-                if (t == typeof(string))
-                {
-                    return "";
-                }
-                if (t.IsArray)
-                {
-                    return Array.CreateInstance(t.GetElementType(), 0);
-                }
-                if (t.IsGenericType || t.IsAbstract || typeof(Object).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null)
-                {
-                    return t.IsGenericType ? Activator.CreateInstance(t) : null;
-                }
+                return field.GetValue(target) ?? EmptyValue(field.FieldType);
+            }
+        }
+
+        // The empty value the engine's serializer gives a null field of this type: "" for a string, an empty
+        // array or list, a new serializable object; none for an engine object or a type it cannot make.
+        internal static object EmptyValue(Type t)
+        {
+            if (t == typeof(string))
+            {
+                return "";
+            }
+            if (t.IsArray)
+            {
+                return Array.CreateInstance(t.GetElementType(), 0);
+            }
+            if (t.IsGenericType)
+            {
                 return Activator.CreateInstance(t);
             }
+            if (t.IsAbstract || typeof(Object).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null)
+            {
+                return null;
+            }
+            return Activator.CreateInstance(t);
         }
     }
 }

@@ -172,21 +172,9 @@ namespace UnityEngine
 
         static object Value(Component owner, string fieldName, Type type, bool asset, int depth)
         {
-            if (type == typeof(string))
-            {
-                return "";
-            }
-            if (type.IsArray)
-            {
-                return Array.CreateInstance(type.GetElementType(), 0);
-            }
-            if (type.IsGenericType)
-            {
-                return Activator.CreateInstance(type);
-            }
             if (!typeof(Object).IsAssignableFrom(type))
             {
-                return type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null ? null : Empty(type, depth);
+                return Empty(type, depth);
             }
             if (depth >= MaxDepth)
             {
@@ -258,16 +246,17 @@ namespace UnityEngine
             return found.Length == 1 ? found[0] : null;
         }
 
+        // The serializer's empty value, with the empty values of a new object's own null fields filled in too.
         static object Empty(Type type, int depth)
         {
-            object value = Activator.CreateInstance(type);
-            if (depth < MaxDepth)
+            object value = JsonUtility.EmptyValue(type);
+            if (value != null && depth < MaxDepth && type != typeof(string) && !type.IsArray && !type.IsGenericType)
             {
                 foreach (FieldInfo field in JsonUtility.SerializableFields(type))
                 {
                     if (field.GetValue(value) == null && !typeof(Object).IsAssignableFrom(field.FieldType))
                     {
-                        field.SetValue(value, Value(null, field.Name, field.FieldType, true, depth + 1));
+                        field.SetValue(value, Empty(field.FieldType, depth + 1));
                     }
                 }
             }
