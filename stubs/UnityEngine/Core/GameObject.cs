@@ -20,9 +20,8 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            bool rect = components.Any(t => typeof(Transform).IsAssignableFrom(t));
-            Transform t0 = rect ? (Transform)Activator.CreateInstance(components.First(t => typeof(Transform).IsAssignableFrom(t)), true) : new Transform();
-            Attach(t0);
+            Type transformType = components.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
+            Attach((Transform)Activator.CreateInstance(transformType, true));
             PlayerLoop.Register(this);
             foreach (Type type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
             {
