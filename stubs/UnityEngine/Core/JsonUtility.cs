@@ -88,7 +88,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            return t.IsSerializable || t.IsDefined(typeof(SerializableAttribute)) || t.Namespace == "UnityEngine";
+            return t.IsDefined(typeof(SerializableAttribute)) || t.Namespace == "UnityEngine";
         }
 
         internal static IEnumerable<FieldInfo> SerializableFields(Type type)
