@@ -1,7 +1,6 @@
 // Stand-in for the engine's Object (UnityEngine): the engine's null rule (a destroyed object == null),
 // Destroy at the end of the frame, Instantiate as a deep copy of the object tree, the Find* lookups.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine

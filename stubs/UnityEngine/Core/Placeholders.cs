@@ -10,7 +10,6 @@
 // GameObject carrying the project's component class of that name, if there is one, with the parts the
 // start adds to it (prefabParts), or what the start registers under that name (RegisterPrefab).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
