@@ -137,9 +137,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; internal set; } = 1920;
-        public static int height { get; internal set; } = 1080;
-        public static float dpi { get; internal set; } = 96f;
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
+        public static float dpi { get; } = 96f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;

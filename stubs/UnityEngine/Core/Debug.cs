@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        internal static Action<string> output = Console.WriteLine;
         internal static int exceptionCount;
 
         public static bool isDebugBuild
@@ -18,23 +17,23 @@ namespace UnityEngine
 
         public static void Log(object message)
         {
-            output("[Log] " + message);
+            Console.WriteLine("[Log] " + message);
         }
 
         public static void LogWarning(object message)
         {
-            output("[Warning] " + message);
+            Console.WriteLine("[Warning] " + message);
         }
 
         public static void LogError(object message)
         {
-            output("[Error] " + message);
+            Console.WriteLine("[Error] " + message);
         }
 
         internal static void LogException(Exception exception)
         {
             exceptionCount++;
-            output("[Exception] " + Shorter(exception.ToString()));
+            Console.WriteLine("[Exception] " + Shorter(exception.ToString()));
         }
 
         // The exception without the frames of the reflection that called the script.
