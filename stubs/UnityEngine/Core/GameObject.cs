@@ -57,14 +57,7 @@ namespace UnityEngine
             }
             bool wasActive = activeInHierarchy;
             active = value;
-            if (!wasActive && activeInHierarchy)
-            {
-                PlayerLoop.Wake(this);
-            }
-            else if (wasActive && !activeInHierarchy)
-            {
-                PlayerLoop.Sleep(this);
-            }
+            PlayerLoop.ActiveChanged(this, wasActive);
         }
 
         internal void Attach(Component component)

@@ -216,6 +216,20 @@ namespace UnityEngine
             }
         }
 
+        // Wakes an object that became active in the hierarchy, or puts to sleep one that stopped being.
+        internal static void ActiveChanged(GameObject go, bool wasActive)
+        {
+            bool isActive = go.activeInHierarchy;
+            if (!wasActive && isActive)
+            {
+                Wake(go);
+            }
+            else if (wasActive && !isActive)
+            {
+                Sleep(go);
+            }
+        }
+
         internal static void Sleep(GameObject go)
         {
             foreach (Component c in go.components.ToArray())

@@ -76,15 +76,7 @@ namespace UnityEngine
                 Vector3 parentScale = newParent != null ? newParent.lossyScale : Vector3.one;
                 localScl = new Vector3(Div(scale.x, parentScale.x), Div(scale.y, parentScale.y), Div(scale.z, parentScale.z));
             }
-            bool isActive = gameObject.activeInHierarchy;
-            if (!wasActive && isActive)
-            {
-                PlayerLoop.Wake(gameObject);
-            }
-            else if (wasActive && !isActive)
-            {
-                PlayerLoop.Sleep(gameObject);
-            }
+            PlayerLoop.ActiveChanged(gameObject, wasActive);
         }
 
         static float Div(float a, float b)
