@@ -17,16 +17,11 @@ namespace UnityEngine
         internal string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            bool rect = components.Any(t => typeof(Transform).IsAssignableFrom(t));
-            Transform t0 = rect ? (Transform)Activator.CreateInstance(components.First(t => typeof(Transform).IsAssignableFrom(t)), true) : new Transform();
-            Attach(t0);
+            Type transformType = components.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
+            Attach((Transform)Activator.CreateInstance(transformType, true));
             PlayerLoop.Register(this);
             foreach (Type type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
             {
@@ -62,16 +57,8 @@ namespace UnityEngine
             }
             bool wasActive = activeInHierarchy;
             active = value;
-            if (!wasActive && activeInHierarchy)
-            {
-                PlayerLoop.Wake(this);
-            }
-            else if (wasActive && !activeInHierarchy)
-            {
-                PlayerLoop.Sleep(this);
-            }
+            PlayerLoop.ActiveChanged(this, wasActive);
         }
-
 
         internal void Attach(Component component)
         {
@@ -149,13 +136,8 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        // The object it is called on is searched whether it is active or not, as in the engine.
-        Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            return GetComponent(type) ?? GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+            // The object it is called on is searched whether it is active or not, as in the engine.
+            return (T)(object)(GetComponent(typeof(T)) ?? GetComponentsInChildren(typeof(T), includeInactive).FirstOrDefault());
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -185,21 +167,15 @@ namespace UnityEngine
 
         internal T GetComponentInParent<T>()
         {
-            return (T)(object)GetComponentInParent(typeof(T));
-        }
-
-        Component GetComponentInParent(Type type)
-
-        {
             for (Transform t = transform; t != null; t = t.parent)
             {
-                Component c = t.gameObject.GetComponent(type);
+                Component c = t.gameObject.GetComponent(typeof(T));
                 if (c != null)
                 {
-                    return c;
+                    return (T)(object)c;
                 }
             }
-            return null;
+            return default;
         }
 
         public static GameObject Find(string name)

@@ -1,7 +1,6 @@
 // Stand-in for the engine's Object (UnityEngine): the engine's null rule (a destroyed object == null),
 // Destroy at the end of the frame, Instantiate as a deep copy of the object tree, the Find* lookups.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -80,40 +79,32 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, null, null, false);
+            return (T)Cloner.Clone(original, null, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Clone(original, parent, null, null, false);
+            return (T)Cloner.Clone(original, parent, null, null);
         }
-
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Cloner.Clone(original, null, position, rotation, true);
+            return (T)Cloner.Clone(original, null, position, rotation);
         }
-
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        static Object FindObjectOfType(Type type)
-        {
-            return PlayerLoop.FindObjects(type, false).FirstOrDefault();
+            return (T)PlayerLoop.FindObjects(typeof(T), false).FirstOrDefault();
         }
 
         internal static T[] FindObjectsOfType<T>() where T : Object
-
         {
             return PlayerLoop.FindObjects(typeof(T), false).Cast<T>().ToArray();
         }
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            return PlayerLoop.FindObjects(type, false).ToArray();
+            return PlayerLoop.FindArray(type, false);
         }
     }
 }

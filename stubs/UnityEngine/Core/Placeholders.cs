@@ -10,7 +10,6 @@
 // GameObject carrying the project's component class of that name, if there is one, with the parts the
 // start adds to it (prefabParts), or what the start registers under that name (RegisterPrefab).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -62,23 +61,18 @@ namespace UnityEngine
         // A prefab asset: outside the scene, its fields filled like a scene object's.
         internal static GameObject Prefab(string name)
         {
-            if (prefabs.TryGetValue(name, out GameObject prefab) && prefab != null)
+            if (prefabs.TryGetValue(name, out GameObject found) && found != null)
             {
-                if (registered.Remove(prefab))
+                if (registered.Remove(found))
                 {
-                    foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
-                    {
-                        Fill(c, true);
-                    }
+                    FillTree(found, true);
                 }
-                return prefab;
+                return found;
             }
             Type type = ComponentType(name);
-            bool wasBuilding = PlayerLoop.building;
-            PlayerLoop.building = true;
-            try
+            return PlayerLoop.Building(() =>
             {
-                prefab = new GameObject(type != null ? type.Name : name);
+                GameObject prefab = new GameObject(type != null ? type.Name : name);
                 PlayerLoop.MakeAsset(prefab);
                 prefabs[name] = prefab;
                 if (type != null)
@@ -86,17 +80,9 @@ namespace UnityEngine
                     prefab.AddComponent(type);
                 }
                 prefabParts?.Invoke(prefab);
-                foreach (Component c in prefab.GetComponentsInChildren<Component>(true))
-                {
-                    Fill(c, true);
-                }
-            }
-            finally
-            {
-                PlayerLoop.building = wasBuilding;
-            }
-            prefabs[name] = prefab;
-            return prefab;
+                FillTree(prefab, true);
+                return prefab;
+            });
         }
 
         // A prefab asset that the project's files hold under a name no class has (PUN's network prefabs, loaded
@@ -113,9 +99,7 @@ namespace UnityEngine
         // A child object of a prefab asset, as the prefab's file holds it.
         internal static GameObject PrefabChild(GameObject parent, string name, params Type[] components)
         {
-            bool wasBuilding = PlayerLoop.building;
-            PlayerLoop.building = true;
-            try
+            return PlayerLoop.Building(() =>
             {
                 GameObject child = new GameObject(name, components);
                 PlayerLoop.MakeAsset(child);
@@ -124,11 +108,7 @@ namespace UnityEngine
                     child.transform.SetParent(parent.transform, false);
                 }
                 return child;
-            }
-            finally
-            {
-                PlayerLoop.building = wasBuilding;
-            }
+            });
         }
 
         // A field that the scene file sets to None: left null.
@@ -142,6 +122,15 @@ namespace UnityEngine
         internal static void None(Type type)
         {
             noneTypes.Add(type);
+        }
+
+        // Fills the fields of every component of an object and its children, inactive ones too.
+        internal static void FillTree(GameObject root, bool asset)
+        {
+            foreach (Component c in root.GetComponentsInChildren<Component>(true))
+            {
+                Fill(c, asset);
+            }
         }
 
         internal static void Fill(Component component, bool asset, int depth = 0)
@@ -182,21 +171,9 @@ namespace UnityEngine
 
         static object Value(Component owner, string fieldName, Type type, bool asset, int depth)
         {
-            if (type == typeof(string))
-            {
-                return "";
-            }
-            if (type.IsArray)
-            {
-                return Array.CreateInstance(type.GetElementType(), 0);
-            }
-            if (type.IsGenericType)
-            {
-                return Activator.CreateInstance(type);
-            }
             if (!typeof(Object).IsAssignableFrom(type))
             {
-                return type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null ? null : Empty(type, depth);
+                return Empty(type, depth);
             }
             if (depth >= MaxDepth)
             {
@@ -268,17 +245,17 @@ namespace UnityEngine
             return found.Length == 1 ? found[0] : null;
         }
 
+        // The serializer's empty value, with the empty values of a new object's own null fields filled in too.
         static object Empty(Type type, int depth)
         {
-            object value = Activator.CreateInstance(type);
-            if (depth < MaxDepth)
+            object value = JsonUtility.EmptyValue(type);
+            if (value != null && depth < MaxDepth && type != typeof(string) && !type.IsArray && !type.IsGenericType)
             {
                 foreach (FieldInfo field in JsonUtility.SerializableFields(type))
                 {
                     if (field.GetValue(value) == null && !typeof(Object).IsAssignableFrom(field.FieldType))
                     {
-                        field.SetValue(value, field.FieldType == typeof(string) || field.FieldType.IsArray || field.FieldType.IsGenericType
-                            || field.FieldType.GetConstructor(Type.EmptyTypes) != null ? Value(null, field.Name, field.FieldType, true, depth + 1) : null);
+                        field.SetValue(value, Empty(field.FieldType, depth + 1));
                     }
                 }
             }

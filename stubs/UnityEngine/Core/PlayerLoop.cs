@@ -14,7 +14,6 @@ namespace UnityEngine
         internal const float FrameStep = 0.02f;
 
         static readonly List<GameObject> roots = new List<GameObject>();
-        static readonly HashSet<GameObject> all = new HashSet<GameObject>();
         static readonly List<Component> pendingStart = new List<Component>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
@@ -30,8 +29,22 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
-            all.Add(go);
             roots.Add(go);
+        }
+
+        // Makes objects (a prefab, a copy) with their components kept asleep, as while a scene is built.
+        internal static T Building<T>(Func<T> make)
+        {
+            bool wasBuilding = building;
+            building = true;
+            try
+            {
+                return make();
+            }
+            finally
+            {
+                building = wasBuilding;
+            }
         }
 
         internal static void AddRoot(GameObject go)
@@ -47,7 +60,6 @@ namespace UnityEngine
         {
             go.isAsset = true;
             roots.Remove(go);
-            all.Remove(go);
         }
 
         internal static void RemoveRoot(GameObject go)
@@ -96,6 +108,16 @@ namespace UnityEngine
                     yield return c;
                 }
             }
+        }
+
+        // As the engine's Find*OfType(Type) give it: an array of the type asked for, so a caller may cast it
+        // to that type's array.
+        internal static Object[] FindArray(Type type, bool includeInactive)
+        {
+            Object[] found = FindObjects(type, includeInactive).ToArray();
+            Array typed = Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return (Object[])typed;
         }
 
         internal static MethodInfo FindMethod(Type type, string name)
@@ -194,6 +216,20 @@ namespace UnityEngine
             }
         }
 
+        // Wakes an object that became active in the hierarchy, or puts to sleep one that stopped being.
+        internal static void ActiveChanged(GameObject go, bool wasActive)
+        {
+            bool isActive = go.activeInHierarchy;
+            if (!wasActive && isActive)
+            {
+                Wake(go);
+            }
+            else if (wasActive && !isActive)
+            {
+                Sleep(go);
+            }
+        }
+
         internal static void Sleep(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
@@ -256,7 +292,6 @@ namespace UnityEngine
                     parent.children.Remove(go.transform);
                 }
                 roots.Remove(go);
-                all.Remove(go);
                 go.destroyed = true;
             }
             else if (obj is Component c)
