@@ -48,10 +48,7 @@ namespace UnityEngine
         // Every object of the type, inactive ones too, as an array of that type.
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
-            Object[] found = PlayerLoop.FindObjects(type, true).ToArray();
-            Array typed = Array.CreateInstance(type, found.Length);
-            Array.Copy(found, typed, found.Length);
-            return (Object[])typed;
+            return PlayerLoop.FindArray(type, true);
         }
 
         static string AssetName(string path)
@@ -83,17 +80,12 @@ namespace UnityEngine
                 Component found = prefab.GetComponent(type);
                 if (found == null)
                 {
-                    bool wasBuilding = PlayerLoop.building;
-                    PlayerLoop.building = true;
-                    try
+                    found = PlayerLoop.Building(() =>
                     {
-                        found = prefab.AddComponent(type);
-                        Placeholders.Fill(found, true);
-                    }
-                    finally
-                    {
-                        PlayerLoop.building = wasBuilding;
-                    }
+                        Component added = prefab.AddComponent(type);
+                        Placeholders.Fill(added, true);
+                        return added;
+                    });
                 }
                 return found;
             }
