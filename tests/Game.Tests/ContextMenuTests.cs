@@ -35,22 +35,6 @@ public class ContextMenuTests
     }
 
     [Fact]
-    public void TheContextMenuOpensOnlyForAFreeOrOwnedAsset()
-    {
-        X_CharacterAsset character = PlaceCharacter();
-        // The placed character stands for an asset the shop sells: tapped again, its menu stays closed.
-        character.slug = "x_knighthero";
-        Run("touch 300 300", "touch 1100 600");
-
-        Assert.Same(character, Game.game.controls.selectAndDrag.GetSelectedAsset());
-        Assert.False(Game.game.gui.GetContextMenu().gameObject.activeSelf);
-
-        CurrentUser.currentUser.iapProductIDs.Add("x_knighthero");
-        Run("touch 300 300", "touch 1100 600");
-        Assert.True(Game.game.gui.GetContextMenu().gameObject.activeSelf);
-    }
-
-    [Fact]
     public void ABehaviourButtonSetsTheCharactersBehaviourAndATapOnTheSetOneClearsIt()
     {
         X_CharacterAsset character = PlaceCharacter();

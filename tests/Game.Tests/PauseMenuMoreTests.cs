@@ -16,11 +16,13 @@ public class PauseMenuMoreTests
         Assert.True(Game.game.pauseMenuOpen);
         Run("tap Canvas/PauseMenu/Button_Resume", "frames 60");
         Assert.False(Shown("Canvas/PauseMenu"));
+        Assert.False(Game.game.pauseMenuOpen);
 
         Run("touch 1700 200", "key Escape", "frames 60");
         Assert.True(Shown("Canvas/PauseMenu/Button_Resume"));
         Run("tap Canvas/PauseMenu/Button_QuitEditor");
         Assert.Equal(GuiState.mainMenu, Game.game.gui.guiState);
+        Assert.False(Shown("Canvas/PauseMenu"));
     }
 
     [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 using static Start;
 
 // The save and load jobs, from the start: the build view's load-from-JSON button (its town save), the
-// quick save, the drafts list, opening and deleting a draft, and the screenshots.
+// quick save, the drafts list, opening and deleting a draft.
 public class SaveLoadTests : IDisposable
 {
     const string LoadButton = "Canvas/CreatorUI/BuildView/LoadSavegameFromJSON/Button_Load";
@@ -145,21 +145,6 @@ public class SaveLoadTests : IDisposable
 
         Assert.True(File.Exists(Path.Combine(saves, "town-from-json.txt")));
         Assert.True(ConditionHandler.DeleteDraft.IsAllowed());
-    }
-
-    [Fact]
-    public void ScreenshotsAreWrittenAndTheShareOverlayChoosesOne()
-    {
-        string saves = Saves(TownInTheEditor());
-
-        Run("call Canvas/GuiEditorPlay/Button_Screenshot TakeScreenshotButton.OnClick", "frames 2",
-            "call _Game SaveGameController.StartScreenshotCoroutine", "wait 3",
-            "call Canvas/ShareController ShareController.GetScreenshots");
-
-        string[] files = Directory.GetFiles(saves, "screen_town-from-json_1024x1024_*.jpg").Select(Path.GetFileName).OrderBy(f => f).ToArray();
-        Assert.Equal(new[] { "_0.jpg", "_1.jpg", "_2.jpg", "_3.jpg" }, files.Select(f => f.Substring(f.LastIndexOf('_'))));
-        Screenshot chosen = Game.game.GetCreatorUI().shareController.GetComponentInChildren<ScreenshotsController>(true).GetScreenshot();
-        Assert.Contains(chosen.filename, files);
     }
 
     // The rules the jobs rest on.

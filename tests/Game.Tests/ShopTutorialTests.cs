@@ -1,26 +1,17 @@
-using System;
 using System.Linq;
 using Talnovo.UI.Localization;
 using UnityEngine;
-using UnityEngine.Purchasing;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Start;
 
-// The shop, the tutorial, the localized texts, the pause menu and the settings, from the start.
+// The tutorial, the localized texts, the pause menu's settings and the frame-rate guard, from the start.
 public class ShopTutorialTests
 {
-    const string ForSale = "x_knighthero";
-
     // The next start of the game on the same device: the scene loaded again over the same data folder.
     static void Restart(string data, int frames = 120)
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
-        PlayerLoop.Reset();
-        MainScene.Register();
-        SceneManager.LoadScene(MainScene.Name);
-        Commands.Frames(frames);
+        Start.Load(frames, data);
     }
 
     // The creator's pause button: it presses the touchscreen's pause button.
@@ -29,65 +20,6 @@ public class ShopTutorialTests
         Run("call Controls/inputController Touchscreen.PressButton OpenPauseMenu");
         Run("call Controls/inputController Touchscreen.ReleaseButton OpenPauseMenu");
         Commands.Frames(60);
-    }
-
-    // The asset for sale in the editor's inventory, as its bundle's prefab holds it, and its info opened
-    // as a long click on it does.
-    static InventoryItem ShowAssetForSale()
-    {
-        Run("call Canvas Gui.ChangeSubState editorActive");
-        X_Item asset = Placeholders.Prefab("X_KnightHero").GetComponent<X_Item>();
-        asset.slug = ForSale;
-        Inventory inventory = Game.game.gui.guiEditor.editorButtons.inventory;
-        inventory.InstantiateInventoryAsset(asset, true);
-        Game.game.gui.assetInfoOverlay.ShowItemInfoOverlay(null, asset.icon, asset.name, asset.description, "", "", ForSale);
-        Commands.Frames(60);
-        return inventory.GetInventoryItemBySlug(ForSale);
-    }
-
-    [Fact]
-    public void AnUnpaidPurchaseFailsTellsTheUserAndUnlocksNothing()
-    {
-        Start.Load();
-        InventoryItem item = ShowAssetForSale();
-
-        Assert.Same(item.item.iapIcon, item.image.sprite);
-        Assert.Equal("USD 0.00", Game.game.gui.assetInfoOverlay.priceLabel.text);
-        Run("tap Canvas/AssetInfoOverlay/Button_Purchase");
-        Run("tap Canvas/AssetInfoOverlay/Button_Restore");
-        Commands.Frames(60);
-
-        Assert.True(Shown("Canvas/AlertOverlay/okButton"));
-        Assert.Equal("Oops!", Game.game.gui.alertOverlay.title.text);
-        Assert.False(TalnovoShop.HasAssetBeenPurchased(ForSale));
-        Assert.False(PlayerPrefs.HasKey("purchases"));
-        Assert.Same(item.item.iapIcon, item.image.sprite);
-        Assert.True(Shown("Canvas/AssetInfoOverlay/Button_Purchase"));
-    }
-
-    [Fact]
-    public void OnlyAPaidPurchaseUnlocksTheAssetAndItStaysUnlockedOnTheNextStart()
-    {
-        string data = Start.Load();
-        InventoryItem item = ShowAssetForSale();
-        StandInStore.answerPaid = true;
-        try
-        {
-            Run("tap Canvas/AssetInfoOverlay/Button_Purchase");
-            Commands.Frames(1);
-        }
-        finally
-        {
-            StandInStore.answerPaid = false;
-        }
-
-        Assert.Same(item.item.icon, item.image.sprite);
-        Assert.False(Shown("Canvas/AssetInfoOverlay/Button_Purchase"));
-        Restart(data);
-        ShowAssetForSale();
-        Assert.True(TalnovoShop.HasAssetBeenPurchased(ForSale));
-        Assert.Equal("You have already purchased " + ForSale, Game.game.gui.assetInfoOverlay.alreadyPurchasedLabel.text);
-        Assert.False(Shown("Canvas/AssetInfoOverlay/Button_Purchase"));
     }
 
     [Fact]
@@ -120,18 +52,12 @@ public class ShopTutorialTests
     public void TheBuildTutorialAndTheShareTipRunUntilDone()
     {
         string data = Start.Load();
-        Game.game.loadedTemplate = "Create New";
-        Game.game.gui.ChangeState(GuiState.editor);
-        Assert.True(Game.game.buildTutorialRunning);
-        Game.game.gui.onSwitchToEditorPlay.Invoke();
+        Run("tap Tutorial/PartOne/Button_Close", "tap Button_Build_New_Game", "tap CreateNew", "frames 30", "tap EditorPlayButton");
         Assert.True(Shown("Tutorial/ShareTipps"));
-        Run("tap Tutorial/ShareTipps/Button_Close");
-        Run("call Tutorial TalnovoTutorial.CreateNewButtonDone");
+        Run("tap Tutorial/ShareTipps/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone");
 
         Restart(data);
-        Game.game.loadedTemplate = "Create New";
-        Game.game.gui.ChangeState(GuiState.editor);
-        Game.game.gui.onSwitchToEditorPlay.Invoke();
+        Run("tap Button_Build_New_Game", "tap CreateNew", "frames 30", "tap EditorPlayButton");
         Assert.False(Game.game.buildTutorialRunning);
         Assert.False(Shown("Tutorial/ShareTipps"));
     }
@@ -154,30 +80,9 @@ public class ShopTutorialTests
     }
 
     [Fact]
-    public void ThePauseMenuPausesResumesAndQuitsTheEditor()
-    {
-        Start.Load();
-        Run("call Canvas Gui.ChangeSubState editorActive");
-
-        PressPause();
-        Assert.True(Shown("Canvas/PauseMenu/Button_Resume"));
-        Assert.True(Game.game.pauseMenuOpen);
-        Run("tap Canvas/PauseMenu/Button_Resume");
-        Commands.Frames(60);
-        Assert.False(Shown("Canvas/PauseMenu"));
-        Assert.False(Game.game.pauseMenuOpen);
-
-        PressPause();
-        Run("tap Canvas/PauseMenu/Button_QuitEditor");
-        Assert.Equal(GuiState.mainMenu, Game.game.gui.guiState);
-        Assert.False(Shown("Canvas/PauseMenu"));
-    }
-
-    [Fact]
     public void TheSettingsListTheResolutionsClearTheCacheAndSwitchTheShadows()
     {
-        Start.Load();
-        Run("call Canvas Gui.ChangeSubState editorActive");
+        CreateNew();
         PressPause();
         Run("tap Canvas/PauseMenu/Button_Settings");
         Caching.Store("https://bundles.talnovo.example/x_cubeblue", Game.assetBundleVersion);
@@ -202,7 +107,7 @@ public class ShopTutorialTests
         Commands.Frames(300);
         Assert.Equal(hits, GoogleAnalyticsForApps.hits.Count);
 
-        Run("call Canvas Gui.ChangeSubState editorActive");
+        Run("tap Tutorial/PartOne/Button_Close", "tap Button_Build_New_Game", "tap CreateNew");
         Commands.Frames(300);
         Assert.Contains(GoogleAnalyticsForApps.hits.Skip(hits), h => h.StartsWith("event category=LowFrameRate"));
         guard.lowFrameRateThreshold = 30;

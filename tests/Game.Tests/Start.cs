@@ -6,22 +6,23 @@ using GameServerStandIn;
 using Talnovo.Conditions;
 using Talnovo.Multiplayer;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 
-// Starts the game as the Player does, as a new process would: a new server stand-in, a fresh data folder,
-// no condition blocked and no offline room left by an earlier test, the main scene. The tests' shared
+// Starts the game as the Player does, as a new process would: a new server stand-in, a fresh (or given) data folder,
+// no condition blocked, no offline room left by an earlier test, a store that answers unpaid, the main scene. The tests' shared
 // steps: the Player's command lines, the starts that open a draft, the "Create New" template or the
 // load-from-JSON town in the editor.
 static class Start
 {
     static GameServer server;
 
-    public static string Load(int frames = 120)
+    public static string Load(int frames = 120, string data = null)
     {
         server?.Dispose();
         server = GameServer.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-        string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        data ??= Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", data);
         foreach (FieldInfo set in typeof(ConditionHandler).GetFields())
         {
@@ -29,6 +30,7 @@ static class Start
         }
         PlayerLoop.Reset();
         PhotonNetwork.offlineMode = false;
+        StandInStore.answerPaid = false;
         MainScene.Register();
         SceneManager.LoadScene(MainScene.Name);
         Commands.Frames(frames);
@@ -69,8 +71,14 @@ static class Start
     public static string OpenDraft(string save)
     {
         string data = LoadWithDraft(save);
-        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100");
+        EditDraft();
         return data;
+    }
+
+    // Opens the draft in the editor with its edit button in the build tab.
+    public static void EditDraft()
+    {
+        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "tap Draft(Clone)/Button_Edit", "frames 100");
     }
 
     // Starts the game with a Photon client that was never connected (the offline room of an earlier test is

@@ -15,7 +15,7 @@ public class WebMoreTests
     {
         LoadWithDraft(save, 60);
         RegisterAs(NewName(), "pw");
-        Run("tap Canvas/CreatorUI/Menu/Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100");
+        EditDraft();
     }
 
     // Shares the open share overlay under a title, goes back to the main menu and opens the game by its new id.
@@ -24,19 +24,6 @@ public class WebMoreTests
         Run("type Canvas/ShareController/gameTitle " + title, "tap Canvas/ShareController/Button_Share", "frames 10");
         string id = Commands.Find("Canvas/ShareController/permalink").GetComponent<InputField>().text.Split('/').Last();
         Run("key Escape", "tap Button_QuitEditor", "frames 10", "deeplink talnovo://open_game_" + id, "frames 10");
-    }
-
-    [Fact]
-    public void PlayingAGameFromItsDetailsRestoresItsSceneAndPlaysIt()
-    {
-        Start.Load(60);
-
-        Run("deeplink talnovo://open_game_102", "frames 10", "tap " + Details + "/Button_Play", "frames 60");
-
-        Assert.Equal(GuiSubState.playPlay, Game.game.gui.guiSubState);
-        Assert.Equal("x_alien", Game.game.assets.currentPlayerAsset.slug);
-        Assert.Equal("x_style_town", Game.game.assets.styleAsset.slug);
-        Assert.Contains(Game.game.assets.assets, a => a.slug == "x_acacia_tree_1");
     }
 
     [Fact]
@@ -60,6 +47,8 @@ public class WebMoreTests
         Run(Enumerable.Repeat(Walk, 15).Append("frames 30").ToArray());
 
         Run("key Alpha1", "key Alpha1", "frames 5");
+        // The share overlay shows the test play's screenshots, the first chosen.
+        Assert.StartsWith("screen_play_1024x1024_", Game.game.GetCreatorUI().shareController.GetComponentInChildren<ScreenshotsController>().GetScreenshot().filename);
         ShareAndOpen("Knight's Path");
 
         Assert.Equal("Knight's Path", Text(Details + "/title"));

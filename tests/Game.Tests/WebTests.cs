@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Talnovo.Multiplayer;
 using Talnovo.Web.Authentication;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -94,17 +95,26 @@ public class WebTests
     }
 
     [Fact]
-    public void PlayingAGameLoadsItsBundlesAndCountsThePlay()
+    public void PlayingAGameLoadsItsBundlesRestoresItsSceneOfflineAndCountsThePlay()
     {
         Start.Load(60);
-        Run("deeplink talnovo://open_game_101", "frames 10");
+        Run("deeplink talnovo://open_game_102", "frames 10");
         int plays = int.Parse(Text(Details + "/plays"));
 
-        Run("tap " + Details + "/Button_Play", "frames 30");
+        Run("tap " + Details + "/Button_Play", "frames 60");
 
-        Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_knight", 108));
-        Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_rock", 108));
-        Run("deeplink talnovo://open_game_101", "frames 10");
+        Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_alien", 108));
+        Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_acacia_tree_1", 108));
+        Assert.Equal(GuiSubState.playPlay, Game.game.gui.guiSubState);
+        Assert.Equal("x_alien", Game.game.assets.currentPlayerAsset.slug);
+        Assert.Equal("x_style_town", Game.game.assets.styleAsset.slug);
+        Assert.Contains(Game.game.assets.assets, a => a.slug == "x_acacia_tree_1");
+        // A single player game plays offline in a room of its own; leaving it goes online again.
+        Assert.Equal((true, "Room", true, true), (PhotonNetwork.offlineMode, PhotonNetwork.room.Name, PhotonNetwork.isMasterClient, PhotonClient.IsInit));
+        Run("key Escape", "tap Canvas/PauseMenu/Button_QuitEditor", "frames 5");
+        Assert.Equal((false, false, true), (PhotonNetwork.offlineMode, PhotonNetwork.inRoom, PhotonNetwork.insideLobby));
+        Assert.Equal(GuiState.mainMenu, Game.game.gui.guiState);
+        Run("deeplink talnovo://open_game_102", "frames 10");
         Assert.Equal((plays + 1).ToString(), Text(Details + "/plays"));
     }
 
