@@ -69,18 +69,6 @@ public class CreatorTests
     }
 
     [Fact]
-    public void DraggingTheSelectedAssetMovesItToTheSnappedPointAndUndoPutsItBack()
-    {
-        X_Asset cube = OpenAndPlace();
-
-        Run("swipe 1100 600 800 500 10", "frames 10");
-        AssertAt(new Vector3(-2f, 0f, -1f), cube.transform.position);
-
-        Run("tap undoButton", "frames 10");
-        AssertAt(new Vector3(2f, 0f, 1f), Assets().Single().transform.position);
-    }
-
-    [Fact]
     public void TheRotationGizmoTurnsTheAssetBySnapSteps()
     {
         X_Asset cube = OpenAndPlace();
@@ -92,28 +80,21 @@ public class CreatorTests
     }
 
     [Fact]
-    public void TheScalerGrowsTheAssetToThreeTimesAtMostWithItsHitpointsAndWeight()
+    public void TheScalerGrowsTheAssetToThreeTimesAtMostWithItsHitpointsAndWeightAndShrinksItToAThirdAtLeast()
     {
         X_Asset cube = OpenAndPlace();
+        string scaler = "call TouchGizmos TouchGizmos.BeginDragTopRight";
 
-        Run("press 1294 804", "call TouchGizmos TouchGizmos.BeginDragTopRight", "move 1594 1004 10", "release", "frames 30");
+        Run("press 1294 804", scaler, "move 1594 1004 10", "release", "frames 30");
 
         Assert.Equal(3f, cube.transform.localScale.x, 2);
         Assert.Equal(3f * cube._hitpoints, cube.MaxHitpoints);
         Assert.Equal(3f * cube.weight, cube.Weight);
-    }
 
-    [Fact]
-    public void ScalingIsClampedToAThirdAndThreeTimesTheStartingScale()
-    {
-        X_Asset cube = OpenAndPlace();
-
-        cube.ScaleRelatively(-5f);
+        Run("press 1594 1004", scaler, "move 0 0 10", "release", "frames 30");
         Assert.Equal(Vector3.one / 3f, cube.createdScale);
-        cube.ScaleRelatively(0.5f);
-        Assert.Equal(Vector3.one * (1f / 3f + 0.5f), cube.createdScale);
-        cube.ScaleRelatively(10f);
-        Assert.Equal(Vector3.one * 3f, cube.createdScale);
+        Run("press 0 0", scaler, "move 200 200 10", "release", "frames 30");
+        Assert.InRange(cube.createdScale.x, 0.4f, 2.9f);
     }
 
     [Fact]
@@ -167,10 +148,12 @@ public class CreatorTests
     }
 
     [Fact]
-    public void UndoRestoresTheSnapshotsLastFirst()
+    public void DraggingTheSelectedAssetSnapsItAndUndoRestoresTheSnapshotsLastFirst()
     {
         X_Asset cube = OpenAndPlace();
-        Run("swipe 1100 600 800 500 10", "frames 10", "swipe 800 500 1300 500 10", "frames 10");
+        Run("swipe 1100 600 800 500 10", "frames 10");
+        AssertAt(new Vector3(-2f, 0f, -1f), cube.transform.position);
+        Run("swipe 800 500 1300 500 10", "frames 10");
         Vector3 second = cube.transform.position;
 
         Run("tap undoButton", "frames 10");

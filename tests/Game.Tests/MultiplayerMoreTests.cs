@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Talnovo.Multiplayer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Start;
 using Object = UnityEngine.Object;
@@ -24,12 +25,19 @@ public class MultiplayerMoreTests : IDisposable
     public void TheDuelsCharacterChoiceCountsDownOnTheNetworkClockAndStartsTheGame()
     {
         Duel();
+        Assert.Equal("Knight Duel", Commands.Find("Canvas/CreatorUI/RoomSelectMenu/Headline").GetComponent<Text>().text);
+        // The new room holds the game's properties, for two players, and another client's lobby lists it.
+        object[] properties = { 0, 103, "Knight Duel", PhotonNetwork.player.NickName };
+        Assert.Equal(properties, new[] { "C0", "game_id", "game_title", "host_name" }.Select(k => PhotonNetwork.room.CustomProperties[k]));
+        Assert.Equal(properties, new[] { "C0", "game_id", "game_title", "host_name" }.Select(k => Assert.Single(PhotonServer.List(PhotonConnect.talnovoLobby, "C0 = 0")).CustomProperties[k]));
+        Assert.Equal(2, PhotonNetwork.room.MaxPlayers);
+        Assert.True(PhotonNetwork.isMasterClient && PhotonClient.IsInit);
         Assert.Equal(2, Object.FindObjectsOfType<CharacterSelectField>().Length);
         Assert.Same(Knight(1), PhotonPlayers.myPlayerInfo.asset);
 
         Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 3.8");
         Assert.True(PhotonGame.countdown.isActive);
-        Run("wait 0.4");
+        Run("wait 0.2");
 
         Assert.False(PhotonGame.countdown.isActive);
         Assert.False(Game.game.gui.characterSelect.gameObject.activeSelf);
@@ -74,7 +82,10 @@ public class MultiplayerMoreTests : IDisposable
 
         Run("call Canvas/PauseMenu PauseMenu.PressedQuitEditor", "frames 5");
         Assert.False(PhotonNetwork.inRoom);
+        Assert.False(PhotonClient.IsInit);
+        Assert.Null(Object.FindObjectOfType<PhotonGame>());
         Assert.True(PhotonNetwork.insideLobby);
+        Assert.Empty(PhotonServer.List(PhotonConnect.talnovoLobby, "C0 = 0"));
         Assert.Equal(GuiState.mainMenu, Game.game.gui.guiState);
     }
 

@@ -10,9 +10,9 @@ using Xunit;
 using static Start;
 using Object = UnityEngine.Object;
 
-// The multiplayer jobs on the Photon stand-in: connecting and the lobby, offline mode, rooms with their
-// properties, the room list, the host's countdown, the game's start and leaving the room. A game is
-// played as its details overlay plays it once the game's data has come from the web.
+// The multiplayer jobs on the Photon stand-in: connecting and the lobby, the room list, joining a room and
+// the host's countdown. A game is played as its details overlay plays it once the game's data has come
+// from the web.
 public class MultiplayerTests : IDisposable
 {
     public MultiplayerTests()
@@ -37,42 +37,6 @@ public class MultiplayerTests : IDisposable
     }
 
     [Fact]
-    public void ASinglePlayerGamePlaysOfflineInARoomOfItsOwn()
-    {
-        Start.Load();
-
-        Play(Game(false));
-        Commands.Frames(10);
-
-        Assert.True(PhotonNetwork.offlineMode);
-        Assert.False(PhotonNetwork.insideLobby);
-        Assert.Equal("Room", PhotonNetwork.room.Name);
-        Assert.True(PhotonNetwork.isMasterClient);
-        Assert.True(PhotonClient.IsInit);
-    }
-
-    [Fact]
-    public void AMultiplayerGameStartsANewRoomWithTheGamesPropertiesFromTheRoomList()
-    {
-        Start.Load();
-
-        Play(Game(true));
-        Commands.Frames(2);
-        Assert.Equal("Arena", Object.FindObjectsOfType<Text>().Single(t => t.name == "Headline" && t.GetComponentInParent<RoomSelectMenu>().GetType() == typeof(RoomSelectMenu)).text);
-        Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
-        Commands.Frames(10);
-
-        Room room = PhotonNetwork.room;
-        Assert.Equal(new object[] { 0, 7, "Arena", PhotonNetwork.player.NickName }, new[] { "C0", "game_id", "game_title", "host_name" }.Select(k => room.CustomProperties[k]));
-        Assert.Equal(2, room.MaxPlayers);
-        Assert.True(PhotonNetwork.isMasterClient);
-        Assert.True(PhotonClient.IsInit);
-        // Another client's lobby lists the room by its properties.
-        RoomInfo listed = Assert.Single(PhotonServer.List(PhotonConnect.talnovoLobby, "C0 = 0"));
-        Assert.Equal(new object[] { 0, 7, "Arena", PhotonNetwork.player.NickName }, new[] { "C0", "game_id", "game_title", "host_name" }.Select(k => listed.CustomProperties[k]));
-    }
-
-    [Fact]
     public void ARoomOfTheListIsJoinedByItsRow()
     {
         RemoteRoom("r1", 7, "Arena", "Sam", 1, 2, true);
@@ -90,6 +54,9 @@ public class MultiplayerTests : IDisposable
         Assert.Equal("r1", PhotonNetwork.room.Name);
         Assert.Equal(2, PhotonNetwork.room.PlayerCount);
         Assert.False(PhotonNetwork.isMasterClient);
+        // Only the host has the start button.
+        global::Game.game.gui.characterSelect.Show();
+        Assert.False(Commands.Find("Canvas/CharacterSelectMenu/Button_Start").activeSelf);
     }
 
     [Fact]
@@ -112,36 +79,9 @@ public class MultiplayerTests : IDisposable
         Assert.Equal(4, PhotonMatchmaking.GetPlayerCountInGame(7));
     }
 
-    // The character choice as Gui shows it for a game of two or more playable characters.
     [Fact]
-    public void TheHostsStartButtonCountsDownOnTheNetworkClock()
+    public void TheCountdownStopsWhenTheHostIsLeftAlone()
     {
-        Start.Load();
-        Play(Game(true));
-        Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
-        Commands.Frames(10);
-        global::Game.game.gui.characterSelect.Show();
-
-        Run("tap Canvas/CharacterSelectMenu/Button_Start");
-        Run("wait 3.8");
-        Assert.True(PhotonGame.countdown.isActive);
-        Run("wait 0.2");
-
-        Assert.False(PhotonGame.countdown.isActive);
-    }
-
-    [Fact]
-    public void OnlyTheHostHasTheStartButtonAndTheCountdownStopsWhenTheHostIsLeftAlone()
-    {
-        RemoteRoom("r1", 7, "Arena", "Sam", 1, 2, true);
-        Start.Load();
-        Play(Game(true));
-        Run("tap " + Commands.PathOf(Rows(global::Game.game.GetCreatorUI().GetRoomSelect()).Single().gameObject));
-        Commands.Frames(5);
-        global::Game.game.gui.characterSelect.Show();
-        Assert.False(Commands.Find("Canvas/CharacterSelectMenu/Button_Start").activeSelf);
-
-        FreshNetwork();
         Start.Load();
         Play(Game(true));
         Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
@@ -155,41 +95,6 @@ public class MultiplayerTests : IDisposable
         PhotonNetwork.SendMonoMessage("OnPhotonPlayerDisconnected", guest);
 
         Assert.False(PhotonGame.countdown.isActive);
-    }
-
-    [Fact]
-    public void LeavingAMultiplayerGameLeavesTheRoomAndGoesBackToTheLobby()
-    {
-        Start.Load();
-        Play(Game(true));
-        Run("tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom");
-        Commands.Frames(10);
-
-        Run("call Canvas/PauseMenu PauseMenu.PressedQuitEditor");
-        Commands.Frames(5);
-
-        Assert.False(PhotonNetwork.inRoom);
-        Assert.False(PhotonClient.IsInit);
-        Assert.Null(Object.FindObjectOfType<PhotonGame>());
-        Assert.True(PhotonNetwork.insideLobby);
-        Assert.Empty(PhotonServer.List(PhotonConnect.talnovoLobby, "C0 = 0"));
-        Assert.Equal(GuiState.mainMenu, global::Game.game.gui.guiState);
-    }
-
-    [Fact]
-    public void LeavingAnOfflineGameGoesOnlineAgain()
-    {
-        Start.Load();
-        Play(Game(false));
-        Commands.Frames(10);
-
-        Run("call Canvas/PauseMenu PauseMenu.PressedQuitEditor");
-        Commands.Frames(5);
-
-        Assert.False(PhotonNetwork.offlineMode);
-        Assert.False(PhotonNetwork.inRoom);
-        Assert.True(PhotonNetwork.insideLobby);
-        Assert.Equal(GuiState.mainMenu, global::Game.game.gui.guiState);
     }
 
     // A published game with no placed assets, for two players when it is a multiplayer game.

@@ -41,15 +41,4 @@ public class PlayModeMoreTests
         Projectile shell = (Projectile)PlayerLoop.FindObjects(typeof(Projectile), false).Single();
         Assert.True(shell.transform.position.z > tank.transform.position.z + 1f);
     }
-
-    [Fact]
-    public void ASlingshotWithItsControlsLoadsAndPlays()
-    {
-        Game game = Open("sling");
-        X_Slingshot slingshot = game.assets.assets.OfType<X_Slingshot>().Single();
-
-        Assert.True(slingshot.isInitialized);
-        Assert.Equal(GuiSubState.editorPlay, game.gui.guiSubState);
-        Assert.Same(slingshot, game.assets.currentPlayerAsset);
-    }
 }

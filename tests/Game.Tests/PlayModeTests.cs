@@ -55,15 +55,23 @@ public class PlayModeTests
     }
 
     [Fact]
-    public void TheJoystickKnobWalksTheCharacterTheWayItIsPushed()
+    public void TheKnobWalksTheCharacterOntoAPickupForItsPointsAndPastTheLastCheckpointToWin()
     {
-        Open("play");
+        Game game = Open("play");
         Run(Play, "wait 2", Walk, Walk, "frames 30");
 
         Vector3 knight = Asset(1).transform.position;
         Assert.InRange(knight.z, 3f, 5f);
         Assert.Equal(0f, knight.x, 2);
         Assert.Equal(0f, knight.y, 2);
+        Assert.Null(Asset(3));
+        Assert.Equal(10f, game.gui.guiPlay.guiIngame.score);
+
+        Run(Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, "frames 30");
+
+        Assert.Equal(GuiSubState.editorVictory, game.gui.guiSubState);
+        Assert.Equal("Score: 10", game.gui.guiEditor.guiVictory.scoreText.text);
+        Assert.True(game.GetCreatorUI().shareController.IsShareSingleplayerAllowed());
     }
 
     [Theory]
@@ -79,13 +87,20 @@ public class PlayModeTests
     }
 
     [Fact]
-    public void AnEnemyChargesTheNearestCharacterOfAnotherFactionAndHitsIt()
+    public void AnEnemyChargesTheNearestCharacterOfAnotherFactionAndHitsItUntilThePlayersDeathFailsTheGame()
     {
-        Open("fight");
+        Game game = Open("fight");
         Run(Play, "wait 6");
 
         Assert.InRange(Asset(2).transform.position.x, 1.9f, 2.1f);
         Assert.InRange(Asset(1).CurrentHitpoints, 20f, 80f);
+
+        Run("wait 6");
+
+        Assert.True(Asset(1).isDead);
+        Assert.Equal(GuiSubState.editorFailure, game.gui.guiSubState);
+        Assert.True(game.gui.guiEditor.guiFailure.isActiveAndEnabled);
+        Assert.Equal("Score: 0", game.gui.guiEditor.guiFailure.scoreText.text);
     }
 
     [Fact]
@@ -99,28 +114,6 @@ public class PlayModeTests
         Assert.True(Mathf.Abs(orc.x - orc.z) > 0.5f);
         Assert.Equal(new Vector3(-3f, 0f, 3f), Asset(4).transform.position);
         Assert.Equal(315f, Asset(4).transform.eulerAngles.y, 1);
-    }
-
-    [Fact]
-    public void ThePlayersDeathFailsTheGame()
-    {
-        Game game = Open("fight");
-        Run(Play, "wait 12");
-
-        Assert.True(Asset(1).isDead);
-        Assert.Equal(GuiSubState.editorFailure, game.gui.guiSubState);
-        Assert.True(game.gui.guiEditor.guiFailure.isActiveAndEnabled);
-        Assert.Equal("Score: 0", game.gui.guiEditor.guiFailure.scoreText.text);
-    }
-
-    [Fact]
-    public void APickupWalkedOntoIsPickedUpForItsPoints()
-    {
-        Game game = Open("play");
-        Run(Play, "wait 2", Walk, "frames 30");
-
-        Assert.Null(Asset(3));
-        Assert.Equal(10f, game.gui.guiPlay.guiIngame.score);
     }
 
     [Fact]
@@ -138,17 +131,6 @@ public class PlayModeTests
         Run(Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, "frames 30");
 
         Assert.Equal(250f, game.gui.guiPlay.guiIngame.score);
-    }
-
-    [Fact]
-    public void PassingTheLastCheckpointWinsAndUnlocksTheSingleplayerShare()
-    {
-        Game game = Open("play");
-        Run(Play, "wait 2", Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, "frames 30");
-
-        Assert.Equal(GuiSubState.editorVictory, game.gui.guiSubState);
-        Assert.Equal("Score: 10", game.gui.guiEditor.guiVictory.scoreText.text);
-        Assert.True(game.GetCreatorUI().shareController.IsShareSingleplayerAllowed());
     }
 
     [Fact]

@@ -14,6 +14,9 @@ public class SlingshotTests
         Game game = Game.game;
         X_Slingshot slingshot = game.assets.assets.OfType<X_Slingshot>().Single();
         X_TreasureBarrel shot = game.assets.assets.OfType<X_TreasureBarrel>().Single();
+        Assert.True(slingshot.isInitialized);
+        Assert.Equal(GuiSubState.editorPlay, game.gui.guiSubState);
+        Assert.Same(slingshot, game.assets.currentPlayerAsset);
         game.gui.guiPlay.guiIngame.SetScore(50);
         Vector3 at = Camera.main.WorldToScreenPoint(slingshot.transform.position + Vector3.up);
 
