@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Talnovo.Conditions;
 using UnityEngine;
@@ -45,19 +46,16 @@ public class CreatorTests
     }
 
     [Fact]
-    public void AnInventoryItemDraggedIntoTheSceneIsPlacedOnTheGridAndSelected()
+    public void AnItemDraggedInIsPlacedOnTheGridSelectedAndSavedAsANewDraftAndATapOnTheGroundOrOnItDeselectsOrSelectsIt()
     {
         X_Asset cube = OpenAndPlace();
-
         AssertAt(new Vector3(2f, 0f, 1f), cube.transform.position);
         Assert.Same(cube, Game.game.controls.selectAndDrag.GetSelectedAsset());
         Assert.True(Game.game.gui.GetContextMenu().gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void ATapOnTheGroundDeselectsAndATapOnTheAssetSelectsIt()
-    {
-        X_Asset cube = OpenAndPlace();
+        // A new scene's first quick save (the drag's end) names its draft by a new id.
+        string draft = Assert.Single(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "TalnovoSavegames"), "*.txt"));
+        Assert.True(System.Guid.TryParse(Path.GetFileNameWithoutExtension(draft), out _), draft);
+        Assert.Equal("x_cubelightblue", JsonUtility.FromJson<SaveGame>(File.ReadAllText(draft)).assetsInScene[0].slug);
 
         Run("touch 300 300");
         Assert.Null(Game.game.controls.selectAndDrag.GetSelectedAsset());

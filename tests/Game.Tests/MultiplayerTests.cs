@@ -26,17 +26,6 @@ public class MultiplayerTests : IDisposable
     }
 
     [Fact]
-    public void TheGameConnectsAndJoinsTheLobbyAtTheStart()
-    {
-        Start.Load();
-
-        Assert.True(PhotonNetwork.connected);
-        Assert.False(PhotonNetwork.offlineMode);
-        Assert.True(PhotonNetwork.insideLobby);
-        Assert.StartsWith("Connected: True, Offline: False, In Room: False", PhotonConnect.GetConnectionInfoText());
-    }
-
-    [Fact]
     public void ARoomOfTheListIsJoinedByItsRow()
     {
         RemoteRoom("r1", 7, "Arena", "Sam", 1, 2, true);
@@ -60,7 +49,7 @@ public class MultiplayerTests : IDisposable
     }
 
     [Fact]
-    public void TheRoomListShowsJoinableRoomsFirstAndOnlyThoseCanBeEntered()
+    public void TheGameJoinsTheLobbyAtTheStartAndItsRoomListShowsJoinableRoomsFirstAndOnlyThoseCanBeEntered()
     {
         RemoteRoom("full", 7, "Arena", "Ann", 2, 2, true);
         RemoteRoom("open", 7, "Arena", "Sam", 1, 3, true);
@@ -69,6 +58,8 @@ public class MultiplayerTests : IDisposable
         Room corrupted = RemoteRoom("corrupted", 7, "Arena", "Eve", 1, 2, true);
         corrupted.CustomProperties["game_id"] = "7";
         Start.Load();
+        Assert.StartsWith("Connected: True, Offline: False, In Room: False", PhotonConnect.GetConnectionInfoText());
+        Assert.True(PhotonNetwork.connected && !PhotonNetwork.offlineMode && PhotonNetwork.insideLobby);
 
         RoomSelectField[] rows = Rows(Object.FindObjectOfType<RoomSelectMenuTab>());
 

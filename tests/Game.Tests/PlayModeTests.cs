@@ -160,27 +160,18 @@ public class PlayModeTests
     }
 
     [Fact]
-    public void TheScoreCountsOnlyInPlayAndNeverGoesBelowZero()
+    public void TheScoreAndTheEndCountOnlyInPlayTheScoreNeverGoesBelowZeroAndTheFirstEndStands()
     {
         Game game = Open("play");
         game.controls.gameMechanics.DoPoinzBig(5);
+        game.gui.CallVictory();
         Assert.Equal(0f, game.gui.guiPlay.guiIngame.score);
+        Assert.Equal(GuiSubState.editorActive, game.gui.guiSubState);
 
         Run(Play);
         game.controls.gameMechanics.DoPoinzBig(5);
         game.controls.gameMechanics.DoPoinzSmall(-20, Asset(1).transform);
-
         Assert.Equal(0f, game.gui.guiPlay.guiIngame.score);
-    }
-
-    [Fact]
-    public void TheFirstEndOfAGameStands()
-    {
-        Game game = Open("play");
-        game.gui.CallVictory();
-        Assert.Equal(GuiSubState.editorActive, game.gui.guiSubState);
-
-        Run(Play);
         game.gui.CallFailure("Out of time");
         game.gui.CallVictory();
 

@@ -29,16 +29,4 @@ public class SaveLoadMoreTests : IDisposable
         byte[] manual = File.ReadAllBytes(Path.Combine(saves, "screen_town-from-json_1024x1024_0.jpg"));
         Assert.Equal(new byte[] { 0xFF, 0xD8 }, manual.Take(2));
     }
-
-    // A new scene's first quick save (the placed block's drag ends) names its draft by a new id.
-    [Fact]
-    public void TheCreateNewTemplatesFirstDraftGetsItsOwnId()
-    {
-        string saves = Path.Combine(CreateNew(), "TalnovoSavegames");
-        Run("drag AssetInventoryItem(Clone)#1 1100 600", "frames 20");
-
-        string draft = Assert.Single(Directory.GetFiles(saves, "*.txt"));
-        Assert.True(Guid.TryParse(Path.GetFileNameWithoutExtension(draft), out _), draft);
-        Assert.Equal("x_cubelightblue", JsonUtility.FromJson<SaveGame>(File.ReadAllText(draft)).assetsInScene[0].slug);
-    }
 }

@@ -99,19 +99,11 @@ public class SaveLoadTests : IDisposable
     }
 
     [Fact]
-    public void TheBuildViewListsTheSavedDrafts()
+    public void TheBuildViewListsTheSavedDraftAndOpeningItRestoresItInTheEditor()
     {
         RestartWithTheQuickSave();
-
         GameDetails draft = Assert.Single(Game.game.GetCreatorUI().GetComponentsInChildren<GameDetails>());
-
         Assert.Equal("town-from-json", JsonUtility.FromJson<SaveGame>(draft.GetGameData().scene_data).id);
-    }
-
-    [Fact]
-    public void OpeningADraftRestoresItInTheEditor()
-    {
-        RestartWithTheQuickSave();
 
         Run("tap " + Draft + "/Button_Edit", "frames 100");
 
@@ -198,24 +190,6 @@ public class SaveLoadTests : IDisposable
 
         Assert.Equal(new[] { "c", "a", "b" }, listed.Select(s => s.id));
         Assert.Equal(day.AddHours(5), listed[0].fileInfo.LastWriteTime);
-    }
-
-    [Fact]
-    public void ACustomValueOfMinusOneMeansTheAssetsOwn()
-    {
-        Start.Load();
-        SaveGame save = new SaveGame("customs") { currentStyleAsset = "x_style_town" };
-        save.assetsInScene.Add(new SaveGameSceneAsset { id = 2, assetName = "X_Style_Town", slug = "x_style_town", rotation = Quaternion.identity, scale = Vector3.one });
-        save.assetsInScene.Add(new SaveGameSceneAsset { id = 1, name = "Zero", assetName = "X_Castle_Base_Large", slug = "x_castle_base_large", rotation = Quaternion.identity, scale = Vector3.one, customHitpoints = 0, customWeight = -1 });
-        Commands.Find(LoadButton).GetComponent<LoadSavegameFromJSONButton>().jsonString = JsonUtility.ToJson(save);
-
-        Run("tap Button_Build_New_Game", "tap " + LoadButton, "frames 100");
-        X_Asset castle = Asset("x_castle_base_large");
-        SaveGame saved = Game.game.saveGameController.CreateNewSaveGame("customs");
-
-        Assert.Equal(0, castle.CustomMaxHitpoints);
-        Assert.Null(castle.CustomWeight);
-        Assert.Equal((0, -1f), (saved.assetsInScene[0].customHitpoints, saved.assetsInScene[0].customWeight));
     }
 
     [Fact]

@@ -37,42 +37,30 @@ public class WebTests
     }
 
     [Fact]
-    public void RegisteringAndLoggingInKeepTheUserAndTheirToken()
+    public void RegisteringAndLoggingInKeepTheUserAndTheirTokenAndTheServersErrorsAreShownInTheFormAndChangeNoSignIn()
     {
         string name = NewName();
         Start.Load(60);
-
         RegisterAs(name, "lovelace");
         string registered = PlayerPrefs.GetString("user_token");
-        Run("tap Canvas/CreatorUI/Menu/Button_Account", "type " + Login + "/username " + name, "type " + Login + "/password lovelace", "tap " + Login + "/Button_Submit", "frames 5");
+
+        Run("tap Canvas/CreatorUI/Menu/Button_Account", "type " + Login + "/username " + name, "tap " + Login + "/Button_Submit", "frames 5");
+        Assert.Equal("Please enter your username and password.", Text(Login + "/Message/message"));
+        Run("type " + Login + "/password babbage", "tap " + Login + "/Button_Submit", "frames 5");
+        Assert.Equal("Wrong username or password.", Text(Login + "/Message/message"));
+        Run("type " + Register + "/username " + name.ToUpperInvariant(), "type " + Register + "/password other", "tap " + Register + "/Button_Submit", "frames 5");
+        Assert.Equal("The username " + name.ToUpperInvariant() + " is taken.", Text(Register + "/Message/message"));
+        Assert.Equal(registered, PlayerPrefs.GetString("user_token"));
+        Assert.Equal(registered, Game.game.talnovoUserWrapper.userToken);
+        Assert.True(Commands.Find("Canvas/LoginScreen").activeSelf);
+
+        Run("type " + Login + "/password lovelace", "tap " + Login + "/Button_Submit", "frames 5");
 
         Assert.Equal(name, Game.game.talnovoUserWrapper.user.nickname);
         Assert.True(Authenticator.HasUserToken());
         Assert.Equal(Game.game.talnovoUserWrapper.userToken, PlayerPrefs.GetString("user_token"));
         Assert.NotEqual(registered, PlayerPrefs.GetString("user_token"));
         Assert.False(Commands.Find("Canvas/LoginScreen").activeSelf);
-    }
-
-    [Fact]
-    public void TheServersErrorsAreShownInTheFormAndChangeNoSignIn()
-    {
-        string name = NewName();
-        Start.Load(60);
-        RegisterAs(name, "lovelace");
-        string token = PlayerPrefs.GetString("user_token");
-
-        Run("tap Canvas/CreatorUI/Menu/Button_Account", "type " + Login + "/username " + name, "tap " + Login + "/Button_Submit", "frames 5");
-        Assert.Equal("Please enter your username and password.", Text(Login + "/Message/message"));
-
-        Run("type " + Login + "/password babbage", "tap " + Login + "/Button_Submit", "frames 5");
-        Assert.Equal("Wrong username or password.", Text(Login + "/Message/message"));
-
-        Run("type " + Register + "/username " + name.ToUpperInvariant(), "type " + Register + "/password other", "tap " + Register + "/Button_Submit", "frames 5");
-        Assert.Equal("The username " + name.ToUpperInvariant() + " is taken.", Text(Register + "/Message/message"));
-
-        Assert.Equal(token, PlayerPrefs.GetString("user_token"));
-        Assert.Equal(token, Game.game.talnovoUserWrapper.userToken);
-        Assert.True(Commands.Find("Canvas/LoginScreen").activeSelf);
     }
 
     [Fact]
