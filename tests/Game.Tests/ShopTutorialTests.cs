@@ -85,12 +85,13 @@ public class ShopTutorialTests
         CreateNew();
         PressPause();
         Run("tap Canvas/PauseMenu/Button_Settings");
-        Caching.Store("https://bundles.talnovo.example/x_cubeblue", Game.assetBundleVersion);
+        // The template's bundles were cached as the editor opened.
+        Assert.True(Caching.IsVersionCached("https://bundles.example/108/x_cubelightblue", 108));
 
         Dropdown resolutions = Commands.Find("Canvas/PauseMenu/InGameSettings/resolutionsDropdown").GetComponent<Dropdown>();
         Assert.Equal(new[] { "1920 x 1080", "1920 x 1080 @ 60Hz", "1280 x 720 @ 60Hz" }, resolutions.optionTexts);
         Run("tap Canvas/PauseMenu/InGameSettings/Button_ClearCache");
-        Assert.False(Caching.IsVersionCached("https://bundles.talnovo.example/x_cubeblue", Game.assetBundleVersion));
+        Assert.False(Caching.IsVersionCached("https://bundles.example/108/x_cubelightblue", 108));
         Run("call Canvas/PauseMenu/InGameSettings InGameSettings.ToggleRealtimeShadows false");
         Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);
         Run("call _Game Game.ToggleShadows true");
