@@ -22,7 +22,7 @@ public class MultiplayerMoreTests : IDisposable
     }
 
     [Fact]
-    public void TheDuelsCharacterChoiceCountsDownOnTheNetworkClockAndStartsTheGame()
+    public void TheDuelsCharacterChoiceCountsDownOnTheNetworkClockAndStartsTheGameThePlayersDeathFailsItAndLeavingGoesBackToTheLobby()
     {
         Duel();
         Assert.Equal("Knight Duel", Commands.Find("Canvas/CreatorUI/RoomSelectMenu/Headline").GetComponent<Text>().text);
@@ -43,36 +43,6 @@ public class MultiplayerMoreTests : IDisposable
         Assert.False(Game.game.gui.characterSelect.gameObject.activeSelf);
         Assert.Equal(GuiSubState.playPlay, Game.game.gui.guiSubState);
         Assert.True(PhotonGame.IsGameRunning);
-    }
-
-    // The host closes the room; each knight has its network object; only the owner's hit lowers hit points.
-    [Fact]
-    public void TheStartedDuelsKnightsAreOnTheNetworkAndOnlyTheOwnersHitCounts()
-    {
-        Duel();
-        Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
-        X_Asset mine = Knight(1);
-        X_Asset other = Knight(2);
-
-        Assert.False(PhotonNetwork.room.IsOpen);
-        Assert.Contains(mine.networking, PhotonInstantiate.allNetObjects);
-        Assert.Contains(other.networking, PhotonInstantiate.allNetObjects);
-        Assert.True(mine.networking.isInit && mine.networking.IsPlayer);
-        mine.TakeDamage(30f);
-        Assert.Equal(70f, mine.CurrentHitpoints);
-
-        PhotonPlayer guest = new PhotonPlayer();
-        PhotonNetwork.room.Add(guest);
-        other.networking.photonView.ownerId = guest.ID;
-        other.TakeDamage(30f);
-        Assert.Equal(100f, other.CurrentHitpoints);
-    }
-
-    [Fact]
-    public void ThePlayersDeathShowsTheFailureScreenAndLeavingGoesBackToTheLobby()
-    {
-        Duel();
-        Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
 
         Knight(1).TakeDamage(200f);
         Run("frames 60");
@@ -89,40 +59,40 @@ public class MultiplayerMoreTests : IDisposable
         Assert.Equal(GuiState.mainMenu, Game.game.gui.guiState);
     }
 
-    // A guest joins and gets the other knight; its knight's fall, as the guest's client sends it, leaves the
-    // host's faction alone: the host's check wins the game for the host.
+    // A guest joins and gets the other knight; the host closes the room; each knight has its network object;
+    // only the owner's hit lowers hit points, and the host's hit knight sends them: a copy that reads that
+    // update, as the guest's client sends its own knight's, takes them. The guest's knight's fall, as the
+    // guest's client sends it, leaves the host's faction alone: the host's check wins the game for the host.
     [Fact]
-    public void WhenTheGuestsKnightFallsTheHostWins()
+    public void TheDuelsKnightsAreOnTheNetworkOnlyTheOwnersHitCountsAndIsSyncedAndWhenTheGuestsKnightFallsTheHostWins()
     {
         Duel();
         Run("guest", "frames 5");
-        Assert.Same(Knight(2), PhotonPlayers.playerInfos.Single(p => p.photonPlayer != PhotonNetwork.player).asset);
+        X_Asset mine = Knight(1);
+        X_Asset other = Knight(2);
+        Assert.Same(other, PhotonPlayers.playerInfos.Single(p => p.photonPlayer != PhotonNetwork.player).asset);
         Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
 
-        Knight(2).networking.photonView.RPC("RpcSyncFailure", PhotonTargets.All);
+        Assert.False(PhotonNetwork.room.IsOpen);
+        Assert.Contains(mine.networking, PhotonInstantiate.allNetObjects);
+        Assert.Contains(other.networking, PhotonInstantiate.allNetObjects);
+        Assert.True(mine.networking.isInit && mine.networking.IsPlayer);
+        mine.TakeDamage(30f);
+        other.TakeDamage(30f);
+        Assert.Equal((70f, 100f), (mine.CurrentHitpoints, other.CurrentHitpoints));
+        Run("frames 5");
+        object[] update = mine.networking.photonView.lastUpdate;
+        Assert.Contains(70f, update);
+        other.networking.photonView.Deserialize(update);
+        Assert.Equal(70f, other.CurrentHitpoints);
+
+        other.networking.photonView.RPC("RpcSyncFailure", PhotonTargets.All);
         Run("frames 2");
 
         Assert.Equal(GuiSubState.playVictory, Game.game.gui.guiSubState);
         Assert.True(Game.game.gui.guiPlay.guiVictory.isActiveAndEnabled);
         Assert.Equal(X_Asset_Networking.GameStates.victory, PhotonPlayers.myPlayerInfo.asset.networking.ownerState);
         Assert.False(PhotonGame.IsGameRunning);
-    }
-
-    // With a guest in the room the host's hit knight sends its hit points; a copy that reads that update, as
-    // the guest's client sends its own knight's, takes them.
-    [Fact]
-    public void AKnightsHitPointsAfterAHitAreSyncedToItsCopies()
-    {
-        Duel();
-        Run("guest", "tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
-
-        Knight(1).TakeDamage(30f);
-        Run("frames 5");
-        object[] update = Knight(1).networking.photonView.lastUpdate;
-        Assert.Contains(70f, update);
-
-        Knight(2).networking.photonView.Deserialize(update);
-        Assert.Equal(70f, Knight(2).CurrentHitpoints);
     }
 
     // Game 103 opened by its deep link and played in a new room, up to the character choice.
