@@ -168,6 +168,7 @@ public class SaveLoadTests : IDisposable
             Assert.Contains("\"" + field.Name + "\":", json);
         }
         Assert.DoesNotContain("fileInfo", json);
+        Assert.Null(read.fileInfo);
         Assert.Equal(Quaternion.Euler(10, 20, 30), read.editorCameraRotation);
         Assert.Equal("t", read.assetsInScene[0].assignedPowers[0].additionalPowers[0].assignedPowerSettings.name);
     }
