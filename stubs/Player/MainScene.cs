@@ -756,7 +756,7 @@ public static class MainScene
         foreach (Type item in new[] { typeof(HealthpointsStatsItem), typeof(JumpPowerStatsItem), typeof(AttackPowerStatsItem), typeof(ChargingDistanceStatsItem), typeof(ShootingDistanceStatsItem) })
         {
             GameObject row = UI(stats, item.Name, item);
-            UI(row, "Slider", typeof(Slider));
+            UI(row, "Slider", typeof(Slider)).GetComponent<Slider>().onValueChanged.AddPersistentListener(row.GetComponent(item), "SetStat");
             UI(row, "Number", typeof(Text));
         }
         Button statsButton = Button(contextMenu.gameObject, "menuStatsButton");

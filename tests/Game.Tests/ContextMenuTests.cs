@@ -26,12 +26,12 @@ public class ContextMenuTests
         Assert.Equal((50f, 200f, 100f), (hitpoints.minValue, hitpoints.maxValue, hitpoints.value));
         foreach (string stat in new[] { "Healthpoints", "JumpPower", "AttackPower", "ChargingDistance", "ShootingDistance" })
         {
-            Run("call Canvas/ContextMenu/menuStats/" + stat + "StatsItem/Slider Slider.set_value 8", "call Canvas/ContextMenu/menuStats/" + stat + "StatsItem " + stat + "StatsItem.SetStat");
+            Run("drag Canvas/ContextMenu/menuStats/" + stat + "StatsItem/Slider " + (stat == "Healthpoints" ? "0" : "1900") + " 540");
         }
 
         Assert.Equal(50, (int)character.CustomMaxHitpoints);
-        Assert.Equal((2f, 10f, 8f, 8f), (character.CustomJumpPower.Value, character.CustomAttackPower.Value, character.CustomChargingDistance.Value, character.CustomShootingDistance.Value));
-        Assert.Equal("8", Commands.Find("Canvas/ContextMenu/menuStats/ShootingDistanceStatsItem/Number").GetComponent<Text>().text);
+        Assert.Equal((2f, 40f, 10f, 10f), (character.CustomJumpPower.Value, character.CustomAttackPower.Value, character.CustomChargingDistance.Value, character.CustomShootingDistance.Value));
+        Assert.Equal("10", Commands.Find("Canvas/ContextMenu/menuStats/ShootingDistanceStatsItem/Number").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -1,11 +1,18 @@
-// Stand-in for the engine's Slider (UnityEngine.UI): the value is kept between minValue and maxValue.
+// Stand-in for the engine's Slider (UnityEngine.UI): the value is kept between minValue and maxValue; a
+// change of it invokes onValueChanged, and a drag over the slider sets it from where the pointer is along
+// the slider, left to right (the slider's own rect stands for the area its handle moves in).
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
 namespace UnityEngine.UI
 {
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         [SerializeField] float m_MinValue;
         [SerializeField] float m_MaxValue = 1f;
         [SerializeField] float m_Value;
+        [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
         public float minValue
         {
@@ -13,7 +20,7 @@ namespace UnityEngine.UI
             set
             {
                 m_MinValue = value;
-                m_Value = Clamp(m_Value);
+                Set(m_Value);
             }
         }
 
@@ -23,14 +30,14 @@ namespace UnityEngine.UI
             set
             {
                 m_MaxValue = value;
-                m_Value = Clamp(m_Value);
+                Set(m_Value);
             }
         }
 
         public virtual float value
         {
             get { return m_Value; }
-            set { m_Value = Clamp(value); }
+            set { Set(value); }
         }
 
         public float normalizedValue
@@ -39,9 +46,34 @@ namespace UnityEngine.UI
             set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * Mathf.Clamp01(value); }
         }
 
-        float Clamp(float input)
+        public SliderEvent onValueChanged
         {
-            return Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            get { return m_OnValueChanged; }
+        }
+
+        void Set(float input)
+        {
+            float clamped = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            if (m_Value == clamped)
+            {
+                return;
+            }
+            m_Value = clamped;
+            m_OnValueChanged.Invoke(clamped);
+        }
+
+        void IDragHandler.OnDrag(PointerEventData eventData)
+        {
+            RectTransform rect = (RectTransform)transform;
+            if (IsInteractable() && RectTransformUtility.ScreenPointToLocal(rect, eventData.position, out Vector3 local))
+            {
+                normalizedValue = (local.x - rect.rect.x) / rect.rect.width;
+            }
+        }
+
+        [Serializable]
+        public class SliderEvent : UnityEvent<float>
+        {
         }
     }
 }
