@@ -332,6 +332,7 @@ public static class MainScene
         PlaceCollectionOverEditor();
         BuildContextMenuStats();
         BuildContextMenuBehaviours();
+        BuildContextMenuButtons();
         BuildStyles();
         BuildDialogueCreator();
     }
@@ -377,7 +378,7 @@ public static class MainScene
         Set(editorPlay, "ScreenshotButtonTextPC", UI(screenshot, "Text", typeof(Text)).GetComponent<Text>());
         // The team menu's colours, one for each team in the order of Fraction (none, neutral, good, evil).
         Talnovo.UI.ContextMenu contextMenu = canvas.GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
-        MenuTeam menuTeam = UI(contextMenu.gameObject, "menuTeam", typeof(MenuTeam)).GetComponent<MenuTeam>();
+        MenuTeam menuTeam = Hidden(contextMenu.gameObject, "menuTeam", typeof(MenuTeam)).GetComponent<MenuTeam>();
         Set(contextMenu, "menuTeam", menuTeam);
         Set(menuTeam, "teamColors", new[] { Color.white, Color.gray, Color.green, Color.red }.Select(c => new FractionColor { color = c, material = new Material { color = c } }).ToArray());
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
@@ -781,6 +782,53 @@ public static class MainScene
         Button open = Button(contextMenu.gameObject, "menuBehavioursButton");
         Set(contextMenu, "menuBehavioursButton", open);
         open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
+    }
+
+    // The context menu's other buttons: the dialogue button opens the dialogue creator, the info button (the
+    // asset's icon) its info, the close button clears the selection; the team, skins and controls buttons open
+    // their menus, whose entries (clones of a hidden template) set the team, the skin or the controls, and the
+    // controls menu's playable toggle makes the asset playable or not.
+    static void BuildContextMenuButtons()
+    {
+        Talnovo.UI.ContextMenu contextMenu = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        Button dialogue = Button(contextMenu.gameObject, "menuDialogueButton");
+        Set(contextMenu, "menuDialogueButton", dialogue);
+        dialogue.onClick.AddPersistentListener(contextMenu, "OpenDialogueCreator");
+        Button(contextMenu.gameObject, "Button_Close").onClick.AddPersistentListener(contextMenu, "CloseMenu");
+        GameObject info = Hidden(contextMenu.gameObject, "menuInfo", typeof(MenuInfo));
+        Button(info, "Button_Close").onClick.AddPersistentListener(info, "SetActive", false);
+        Button infoButton = Button(contextMenu.gameObject, "assetInfoButtonImage");
+        Set(contextMenu, "assetInfoButtonImage", infoButton.GetComponent<Image>());
+        infoButton.onClick.AddPersistentListener(info, "SetActive", true);
+
+        MenuTeam team = contextMenu.GetMenuTeam();
+        FactionButton teamEntry = (FactionButton)Template(team.gameObject, "teamButtonTemplate", typeof(FactionButton));
+        teamEntry.gameObject.AddComponent<Image>();
+        teamEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(team, "SetTeam", teamEntry);
+        Set(team, "teamButtonTemplate", teamEntry);
+        MenuSkins skins = Hidden(contextMenu.gameObject, "menuSkins", typeof(MenuSkins)).GetComponent<MenuSkins>();
+        Set(contextMenu, "menuSkins", skins);
+        SkinsButton skinEntry = (SkinsButton)Template(skins.gameObject, "skinsButton", typeof(SkinsButton));
+        skinEntry.gameObject.AddComponent<Image>();
+        skinEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(skins, "SetSkin", skinEntry);
+        Set(skins, "skinsButton", skinEntry);
+        MenuControls controls = Hidden(contextMenu.gameObject, "menuControls", typeof(MenuControls)).GetComponent<MenuControls>();
+        Set(contextMenu, "menuControls", controls);
+        ControlsButton controlsEntry = (ControlsButton)Template(controls.gameObject, "controlsButtonTemplate", typeof(ControlsButton));
+        controlsEntry.gameObject.AddComponent<Image>();
+        controlsEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(controls, "SetControls", controlsEntry);
+        Set(controls, "controlsButtonTemplate", controlsEntry);
+        TalnovoToggle playable = UI(controls.gameObject, "isPlayableButton", typeof(Image), typeof(Button), typeof(TalnovoToggle)).GetComponent<TalnovoToggle>();
+        Set(controls, "isPlayableButton", playable);
+        playable.GetComponent<Button>().onClick.AddPersistentListener(playable, "Toggle");
+        Event(playable, "onCallback").AddPersistentListener(controls, "IsPlayable", true);
+        Event(playable, "offCallback").AddPersistentListener(controls, "IsPlayable", false);
+        foreach ((string button, Component menu) in new (string, Component)[] { ("menuTeamButton", team), ("menuSkinsButton", skins), ("menuControlsButton", controls) })
+        {
+            Button open = Button(contextMenu.gameObject, button);
+            Set(contextMenu, button, open);
+            open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
+        }
     }
 
     // The aristocrat's bundle holds a second skin, a red one, besides its model's own.

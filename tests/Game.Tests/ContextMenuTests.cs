@@ -69,7 +69,7 @@ public class ContextMenuTests
         X_CharacterAsset character = PlaceCharacter();
 
         Assert.True(Commands.Find("Canvas/ContextMenu/menuSkinsButton").activeSelf);
-        Run("call Canvas/ContextMenu/menuSkins MenuSkins.SetSkin skinsButton(Clone)#2");
+        Run("tap Canvas/ContextMenu/menuSkinsButton", "tap skinsButton(Clone)#2");
 
         Assert.Same(character.assetSkins[1], character.activeSkin);
         Assert.Equal(Color.red, character.activeSkin.color);
@@ -82,11 +82,36 @@ public class ContextMenuTests
         Run("call Canvas/ContextMenu/menuControls MenuControls.IsPlayable True");
         Assert.Same(player, Game.game.assets.currentPlayerAsset);
 
-        Run("drag AssetInventoryItem(Clone)#2 800 600", "frames 20", "call Canvas/ContextMenu ContextMenu.OpenDialogueCreator", "frames 2");
+        Run("drag AssetInventoryItem(Clone)#2 800 600", "frames 20", "tap Canvas/ContextMenu/menuDialogueButton", "frames 2");
 
         Assert.NotSame(player, Game.game.controls.selectAndDrag.GetSelectedAsset());
         Assert.True(Commands.Find("Canvas/DialogueCreator").activeSelf);
         Assert.True(Commands.Find("Canvas/DialogueCreator/dialogue/otherTemplate(Clone)").activeSelf);
         Assert.Equal("CharacterAristocrat", Commands.Find("Canvas/DialogueCreator/nameLabel").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void TheInfoButtonShowsTheSelectedAssetsInfoAndTheCloseButtonClearsTheSelection()
+    {
+        PlaceCharacter();
+
+        Run("tap Canvas/ContextMenu/assetInfoButtonImage");
+        Assert.Equal("CharacterAristocrat", Commands.Find("Canvas/ContextMenu/menuInfo/title").GetComponent<Text>().text);
+
+        Run("tap Canvas/ContextMenu/Button_Close");
+        Assert.Null(Game.game.controls.selectAndDrag.GetSelectedAsset());
+        Assert.False(Game.game.gui.GetContextMenu().gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheControlsMenusToggleTakesAndGivesBackThePlayersPlayability()
+    {
+        OpenDraft("powers");
+        X_FractionAsset knight = (X_FractionAsset)Game.game.assets.GetAssetById(1);
+
+        Run("touch 960 600", "tap Canvas/ContextMenu/menuControlsButton", "tap isPlayableButton");
+        Assert.False(knight.isPlayable);
+        Run("tap isPlayableButton");
+        Assert.True(knight.isPlayable);
     }
 }

@@ -212,7 +212,7 @@ public class CreatorTests
     {
         X_FractionAsset character = (X_FractionAsset)OpenAndPlace(2);
 
-        Run("call menuTeam MenuTeam.SetTeam teamButtonTemplate(Clone)#3");
+        Run("tap menuTeamButton", "tap teamButtonTemplate(Clone)#3");
 
         Assert.Equal(Fraction.Evil, character.Fraction);
     }

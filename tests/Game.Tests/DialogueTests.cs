@@ -18,7 +18,7 @@ public class DialogueTests
     {
         PhotonNetwork.Reset();
         string data = OpenDraft("powers");
-        Run("touch 960 350", "frames 10", "call Canvas/ContextMenu ContextMenu.OpenDialogueCreator", "frames 10",
+        Run("touch 960 350", "frames 10", "tap Canvas/ContextMenu/menuDialogueButton", "frames 10",
             "type " + Bubbles + "otherTemplate(Clone) Halt, knight", "frames 5", "type " + Bubbles + "playerTemplate(Clone) Let me pass", "frames 5");
         return data;
     }
