@@ -333,6 +333,7 @@ public static class MainScene
         BuildContextMenuStats();
         BuildContextMenuBehaviours();
         BuildContextMenuButtons();
+        BuildWipe();
         BuildStyles();
         BuildDialogueCreator();
     }
@@ -829,6 +830,24 @@ public static class MainScene
             Set(contextMenu, button, open);
             open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
         }
+    }
+
+    // The editor's wipe button, which asks first in the infos overlay (its button confirms, its close button
+    // closes it).
+    static void BuildWipe()
+    {
+        HandlerButtons handlerButtons = GameObject.Find("Canvas").GetComponentInChildren<HandlerButtons>(true);
+        WipeAssets wipe = UI(handlerButtons.gameObject, "wipeAssets", typeof(Image), typeof(Button), typeof(WipeAssets)).GetComponent<WipeAssets>();
+        handlerButtons.wipeAssets = wipe;
+        wipe.GetComponent<Button>().onClick.AddPersistentListener(wipe, "PressedWipeAssets");
+        wipe.title = "Wipe the scene";
+        wipe.text = "Remove every asset from the scene?";
+        wipe.buttonText = "Wipe";
+        InfosOverlay infos = GameObject.Find("Canvas").GetComponentInChildren<InfosOverlay>(true);
+        Button confirm = Button(infos.gameObject, "Button");
+        confirm.onClick.AddPersistentListener(infos, "PressedButton");
+        infos.button = UI(confirm.gameObject, "Text", typeof(Text)).GetComponent<Text>();
+        Button(infos.gameObject, "Button_Close").onClick.AddPersistentListener(infos, "PressedClose");
     }
 
     // The aristocrat's bundle holds a second skin, a red one, besides its model's own.

@@ -159,7 +159,10 @@ public class CreatorTests
     {
         OpenAndPlace();
 
-        Run("call wipeAssets WipeAssets.PressedWipeAssets", "call InfosOverlay InfosOverlay.PressedButton", "frames 10");
+        Run("tap wipeAssets", "tap InfosOverlay/Button_Close", "frames 10");
+        Assert.False(Shown("Canvas/InfosOverlay"));
+        Assert.Single(Assets());
+        Run("tap wipeAssets", "tap InfosOverlay/Button", "frames 10");
         Assert.Empty(Assets());
 
         Run("tap undoButton", "frames 10");
