@@ -651,7 +651,7 @@ public static class MainScene
     }
 
     // The shop: the store's products (the catalog), the platforms it is on (this player's among them), and
-    // the asset info's buy and restore buttons, hidden until an asset for sale is shown.
+    // the asset info's buy and restore buttons, hidden until an asset for sale is shown, and its close button.
     static void BuildShop()
     {
         GameObject shop = Root("Shop", typeof(TalnovoShop), typeof(TalnovoCatalog));
@@ -662,6 +662,7 @@ public static class MainScene
         info.purchaseButton.GetComponent<Button>().onClick.AddPersistentListener(info.purchaseButton, "PurchaseProduct");
         info.restoreButton = Hidden(info.gameObject, "Button_Restore", typeof(Image), typeof(Button), typeof(TalnovoIAPButton)).GetComponent<TalnovoIAPButton>();
         info.restoreButton.GetComponent<Button>().onClick.AddPersistentListener(info.restoreButton, "RestoreProduct");
+        Button(info.gameObject, "Button_Close").onClick.AddPersistentListener(info, "PressedClose");
     }
 
     // The frame-rate guard beside the game, telling it of a low or a regular frame rate.

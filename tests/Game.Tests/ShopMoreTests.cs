@@ -26,4 +26,13 @@ public class ShopMoreTests
         Assert.False(PlayerPrefs.HasKey("purchases"));
         Assert.Same(item.item.iapIcon, item.image.sprite);
     }
+
+    [Fact]
+    public void TheAssetInfosCloseButtonClosesIt()
+    {
+        OpenDraft("shop");
+        Run("hold AssetInventoryItem(Clone)#2 1", "frames 30", "tap Canvas/AssetInfoOverlay/Button_Close", "frames 5");
+
+        Assert.False(Shown("Canvas/AssetInfoOverlay"));
+    }
 }
