@@ -334,6 +334,7 @@ public static class MainScene
         BuildContextMenuBehaviours();
         BuildContextMenuButtons();
         BuildWipe();
+        BuildEditorPlayShare();
         BuildStyles();
         BuildDialogueCreator();
     }
@@ -439,7 +440,7 @@ public static class MainScene
         creatorUI.collection = collection.GetComponent<Collection>();
         BuildCollection(creatorUI.collection, categories, items);
 
-        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
+        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu) })
         {
             Hidden(creator, overlay.Name, overlay);
         }
@@ -461,7 +462,12 @@ public static class MainScene
 
         GameObject loginScreen = BuildLoginScreen(canvas);
         Set(creatorUI.shareController, "loginScreen", loginScreen);
+        // Its share and cancel buttons, and its own error notification.
         Button(creatorUI.shareController.gameObject, "Button_Share").onClick.AddPersistentListener(creatorUI.shareController, "ShareGame");
+        Button(creatorUI.shareController.gameObject, "Button_Cancel").onClick.AddPersistentListener(creatorUI.shareController, "CancelShare");
+        Set(creatorUI.shareController, "errorNotification", Hidden(creatorUI.shareController.gameObject, "ErrorNotification", typeof(Talnovo.UI.Notifications.Notification)).GetComponent<Talnovo.UI.Notifications.Notification>());
+        // The modal that asks before a draft is deleted or a share is cancelled, over the share overlay.
+        Hidden(canvas, "Modal", typeof(Modal));
 
         GameObject menu = UI(creator, "Menu");
         Button(menu, "Button_Account").onClick.AddPersistentListener(loginScreen, "SetActive", true);
@@ -849,6 +855,18 @@ public static class MainScene
         confirm.onClick.AddPersistentListener(infos, "PressedButton");
         infos.button = UI(confirm.gameObject, "Text", typeof(Text)).GetComponent<Text>();
         Button(infos.gameObject, "Button_Close").onClick.AddPersistentListener(infos, "PressedClose");
+    }
+
+    // The editor test play's share buttons, each its own: the single player game's and the multiplayer game's.
+    static void BuildEditorPlayShare()
+    {
+        GuiEditorPlay editorPlay = GameObject.Find("Canvas").GetComponentInChildren<GuiEditorPlay>(true);
+        foreach (string share in new[] { "shareSingleplayerButton", "shareMultiplayerButton" })
+        {
+            ShareSceneButton button = UI(editorPlay.gameObject, share, typeof(ShareSceneButton)).GetComponent<ShareSceneButton>();
+            Set(button, "isMultiplayer", share == "shareMultiplayerButton");
+            Set(editorPlay, share, button);
+        }
     }
 
     // The aristocrat's bundle holds a second skin, a red one, besides its model's own.

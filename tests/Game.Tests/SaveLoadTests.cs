@@ -130,7 +130,7 @@ public class SaveLoadTests : IDisposable
 
         Run("tap " + Draft + "/Button_Delete", "frames 60");
         Assert.True(File.Exists(Path.Combine(saves, "town-from-json.txt")));
-        Run("tap Canvas/CreatorUI/Modal/confirmButton", "frames 5");
+        Run("tap Canvas/Modal/confirmButton", "frames 5");
 
         Assert.False(File.Exists(Path.Combine(saves, "town-from-json.txt")));
         Assert.Empty(Game.game.GetCreatorUI().GetComponentsInChildren<GameDetails>());
@@ -141,7 +141,7 @@ public class SaveLoadTests : IDisposable
     {
         string saves = Saves(RestartWithTheQuickSave());
 
-        Run("tap " + Draft + "/Button_Edit", "tap " + Draft + "/Button_Delete", "frames 3", "tap Canvas/CreatorUI/Modal/confirmButton", "frames 100");
+        Run("tap " + Draft + "/Button_Edit", "tap " + Draft + "/Button_Delete", "frames 3", "tap Canvas/Modal/confirmButton", "frames 100");
 
         Assert.True(File.Exists(Path.Combine(saves, "town-from-json.txt")));
         Assert.True(ConditionHandler.DeleteDraft.IsAllowed());

@@ -142,7 +142,7 @@ public class ShopTutorialTests
         string data = Start.Load();
         Run("call Canvas/ShareController ShareController.CancelShare");
         Commands.Frames(60);
-        Assert.Equal("Cancel upload", Commands.Find("Canvas/CreatorUI/Modal/title").GetComponent<Text>().text);
+        Assert.Equal("Cancel upload", Commands.Find("Canvas/Modal/title").GetComponent<Text>().text);
 
         PlayerPrefs.SetString("LocalizedLanguage", "\"German\"");
         Restart(data, 1);

@@ -76,4 +76,16 @@ public class WebMoreTests
 
         Assert.Equal("Two Heroes", Text(Details + "/title"));
     }
+
+    [Fact]
+    public void TheShareOverlayAsksForATitleAndItsCancelClosesItOnceConfirmed()
+    {
+        OpenDraft("select");
+        Run("tap EditorPlayButton", "tap Button_PlayerName", "tap Button_Start", "wait 5", "tap shareMultiplayerButton", "tap Canvas/ShareController/Button_Share");
+        Assert.True(Shown("Canvas/ShareController/ErrorNotification"));
+        Assert.Equal("Please enter a title before submitting your game!", Text("Canvas/ShareController/ErrorNotification/message"));
+
+        Run("tap Canvas/ShareController/Button_Cancel", "tap Canvas/Modal/confirmButton");
+        Assert.False(Shown("Canvas/ShareController"));
+    }
 }
