@@ -332,6 +332,9 @@ public static class MainScene
         PlaceCollectionOverEditor();
         BuildContextMenuStats();
         BuildContextMenuBehaviours();
+        BuildContextMenuButtons();
+        BuildWipe();
+        BuildEditorPlayShare();
         BuildStyles();
         BuildDialogueCreator();
     }
@@ -377,7 +380,7 @@ public static class MainScene
         Set(editorPlay, "ScreenshotButtonTextPC", UI(screenshot, "Text", typeof(Text)).GetComponent<Text>());
         // The team menu's colours, one for each team in the order of Fraction (none, neutral, good, evil).
         Talnovo.UI.ContextMenu contextMenu = canvas.GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
-        MenuTeam menuTeam = UI(contextMenu.gameObject, "menuTeam", typeof(MenuTeam)).GetComponent<MenuTeam>();
+        MenuTeam menuTeam = Hidden(contextMenu.gameObject, "menuTeam", typeof(MenuTeam)).GetComponent<MenuTeam>();
         Set(contextMenu, "menuTeam", menuTeam);
         Set(menuTeam, "teamColors", new[] { Color.white, Color.gray, Color.green, Color.red }.Select(c => new FractionColor { color = c, material = new Material { color = c } }).ToArray());
         gui.alertOverlay = Hidden(canvas, "AlertOverlay", typeof(AlertOverlay)).GetComponent<AlertOverlay>();
@@ -437,7 +440,7 @@ public static class MainScene
         creatorUI.collection = collection.GetComponent<Collection>();
         BuildCollection(creatorUI.collection, categories, items);
 
-        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu), typeof(Modal) })
+        foreach (Type overlay in new[] { typeof(GameDetailsOverlay), typeof(ChannelDetailsOverlay), typeof(Talnovo.Multiplayer.RoomSelectMenu) })
         {
             Hidden(creator, overlay.Name, overlay);
         }
@@ -459,7 +462,12 @@ public static class MainScene
 
         GameObject loginScreen = BuildLoginScreen(canvas);
         Set(creatorUI.shareController, "loginScreen", loginScreen);
+        // Its share and cancel buttons, and its own error notification.
         Button(creatorUI.shareController.gameObject, "Button_Share").onClick.AddPersistentListener(creatorUI.shareController, "ShareGame");
+        Button(creatorUI.shareController.gameObject, "Button_Cancel").onClick.AddPersistentListener(creatorUI.shareController, "CancelShare");
+        Set(creatorUI.shareController, "errorNotification", Hidden(creatorUI.shareController.gameObject, "ErrorNotification", typeof(Talnovo.UI.Notifications.Notification)).GetComponent<Talnovo.UI.Notifications.Notification>());
+        // The modal that asks before a draft is deleted or a share is cancelled, over the share overlay.
+        Hidden(canvas, "Modal", typeof(Modal));
 
         GameObject menu = UI(creator, "Menu");
         Button(menu, "Button_Account").onClick.AddPersistentListener(loginScreen, "SetActive", true);
@@ -649,7 +657,7 @@ public static class MainScene
     }
 
     // The shop: the store's products (the catalog), the platforms it is on (this player's among them), and
-    // the asset info's buy and restore buttons, hidden until an asset for sale is shown.
+    // the asset info's buy and restore buttons, hidden until an asset for sale is shown, and its close button.
     static void BuildShop()
     {
         GameObject shop = Root("Shop", typeof(TalnovoShop), typeof(TalnovoCatalog));
@@ -660,6 +668,7 @@ public static class MainScene
         info.purchaseButton.GetComponent<Button>().onClick.AddPersistentListener(info.purchaseButton, "PurchaseProduct");
         info.restoreButton = Hidden(info.gameObject, "Button_Restore", typeof(Image), typeof(Button), typeof(TalnovoIAPButton)).GetComponent<TalnovoIAPButton>();
         info.restoreButton.GetComponent<Button>().onClick.AddPersistentListener(info.restoreButton, "RestoreProduct");
+        Button(info.gameObject, "Button_Close").onClick.AddPersistentListener(info, "PressedClose");
     }
 
     // The frame-rate guard beside the game, telling it of a low or a regular frame rate.
@@ -756,7 +765,7 @@ public static class MainScene
         foreach (Type item in new[] { typeof(HealthpointsStatsItem), typeof(JumpPowerStatsItem), typeof(AttackPowerStatsItem), typeof(ChargingDistanceStatsItem), typeof(ShootingDistanceStatsItem) })
         {
             GameObject row = UI(stats, item.Name, item);
-            UI(row, "Slider", typeof(Slider));
+            UI(row, "Slider", typeof(Slider)).GetComponent<Slider>().onValueChanged.AddPersistentListener(row.GetComponent(item), "SetStat");
             UI(row, "Number", typeof(Text));
         }
         Button statsButton = Button(contextMenu.gameObject, "menuStatsButton");
@@ -781,6 +790,83 @@ public static class MainScene
         Button open = Button(contextMenu.gameObject, "menuBehavioursButton");
         Set(contextMenu, "menuBehavioursButton", open);
         open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
+    }
+
+    // The context menu's other buttons: the dialogue button opens the dialogue creator, the info button (the
+    // asset's icon) its info, the close button clears the selection; the team, skins and controls buttons open
+    // their menus, whose entries (clones of a hidden template) set the team, the skin or the controls, and the
+    // controls menu's playable toggle makes the asset playable or not.
+    static void BuildContextMenuButtons()
+    {
+        Talnovo.UI.ContextMenu contextMenu = GameObject.Find("Canvas").GetComponentInChildren<Talnovo.UI.ContextMenu>(true);
+        Button dialogue = Button(contextMenu.gameObject, "menuDialogueButton");
+        Set(contextMenu, "menuDialogueButton", dialogue);
+        dialogue.onClick.AddPersistentListener(contextMenu, "OpenDialogueCreator");
+        Button(contextMenu.gameObject, "Button_Close").onClick.AddPersistentListener(contextMenu, "CloseMenu");
+        GameObject info = Hidden(contextMenu.gameObject, "menuInfo", typeof(MenuInfo));
+        Button(info, "Button_Close").onClick.AddPersistentListener(info, "SetActive", false);
+        Button infoButton = Button(contextMenu.gameObject, "assetInfoButtonImage");
+        Set(contextMenu, "assetInfoButtonImage", infoButton.GetComponent<Image>());
+        infoButton.onClick.AddPersistentListener(info, "SetActive", true);
+
+        MenuTeam team = contextMenu.GetMenuTeam();
+        FactionButton teamEntry = (FactionButton)Template(team.gameObject, "teamButtonTemplate", typeof(FactionButton));
+        teamEntry.gameObject.AddComponent<Image>();
+        teamEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(team, "SetTeam", teamEntry);
+        Set(team, "teamButtonTemplate", teamEntry);
+        MenuSkins skins = Hidden(contextMenu.gameObject, "menuSkins", typeof(MenuSkins)).GetComponent<MenuSkins>();
+        Set(contextMenu, "menuSkins", skins);
+        SkinsButton skinEntry = (SkinsButton)Template(skins.gameObject, "skinsButton", typeof(SkinsButton));
+        skinEntry.gameObject.AddComponent<Image>();
+        skinEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(skins, "SetSkin", skinEntry);
+        Set(skins, "skinsButton", skinEntry);
+        MenuControls controls = Hidden(contextMenu.gameObject, "menuControls", typeof(MenuControls)).GetComponent<MenuControls>();
+        Set(contextMenu, "menuControls", controls);
+        ControlsButton controlsEntry = (ControlsButton)Template(controls.gameObject, "controlsButtonTemplate", typeof(ControlsButton));
+        controlsEntry.gameObject.AddComponent<Image>();
+        controlsEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(controls, "SetControls", controlsEntry);
+        Set(controls, "controlsButtonTemplate", controlsEntry);
+        TalnovoToggle playable = UI(controls.gameObject, "isPlayableButton", typeof(Image), typeof(Button), typeof(TalnovoToggle)).GetComponent<TalnovoToggle>();
+        Set(controls, "isPlayableButton", playable);
+        playable.GetComponent<Button>().onClick.AddPersistentListener(playable, "Toggle");
+        Event(playable, "onCallback").AddPersistentListener(controls, "IsPlayable", true);
+        Event(playable, "offCallback").AddPersistentListener(controls, "IsPlayable", false);
+        foreach ((string button, Component menu) in new (string, Component)[] { ("menuTeamButton", team), ("menuSkinsButton", skins), ("menuControlsButton", controls) })
+        {
+            Button open = Button(contextMenu.gameObject, button);
+            Set(contextMenu, button, open);
+            open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
+        }
+    }
+
+    // The editor's wipe button, which asks first in the infos overlay (its button confirms, its close button
+    // closes it).
+    static void BuildWipe()
+    {
+        HandlerButtons handlerButtons = GameObject.Find("Canvas").GetComponentInChildren<HandlerButtons>(true);
+        WipeAssets wipe = UI(handlerButtons.gameObject, "wipeAssets", typeof(Image), typeof(Button), typeof(WipeAssets)).GetComponent<WipeAssets>();
+        handlerButtons.wipeAssets = wipe;
+        wipe.GetComponent<Button>().onClick.AddPersistentListener(wipe, "PressedWipeAssets");
+        wipe.title = "Wipe the scene";
+        wipe.text = "Remove every asset from the scene?";
+        wipe.buttonText = "Wipe";
+        InfosOverlay infos = GameObject.Find("Canvas").GetComponentInChildren<InfosOverlay>(true);
+        Button confirm = Button(infos.gameObject, "Button");
+        confirm.onClick.AddPersistentListener(infos, "PressedButton");
+        infos.button = UI(confirm.gameObject, "Text", typeof(Text)).GetComponent<Text>();
+        Button(infos.gameObject, "Button_Close").onClick.AddPersistentListener(infos, "PressedClose");
+    }
+
+    // The editor test play's share buttons, each its own: the single player game's and the multiplayer game's.
+    static void BuildEditorPlayShare()
+    {
+        GuiEditorPlay editorPlay = GameObject.Find("Canvas").GetComponentInChildren<GuiEditorPlay>(true);
+        foreach (string share in new[] { "shareSingleplayerButton", "shareMultiplayerButton" })
+        {
+            ShareSceneButton button = UI(editorPlay.gameObject, share, typeof(ShareSceneButton)).GetComponent<ShareSceneButton>();
+            Set(button, "isMultiplayer", share == "shareMultiplayerButton");
+            Set(editorPlay, share, button);
+        }
     }
 
     // The aristocrat's bundle holds a second skin, a red one, besides its model's own.

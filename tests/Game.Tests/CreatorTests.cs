@@ -138,7 +138,10 @@ public class CreatorTests
     {
         OpenAndPlace();
 
-        Run("call wipeAssets WipeAssets.PressedWipeAssets", "call InfosOverlay InfosOverlay.PressedButton", "frames 10");
+        Run("tap wipeAssets", "tap InfosOverlay/Button_Close", "frames 10");
+        Assert.False(Shown("Canvas/InfosOverlay"));
+        Assert.Single(Assets());
+        Run("tap wipeAssets", "tap InfosOverlay/Button", "frames 10");
         Assert.Empty(Assets());
 
         Run("tap undoButton", "frames 10");
@@ -193,7 +196,7 @@ public class CreatorTests
     {
         X_FractionAsset character = (X_FractionAsset)OpenAndPlace(2);
 
-        Run("call menuTeam MenuTeam.SetTeam teamButtonTemplate(Clone)#3");
+        Run("tap menuTeamButton", "tap teamButtonTemplate(Clone)#3");
 
         Assert.Equal(Fraction.Evil, character.Fraction);
     }

@@ -48,4 +48,13 @@ public class ShopMoreTests
         Assert.Equal("You have already purchased x_knighthero", Game.game.gui.assetInfoOverlay.alreadyPurchasedLabel.text);
         Assert.False(Shown("Canvas/AssetInfoOverlay/Button_Purchase"));
     }
+
+    [Fact]
+    public void TheAssetInfosCloseButtonClosesIt()
+    {
+        OpenDraft("shop");
+        Run("hold AssetInventoryItem(Clone)#2 1", "frames 30", "tap Canvas/AssetInfoOverlay/Button_Close", "frames 5");
+
+        Assert.False(Shown("Canvas/AssetInfoOverlay"));
+    }
 }
