@@ -451,17 +451,16 @@ public class SceneController : MonoBehaviour {
         }
 
         newAsset.SetScale(sceneAsset.scale, sceneAsset.targetScale, sceneAsset.createdScale);
-        // Skips the index when it is out of range, for example after an asset has lost controls.
-        if (newAsset.assetControls.Count > sceneAsset.activeControlsIndex)
-        {
-            newAsset.SetActiveControls(sceneAsset.activeControlsIndex);
-        }
-
         newAsset.ApplySkin(sceneAsset.activeSkinIndex);
         newAsset.DialogueData = sceneAsset.dialogueData;
 
         newAsset.CheckIfNeedsNotificationAndAdd();
         sceneAsset.assignedPowers.ForEach(power => newAsset.powers.AddPower((X_Power)game.assets.talnovoAssetBundles.GetLoadedItemBySlug(power.slug)));
+        // Skips the index when it is out of range, for example after an asset has lost controls.
+        if (newAsset.assetControls.Count > sceneAsset.activeControlsIndex)
+        {
+            newAsset.SetActiveControls(sceneAsset.activeControlsIndex);
+        }
         newAsset.OnRestoreSnapshot();
         return newAsset;
     }

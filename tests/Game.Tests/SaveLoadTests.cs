@@ -247,4 +247,17 @@ public class SaveLoadTests : IDisposable
 
         Assert.Equal(new[] { "y.txt" }, Directory.GetFiles(saves).Select(Path.GetFileName));
     }
+
+    // A draft whose knight has two controls, the second chosen, opens with the second active.
+    [Fact]
+    public void ADraftOpensWithItsChosenControls()
+    {
+        string draft = Path.Combine(Saves(LoadWithDraft("play")), "play.txt");
+        string second = "[{\"assetName\": \"X_Controls_Joystick_Thirdperson\", \"slug\": \"x_controls_joystick_thirdperson\"}, {\"name\": \"Controls_Joystick_Birdview\"";
+        File.WriteAllText(draft, File.ReadAllText(draft).Replace("[{\"name\": \"Controls_Joystick_Birdview\"", second).Replace("\"activeControlsIndex\": 0", "\"activeControlsIndex\": 1"));
+
+        Run("tap Button_Build_New_Game", "frames 10", "tap " + Draft + "/Button_Edit", "frames 100");
+
+        Assert.IsType<X_Controls_Joystick_Birdview>(Game.game.assets.GetAssetById(1).activeControls);
+    }
 }
