@@ -194,6 +194,7 @@ public class Projectile : MonoBehaviour
         if (physical)
         {
             hitPosition = transform.position;
+            this.hit.point = hitPosition;
             // For physical hits the effect faces back toward where the shot came from.
             hitNormal = startPosition - transform.position;
             HitAsset(asset);
@@ -229,7 +230,7 @@ public class Projectile : MonoBehaviour
         fractionAsset.PlaySound("impact", soundBundles);
 
         // For ground hits the style's ground effect is used; otherwise the hit asset's own effect.
-        // hit holds the last raycast only.
+        // hit holds the last raycast's collider only.
         ParticleSystem groundImpactParticles = hit.transform?.GetComponent<Ground>() != null ? game.assets.styleAsset?.groundImpctParticleSystem : hitAsset?.impactParticleSystem;
         ParticleSystem particles = null;
         if (impactParticleSystem != null)

@@ -64,9 +64,11 @@ public static class MainScene
         }
         if (prefab.GetComponent<Projectile>() != null)
         {
-            // The game's projectile: a trigger that flies forward and hits what it passes.
+            // The game's projectile: a trigger that flies forward and hits what it passes with a base attack power
+            // of 20 (the tank's shell takes all its power from it).
             prefab.AddComponent<SphereCollider>().isTrigger = true;
             Set(prefab.GetComponent<Projectile>(), "speed", 0.5f);
+            Set(prefab.GetComponent<Projectile>(), "attackPower", 20f);
         }
         if (prefab.GetComponent<PowerTargetLine>() != null)
         {

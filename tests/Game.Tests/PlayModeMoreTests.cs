@@ -52,4 +52,16 @@ public class PlayModeMoreTests
         Assert.Equal(GuiSubState.editorPlay, game.gui.guiSubState);
         Assert.Same(slingshot, game.assets.currentPlayerAsset);
     }
+
+    // A tank at (20, 0, 0) fires at the orc in front of it: the shell's own hit and its explosion round the
+    // point of impact hurt the orc.
+    [Fact]
+    public void ATankShellHurtsTheAssetItHits()
+    {
+        Game game = Open("shell");
+
+        Run("key Mouse0", "frames 20");
+
+        Assert.InRange(game.assets.GetAssetById(2).CurrentHitpoints, 70f, 80f);
+    }
 }

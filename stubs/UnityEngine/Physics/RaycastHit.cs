@@ -12,6 +12,7 @@ namespace UnityEngine
         public Vector3 point
         {
             get { return m_Point; }
+            set { m_Point = value; }
         }
 
         public Vector3 normal
