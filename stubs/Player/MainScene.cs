@@ -60,6 +60,7 @@ public static class MainScene
         {
             ItemPrefab(prefab);
             LootPrefab(item);
+            PotionPrefab(item);
             TankPrefab(item);
         }
         if (prefab.GetComponent<Projectile>() != null)
@@ -689,6 +690,15 @@ public static class MainScene
         if (item is X_TreasureBarrel barrel)
         {
             barrel.allLoot = new[] { new Loot { itemSlug = "x_gem1", amount = 3 } };
+        }
+    }
+
+    // What a health potion's prefab holds: the hit points it gives back to the one who picks it up.
+    static void PotionPrefab(X_Item item)
+    {
+        if (item is X_Healthpotion || item is X_Healthpotion2)
+        {
+            ((X_PickupAsset)item).health = 25;
         }
     }
 

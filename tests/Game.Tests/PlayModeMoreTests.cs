@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -63,5 +64,18 @@ public class PlayModeMoreTests
         Run("key Mouse0", "frames 20");
 
         Assert.InRange(game.assets.GetAssetById(2).CurrentHitpoints, 70f, 80f);
+    }
+
+    // The play draft with a health potion in place of its gem: the hurt knight picks it up and heals.
+    [Fact]
+    public void APotionHealsTheOneWhoPicksItUp()
+    {
+        string draft = Path.Combine(LoadWithDraft("play"), "TalnovoSavegames", "play.txt");
+        File.WriteAllText(draft, File.ReadAllText(draft).Replace("Gem1", "Healthpotion").Replace("gem1", "healthpotion"));
+        Run("tap Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100", Play);
+
+        Run("call X_Knight(Clone) X_Knight.TakeDamage 50", "wait 3");
+
+        Assert.Equal(75f, Game.game.assets.GetAssetById(1).CurrentHitpoints);
     }
 }
