@@ -104,7 +104,7 @@ public static class MainScene
             prefab.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
             X_Asset_Animation model = Placeholders.PrefabChild(prefab, "Model", typeof(Animator), typeof(X_Asset_Animation)).GetComponent<X_Asset_Animation>();
             model.mainRenderer = Placeholders.PrefabChild(model.gameObject, "Mesh", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-            // A plain model: no dead, activated or first-person model, no muzzle flash.
+            // A plain model: no dead or activated model, no muzzle flash, a first-person model only for a character.
             foreach (string part in new[] { "modelDead", "modelActivated", "modelFirstperson", "muzzleFlash" })
             {
                 Placeholders.None(model, part);
@@ -124,6 +124,10 @@ public static class MainScene
             prefab.GetComponentInChildren<Animator>().runtimeAnimatorController = CharacterAnimations();
             character.projectile = prefab.name.Contains("Archer") ? Placeholders.Prefab("Projectile").GetComponent<Projectile>() : null;
             Placeholders.None(character, "projectile");
+            // The first-person model that the first-person controls switch to, hidden beside the model's mesh.
+            X_Asset_Animation model = prefab.GetComponentInChildren<X_Asset_Animation>();
+            model.modelFirstperson = Placeholders.PrefabChild(model.gameObject, "ModelFirstperson", typeof(ModelFirstperson)).GetComponent<ModelFirstperson>();
+            model.modelFirstperson.gameObject.SetActive(false);
         }
         if (item is X_Controls controls)
         {

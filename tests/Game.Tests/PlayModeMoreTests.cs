@@ -78,4 +78,17 @@ public class PlayModeMoreTests
 
         Assert.Equal(75f, Game.game.assets.GetAssetById(1).CurrentHitpoints);
     }
+
+    // The play draft's knight with the first-person controls walks from the knob.
+    [Fact]
+    public void AKnightWalksInFirstPerson()
+    {
+        string draft = Path.Combine(LoadWithDraft("play"), "TalnovoSavegames", "play.txt");
+        File.WriteAllText(draft, File.ReadAllText(draft).Replace("oystick_Birdview", "oystick_Firstperson").Replace("oystick_birdview", "oystick_firstperson"));
+        Run("tap Button_Build_New_Game", "frames 10", "call Draft(Clone) GameDetails.OpenDraft", "frames 100", Play, "wait 2");
+
+        Run("drag Knob 200 400", "frames 10");
+
+        Assert.True(Game.game.assets.GetAssetById(1).transform.position.z < -1f);
+    }
 }
