@@ -76,4 +76,20 @@ public class WebMoreTests
 
         Assert.Equal("Two Heroes", Text(Details + "/title"));
     }
+
+    // Each seeded game's player walks from the knob (in the duel once a guest has joined and the game started).
+    [Theory]
+    [InlineData("101", "frames 1")]
+    [InlineData("102", "frames 1")]
+    [InlineData("103", "tap Canvas/CreatorUI/RoomSelectMenu/Button_NewRoom|frames 30|guest|tap Canvas/CharacterSelectMenu/Button_Start|wait 4")]
+    public void EachSeededGamesPlayerWalksFromTheKnob(string game, string start)
+    {
+        Start.Load(60);
+        Run("deeplink talnovo://open_game_" + game, "frames 10", "tap " + Details + "/Button_Play", "frames 60");
+        Run(start.Split('|'));
+
+        Run(Walk, "frames 10");
+
+        Assert.True(Game.game.assets.currentPlayerAsset.transform.position.z > 0.1f);
+    }
 }
