@@ -60,13 +60,16 @@ public static class MainScene
         {
             ItemPrefab(prefab);
             LootPrefab(item);
+            PotionPrefab(item);
             TankPrefab(item);
         }
         if (prefab.GetComponent<Projectile>() != null)
         {
-            // The game's projectile: a trigger that flies forward and hits what it passes.
+            // The game's projectile: a trigger that flies forward and hits what it passes with a base attack power
+            // of 20 (the tank's shell takes all its power from it).
             prefab.AddComponent<SphereCollider>().isTrigger = true;
             Set(prefab.GetComponent<Projectile>(), "speed", 0.5f);
+            Set(prefab.GetComponent<Projectile>(), "attackPower", 20f);
         }
         if (prefab.GetComponent<PowerTargetLine>() != null)
         {
@@ -101,7 +104,7 @@ public static class MainScene
             prefab.AddComponent<BoxCollider>().center = new Vector3(0f, 0.5f, 0f);
             X_Asset_Animation model = Placeholders.PrefabChild(prefab, "Model", typeof(Animator), typeof(X_Asset_Animation)).GetComponent<X_Asset_Animation>();
             model.mainRenderer = Placeholders.PrefabChild(model.gameObject, "Mesh", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-            // A plain model: no dead, activated or first-person model, no muzzle flash.
+            // A plain model: no dead or activated model, no muzzle flash, a first-person model only for a character.
             foreach (string part in new[] { "modelDead", "modelActivated", "modelFirstperson", "muzzleFlash" })
             {
                 Placeholders.None(model, part);
@@ -121,6 +124,10 @@ public static class MainScene
             prefab.GetComponentInChildren<Animator>().runtimeAnimatorController = CharacterAnimations();
             character.projectile = prefab.name.Contains("Archer") ? Placeholders.Prefab("Projectile").GetComponent<Projectile>() : null;
             Placeholders.None(character, "projectile");
+            // The first-person model that the first-person controls switch to, hidden beside the model's mesh.
+            X_Asset_Animation model = prefab.GetComponentInChildren<X_Asset_Animation>();
+            model.modelFirstperson = Placeholders.PrefabChild(model.gameObject, "ModelFirstperson", typeof(ModelFirstperson)).GetComponent<ModelFirstperson>();
+            model.modelFirstperson.gameObject.SetActive(false);
         }
         if (item is X_Controls controls)
         {
@@ -696,6 +703,15 @@ public static class MainScene
         if (item is X_TreasureBarrel barrel)
         {
             barrel.allLoot = new[] { new Loot { itemSlug = "x_gem1", amount = 3 } };
+        }
+    }
+
+    // What a health potion's prefab holds: the hit points it gives back to the one who picks it up.
+    static void PotionPrefab(X_Item item)
+    {
+        if (item is X_Healthpotion || item is X_Healthpotion2)
+        {
+            ((X_PickupAsset)item).health = 25;
         }
     }
 

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,6 +16,15 @@ public class PlayModeMoreTests
         OpenDraft(save);
         Run(Play, "wait 2");
         return Game.game;
+    }
+
+    // Opens the play draft with one item of it swapped for another (in its class and its slug) and plays it.
+    static void OpenPlayDraftWith(string item, string other)
+    {
+        string draft = Path.Combine(LoadWithDraft("play"), "TalnovoSavegames", "play.txt");
+        File.WriteAllText(draft, File.ReadAllText(draft).Replace(item, other).Replace(item.ToLowerInvariant(), other.ToLowerInvariant()));
+        EditDraft();
+        Run(Play);
     }
 
     [Fact]
@@ -40,5 +50,40 @@ public class PlayModeMoreTests
         Assert.True(tank.transform.position.z > 1f);
         Projectile shell = (Projectile)PlayerLoop.FindObjects(typeof(Projectile), false).Single();
         Assert.True(shell.transform.position.z > tank.transform.position.z + 1f);
+    }
+
+    // A tank at (20, 0, 0) fires at the orc in front of it: the shell's own hit and its explosion round the
+    // point of impact hurt the orc.
+    [Fact]
+    public void ATankShellHurtsTheAssetItHits()
+    {
+        Game game = Open("shell");
+
+        Run("key Mouse0", "frames 20");
+
+        Assert.InRange(game.assets.GetAssetById(2).CurrentHitpoints, 70f, 80f);
+    }
+
+    // The play draft with a health potion in place of its gem: the hurt knight picks it up and heals.
+    [Fact]
+    public void APotionHealsTheOneWhoPicksItUp()
+    {
+        OpenPlayDraftWith("Gem1", "Healthpotion");
+
+        Run("call X_Knight(Clone) X_Knight.TakeDamage 50", "wait 3");
+
+        Assert.Equal(75f, Game.game.assets.GetAssetById(1).CurrentHitpoints);
+    }
+
+    // The play draft's knight with the first-person controls walks from the knob.
+    [Fact]
+    public void AKnightWalksInFirstPerson()
+    {
+        OpenPlayDraftWith("Joystick_Birdview", "Joystick_Firstperson");
+        Run("wait 2");
+
+        Run("drag Knob 200 400", "frames 10");
+
+        Assert.True(Game.game.assets.GetAssetById(1).transform.position.z < -1f);
     }
 }
