@@ -31,6 +31,12 @@ public class SettingsScreen : MonoBehaviour {
 
     public void SetResolution()
     {
+        // The first option, the current size, is no resolution of the list and changes nothing.
+        Resolution resolution;
+        if (resolutions.TryGetValue(resolutionsDropdown.options[resolutionsDropdown.value].text, out resolution))
+        {
+            Screen.SetResolution(resolution.width, resolution.height, Screen.fullScreen);
+        }
     }
 
     public void ClearCache()

@@ -293,6 +293,11 @@ public sealed class Commands
         {
             what += " [dropdown " + string.Join(", ", dropdown.optionTexts.Select(o => "\"" + o + "\"")) + "]";
         }
+        Toggle toggle = go.GetComponent<Toggle>();
+        if (toggle != null && toggle.enabled)
+        {
+            what += toggle.isOn ? " [toggle on]" : " [toggle off]";
+        }
         if (field != null && field.enabled)
         {
             what += " [input \"" + field.text + "\"]";

@@ -635,7 +635,7 @@ public static class MainScene
     }
 
     // The pause menu (shown by the creator's pause button): resume, quit the editor, and the settings
-    // panel with the resolution list and clearing the cache.
+    // panel with the resolution list (a choice sets it), the shadows toggle (on) and clearing the cache.
     static void BuildPauseMenu()
     {
         GameObject pause = GameObject.Find("Canvas").transform.Find("PauseMenu").gameObject;
@@ -645,6 +645,11 @@ public static class MainScene
         GameObject settings = Hidden(pause, "InGameSettings", typeof(InGameSettings), typeof(SettingsScreen));
         settingsButton.onClick.AddPersistentListener(settings.GetComponent<InGameSettings>(), "ShowSettings");
         Button(settings, "Button_ClearCache").onClick.AddPersistentListener(settings.GetComponent<SettingsScreen>(), "ClearCache");
+        settings.GetComponent<SettingsScreen>().resolutionsDropdown = UI(settings, "resolutionsDropdown", typeof(Image), typeof(Dropdown)).GetComponent<Dropdown>();
+        settings.GetComponent<SettingsScreen>().resolutionsDropdown.onValueChanged.AddPersistentListener(settings.GetComponent<SettingsScreen>(), "SetResolution");
+        Toggle shadows = UI(settings, "Toggle_Shadows", typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+        Set(shadows, "m_IsOn", true);
+        shadows.onValueChanged.AddPersistentListener(settings.GetComponent<InGameSettings>(), "ToggleRealtimeShadows");
         Button(settings, "Button_Back").onClick.AddPersistentListener(settings.GetComponent<InGameSettings>(), "HideSettings");
     }
 

@@ -186,8 +186,10 @@ public class ShopTutorialTests
         Assert.Equal(new[] { "1920 x 1080", "1920 x 1080 @ 60Hz", "1280 x 720 @ 60Hz" }, resolutions.optionTexts);
         Run("tap Canvas/PauseMenu/InGameSettings/Button_ClearCache");
         Assert.False(Caching.IsVersionCached("https://bundles.talnovo.example/x_cubeblue", Game.assetBundleVersion));
-        Run("call Canvas/PauseMenu/InGameSettings InGameSettings.ToggleRealtimeShadows false");
+        Run("tap Canvas/PauseMenu/InGameSettings/Toggle_Shadows");
         Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);
+        Run("tap Canvas/PauseMenu/InGameSettings/resolutionsDropdown", "tap \"Item 2: 1280 x 720 @ 60Hz\"");
+        Assert.Equal(1280, Screen.width);
         Run("call _Game Game.ToggleShadows true");
         Assert.Equal(ShadowQuality.HardOnly, QualitySettings.shadows);
     }

@@ -135,10 +135,13 @@ namespace UnityEngine
         AutoRotation = 5
     }
 
+    // The display is 1920 x 1080; a set resolution is the player's new size (a new process starts at the
+    // display's).
     public static class Screen
     {
-        public static int width { get; } = 1920;
-        public static int height { get; } = 1080;
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static bool fullScreen { get; } = true;
         public static float dpi { get; } = 96f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
@@ -146,7 +149,18 @@ namespace UnityEngine
 
         public static Resolution currentResolution
         {
-            get { return new Resolution { width = width, height = height, refreshRate = 60 }; }
+            get { return new Resolution { width = 1920, height = 1080, refreshRate = 60 }; }
+        }
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
+
+        internal static void Reset()
+        {
+            SetResolution(1920, 1080, true);
         }
 
         public static Resolution[] resolutions

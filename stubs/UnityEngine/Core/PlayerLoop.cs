@@ -468,6 +468,7 @@ namespace UnityEngine
             pendingStart.Clear();
             destroyQueue.Clear();
             quit = false;
+            Screen.Reset();
         }
 
         // One frame of the player: Start, FixedUpdate, Update, coroutines, LateUpdate, end of frame.
