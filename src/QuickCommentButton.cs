@@ -6,6 +6,7 @@ public class QuickCommentButton : TalnovoButton
 {
 	public override void OnClick()
 	{
+		game = Game.game;
 		base.OnClick();
 		RestoreSnapshot();
 		game.gui.ChangeSubState(GuiSubState.playPause);

@@ -343,6 +343,7 @@ public static class MainScene
         Gui gui = canvas.GetComponent<Gui>();
         gui.guiPlay = UI(canvas, "GUIPlay", typeof(GUIPlay)).GetComponent<GUIPlay>();
         UI(gui.guiPlay.gameObject, "QuickLikeButton", typeof(Image), typeof(Button), typeof(QuickLikeButton));
+        UI(gui.guiPlay.gameObject, "QuickCommentButton", typeof(Image), typeof(Button), typeof(QuickCommentButton));
         gui.guiEditor = UI(canvas, "GUIEditor", typeof(GUIEditor)).GetComponent<GUIEditor>();
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));

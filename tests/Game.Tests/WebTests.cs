@@ -188,4 +188,14 @@ public class WebTests
         Assert.StartsWith("pageview page=/heartbeat/", GoogleAnalyticsForApps.hits[hits]);
         Assert.Contains(Analytics.events.Skip(events), e => e.Key == "tutorial_create_event" && (string)e.Value["step"] == "build_tab_opened");
     }
+
+    [Fact]
+    public void TheQuickCommentButtonPausesThePlayedGame()
+    {
+        Start.Load(60);
+
+        Run("deeplink talnovo://open_game_101", "frames 10", "tap " + Details + "/Button_Play", "frames 60", "tap Canvas/GUIPlay/QuickCommentButton");
+
+        Assert.Equal(GuiSubState.playPause, Game.game.gui.guiSubState);
+    }
 }
