@@ -42,6 +42,8 @@ public class EditorCamera : TalnovoCamera
         mainCamera.Initialization(game);
         standardZoom = new Vector3(0, 0, -10f);
         useMouse = game.switchMouseTouch.useMouse;
+        // Build mode before any test play goes back to the place the camera starts at.
+        StartPlaymode();
     }
 
     private void Update()

@@ -300,6 +300,9 @@ public static class MainScene
         cameraTouch.cameraWorldContainer = editorCamera.transform;
         cameraTouch.mainEditorCamera = editorCamera.cameraLocalContainer;
         cameraTouch.mainCamera = editorCamera.mainCamera.transform;
+        // A one-finger pan moves the rig by the ground's width under a pixel at the camera's distance (a 60
+        // degree view over 1080 pixels at 12), so the ground under the finger follows it.
+        cameraTouch.moveSensitivity = 2f * 12f * (float)Math.Tan(Math.PI / 6) / 1080f;
         Grid grid = Child(controls, "Grid", typeof(Grid)).GetComponent<Grid>();
         Child(grid.gameObject, "GridVisualization", typeof(MeshRenderer));
         // A grid of one unit, on from the start.
@@ -334,6 +337,7 @@ public static class MainScene
         BuildContextMenuBehaviours();
         BuildStyles();
         BuildDialogueCreator();
+        BuildEditorUtilities();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -858,5 +862,26 @@ public static class MainScene
         DialogueNotification notification = GameObject.Find("Canvas").GetComponentInChildren<DialogueNotification>(true);
         notification.gameObject.AddComponent<Image>();
         notification.gameObject.AddComponent<Button>().onClick.AddPersistentListener(notification, "OnClick");
+    }
+
+    // The editor's inventory (shown from the start) with its close button, which hides and shows it, and its
+    // collection button; the utility buttons; the editor camera, which keeps its place at the start of a test
+    // play and goes back there in build mode.
+    static void BuildEditorUtilities()
+    {
+        Gui gui = GameObject.Find("Canvas").GetComponent<Gui>();
+        EditorButtons editorButtons = gui.guiEditor.GetComponentInChildren<EditorButtons>(true);
+        editorButtons.inventory = UI(editorButtons.gameObject, "inventory", typeof(Inventory)).GetComponent<Inventory>();
+        editorButtons.inventory.inventoryOnOff = true;
+        Button(editorButtons.inventory.gameObject, "Button_Close").onClick.AddPersistentListener(editorButtons.inventory, "PressedCloseInventory");
+        Button(editorButtons.inventory.gameObject, "Button_Collection").onClick.AddPersistentListener(editorButtons.inventory, "PressedCollectionButton");
+        gui.guiEditor.utilityButtons = UI(gui.guiEditor.gameObject, "utilityButtons", typeof(UtilityButtons)).GetComponent<UtilityButtons>();
+        foreach (string call in new[] { "Restart", "TalnovoCom", "Scenes", "Resume", "Collection" })
+        {
+            Button(gui.guiEditor.utilityButtons.gameObject, "Button_" + call).onClick.AddPersistentListener(gui.guiEditor.utilityButtons, "Pressed" + call);
+        }
+        EditorCamera editorCamera = GameObject.Find("Cameras").GetComponent<Cameras>().editorCamera;
+        Event(gui, "onSwitchToEditorPlay").AddPersistentListener(editorCamera, "StartPlaymode");
+        Event(gui, "onSwitchToEditor").AddPersistentListener(editorCamera, "StopPlaymode");
     }
 }

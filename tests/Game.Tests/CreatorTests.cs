@@ -199,7 +199,7 @@ public class CreatorTests
         Transform rig = Game.game.controls.cameras.editorCamera.transform;
         Transform camera = Game.game.controls.cameras.editorCamera.mainCamera.transform;
 
-        Run("swipe 900 500 900 520 10", "frames 30");
+        Run("frames 100", "swipe 900 500 900 700 10", "frames 30");
         Assert.True(rig.position.z < -1f);
 
         Run("gesture 0 0 1.5 20 10", "frames 30");
@@ -215,5 +215,32 @@ public class CreatorTests
         Run("call menuTeam MenuTeam.SetTeam teamButtonTemplate(Clone)#3");
 
         Assert.Equal(Fraction.Evil, character.Fraction);
+    }
+
+    [Fact]
+    public void AfterATestPlayTheEditorCameraIsBackAndTheInventoryAndUtilityButtonsDoTheirJobs()
+    {
+        OpenAndPlace();
+        Transform rig = Game.game.controls.cameras.editorCamera.transform;
+
+        Run("frames 70", "tap EditorPlayButton", "swipe 900 300 700 300");
+        Assert.True(rig.position.x > 1f);
+        Run("tap EditorPlayStopButton", "frames 120");
+        Assert.True(rig.position.magnitude < 0.05f, "rig at " + rig.position);
+        Assert.Equal(-12f, Game.game.controls.cameras.editorCamera.mainCamera.transform.localPosition.z, 1);
+
+        Run("tap Canvas/GUIEditor/EditorButtons/inventory/Button_Close", "tap Canvas/GUIEditor/utilityButtons/Button_Restart", "frames 5");
+        Assert.Equal(-10000f, Game.game.gui.guiEditor.editorButtons.inventory.transform.position.y);
+        Assert.Empty(Assets());
+    }
+
+    [Fact]
+    public void AfterAOneFingerPanTheAssetIsStillUnderTheFinger()
+    {
+        X_Asset cube = OpenAndPlace();
+
+        Run("frames 70", "touch 700 300", "swipe 700 300 900 300", "frames 30", "touch 1300 600");
+
+        Assert.Same(cube, Game.game.controls.selectAndDrag.GetSelectedAsset());
     }
 }
