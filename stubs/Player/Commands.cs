@@ -174,16 +174,17 @@ public sealed class Commands
     }
 
     // The first finger down at a screen point (the pointer is over the UI only where a raycast target is
-    // there), and a frame.
+    // there, which gets the pointer's enter event), and a frame.
     static void Press(Vector2 at)
     {
         EventSystem.pointerOverUI = EventSystem.RaycastUI(at) != null;
         finger = at;
         Input.SetTouch(0, at, true);
+        EventSystem.Hover(at);
         Frames(1);
     }
 
-    // The finger held down moves to a screen point in steps of a frame.
+    // The finger held down moves to a screen point in steps of a frame (entering and leaving the UI under it).
     static void Move(Vector2 to, int steps)
     {
         Vector2 from = finger;
@@ -191,6 +192,7 @@ public sealed class Commands
         {
             finger = Vector2.Lerp(from, to, i / (float)steps);
             Input.SetTouch(0, finger, true);
+            EventSystem.Hover(finger);
             Frames(1);
         }
     }
@@ -199,6 +201,7 @@ public sealed class Commands
     static void Release()
     {
         Input.SetTouch(0, finger, false);
+        EventSystem.Hover(null);
         Frames(2);
     }
 

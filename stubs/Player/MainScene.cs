@@ -369,6 +369,17 @@ public static class MainScene
         GameObject handlerButtons = UI(editorButtons, "HandlerButtons", typeof(HandlerButtons));
         editorButtons.GetComponent<EditorButtons>().handlerButtons = handlerButtons.GetComponent<HandlerButtons>();
         handlerButtons.GetComponent<HandlerButtons>().editorPlayButton = UI(handlerButtons, "EditorPlayButton", typeof(Image), typeof(Button), typeof(EditorPlayButton)).GetComponent<EditorPlayButton>();
+        // The trash, shown above the middle of the screen while an asset is dragged: the finger entering it
+        // makes the drop a removal, leaving it undoes that.
+        RemoveButton trash = UI(handlerButtons, "removeButton", typeof(RemoveButton), typeof(EventTrigger)).GetComponent<RemoveButton>();
+        handlerButtons.GetComponent<HandlerButtons>().removeButton = trash;
+        ((RectTransform)trash.transform).anchoredPosition = new Vector2(0f, 400f);
+        foreach (EventTriggerType pointer in new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit })
+        {
+            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = pointer };
+            entry.callback.AddPersistentListener(trash, pointer.ToString());
+            trash.GetComponent<EventTrigger>().triggers.Add(entry);
+        }
         BuildCreatorUI(canvas);
         foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })
         {
@@ -615,9 +626,9 @@ public static class MainScene
     {
         GameObject tutorial = Root("Tutorial", typeof(RectTransform), typeof(Canvas), typeof(TalnovoTutorial));
         TalnovoTutorial talnovoTutorial = tutorial.GetComponent<TalnovoTutorial>();
-        GameObject overlay = UI(tutorial, "TutorialOverlay", typeof(TutorialOverlay));
-        overlay.GetComponent<TutorialOverlay>().cutoutOverlayCircle = Hidden(overlay, "CutoutOverlayCircle", typeof(CutoutOverlayRound)).GetComponent<CutoutOverlayRound>();
-        overlay.GetComponent<TutorialOverlay>().cutoutOverlayRect = Hidden(overlay, "CutoutOverlayRect", typeof(CutoutOverlayRect)).GetComponent<CutoutOverlayRect>();
+        GameObject overlay = Stretched(UI(tutorial, "TutorialOverlay", typeof(TutorialOverlay)));
+        overlay.GetComponent<TutorialOverlay>().cutoutOverlayCircle = (CutoutOverlayRound)Cutout(overlay, "CutoutOverlayCircle", typeof(CutoutOverlayRound));
+        overlay.GetComponent<TutorialOverlay>().cutoutOverlayRect = (CutoutOverlayRect)Cutout(overlay, "CutoutOverlayRect", typeof(CutoutOverlayRect));
         GameObject partOne = Hidden(tutorial, "PartOne", typeof(Image));
         Event(talnovoTutorial, "partOne").AddPersistentListener(partOne, "SetActive", true);
         Button close = Button(partOne, "Button_Close");
@@ -631,12 +642,50 @@ public static class MainScene
             GameObject.Find(tab).GetComponent<Button>().onClick.AddPersistentListener(talnovoTutorial, "ClosePartTwo");
         }
         Event(talnovoTutorial, "onStartBuildTutorial").AddPersistentListener(talnovoTutorial, "SelectInventoryElement");
+        // The build tutorial's hint, which each step sets to the next thing to do; it lets the touch through.
+        Text hint = UI(tutorial, "Hint", typeof(Text)).GetComponent<Text>();
+        hint.raycastTarget = false;
+        foreach ((string step, string text) in new[] { ("onStartBuildTutorial", "Drag the cube into the scene"), ("onStartDragGameElement", ""), ("onDragGameElementDone", "Double tap the cube"),
+            ("onDoubleTapDone", "Drag the cube to the trash"), ("onGameElementRemoved", "Open the collection"), ("onShowCollection", "Tap the filters"), ("onTappedFilters", "Choose the characters"),
+            ("onTappedCategory", "Choose characters and load them"), ("onAdditionalGameElementsLoaded", "") })
+        {
+            Event(talnovoTutorial, step).AddPersistentListener(hint, "set_text", text);
+        }
         Event(talnovoTutorial, "onAdditionalGameElementsLoaded").AddPersistentListener(talnovoTutorial, "CreateNewButtonDone");
         GameObject shareTipps = Hidden(tutorial, "ShareTipps", typeof(Image));
         Event(talnovoTutorial, "onSwitchToEditorPlay").AddPersistentListener(shareTipps, "SetActive", true);
         Button closeTipps = Button(shareTipps, "Button_Close");
         closeTipps.onClick.AddPersistentListener(talnovoTutorial, "ShareTippsDone");
         closeTipps.onClick.AddPersistentListener(shareTipps, "SetActive", false);
+    }
+
+    // A UI object over the whole of its parent.
+    static GameObject Stretched(GameObject ui)
+    {
+        RectTransform rect = (RectTransform)ui.transform;
+        rect.anchorMin = Vector2.zero;
+        rect.anchorMax = Vector2.one;
+        rect.sizeDelta = Vector2.zero;
+        return ui;
+    }
+
+    // A cutout overlay over the screen: the highlight round the hole, placed from the screen's top left and
+    // letting the touch through, and the four blinders round it, each on the edge it is sized from (left and
+    // right beside the hole on its rows, top and bottom over the full width above and below it).
+    static CutoutOverlay Cutout(GameObject parent, string name, Type kind)
+    {
+        CutoutOverlay cutout = (CutoutOverlay)Stretched(Hidden(parent, name, kind)).GetComponent(kind);
+        foreach ((string image, Vector2 min, Vector2 max) in new[] { ("highlight", Vector2.up, Vector2.up), ("left", Vector2.up, Vector2.up), ("right", Vector2.one, Vector2.one), ("top", Vector2.up, Vector2.one), ("bottom", Vector2.zero, Vector2.right) })
+        {
+            RectTransform rect = (RectTransform)UI(cutout.gameObject, image, typeof(Image)).transform;
+            rect.anchorMin = min;
+            rect.anchorMax = max;
+            rect.pivot = max;
+            rect.sizeDelta = Vector2.zero;
+            rect.GetComponent<Image>().raycastTarget = image != "highlight";
+            Set(cutout, image, rect.GetComponent<Image>());
+        }
+        return cutout;
     }
 
     // The pause menu (shown by the creator's pause button): resume, quit the editor, and the settings

@@ -149,7 +149,7 @@ public class CreatorTests
     {
         OpenAndPlace();
 
-        Run("press 1100 600", "move 900 500 10", "call removeButton RemoveButton.PointerEnter", "release", "frames 10");
+        Run("press 1100 600", "move 960 940 60", "release", "frames 60");
 
         Assert.Empty(Assets());
     }

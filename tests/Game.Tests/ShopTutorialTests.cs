@@ -212,4 +212,23 @@ public class ShopTutorialTests
         Commands.Frames(300);
         Assert.DoesNotContain(GoogleAnalyticsForApps.hits.Skip(hits), h => h.StartsWith("event category=LowFrameRate"));
     }
+
+    [Fact]
+    public void TheTutorialsThreePartsEndByTapsAndAreNotShownOnTheNextStart()
+    {
+        PhotonNetwork.Reset();
+        string data = Start.Load();
+        Run("tap Tutorial/PartOne/Button_Close", "tap Button_Build_New_Game", "tap Button_Play", "tap Button_Build_New_Game", "tap CreateNew", "frames 30",
+            "drag AssetInventoryItem(Clone)#1 1100 600", "frames 20", "touch 1100 600", "touch 1100 600", "frames 20",
+            "touch 1100 600", "frames 20", "press 1100 600", "move 960 940 60", "release", "frames 20",
+            "tap CollectionButton", "frames 30", "tap Button_Filters", "frames 10", "tap Category(Clone)#1", "frames 30", "tap Item(Clone)#1", "tap Button_Load", "frames 60");
+        Assert.Equal("done", PlayerPrefs.GetString("tutorial_part_three"));
+
+        Restart(data);
+        Assert.False(Shown("Tutorial/PartOne"));
+        Assert.False(Shown("Canvas/CreatorUI/Menu/Button_Play/Highlight"));
+        Run("tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+        Assert.False(Game.game.buildTutorialRunning);
+        Assert.False(Shown("Tutorial/TutorialOverlay/CutoutOverlayCircle"));
+    }
 }

@@ -160,6 +160,25 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
+        // The object under the finger, which had the pointer's enter event.
+        static GameObject entered;
+
+        // The finger over a screen point (null: lifted), as the input module follows a touch: the object it
+        // left gets the pointer's exit event, the object now under it the enter event (each to its nearest
+        // handler).
+        internal static void Hover(Vector2? at)
+        {
+            GameObject over = at == null ? null : RaycastUI(at.Value);
+            if (over == entered)
+            {
+                return;
+            }
+            PointerEventData data = new PointerEventData(current) { position = at ?? Vector2.zero };
+            ExecuteHierarchy<IPointerExitHandler>(entered, h => h.OnPointerExit(data));
+            entered = over;
+            ExecuteHierarchy<IPointerEnterHandler>(over, h => h.OnPointerEnter(data));
+        }
+
         // The start's `type PATH TEXT`: the InputField on the object (or below it) is selected, which
         // focuses it, the text is typed into it, and the edit ends (onEndEdit).
         internal static bool Type(GameObject target, string text)
