@@ -307,6 +307,9 @@ public static class MainScene
         cameraTouch.cameraWorldContainer = editorCamera.transform;
         cameraTouch.mainEditorCamera = editorCamera.cameraLocalContainer;
         cameraTouch.mainCamera = editorCamera.mainCamera.transform;
+        // A one-finger pan moves the rig by the ground's width under a pixel at the camera's distance (a 60
+        // degree view over 1080 pixels at 12), so the ground under the finger follows it.
+        cameraTouch.moveSensitivity = 2f * 12f * (float)Math.Tan(Math.PI / 6) / 1080f;
         Grid grid = Child(controls, "Grid", typeof(Grid)).GetComponent<Grid>();
         Child(grid.gameObject, "GridVisualization", typeof(MeshRenderer));
         // A grid of one unit, on from the start.
@@ -344,6 +347,7 @@ public static class MainScene
         BuildEditorPlayShare();
         BuildStyles();
         BuildDialogueCreator();
+        BuildEditorUtilities();
     }
 
     // The main canvas: Gui with its state panels and overlays (hidden until shown), and the creator's UI.
@@ -353,6 +357,7 @@ public static class MainScene
         Gui gui = canvas.GetComponent<Gui>();
         gui.guiPlay = UI(canvas, "GUIPlay", typeof(GUIPlay)).GetComponent<GUIPlay>();
         UI(gui.guiPlay.gameObject, "QuickLikeButton", typeof(Image), typeof(Button), typeof(QuickLikeButton));
+        UI(gui.guiPlay.gameObject, "QuickCommentButton", typeof(Image), typeof(Button), typeof(QuickCommentButton));
         gui.guiEditor = UI(canvas, "GUIEditor", typeof(GUIEditor)).GetComponent<GUIEditor>();
         gui.guiStatePanels = new Panel[] { gui.guiPlay, gui.guiEditor, UI(canvas, "MainMenu", typeof(Panel)).GetComponent<Panel>(), UI(canvas, "LandingPanel", typeof(Panel)).GetComponent<Panel>() };
         GameObject editorButtons = UI(gui.guiEditor.gameObject, "EditorButtons", typeof(EditorButtons));
@@ -374,6 +379,17 @@ public static class MainScene
         GameObject handlerButtons = UI(editorButtons, "HandlerButtons", typeof(HandlerButtons));
         editorButtons.GetComponent<EditorButtons>().handlerButtons = handlerButtons.GetComponent<HandlerButtons>();
         handlerButtons.GetComponent<HandlerButtons>().editorPlayButton = UI(handlerButtons, "EditorPlayButton", typeof(Image), typeof(Button), typeof(EditorPlayButton)).GetComponent<EditorPlayButton>();
+        // The trash, shown above the middle of the screen while an asset is dragged: the finger entering it
+        // makes the drop a removal, leaving it undoes that.
+        RemoveButton trash = UI(handlerButtons, "removeButton", typeof(RemoveButton), typeof(EventTrigger)).GetComponent<RemoveButton>();
+        handlerButtons.GetComponent<HandlerButtons>().removeButton = trash;
+        ((RectTransform)trash.transform).anchoredPosition = new Vector2(0f, 400f);
+        foreach (EventTriggerType pointer in new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit })
+        {
+            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = pointer };
+            entry.callback.AddPersistentListener(trash, pointer.ToString());
+            trash.GetComponent<EventTrigger>().triggers.Add(entry);
+        }
         BuildCreatorUI(canvas);
         foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })
         {
@@ -625,9 +641,9 @@ public static class MainScene
     {
         GameObject tutorial = Root("Tutorial", typeof(RectTransform), typeof(Canvas), typeof(TalnovoTutorial));
         TalnovoTutorial talnovoTutorial = tutorial.GetComponent<TalnovoTutorial>();
-        GameObject overlay = UI(tutorial, "TutorialOverlay", typeof(TutorialOverlay));
-        overlay.GetComponent<TutorialOverlay>().cutoutOverlayCircle = Hidden(overlay, "CutoutOverlayCircle", typeof(CutoutOverlayRound)).GetComponent<CutoutOverlayRound>();
-        overlay.GetComponent<TutorialOverlay>().cutoutOverlayRect = Hidden(overlay, "CutoutOverlayRect", typeof(CutoutOverlayRect)).GetComponent<CutoutOverlayRect>();
+        GameObject overlay = Stretched(UI(tutorial, "TutorialOverlay", typeof(TutorialOverlay)));
+        overlay.GetComponent<TutorialOverlay>().cutoutOverlayCircle = (CutoutOverlayRound)Cutout(overlay, "CutoutOverlayCircle", typeof(CutoutOverlayRound));
+        overlay.GetComponent<TutorialOverlay>().cutoutOverlayRect = (CutoutOverlayRect)Cutout(overlay, "CutoutOverlayRect", typeof(CutoutOverlayRect));
         GameObject partOne = Hidden(tutorial, "PartOne", typeof(Image));
         Event(talnovoTutorial, "partOne").AddPersistentListener(partOne, "SetActive", true);
         Button close = Button(partOne, "Button_Close");
@@ -641,6 +657,15 @@ public static class MainScene
             GameObject.Find(tab).GetComponent<Button>().onClick.AddPersistentListener(talnovoTutorial, "ClosePartTwo");
         }
         Event(talnovoTutorial, "onStartBuildTutorial").AddPersistentListener(talnovoTutorial, "SelectInventoryElement");
+        // The build tutorial's hint, which each step sets to the next thing to do; it lets the touch through.
+        Text hint = UI(tutorial, "Hint", typeof(Text)).GetComponent<Text>();
+        hint.raycastTarget = false;
+        foreach ((string step, string text) in new[] { ("onStartBuildTutorial", "Drag the cube into the scene"), ("onStartDragGameElement", ""), ("onDragGameElementDone", "Double tap the cube"),
+            ("onDoubleTapDone", "Drag the cube to the trash"), ("onGameElementRemoved", "Open the collection"), ("onShowCollection", "Tap the filters"), ("onTappedFilters", "Choose the characters"),
+            ("onTappedCategory", "Choose characters and load them"), ("onAdditionalGameElementsLoaded", "") })
+        {
+            Event(talnovoTutorial, step).AddPersistentListener(hint, "set_text", text);
+        }
         Event(talnovoTutorial, "onAdditionalGameElementsLoaded").AddPersistentListener(talnovoTutorial, "CreateNewButtonDone");
         GameObject shareTipps = Hidden(tutorial, "ShareTipps", typeof(Image));
         Event(talnovoTutorial, "onSwitchToEditorPlay").AddPersistentListener(shareTipps, "SetActive", true);
@@ -649,8 +674,37 @@ public static class MainScene
         closeTipps.onClick.AddPersistentListener(shareTipps, "SetActive", false);
     }
 
+    // A UI object over the whole of its parent.
+    static GameObject Stretched(GameObject ui)
+    {
+        RectTransform rect = (RectTransform)ui.transform;
+        rect.anchorMin = Vector2.zero;
+        rect.anchorMax = Vector2.one;
+        rect.sizeDelta = Vector2.zero;
+        return ui;
+    }
+
+    // A cutout overlay over the screen: the highlight round the hole, placed from the screen's top left and
+    // letting the touch through, and the four blinders round it, each on the edge it is sized from (left and
+    // right beside the hole on its rows, top and bottom over the full width above and below it).
+    static CutoutOverlay Cutout(GameObject parent, string name, Type kind)
+    {
+        CutoutOverlay cutout = (CutoutOverlay)Stretched(Hidden(parent, name, kind)).GetComponent(kind);
+        foreach ((string image, Vector2 min, Vector2 max) in new[] { ("highlight", Vector2.up, Vector2.up), ("left", Vector2.up, Vector2.up), ("right", Vector2.one, Vector2.one), ("top", Vector2.up, Vector2.one), ("bottom", Vector2.zero, Vector2.right) })
+        {
+            RectTransform rect = (RectTransform)UI(cutout.gameObject, image, typeof(Image)).transform;
+            rect.anchorMin = min;
+            rect.anchorMax = max;
+            rect.pivot = max;
+            rect.sizeDelta = Vector2.zero;
+            rect.GetComponent<Image>().raycastTarget = image != "highlight";
+            Set(cutout, image, rect.GetComponent<Image>());
+        }
+        return cutout;
+    }
+
     // The pause menu (shown by the creator's pause button): resume, quit the editor, and the settings
-    // panel with the resolution list and clearing the cache.
+    // panel with the resolution list (a choice sets it), the shadows toggle (on) and clearing the cache.
     static void BuildPauseMenu()
     {
         GameObject pause = GameObject.Find("Canvas").transform.Find("PauseMenu").gameObject;
@@ -660,6 +714,11 @@ public static class MainScene
         GameObject settings = Hidden(pause, "InGameSettings", typeof(InGameSettings), typeof(SettingsScreen));
         settingsButton.onClick.AddPersistentListener(settings.GetComponent<InGameSettings>(), "ShowSettings");
         Button(settings, "Button_ClearCache").onClick.AddPersistentListener(settings.GetComponent<SettingsScreen>(), "ClearCache");
+        settings.GetComponent<SettingsScreen>().resolutionsDropdown = UI(settings, "resolutionsDropdown", typeof(Image), typeof(Dropdown)).GetComponent<Dropdown>();
+        settings.GetComponent<SettingsScreen>().resolutionsDropdown.onValueChanged.AddPersistentListener(settings.GetComponent<SettingsScreen>(), "SetResolution");
+        Toggle shadows = UI(settings, "Toggle_Shadows", typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+        Set(shadows, "m_IsOn", true);
+        shadows.onValueChanged.AddPersistentListener(settings.GetComponent<InGameSettings>(), "ToggleRealtimeShadows");
         Button(settings, "Button_Back").onClick.AddPersistentListener(settings.GetComponent<InGameSettings>(), "HideSettings");
     }
 
@@ -954,5 +1013,26 @@ public static class MainScene
         DialogueNotification notification = GameObject.Find("Canvas").GetComponentInChildren<DialogueNotification>(true);
         notification.gameObject.AddComponent<Image>();
         notification.gameObject.AddComponent<Button>().onClick.AddPersistentListener(notification, "OnClick");
+    }
+
+    // The editor's inventory (shown from the start) with its close button, which hides and shows it, and its
+    // collection button; the utility buttons; the editor camera, which keeps its place at the start of a test
+    // play and goes back there in build mode.
+    static void BuildEditorUtilities()
+    {
+        Gui gui = GameObject.Find("Canvas").GetComponent<Gui>();
+        EditorButtons editorButtons = gui.guiEditor.GetComponentInChildren<EditorButtons>(true);
+        editorButtons.inventory = UI(editorButtons.gameObject, "inventory", typeof(Inventory)).GetComponent<Inventory>();
+        editorButtons.inventory.inventoryOnOff = true;
+        Button(editorButtons.inventory.gameObject, "Button_Close").onClick.AddPersistentListener(editorButtons.inventory, "PressedCloseInventory");
+        Button(editorButtons.inventory.gameObject, "Button_Collection").onClick.AddPersistentListener(editorButtons.inventory, "PressedCollectionButton");
+        gui.guiEditor.utilityButtons = UI(gui.guiEditor.gameObject, "utilityButtons", typeof(UtilityButtons)).GetComponent<UtilityButtons>();
+        foreach (string call in new[] { "Restart", "TalnovoCom", "Scenes", "Resume", "Collection" })
+        {
+            Button(gui.guiEditor.utilityButtons.gameObject, "Button_" + call).onClick.AddPersistentListener(gui.guiEditor.utilityButtons, "Pressed" + call);
+        }
+        EditorCamera editorCamera = GameObject.Find("Cameras").GetComponent<Cameras>().editorCamera;
+        Event(gui, "onSwitchToEditorPlay").AddPersistentListener(editorCamera, "StartPlaymode");
+        Event(gui, "onSwitchToEditor").AddPersistentListener(editorCamera, "StopPlaymode");
     }
 }

@@ -49,20 +49,6 @@ public class ShopTutorialTests
     }
 
     [Fact]
-    public void TheBuildTutorialAndTheShareTipRunUntilDone()
-    {
-        string data = Start.Load();
-        Run("tap Tutorial/PartOne/Button_Close", "tap Button_Build_New_Game", "tap CreateNew", "frames 30", "tap EditorPlayButton");
-        Assert.True(Shown("Tutorial/ShareTipps"));
-        Run("tap Tutorial/ShareTipps/Button_Close", "call Tutorial TalnovoTutorial.CreateNewButtonDone");
-
-        Restart(data);
-        Run("tap Button_Build_New_Game", "tap CreateNew", "frames 30", "tap EditorPlayButton");
-        Assert.False(Game.game.buildTutorialRunning);
-        Assert.False(Shown("Tutorial/ShareTipps"));
-    }
-
-    [Fact]
     public void TheTextsComeInTheLanguageChosenElseInEnglish()
     {
         string data = Start.Load();
@@ -92,8 +78,10 @@ public class ShopTutorialTests
         Assert.Equal(new[] { "1920 x 1080", "1920 x 1080 @ 60Hz", "1280 x 720 @ 60Hz" }, resolutions.optionTexts);
         Run("tap Canvas/PauseMenu/InGameSettings/Button_ClearCache");
         Assert.False(Caching.IsVersionCached("https://bundles.example/108/x_cubelightblue", 108));
-        Run("call Canvas/PauseMenu/InGameSettings InGameSettings.ToggleRealtimeShadows false");
+        Run("tap Canvas/PauseMenu/InGameSettings/Toggle_Shadows");
         Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);
+        Run("tap Canvas/PauseMenu/InGameSettings/resolutionsDropdown", "tap \"Item 2: 1280 x 720 @ 60Hz\"");
+        Assert.Equal(1280, Screen.width);
         Run("call _Game Game.ToggleShadows true");
         Assert.Equal(ShadowQuality.HardOnly, QualitySettings.shadows);
     }
@@ -115,5 +103,28 @@ public class ShopTutorialTests
         hits = GoogleAnalyticsForApps.hits.Count;
         Commands.Frames(300);
         Assert.DoesNotContain(GoogleAnalyticsForApps.hits.Skip(hits), h => h.StartsWith("event category=LowFrameRate"));
+    }
+
+    [Fact]
+    public void TheTutorialsThreePartsEndByTapsAndAreNotShownOnTheNextStart()
+    {
+        PhotonNetwork.Reset();
+        string data = Start.Load();
+        Run("tap Tutorial/PartOne/Button_Close", "tap Button_Build_New_Game", "tap Button_Play", "tap Button_Build_New_Game", "tap CreateNew", "frames 30",
+            "drag AssetInventoryItem(Clone)#1 1100 600", "frames 20", "touch 1100 600", "touch 1100 600", "frames 20",
+            "touch 1100 600", "frames 20", "press 1100 600", "move 960 940 60", "release", "frames 20",
+            "tap CollectionButton", "frames 30", "tap Button_Filters", "frames 10", "tap Category(Clone)#1", "frames 30", "tap Item(Clone)#1", "tap Button_Load", "frames 60", "tap EditorPlayButton");
+        Assert.Equal("done", PlayerPrefs.GetString("tutorial_part_three"));
+        Assert.True(Shown("Tutorial/ShareTipps"));
+        Run("tap Tutorial/ShareTipps/Button_Close");
+
+        Restart(data);
+        Assert.False(Shown("Tutorial/PartOne"));
+        Assert.False(Shown("Canvas/CreatorUI/Menu/Button_Play/Highlight"));
+        Run("tap Button_Build_New_Game", "tap CreateNew", "frames 30");
+        Assert.False(Game.game.buildTutorialRunning);
+        Assert.False(Shown("Tutorial/TutorialOverlay/CutoutOverlayCircle"));
+        Run("tap EditorPlayButton");
+        Assert.False(Shown("Tutorial/ShareTipps"));
     }
 }
