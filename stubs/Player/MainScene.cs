@@ -885,22 +885,13 @@ public static class MainScene
         infoButton.onClick.AddPersistentListener(info, "SetActive", true);
 
         MenuTeam team = contextMenu.GetMenuTeam();
-        FactionButton teamEntry = (FactionButton)Template(team.gameObject, "teamButtonTemplate", typeof(FactionButton));
-        teamEntry.gameObject.AddComponent<Image>();
-        teamEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(team, "SetTeam", teamEntry);
-        Set(team, "teamButtonTemplate", teamEntry);
+        MenuEntry(team, "teamButtonTemplate", typeof(FactionButton), "SetTeam");
         MenuSkins skins = Hidden(contextMenu.gameObject, "menuSkins", typeof(MenuSkins)).GetComponent<MenuSkins>();
         Set(contextMenu, "menuSkins", skins);
-        SkinsButton skinEntry = (SkinsButton)Template(skins.gameObject, "skinsButton", typeof(SkinsButton));
-        skinEntry.gameObject.AddComponent<Image>();
-        skinEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(skins, "SetSkin", skinEntry);
-        Set(skins, "skinsButton", skinEntry);
+        MenuEntry(skins, "skinsButton", typeof(SkinsButton), "SetSkin");
         MenuControls controls = Hidden(contextMenu.gameObject, "menuControls", typeof(MenuControls)).GetComponent<MenuControls>();
         Set(contextMenu, "menuControls", controls);
-        ControlsButton controlsEntry = (ControlsButton)Template(controls.gameObject, "controlsButtonTemplate", typeof(ControlsButton));
-        controlsEntry.gameObject.AddComponent<Image>();
-        controlsEntry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(controls, "SetControls", controlsEntry);
-        Set(controls, "controlsButtonTemplate", controlsEntry);
+        MenuEntry(controls, "controlsButtonTemplate", typeof(ControlsButton), "SetControls");
         TalnovoToggle playable = UI(controls.gameObject, "isPlayableButton", typeof(Image), typeof(Button), typeof(TalnovoToggle)).GetComponent<TalnovoToggle>();
         Set(controls, "isPlayableButton", playable);
         playable.GetComponent<Button>().onClick.AddPersistentListener(playable, "Toggle");
@@ -912,6 +903,16 @@ public static class MainScene
             Set(contextMenu, button, open);
             open.onClick.AddPersistentListener(menu.gameObject, "SetActive", true);
         }
+    }
+
+    // A menu's entry template (its field of the same name): a hidden button whose copies call the menu with
+    // the copy tapped.
+    static void MenuEntry(Component menu, string name, Type type, string call)
+    {
+        Component entry = Template(menu.gameObject, name, type);
+        entry.gameObject.AddComponent<Image>();
+        entry.gameObject.AddComponent<Button>().onClick.AddPersistentListener(menu, call, entry);
+        Set(menu, name, entry);
     }
 
     // The editor's wipe button, which asks first in the infos overlay (its button confirms, its close button
