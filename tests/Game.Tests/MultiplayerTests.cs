@@ -231,4 +231,17 @@ public class MultiplayerTests : IDisposable
     {
         return new[] { "FieldText", "PlayerCountText" }.Select(n => row.transform.Find(n).GetComponent<Text>().text).ToArray();
     }
+
+    // The room list tab, hidden with the play view while a draft is edited, takes the list that comes on
+    // going online again when it is shown again.
+    [Fact]
+    public void TheRoomListTabIsBackAfterTheBuildView()
+    {
+        RemoteRoom("r1", 7, "Arena", "Sam", 1, 2, true);
+        Start.Load();
+        Run("tap Button_Build_New_Game", "tap Tutorial/PartOne/Button_Close", "tap CreateNew", "frames 30", "key Escape",
+            "tap Canvas/PauseMenu/Button_QuitEditor", "frames 30", "tap Button_Play");
+
+        Assert.Equal("Arena" + Environment.NewLine + "by Sam", Texts(Rows(Object.FindObjectOfType<RoomSelectMenuTab>()).Single())[0]);
+    }
 }

@@ -6,7 +6,7 @@ namespace Talnovo.Multiplayer
 {
     /// <summary>
     /// Room list: one RoomSelectField per room, cloned from an inactive template and rebuilt on
-    /// Show and whenever matchmaking fetches rooms. The base lists the rooms of the current game
+    /// Show and whenever matchmaking fetches rooms while it is enabled. The base lists the rooms of the current game
     /// under its title; entering a room hides the menu.
     /// </summary>
     public class RoomSelectMenu : MonoBehaviour
@@ -21,12 +21,12 @@ namespace Talnovo.Multiplayer
 
         #region Unity API
 
-        private void Awake()
+        private void OnEnable()
         {
             Initialization();
         }
 
-        private void OnDestroy()
+        private void OnDisable()
         {
             PhotonMatchmaking.OnFetchedRooms -= UpdateRoomFields;
         }
