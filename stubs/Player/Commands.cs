@@ -102,8 +102,14 @@ public sealed class Commands
                     Frames(1);
                     break;
                 // Another player's client joins this client's room: the servers add the player and tell
-                // the clients in the room.
+                // the clients in the room, or refuse it a full or closed room, as they refuse JoinRoom.
                 case "guest":
+                    object[] refused = PhotonServer.Refusal(PhotonNetwork.room);
+                    if (refused != null)
+                    {
+                        output.WriteLine("[Player] the servers refuse the guest: " + refused[1]);
+                        break;
+                    }
                     PhotonPlayer guest = new PhotonPlayer();
                     PhotonNetwork.room.Add(guest);
                     PhotonNetwork.SendMonoMessage("OnPhotonPlayerConnected", guest);

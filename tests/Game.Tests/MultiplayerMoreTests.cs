@@ -126,4 +126,14 @@ public class MultiplayerMoreTests : IDisposable
     {
         return Game.game.assets.GetAssetById(id);
     }
+
+    // The servers let no third player into the duel's room of two.
+    [Fact]
+    public void AThirdGuestIsRefusedTheFullRoom()
+    {
+        Duel();
+        Run("guest", "guest");
+
+        Assert.Equal(2, PhotonNetwork.room.PlayerCount);
+    }
 }

@@ -324,10 +324,7 @@ public static class PhotonNetwork
         Later(() =>
         {
             Room found = PhotonServer.Find(roomName);
-            object[] failure = found == null ? new object[] { (short)32758, "Game does not exist" }
-                : !found.open ? new object[] { (short)32764, "Game closed" }
-                : found.maxPlayers > 0 && found.playerCount >= found.maxPlayers ? new object[] { (short)32765, "Game full" }
-                : null;
+            object[] failure = PhotonServer.Refusal(found);
             if (failure != null)
             {
                 state = ClientState.ConnectedToMaster;

@@ -28,6 +28,15 @@ internal static class PhotonServer
         return room;
     }
 
+    // Why the servers refuse a player entry to the room (PUN's error code and message), or null.
+    internal static object[] Refusal(Room room)
+    {
+        return room == null ? new object[] { (short)32758, "Game does not exist" }
+            : !room.open ? new object[] { (short)32764, "Game closed" }
+            : room.maxPlayers > 0 && room.playerCount >= room.maxPlayers ? new object[] { (short)32765, "Game full" }
+            : null;
+    }
+
     internal static void Leave(Room room, PhotonPlayer player)
     {
         room.Remove(player);
