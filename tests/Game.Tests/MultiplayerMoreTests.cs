@@ -136,4 +136,17 @@ public class MultiplayerMoreTests : IDisposable
 
         Assert.Equal(2, PhotonNetwork.room.PlayerCount);
     }
+
+    // The host leaves the guest its room, which the list then offers: joined, it hands this client the
+    // room's objects and the game reaches the character choice, the guest now the room's master.
+    [Fact]
+    public void TheGuestsRoomJoinedFromTheListReachesTheCharacterChoice()
+    {
+        Duel();
+        Run("guest", "call Canvas/PauseMenu PauseMenu.PressedQuitEditor", "frames 20", "tap RoomField(Clone)", "frames 60",
+            "tap Canvas/CreatorUI/GameDetailsOverlay/Button_Play", "frames 100");
+
+        Assert.True(Game.game.gui.characterSelect.isActiveAndEnabled);
+        Assert.NotSame(PhotonNetwork.player, PhotonNetwork.room.players.Single(p => p.IsMasterClient));
+    }
 }

@@ -403,20 +403,36 @@ public static class PhotonNetwork
             Debug.LogError("Failed to InstantiateSceneObject prefab: " + prefabName + ". Client is not the MasterClient in this room.");
             return null;
         }
-        GameObject prefab = Placeholders.Prefab(prefabName.Substring(prefabName.LastIndexOf('/') + 1));
-        PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
-        if (prefabViews.Length == 0)
-        {
-            prefabViews = new[] { prefab.AddComponent<PhotonView>() };
-        }
         HashSet<int> used = new HashSet<int>(PlayerLoop.FindObjects(typeof(PhotonView), true).Cast<PhotonView>().Select(v => v.viewID));
+        int[] viewIds = NetworkPrefab(prefabName).GetComponentsInChildren<PhotonView>(true).Select(v => AllocateSceneViewId(used)).ToArray();
+        // The servers keep the room's objects with the room, for the clients that join it later.
+        currentRoom.sceneObjects.Add((prefabName, position, rotation, viewIds));
+        return InstantiateScene(prefabName, position, rotation, viewIds);
+    }
+
+    // What Resources.Load(prefabName) gives, with the PhotonView a PUN prefab carries.
+    static GameObject NetworkPrefab(string prefabName)
+    {
+        GameObject prefab = Placeholders.Prefab(prefabName.Substring(prefabName.LastIndexOf('/') + 1));
+        if (prefab.GetComponentInChildren<PhotonView>(true) == null)
+        {
+            prefab.AddComponent<PhotonView>();
+        }
+        return prefab;
+    }
+
+    // A scene object with its view IDs, on this client.
+    static GameObject InstantiateScene(string prefabName, Vector3 position, Quaternion rotation, int[] viewIds)
+    {
+        GameObject prefab = NetworkPrefab(prefabName);
+        PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>(true);
         GameObject go;
         try
         {
-            foreach (PhotonView view in prefabViews)
+            for (int i = 0; i < prefabViews.Length; i++)
             {
-                view.viewIdField = AllocateSceneViewId(used);
-                view.ownerId = 0;
+                prefabViews[i].viewIdField = viewIds[i];
+                prefabViews[i].ownerId = 0;
             }
             go = UnityEngine.Object.Instantiate(prefab, position, rotation);
         }
@@ -450,7 +466,7 @@ public static class PhotonNetwork
     // An RPC goes to the targets in this process: this client is one of All*, and the master client when
     // it is master; the clients of Others (and of other players) are not here. Through the server (online
     // ...ViaServer) it comes back at the end of the frame. Buffering keeps RPCs for clients that join
-    // later; none of those is in this process.
+    // later; these servers keep none (a client that joins gets the room's objects, not their RPCs).
     internal static void RPC(PhotonView view, string methodName, PhotonTargets target, object[] parameters)
     {
         if (!CanSend(methodName))
@@ -524,6 +540,8 @@ public static class PhotonNetwork
 
     static void EnterRoom(Room joined, bool created)
     {
+        // The room's objects, which come to a client that joins it after it has joined.
+        (string, Vector3, Quaternion, int[])[] sceneObjects = joined.sceneObjects.ToArray();
         LeaveLobby();
         joined.Add(localPlayer);
         currentRoom = joined;
@@ -536,6 +554,10 @@ public static class PhotonNetwork
             SendMonoMessage("OnCreatedRoom");
         }
         SendMonoMessage("OnJoinedRoom");
+        foreach ((string prefabName, Vector3 position, Quaternion rotation, int[] viewIds) in sceneObjects)
+        {
+            InstantiateScene(prefabName, position, rotation, viewIds);
+        }
     }
 
     static void LeftRoom()

@@ -1,6 +1,6 @@
 // Stand-in for the Photon servers PUN talks to (master and game server), in this process: the rooms that
-// exist, each in its lobby, and the room lists that lobbies give. A room closes when its last player
-// leaves, as on Photon's servers.
+// exist, each in its lobby, and the room lists that lobbies give. A room keeps its scene objects and
+// closes when its last player leaves; a leaving master client's role passes on, as on Photon's servers.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ExitGames.Client.Photon;
+using UnityEngine;
 
 public enum LobbyType : byte
 {
@@ -97,6 +98,8 @@ public class Room : RoomInfo
     internal readonly string[] propertiesListedInLobby;
     internal readonly bool cleanUpOnLeave;
     internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
+    // The scene objects instantiated in the room (InstantiateSceneObject), which stay with the room.
+    internal readonly List<(string prefabName, Vector3 position, Quaternion rotation, int[] viewIds)> sceneObjects = new List<(string, Vector3, Quaternion, int[])>();
     internal int masterClientId;
     internal int lastActorId;
 
@@ -148,6 +151,11 @@ public class Room : RoomInfo
     {
         players.Remove(player);
         playerCount = players.Count;
+        // The master client's role passes to the remaining player who joined first.
+        if (player.actorId == masterClientId)
+        {
+            masterClientId = players.Count == 0 ? 0 : players.Min(p => p.actorId);
+        }
         player.actorId = -1;
     }
 
