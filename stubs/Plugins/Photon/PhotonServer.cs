@@ -1,6 +1,6 @@
 // Stand-in for the Photon servers PUN talks to (master and game server), in this process: the rooms that
-// exist, each in its lobby, and the room lists that lobbies give. A room closes when its last player
-// leaves, as on Photon's servers.
+// exist, each in its lobby, and the room lists that lobbies give. A room keeps its scene objects and
+// closes when its last player leaves; a leaving master client's role passes on, as on Photon's servers.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,6 +26,15 @@ internal static class PhotonServer
         Room room = new Room(name ?? new Guid(bytes).ToString(), options, lobby, cleanUpOnLeave);
         rooms.Add(room);
         return room;
+    }
+
+    // Why the servers refuse a player entry to the room (PUN's error code and message), or null.
+    internal static object[] Refusal(Room room)
+    {
+        return room == null ? new object[] { (short)32758, "Game does not exist" }
+            : !room.open ? new object[] { (short)32764, "Game closed" }
+            : room.maxPlayers > 0 && room.playerCount >= room.maxPlayers ? new object[] { (short)32765, "Game full" }
+            : null;
     }
 
     internal static void Leave(Room room, PhotonPlayer player)
