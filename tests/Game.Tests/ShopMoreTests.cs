@@ -8,7 +8,8 @@ public class ShopMoreTests
 {
     // A long press on the inventory's asset for sale opens its info with the buy button; the stand-in store
     // answers unpaid: the user is told, nothing is unlocked (placed, its context menu stays closed), and
-    // restore finds nothing. Only a paid purchase unlocks it, and it stays unlocked on the next start.
+    // restore finds nothing. Only a paid purchase unlocks it, and it stays unlocked on the next start; the
+    // info's close button closes it.
     [Fact]
     public void TheAssetForSaleInADraftsInventoryIsUnlockedOnlyByAPaidPurchase()
     {
@@ -47,14 +48,7 @@ public class ShopMoreTests
         Assert.True(TalnovoShop.HasAssetBeenPurchased("x_knighthero"));
         Assert.Equal("You have already purchased x_knighthero", Game.game.gui.assetInfoOverlay.alreadyPurchasedLabel.text);
         Assert.False(Shown("Canvas/AssetInfoOverlay/Button_Purchase"));
-    }
-
-    [Fact]
-    public void TheAssetInfosCloseButtonClosesIt()
-    {
-        OpenDraft("shop");
-        Run("hold AssetInventoryItem(Clone)#2 1", "frames 30", "tap Canvas/AssetInfoOverlay/Button_Close", "frames 5");
-
+        Run("tap Canvas/AssetInfoOverlay/Button_Close", "frames 5");
         Assert.False(Shown("Canvas/AssetInfoOverlay"));
     }
 }
