@@ -184,12 +184,15 @@ public static class MainScene
         return child;
     }
 
-    // A handle image on a corner of its parent.
-    static Image Corner(Component parent, string name, Vector2 corner)
+    // A handle image on a corner of the gizmos' frame: a drag on it begins with the gizmos' call.
+    static Image Corner(TouchGizmos gizmos, string name, Vector2 corner, string beginDrag)
     {
-        RectTransform handle = (RectTransform)UI(parent.gameObject, name, typeof(Image)).transform;
+        RectTransform handle = (RectTransform)UI(gizmos.frame.gameObject, name, typeof(Image), typeof(EventTrigger)).transform;
         handle.anchorMin = handle.anchorMax = corner;
         handle.anchoredPosition = Vector2.zero;
+        EventTrigger.Entry entry = new EventTrigger.Entry { eventID = EventTriggerType.BeginDrag };
+        entry.callback.AddPersistentListener(gizmos, beginDrag);
+        handle.GetComponent<EventTrigger>().triggers.Add(entry);
         return handle.GetComponent<Image>();
     }
 
@@ -370,9 +373,9 @@ public static class MainScene
         editorButtons.GetComponent<EditorButtons>().touchGizmos = gizmos;
         gizmos.frame = UI(gizmos.gameObject, "Frame", typeof(Image)).GetComponent<Image>();
         gizmos.frame.raycastTarget = false;
-        gizmos.scaler = Corner(gizmos.frame, "Scaler", new Vector2(1f, 1f));
-        gizmos.lifter = Corner(gizmos.frame, "Lifter", new Vector2(0f, 1f));
-        gizmos.rotationGizmo = Corner(gizmos.frame, "RotationGizmo", new Vector2(1f, 0f));
+        gizmos.scaler = Corner(gizmos, "Scaler", new Vector2(1f, 1f), "BeginDragTopRight");
+        gizmos.lifter = Corner(gizmos, "Lifter", new Vector2(0f, 1f), "BeginDragLift");
+        gizmos.rotationGizmo = Corner(gizmos, "RotationGizmo", new Vector2(1f, 0f), "BeginDragRotateGizmos");
         // The editor's victory and failure screens show over the play view, not in the editor's panel.
         gui.guiEditor.guiVictory = UI(canvas, "EditorVictory", typeof(EditorVictory)).GetComponent<EditorVictory>();
         gui.guiEditor.guiFailure = UI(canvas, "EditorFailure", typeof(EditorFailure)).GetComponent<EditorFailure>();

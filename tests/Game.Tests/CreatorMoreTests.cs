@@ -31,7 +31,7 @@ public class CreatorMoreTests
     {
         PhotonNetwork.Reset();
         TownInTheEditor();
-        Run("touch 1095 690", "press 912 891", "call TouchGizmos TouchGizmos.BeginDragLift", "move 912 1041 10", "release", "frames 30");
+        Run("touch 1095 690", "drag Lifter 912 1041", "frames 30");
 
         X_Asset castle = Game.game.controls.selectAndDrag.GetSelectedAsset();
         Assert.Equal("x_castle_base_large", castle.slug);

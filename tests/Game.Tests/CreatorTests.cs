@@ -71,7 +71,7 @@ public class CreatorTests
     {
         X_Asset cube = OpenAndPlace();
 
-        Run("press 1294 437", "call TouchGizmos TouchGizmos.BeginDragRotateGizmos", "move 1194 437 10", "release");
+        Run("drag RotationGizmo 1194 437");
 
         Assert.Equal(75f, cube.transform.eulerAngles.y, 3);
         Assert.Equal(0f, cube.transform.eulerAngles.y % Game.game.controls.grid.rotationSnap, 3);
@@ -81,17 +81,16 @@ public class CreatorTests
     public void TheScalerGrowsTheAssetToThreeTimesAtMostWithItsHitpointsAndWeightAndShrinksItToAThirdAtLeast()
     {
         X_Asset cube = OpenAndPlace();
-        string scaler = "call TouchGizmos TouchGizmos.BeginDragTopRight";
 
-        Run("press 1294 804", scaler, "move 1594 1004 10", "release", "frames 30");
+        Run("drag Scaler 1594 1004", "frames 30");
 
         Assert.Equal(3f, cube.transform.localScale.x, 2);
         Assert.Equal(3f * cube._hitpoints, cube.MaxHitpoints);
         Assert.Equal(3f * cube.weight, cube.Weight);
 
-        Run("press 1594 1004", scaler, "move 0 0 10", "release", "frames 30");
+        Run("drag Scaler 0 0", "frames 30");
         Assert.Equal(Vector3.one / 3f, cube.createdScale);
-        Run("press 0 0", scaler, "move 200 200 10", "release", "frames 30");
+        Run("drag Scaler 1492 985", "frames 30");
         Assert.InRange(cube.createdScale.x, 0.4f, 2.9f);
     }
 

@@ -1,12 +1,12 @@
 // Stand-in for the engine's EventTrigger (UnityEngine.EventSystems): the calls the scene wires to the
-// pointer's entering and leaving the object, each entry's callback invoked with the event's data.
+// pointer's entering and leaving the object and to a drag on it, each entry's callback invoked with the event's data.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
-    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IBeginDragHandler, IDragHandler
     {
         public List<Entry> triggers = new List<Entry>();
 
@@ -31,6 +31,16 @@ namespace UnityEngine.EventSystems
             Execute(EventTriggerType.PointerExit, eventData);
         }
 
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.Drag, eventData);
+        }
+
+        public virtual void OnBeginDrag(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.BeginDrag, eventData);
+        }
+
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData>
         {
@@ -47,6 +57,8 @@ namespace UnityEngine.EventSystems
     public enum EventTriggerType
     {
         PointerEnter = 0,
-        PointerExit = 1
+        PointerExit = 1,
+        Drag = 5,
+        BeginDrag = 13
     }
 }
