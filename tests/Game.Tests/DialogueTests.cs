@@ -59,7 +59,7 @@ public class DialogueTests
     public void AReopenedDialogueShowsItsLinesInOrderAndALineEditedAgainKeepsItsPlace()
     {
         WriteDialogue();
-        Run("tap " + Bubbles + "confirmButton", "frames 5", "call Canvas/ContextMenu ContextMenu.OpenDialogueCreator", "frames 10");
+        Run("tap " + Bubbles + "confirmButton", "frames 5", "tap Canvas/ContextMenu/menuDialogueButton", "frames 10");
         Assert.Equal(new[] { "Halt, knight", "Let me pass", "" }, Commands.Find("Canvas/DialogueCreator/dialogue").GetComponentsInChildren<Bubble>().Select(b => b.GetContent()));
 
         Run("tap " + Bubbles + "otherTemplate(Clone)/button", "type " + Bubbles + "otherTemplate(Clone) Who goes there", "frames 5", "tap " + Bubbles + "confirmButton", "frames 5");

@@ -129,8 +129,8 @@ public class WebTests
     [Fact]
     public void TheCollectionPagesFiltersSearchesAndLoadsAnElementsBundle()
     {
-        Start.Load(60);
-        Run("call Canvas Gui.OpenCollection", "frames 5");
+        CreateNew();
+        Run("tap CollectionButton", "frames 5");
         Assert.Equal(6, Texts("Canvas/CreatorUI/Collection/Items", "elementName").Length);
         Run("tap Canvas/CreatorUI/Collection/Button_LoadMore", "frames 5");
         Assert.Equal(8, Texts("Canvas/CreatorUI/Collection/Items", "elementName").Length);
