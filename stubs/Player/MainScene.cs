@@ -137,7 +137,7 @@ public static class MainScene
     }
 
     // The on-screen controls: a canvas with the touch controls (the joystick's knob in its range at the
-    // bottom left; the car's steering at the bottom left, brake and gas at the bottom right, held while
+    // bottom left and its jump, attack and interact buttons at the bottom right; the car's steering at the bottom left, brake and gas at the bottom right, held while
     // pressed) and the desktop's keys (W, A, S, D or the arrows to move or steer, space to jump, the left
     // mouse button to attack, E to interact).
     static void ControlsPrefab(GameObject prefab)
@@ -163,6 +163,15 @@ public static class MainScene
             joystick.joystickRange.sizeDelta = new Vector2(200f, 200f);
             joystick.joystickKnob = Placeholders.PrefabChild(joystick.joystickRange.gameObject, "Knob", typeof(RectTransform), typeof(Image), typeof(JoystickKnob)).GetComponent<JoystickKnob>();
             joystick.joystickKnob.joystickKnob = joystick.joystickKnob.GetComponent<Image>();
+            // The jump, attack and interact buttons at the bottom right, each down while pressed.
+            foreach ((string button, float x) in new[] { ("Jump", 1320f), ("Attack", 1520f), ("Interact", 1720f) })
+            {
+                RectTransform rect = (RectTransform)Placeholders.PrefabChild(mobile, "Button_" + button, typeof(RectTransform), typeof(Image), typeof(EventTrigger)).transform;
+                rect.anchorMin = rect.anchorMax = Vector2.zero;
+                rect.anchoredPosition = new Vector2(x, 150f);
+                Trigger(rect.GetComponent<EventTrigger>(), EventTriggerType.PointerDown, joystick, "Pressed" + button + "Button");
+                Trigger(rect.GetComponent<EventTrigger>(), EventTriggerType.PointerUp, joystick, "Released" + button + "Button");
+            }
         }
         Type mapping = prefab.GetComponent<ControlsInterfaceCar>() != null ? typeof(InputDesktopMappingCar) : typeof(InputDesktopMappingJoystick);
         InputDesktop keys = (InputDesktop)Placeholders.PrefabChild(prefab, "Desktop", typeof(RectTransform), mapping).GetComponent(mapping);
@@ -190,10 +199,16 @@ public static class MainScene
         RectTransform handle = (RectTransform)UI(gizmos.frame.gameObject, name, typeof(Image), typeof(EventTrigger)).transform;
         handle.anchorMin = handle.anchorMax = corner;
         handle.anchoredPosition = Vector2.zero;
-        EventTrigger.Entry entry = new EventTrigger.Entry { eventID = EventTriggerType.BeginDrag };
-        entry.callback.AddPersistentListener(gizmos, beginDrag);
-        handle.GetComponent<EventTrigger>().triggers.Add(entry);
+        Trigger(handle.GetComponent<EventTrigger>(), EventTriggerType.BeginDrag, gizmos, beginDrag);
         return handle.GetComponent<Image>();
+    }
+
+    // A call the scene wires to one of the pointer's events on an object's event trigger.
+    static void Trigger(EventTrigger trigger, EventTriggerType pointer, Component target, string call)
+    {
+        EventTrigger.Entry entry = new EventTrigger.Entry { eventID = pointer };
+        entry.callback.AddPersistentListener(target, call);
+        trigger.triggers.Add(entry);
     }
 
     static T CameraChild<T>(Component parent) where T : Component
@@ -389,9 +404,7 @@ public static class MainScene
         ((RectTransform)trash.transform).anchoredPosition = new Vector2(0f, 400f);
         foreach (EventTriggerType pointer in new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit })
         {
-            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = pointer };
-            entry.callback.AddPersistentListener(trash, pointer.ToString());
-            trash.GetComponent<EventTrigger>().triggers.Add(entry);
+            Trigger(trash.GetComponent<EventTrigger>(), pointer, trash, pointer.ToString());
         }
         BuildCreatorUI(canvas);
         foreach (Type overlay in new[] { typeof(PauseMenu), typeof(CharacterSelectMenu), typeof(GuiEditorPlay), typeof(InfosOverlay), typeof(AssetInfoOverlay), typeof(RewardsOverlay), typeof(CollectionOverlay), typeof(Interactives), typeof(Talnovo.DialogueSystem.DialogueCreator), typeof(Tutorial), typeof(GetPoinzOverlay), typeof(Talnovo.UI.ContextMenu) })

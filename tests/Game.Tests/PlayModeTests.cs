@@ -76,7 +76,7 @@ public class PlayModeTests
 
     [Theory]
     [InlineData("car", "drag Gas 300 300")]
-    [InlineData("chopper", "call ControlsInterfaceChopper(Clone) ControlsInterfaceChopper.PressedJumpButton")]
+    [InlineData("chopper", "hold Button_Jump 0.4")]
     [InlineData("runner", "frames 20")]
     public void TheVehiclesAndTheRunnerGoForwardFromTheirControls(string save, string input)
     {
@@ -120,8 +120,7 @@ public class PlayModeTests
     public void AHitBombExplodesOnItsNeighboursAndPassingAScoringBannerScores()
     {
         Game game = Open("powers");
-        string attack = "call ControlsInterfaceBirdview(Clone) ControlsInterfaceBirdview.";
-        Run(Play, attack + "PressedAttackButton", "frames 2", attack + "ReleasedAttackButton", attack + "PressedAttackButton", "frames 40", attack + "ReleasedAttackButton", "frames 60");
+        Run(Play, "hold Button_Attack 0.04", "hold Button_Attack 0.8", "frames 60");
 
         Assert.Null(Asset(2));
         Assert.True(Asset(3).isDead);

@@ -1,12 +1,12 @@
 // Stand-in for the engine's EventTrigger (UnityEngine.EventSystems): the calls the scene wires to the
-// pointer's entering and leaving the object and to a drag on it, each entry's callback invoked with the event's data.
+// pointer's entering and leaving the object, to its going down and up on it and to a drag on it, each entry's callback invoked with the event's data.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
-    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IBeginDragHandler, IDragHandler
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler
     {
         public List<Entry> triggers = new List<Entry>();
 
@@ -29,6 +29,16 @@ namespace UnityEngine.EventSystems
         public virtual void OnPointerExit(PointerEventData eventData)
         {
             Execute(EventTriggerType.PointerExit, eventData);
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerDown, eventData);
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerUp, eventData);
         }
 
         public virtual void OnDrag(PointerEventData eventData)
@@ -58,6 +68,8 @@ namespace UnityEngine.EventSystems
     {
         PointerEnter = 0,
         PointerExit = 1,
+        PointerDown = 2,
+        PointerUp = 3,
         Drag = 5,
         BeginDrag = 13
     }
