@@ -137,9 +137,9 @@ public static class MainScene
     }
 
     // The on-screen controls: a canvas with the touch controls (the joystick's knob in its range at the
-    // bottom left and its jump, attack and interact buttons at the bottom right; the car's steering at the bottom left, brake and gas at the bottom right, held while
-    // pressed) and the desktop's keys (W, A, S, D or the arrows to move or steer, space to jump, the left
-    // mouse button to attack, E to interact).
+    // bottom left, its jump, attack and interact buttons at the bottom right; the car's steering at the
+    // bottom left, brake and gas at the bottom right; buttons held while pressed) and the desktop's keys
+    // (W, A, S, D or the arrows to move or steer, space to jump, the left mouse button to attack, E to interact).
     static void ControlsPrefab(GameObject prefab)
     {
         prefab.AddComponent<Canvas>();
