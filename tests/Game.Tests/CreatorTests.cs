@@ -176,14 +176,15 @@ public class CreatorTests
     }
 
     [Fact]
-    public void TheCameraPansWithOneFingerAndTurnsAndZoomsWithTwo()
+    public void TheCameraPansWithOneFingerKeepingThePlacedAssetUnderItAndTurnsAndZoomsWithTwo()
     {
-        CreateNew();
+        X_Asset cube = OpenAndPlace();
         Transform rig = Game.game.controls.cameras.editorCamera.transform;
         Transform camera = Game.game.controls.cameras.editorCamera.mainCamera.transform;
 
-        Run("frames 100", "swipe 900 500 900 700 10", "frames 30");
-        Assert.True(rig.position.z < -1f);
+        Run("frames 70", "touch 700 300", "swipe 700 300 900 300", "frames 30", "touch 1300 600");
+        Assert.True(rig.position.x < -1f);
+        Assert.Same(cube, Game.game.controls.selectAndDrag.GetSelectedAsset());
 
         Run("gesture 0 0 1.5 20 10", "frames 30");
         Assert.Equal(200f, rig.eulerAngles.y, 1);
@@ -215,15 +216,5 @@ public class CreatorTests
         Run("tap Canvas/GUIEditor/EditorButtons/inventory/Button_Close", "tap Canvas/GUIEditor/utilityButtons/Button_Restart", "frames 5");
         Assert.Equal(-10000f, Game.game.gui.guiEditor.editorButtons.inventory.transform.position.y);
         Assert.Empty(Assets());
-    }
-
-    [Fact]
-    public void AfterAOneFingerPanTheAssetIsStillUnderTheFinger()
-    {
-        X_Asset cube = OpenAndPlace();
-
-        Run("frames 70", "touch 700 300", "swipe 700 300 900 300", "frames 30", "touch 1300 600");
-
-        Assert.Same(cube, Game.game.controls.selectAndDrag.GetSelectedAsset());
     }
 }
