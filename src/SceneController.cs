@@ -108,6 +108,8 @@ public class SceneController : MonoBehaviour {
         game.controls.cameras.editorCamera.transform.position = saveGame.editorCameraPosition;
         game.controls.cameras.editorCamera.transform.rotation = saveGame.editorCameraRotation;
         game.controls.cameras.editorCamera.mainCamera.transform.localPosition = saveGame.cameraLocalPosition;
+        // Build mode comes back to the restored camera, not to the one before the scene was loaded.
+        game.controls.cameras.editorCamera.StartPlaymode();
 
         // Setup all required assets before loading
         isLoadingAssets = true;

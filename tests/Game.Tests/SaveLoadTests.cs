@@ -208,16 +208,19 @@ public class SaveLoadTests : IDisposable
         Assert.Equal(new[] { "y.txt" }, Directory.GetFiles(saves).Select(Path.GetFileName));
     }
 
-    // A draft whose knight has two controls, the second chosen, opens with the second active.
+    // A draft whose knight has two controls, the second chosen, and whose editor camera was saved moved
+    // opens with the second controls active and the camera where it was.
     [Fact]
-    public void ADraftOpensWithItsChosenControls()
+    public void ADraftOpensWithItsChosenControlsAndItsEditorCamera()
     {
         string draft = Path.Combine(Saves(LoadWithDraft("play")), "play.txt");
         string second = "[{\"assetName\": \"X_Controls_Joystick_Thirdperson\", \"slug\": \"x_controls_joystick_thirdperson\"}, {\"name\": \"Controls_Joystick_Birdview\"";
-        File.WriteAllText(draft, File.ReadAllText(draft).Replace("[{\"name\": \"Controls_Joystick_Birdview\"", second).Replace("\"activeControlsIndex\": 0", "\"activeControlsIndex\": 1"));
+        File.WriteAllText(draft, File.ReadAllText(draft).Replace("[{\"name\": \"Controls_Joystick_Birdview\"", second).Replace("\"activeControlsIndex\": 0", "\"activeControlsIndex\": 1")
+            .Replace("\"editorCameraPosition\": {\"x\": 0.0", "\"editorCameraPosition\": {\"x\": 5.0"));
 
         Run("tap Button_Build_New_Game", "frames 10", "tap " + Draft + "/Button_Edit", "frames 100");
 
         Assert.IsType<X_Controls_Joystick_Birdview>(Game.game.assets.GetAssetById(1).activeControls);
+        Assert.Equal(5f, Game.game.controls.cameras.editorCamera.transform.position.x, 2);
     }
 }
