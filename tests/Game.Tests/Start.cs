@@ -91,8 +91,9 @@ static class Start
         return data;
     }
 
-    // Starts the game and restores the town of the load-from-JSON button, the editor back in build mode (what
-    // the test play's stop button calls); returns the data folder.
+    // Starts the game and restores the town of the load-from-JSON button, which plays it, then the editor's
+    // cancel (what the test play's stop button calls; a played game offers no control for it) turns to build
+    // mode; returns the data folder.
     public static string TownInTheEditor()
     {
         string data = Load();
