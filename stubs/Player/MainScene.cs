@@ -128,6 +128,11 @@ public static class MainScene
             X_Asset_Animation model = prefab.GetComponentInChildren<X_Asset_Animation>();
             model.modelFirstperson = Placeholders.PrefabChild(model.gameObject, "ModelFirstperson", typeof(ModelFirstperson)).GetComponent<ModelFirstperson>();
             model.modelFirstperson.gameObject.SetActive(false);
+            // An archer's first-person model holds its bow, the weapon that ModelFirstperson aims, attached at its hand.
+            if (character.projectile != null)
+            {
+                model.modelFirstperson.gameObject.AddComponent<WeaponFirstperson>();
+            }
         }
         if (item is X_Controls controls)
         {
@@ -932,7 +937,7 @@ public static class MainScene
     }
 
     // The editor's wipe button, which asks first in the infos overlay (its button confirms, its close button
-    // closes it).
+    // closes it); the overlay's default icon is blank.
     static void BuildWipe()
     {
         HandlerButtons handlerButtons = GameObject.Find("Canvas").GetComponentInChildren<HandlerButtons>(true);
@@ -943,6 +948,7 @@ public static class MainScene
         wipe.text = "Remove every asset from the scene?";
         wipe.buttonText = "Wipe";
         InfosOverlay infos = GameObject.Find("Canvas").GetComponentInChildren<InfosOverlay>(true);
+        infos.defaultIcons = new[] { Sprite.Create(new Texture2D(Texture.BlankSize, Texture.BlankSize), new Rect(0f, 0f, Texture.BlankSize, Texture.BlankSize), new Vector2(0.5f, 0.5f), 100f) };
         Button confirm = Button(infos.gameObject, "Button");
         confirm.onClick.AddPersistentListener(infos, "PressedButton");
         infos.button = UI(confirm.gameObject, "Text", typeof(Text)).GetComponent<Text>();

@@ -91,7 +91,7 @@ public class ContextMenuTests
     public void TheControlsMenusToggleTakesAndGivesBackThePlayersPlayability()
     {
         OpenDraft("powers");
-        X_FractionAsset knight = (X_FractionAsset)Game.game.assets.GetAssetById(1);
+        X_FractionAsset knight = (X_FractionAsset)Game.game.assets.GetAssetById(1247235496);
 
         Run("touch 960 600", "tap Canvas/ContextMenu/menuControlsButton", "tap isPlayableButton");
         Assert.False(knight.isPlayable);

@@ -37,4 +37,27 @@ public class CreatorMoreTests
         Assert.Equal("x_castle_base_large", castle.slug);
         Assert.True(Vector3.Distance(new Vector3(2f, 1.5f, 3f), castle.transform.position) < 0.01f, "was " + castle.transform.position);
     }
+
+    // Twenty blocks placed since the template opened make the editor show the talented-creator prompt once; its
+    // Ok opens the community.
+    [Fact]
+    public void TwentyPlacedAssetsShowTheTalentedCreatorPromptWhoseOkOpensTheCommunity()
+    {
+        CreateNew();
+        for (int i = 0; i < 20; i++)
+        {
+            Run("drag AssetInventoryItem(Clone)#1 " + (400 + i % 7 * 180) + " " + (300 + i / 7 * 200), "frames 5");
+        }
+        Run("wait 12");
+        Assert.Equal("You're a talented creator!", WebTests.Text("Canvas/InfosOverlay/title"));
+
+        TextWriter output = System.Console.Out;
+        StringWriter log = new StringWriter();
+        System.Console.SetOut(log);
+        Run("tap Canvas/InfosOverlay/Button", "wait 10");
+        System.Console.SetOut(output);
+
+        Assert.Contains("OpenURL https://discord.gg/", log.ToString());
+        Assert.False(Shown("Canvas/InfosOverlay"));
+    }
 }

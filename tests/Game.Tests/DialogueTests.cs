@@ -40,9 +40,9 @@ public class DialogueTests
         Run("tap " + Bubbles + "confirmButton", "frames 5");
 
         (Bubble.BubbleType, string)[] expected = { (Bubble.BubbleType.Other, "Halt, knight"), (Bubble.BubbleType.Player, "Let me pass") };
-        Assert.Equal(expected, Lines(Game.game.assets.GetAssetById(3).DialogueData));
+        Assert.Equal(expected, Lines(Game.game.assets.GetAssetById(786406748).DialogueData));
         SaveGame saved = JsonUtility.FromJson<SaveGame>(File.ReadAllText(Path.Combine(data, "TalnovoSavegames", "powers.txt")));
-        Assert.Equal(expected, Lines(saved.assetsInScene.Single(a => a.id == 3).dialogueData));
+        Assert.Equal(expected, Lines(saved.assetsInScene.Single(a => a.id == 786406748).dialogueData));
         Assert.False(Commands.Find("Canvas/DialogueCreator").activeSelf);
 
         Run("tap Canvas/GUIEditor/EditorButtons/HandlerButtons/EditorPlayButton", "frames 60", "tap Canvas/DialogueNotifications/DialogueNotification(Clone)", "frames 5");
@@ -64,6 +64,6 @@ public class DialogueTests
 
         Run("tap " + Bubbles + "otherTemplate(Clone)/button", "type " + Bubbles + "otherTemplate(Clone) Who goes there", "frames 5", "tap " + Bubbles + "confirmButton", "frames 5");
 
-        Assert.Equal(new[] { (Bubble.BubbleType.Other, "Who goes there"), (Bubble.BubbleType.Player, "Let me pass") }, Lines(Game.game.assets.GetAssetById(3).DialogueData));
+        Assert.Equal(new[] { (Bubble.BubbleType.Other, "Who goes there"), (Bubble.BubbleType.Player, "Let me pass") }, Lines(Game.game.assets.GetAssetById(786406748).DialogueData));
     }
 }

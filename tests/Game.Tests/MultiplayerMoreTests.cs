@@ -33,7 +33,7 @@ public class MultiplayerMoreTests : IDisposable
         Assert.Equal(2, PhotonNetwork.room.MaxPlayers);
         Assert.True(PhotonNetwork.isMasterClient && PhotonClient.IsInit);
         Assert.Equal(2, Object.FindObjectsOfType<CharacterSelectField>().Length);
-        Assert.Same(Knight(1), PhotonPlayers.myPlayerInfo.asset);
+        Assert.Same(Knight(534088734), PhotonPlayers.myPlayerInfo.asset);
 
         Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 3.8");
         Assert.True(PhotonGame.countdown.isActive);
@@ -44,7 +44,7 @@ public class MultiplayerMoreTests : IDisposable
         Assert.Equal(GuiSubState.playPlay, Game.game.gui.guiSubState);
         Assert.True(PhotonGame.IsGameRunning);
 
-        Knight(1).TakeDamage(200f);
+        Knight(534088734).TakeDamage(200f);
         Run("frames 60");
         Assert.Equal(GuiSubState.playFailure, Game.game.gui.guiSubState);
         Assert.True(Game.game.gui.guiPlay.guiFailure.isActiveAndEnabled);
@@ -68,8 +68,8 @@ public class MultiplayerMoreTests : IDisposable
     {
         Duel();
         Run("guest", "frames 5");
-        X_Asset mine = Knight(1);
-        X_Asset other = Knight(2);
+        X_Asset mine = Knight(534088734);
+        X_Asset other = Knight(961975470);
         Assert.Same(other, PhotonPlayers.playerInfos.Single(p => p.photonPlayer != PhotonNetwork.player).asset);
         Run("tap Canvas/CharacterSelectMenu/Button_Start", "wait 4");
 

@@ -18,11 +18,11 @@ public class PlayModeMoreTests
         return Game.game;
     }
 
-    // Opens the play draft with one item of it swapped for another (in its class and its slug) and plays it.
-    static void OpenPlayDraftWith(string item, string other)
+    // Opens the play draft with items of it swapped for others (in their class and their slug) and plays it.
+    static void OpenPlayDraftWith(params (string item, string other)[] swaps)
     {
         string draft = Path.Combine(LoadWithDraft("play"), "TalnovoSavegames", "play.txt");
-        File.WriteAllText(draft, File.ReadAllText(draft).Replace(item, other).Replace(item.ToLowerInvariant(), other.ToLowerInvariant()));
+        File.WriteAllText(draft, swaps.Aggregate(File.ReadAllText(draft), (text, s) => text.Replace(s.item, s.other).Replace(s.item.ToLowerInvariant(), s.other.ToLowerInvariant())));
         EditDraft();
         Run(Play);
     }
@@ -61,29 +61,41 @@ public class PlayModeMoreTests
 
         Run("key Mouse0", "frames 20");
 
-        Assert.InRange(game.assets.GetAssetById(2).CurrentHitpoints, 70f, 80f);
+        Assert.InRange(game.assets.GetAssetById(197934177).CurrentHitpoints, 70f, 80f);
     }
 
     // The play draft with a health potion in place of its gem: the hurt knight picks it up and heals.
     [Fact]
     public void APotionHealsTheOneWhoPicksItUp()
     {
-        OpenPlayDraftWith("Gem1", "Healthpotion");
+        OpenPlayDraftWith(("Gem1", "Healthpotion"));
 
         Run("call X_Knight(Clone) X_Knight.TakeDamage 50", "wait 3");
 
-        Assert.Equal(75f, Game.game.assets.GetAssetById(1).CurrentHitpoints);
+        Assert.Equal(75f, Game.game.assets.GetAssetById(878855060).CurrentHitpoints);
     }
 
     // The play draft's knight with the first-person controls walks from the knob.
     [Fact]
     public void AKnightWalksInFirstPerson()
     {
-        OpenPlayDraftWith("Joystick_Birdview", "Joystick_Firstperson");
+        OpenPlayDraftWith(("Joystick_Birdview", "Joystick_Firstperson"));
         Run("wait 2");
 
         Run("drag Knob 200 400", "frames 10");
 
-        Assert.True(Game.game.assets.GetAssetById(1).transform.position.z < -1f);
+        Assert.True(Game.game.assets.GetAssetById(878855060).transform.position.z < -1f);
+    }
+
+    // An archer in first person aims its bow at the screen's centre each frame and shoots it, with no exception.
+    [Fact]
+    public void AnArcherAimsAndShootsInFirstPerson()
+    {
+        int exceptions = Debug.exceptionCount;
+        OpenPlayDraftWith(("Knight", "Human_Archer"), ("Joystick_Birdview", "Joystick_Firstperson"));
+        Run("wait 2", "hold Button_Attack 0.04", "hold Button_Attack 0.8");
+
+        Assert.Single(PlayerLoop.FindObjects(typeof(Projectile), false));
+        Assert.Equal(exceptions, Debug.exceptionCount);
     }
 }

@@ -48,10 +48,10 @@ public class PlayModeTests
 
         Run("tap Canvas/CharacterSelectMenu/CharacterSelectField(Clone)/Button_PlayerName", "tap Canvas/CharacterSelectMenu/Button_Start", "wait 5", Walk, "frames 10");
 
-        Assert.Same(Asset(2), game.assets.currentPlayerAsset);
+        Assert.Same(Asset(438569648), game.assets.currentPlayerAsset);
         Assert.Equal(GuiSubState.editorPlay, game.gui.guiSubState);
-        Assert.True(Asset(2).transform.position.z > 0.05f);
-        Assert.Equal(Vector3.zero, Asset(1).transform.position);
+        Assert.True(Asset(438569648).transform.position.z > 0.05f);
+        Assert.Equal(Vector3.zero, Asset(318034878).transform.position);
     }
 
     [Fact]
@@ -60,11 +60,11 @@ public class PlayModeTests
         Game game = Open("play");
         Run(Play, "wait 2", Walk, Walk, "frames 30");
 
-        Vector3 knight = Asset(1).transform.position;
+        Vector3 knight = Asset(878855060).transform.position;
         Assert.InRange(knight.z, 3f, 5f);
         Assert.Equal(0f, knight.x, 2);
         Assert.Equal(0f, knight.y, 2);
-        Assert.Null(Asset(3));
+        Assert.Null(Asset(560959706));
         Assert.Equal(10f, game.gui.guiPlay.guiIngame.score);
 
         Run(Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, "frames 30");
@@ -83,7 +83,7 @@ public class PlayModeTests
         Open(save);
         Run(Play, "frames 20", input, "frames 20", Walk, Walk, "frames 10");
 
-        Assert.True(Asset(1).transform.position.z > 0.2f);
+        Assert.True(Game.game.assets.currentPlayerAsset.transform.position.z > 0.2f);
     }
 
     [Fact]
@@ -92,12 +92,12 @@ public class PlayModeTests
         Game game = Open("fight");
         Run(Play, "wait 6");
 
-        Assert.InRange(Asset(2).transform.position.x, 1.9f, 2.1f);
-        Assert.InRange(Asset(1).CurrentHitpoints, 20f, 80f);
+        Assert.InRange(Asset(1785226110).transform.position.x, 1.9f, 2.1f);
+        Assert.InRange(Asset(323174240).CurrentHitpoints, 20f, 80f);
 
         Run("wait 6");
 
-        Assert.True(Asset(1).isDead);
+        Assert.True(Asset(323174240).isDead);
         Assert.Equal(GuiSubState.editorFailure, game.gui.guiSubState);
         Assert.True(game.gui.guiEditor.guiFailure.isActiveAndEnabled);
         Assert.Equal("Score: 0", game.gui.guiEditor.guiFailure.scoreText.text);
@@ -109,11 +109,11 @@ public class PlayModeTests
         Open("ai");
         Run(Play, "wait 8");
 
-        Vector3 orc = Asset(2).transform.position;
+        Vector3 orc = Asset(1649434479).transform.position;
         Assert.True(orc.magnitude < 3.5f);
         Assert.True(Mathf.Abs(orc.x - orc.z) > 0.5f);
-        Assert.Equal(new Vector3(-3f, 0f, 3f), Asset(4).transform.position);
-        Assert.Equal(315f, Asset(4).transform.eulerAngles.y, 1);
+        Assert.Equal(new Vector3(-3f, 0f, 3f), Asset(1346309796).transform.position);
+        Assert.Equal(315f, Asset(1346309796).transform.eulerAngles.y, 1);
     }
 
     [Fact]
@@ -122,9 +122,9 @@ public class PlayModeTests
         Game game = Open("powers");
         Run(Play, "hold Button_Attack 0.04", "hold Button_Attack 0.8", "frames 60");
 
-        Assert.Null(Asset(2));
-        Assert.True(Asset(3).isDead);
-        Assert.Equal(200f, Asset(1).CurrentHitpoints);
+        Assert.Null(Asset(1998961781));
+        Assert.True(Asset(786406748).isDead);
+        Assert.Equal(200f, Asset(1247235496).CurrentHitpoints);
         Assert.Equal(50f, game.gui.guiPlay.guiIngame.score);
 
         Run(Walk, Walk, Walk, Walk, Walk, Walk, Walk, Walk, "frames 30");
@@ -137,8 +137,8 @@ public class PlayModeTests
     {
         Open("fight");
         Run(Play);
-        X_FractionAsset knight = (X_FractionAsset)Asset(1);
-        X_FractionAsset orc = (X_FractionAsset)Asset(2);
+        X_FractionAsset knight = (X_FractionAsset)Asset(323174240);
+        X_FractionAsset orc = (X_FractionAsset)Asset(1785226110);
 
         orc.CustomFraction = Fraction.Good;
         orc.DealDamage(knight, 30f, Vector3.zero, false, 0f);
@@ -169,7 +169,7 @@ public class PlayModeTests
 
         Run(Play);
         game.controls.gameMechanics.DoPoinzBig(5);
-        game.controls.gameMechanics.DoPoinzSmall(-20, Asset(1).transform);
+        game.controls.gameMechanics.DoPoinzSmall(-20, Asset(878855060).transform);
         Assert.Equal(0f, game.gui.guiPlay.guiIngame.score);
         game.gui.CallFailure("Out of time");
         game.gui.CallVictory();

@@ -220,7 +220,7 @@ public class SaveLoadTests : IDisposable
 
         Run("tap Button_Build_New_Game", "frames 10", "tap " + Draft + "/Button_Edit", "frames 100");
 
-        Assert.IsType<X_Controls_Joystick_Birdview>(Game.game.assets.GetAssetById(1).activeControls);
+        Assert.IsType<X_Controls_Joystick_Birdview>(Game.game.assets.GetAssetById(878855060).activeControls);
         Assert.Equal(5f, Game.game.controls.cameras.editorCamera.transform.position.x, 2);
     }
 }

@@ -83,9 +83,10 @@ public class WebTests
     }
 
     [Fact]
-    public void PlayingAGameLoadsItsBundlesRestoresItsSceneOfflineAndCountsThePlay()
+    public void PlayingAGameAfterAnotherLoadsItsBundlesRestoresItsOwnSceneOfflineAndCountsThePlay()
     {
         Start.Load(60);
+        Run("deeplink talnovo://open_game_101", "frames 10", "tap " + Details + "/Button_Play", "frames 60", "key Escape", "tap Canvas/PauseMenu/Button_QuitEditor", "frames 5");
         Run("deeplink talnovo://open_game_102", "frames 10");
         int plays = int.Parse(Text(Details + "/plays"));
 
@@ -96,7 +97,7 @@ public class WebTests
         Assert.Equal(GuiSubState.playPlay, Game.game.gui.guiSubState);
         Assert.Equal("x_alien", Game.game.assets.currentPlayerAsset.slug);
         Assert.Equal("x_style_town", Game.game.assets.styleAsset.slug);
-        Assert.Contains(Game.game.assets.assets, a => a.slug == "x_acacia_tree_1");
+        Assert.Equal(new[] { "x_acacia_tree_1", "x_alien" }, Game.game.assets.assets.Select(a => a.slug).OrderBy(slug => slug));
         // A single player game plays offline in a room of its own; leaving it goes online again.
         Assert.Equal((true, "Room", true, true), (PhotonNetwork.offlineMode, PhotonNetwork.room.Name, PhotonNetwork.isMasterClient, PhotonClient.IsInit));
         Run("key Escape", "tap Canvas/PauseMenu/Button_QuitEditor", "frames 5");
