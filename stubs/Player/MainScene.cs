@@ -948,7 +948,7 @@ public static class MainScene
         wipe.text = "Remove every asset from the scene?";
         wipe.buttonText = "Wipe";
         InfosOverlay infos = GameObject.Find("Canvas").GetComponentInChildren<InfosOverlay>(true);
-        infos.defaultIcons = new[] { Sprite.Create(new Texture2D(Texture.BlankSize, Texture.BlankSize), new Rect(0f, 0f, Texture.BlankSize, Texture.BlankSize), new Vector2(0.5f, 0.5f), 100f) };
+        infos.defaultIcons = new[] { new Sprite() };
         Button confirm = Button(infos.gameObject, "Button");
         confirm.onClick.AddPersistentListener(infos, "PressedButton");
         infos.button = UI(confirm.gameObject, "Text", typeof(Text)).GetComponent<Text>();

@@ -9,7 +9,7 @@ namespace UnityEngine
         [SerializeField] float m_PixelsToUnits;
 
         // A blank sprite asset (the stand-in has no art): all of a blank texture.
-        Sprite()
+        internal Sprite()
             : this(new Texture2D(Texture.BlankSize, Texture.BlankSize), new Rect(0f, 0f, Texture.BlankSize, Texture.BlankSize), new Vector2(0.5f, 0.5f), 100f)
         {
         }
