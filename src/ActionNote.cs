@@ -37,8 +37,8 @@ public class ActionNote : MonoBehaviour
 		this.game = game;
 		this.asset = asset;
 		this.playerAction = playerAction;
-		// Null when the asset is not an X_FractionAsset; Displaying then reaches fractionAsset
-		// members without a null check.
+		// Null when the asset is not an X_FractionAsset; Displaying then skips the fractionAsset
+		// checks.
 		fractionAsset = asset as X_FractionAsset;
 		InitializeTypes();
 		startScale = visual.transform.localScale;
@@ -108,7 +108,7 @@ public class ActionNote : MonoBehaviour
 			return;
 		}
 
-		if (asset.isDead || fractionAsset.isPlayable || fractionAsset.IsMountedByOther() || fractionAsset.IsMountedOnOther())
+		if (asset.isDead || (fractionAsset != null && (fractionAsset.isPlayable || fractionAsset.IsMountedByOther() || fractionAsset.IsMountedOnOther())))
 		{
 			SetHide();
 			return;
