@@ -88,6 +88,7 @@ public class AspectRatioController : NewUIImage
         if (maxWidth > 0 && layoutElement != null) {
             layoutElement.minWidth = maxWidth;
             layoutElement.preferredWidth = maxWidth;
+            Canvas.ForceUpdateCanvases ();
         }
 
         float imageWidth = rect.rect.width;
