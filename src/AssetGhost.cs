@@ -19,6 +19,7 @@ public class AssetGhost : MonoBehaviour
     Renderer[] renderers;
     bool visible;
     Quaternion startRotation;
+    Coroutine settleRoutine;
 
 
     /// <summary>
@@ -183,7 +184,7 @@ public class AssetGhost : MonoBehaviour
         DisplayHide(false);
 
         // Runs on game because this object is destroyed once the snap happens.
-        game.StartCoroutine(WaitForRightAssetSettled(assetFound));
+        settleRoutine = game.StartCoroutine(WaitForRightAssetSettled(assetFound));
     }
 
     void OnTriggerExit(Collider other)
@@ -204,9 +205,12 @@ public class AssetGhost : MonoBehaviour
         // visibility.
         DisplayHide(true);
 
-        // A new enumerator is passed here, so this call does not stop the coroutine started on
-        // enter.
-        game.StopCoroutine(WaitForRightAssetSettled(assetFound));
+        // Stops the coroutine started on enter, using the handle saved there.
+        if (settleRoutine != null)
+        {
+            game.StopCoroutine(settleRoutine);
+            settleRoutine = null;
+        }
     }
 
     /// <summary>
