@@ -26,7 +26,7 @@ public class AttackAreaMobile : MonoBehaviour {
     void Pulsate()
     {
         float factor = 1.0f + Mathf.Sin(Time.time) / 10;
-        rect.localScale = startSize * factor;
+        rect.localScale = new Vector3(startSize.x * factor, startSize.y * factor, 1);
     }
 
 }
