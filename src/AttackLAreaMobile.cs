@@ -25,6 +25,6 @@ public class AttackLAreaMobile : MonoBehaviour
     {
         float opacityBooster = 1 + Mathf.Sin(Time.time) / 10;
 
-        rect.localScale = startSize * opacityBooster;
+        rect.localScale = new Vector3(startSize.x, startSize.y, 1) * opacityBooster;
     }
 }
