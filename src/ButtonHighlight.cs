@@ -101,5 +101,6 @@ public class ButtonHighlight : MonoBehaviour
 		// The loop also ends when the target is destroyed, which hides the highlight on its own.
 		gameObject.SetActive(false);
 		target = null;
+		highlight = false;
 	}
 }
