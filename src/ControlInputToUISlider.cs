@@ -11,8 +11,8 @@ public class ControlInputToUISlider : ControlInputHelper
 
         if (targetSlider)
         {
-            // The slider clamps normalizedValue to 0..1 of its own min..max range.
-            targetSlider.normalizedValue = value;
+            // The slider clamps value to its own min..max range.
+            targetSlider.value = value;
         }
     }
 }
