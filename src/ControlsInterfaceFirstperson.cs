@@ -66,11 +66,15 @@ public class ControlsInterfaceFirstperson : ControlsInterfaceJoystick
     {
         base.InputsMobile();
 
+        bool fingerChanged = false;
+
         // The swiping finger is only re-chosen when the touch count changes, which saves scanning
         // the dictionary every frame.
         if(Input.touchCount != oldTouchCount) 
         {
+            int previousFingerID = swipingRelevantFingerID;
             swipingRelevantFingerID = GetSwipingRelevantFingerId();
+            fingerChanged = previousFingerID != swipingRelevantFingerID;
         }
 
         oldTouchCount = Input.touchCount;
@@ -80,7 +84,7 @@ public class ControlsInterfaceFirstperson : ControlsInterfaceJoystick
             try
             {
                 var swipingFingerTouch = GetTouchByFingerID(swipingRelevantFingerID);
-                if (swipingFingerTouch.phase == TouchPhase.Began)
+                if (swipingFingerTouch.phase == TouchPhase.Began || fingerChanged)
                 {
                     // On the first frame of a touch there is no earlier position yet, so the swipe
                     // is zero rather than a jump from the old point.
