@@ -235,9 +235,10 @@ public class Core : MonoBehaviour
         }
         else
         {
-            // Substring length is clamped against the untrimmed length. "Hello world" with length
-            // 5 gives "Hello...", so results can be up to length + 3 characters.
-            string newString = sourceString.TrimEnd(new char[0]).Substring(startIndex, Mathf.Clamp(length, 0, sourceString.Length));
+            // Substring length is clamped against the trimmed length past startIndex. "Hello world"
+            // with length 5 gives "Hello...", so results can be up to length + 3 characters.
+            string trimmedString = sourceString.TrimEnd(new char[0]);
+            string newString = trimmedString.Substring(startIndex, Mathf.Clamp(length, 0, trimmedString.Length - startIndex));
             return newString + "...";
         }
     }
