@@ -34,7 +34,7 @@ public class CreatorFader : MonoBehaviour
 
 	private IEnumerator FadeRoutine(string type, UnityAction callback)
 	{
-		float targetAlpha = 0f;
+		float targetAlpha = type.Equals("out") ? canvasGroup.alpha : 0f;
 		canvasGroup.alpha = targetAlpha;
 		gameObject.SetActive (true);
 		if(type.Equals("in"))
@@ -46,7 +46,7 @@ public class CreatorFader : MonoBehaviour
 				canvasGroup.alpha = targetAlpha;
 				yield return null;
 			}
-			canvasGroup.alpha = 0f;
+			canvasGroup.alpha = 1f;
 		}
 
 		else if(type.Equals("out"))
