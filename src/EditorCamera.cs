@@ -34,6 +34,10 @@ public class EditorCamera : TalnovoCamera
     private Vector3 checkScrollMovement;
     private Quaternion checkRotationMovement;
 
+    private Coroutine scrolledHookRoutine;
+    private Coroutine rotatedHookRoutine;
+    private Coroutine zoomedHookRoutine;
+
     private float worldBoundries = 300;
 
     public override void Initialization(Game game)
@@ -95,18 +99,27 @@ public class EditorCamera : TalnovoCamera
             Input.GetAxis("Mouse ScrollWheel") != 0 ||
             Input.touchCount > 0 && Input.GetTouch(0).deltaPosition.magnitude > 10) StopAllCoroutines();
 
-        // Each frame with a change starts another one-second coroutine, so continuous movement
-        // fires a hook for each of those frames unless a later stop cancels them.
+        // Each frame with a change restarts its one-second coroutine, so continuous movement
+        // fires the hook once after it settles unless a later stop cancels it.
         if (checkScrollMovement != transform.position)
-            StartCoroutine(ScrolledHookDelay());
+        {
+            if (scrolledHookRoutine != null) StopCoroutine(scrolledHookRoutine);
+            scrolledHookRoutine = StartCoroutine(ScrolledHookDelay());
+        }
         checkScrollMovement = transform.position;
 
         if (checkRotationMovement != transform.rotation)
-            StartCoroutine(RotatedHookDelay());
+        {
+            if (rotatedHookRoutine != null) StopCoroutine(rotatedHookRoutine);
+            rotatedHookRoutine = StartCoroutine(RotatedHookDelay());
+        }
         checkRotationMovement = transform.rotation;
 
         if (checkZoomMovement != zoom)
-            StartCoroutine(ZoomedHookDelay());
+        {
+            if (zoomedHookRoutine != null) StopCoroutine(zoomedHookRoutine);
+            zoomedHookRoutine = StartCoroutine(ZoomedHookDelay());
+        }
         checkZoomMovement = zoom;
     }
 
