@@ -178,6 +178,7 @@ public class EquipmentHolder : MonoBehaviour
         unequipAsset.OnUnequip();
 
         stackedItems.Remove(unequipAsset);
+        if (handgrabItem == unequipAsset) handgrabItem = null;
 
         Core.TriggerHooks(asset.onUnequip, asset, unequipAsset);
     }
