@@ -58,7 +58,7 @@ public class Explosion : MonoBehaviour
 
                         {
                             // An upwards modifier of 1.9 adds lift to the push.
-                            currentAsset._rigidbody.AddExplosionForce(force * sizeMultiplier, currentAsset.transform.position, radius * sizeMultiplier, 1.9f);
+                            currentAsset._rigidbody.AddExplosionForce(force * sizeMultiplier, asset.transform.position, radius * sizeMultiplier, 1.9f);
                             currentAsset._rigidbody.AddRelativeTorque(Random.Range(-torque, torque) * sizeMultiplier, Random.Range(-torque, torque) * sizeMultiplier, Random.Range(-torque, torque) * sizeMultiplier);
                         }
                     }
