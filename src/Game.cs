@@ -443,12 +443,10 @@ public class Game : MonoBehaviour
             else
             {
                 CurrentUser.currentUser.currentUserData = currentUserData;
+                // Mirror the online user and clear the local user.
+                CurrentUser.currentUser.currentUserDataLocalMirror = currentUserData;
+                CurrentUser.currentUser.currentLocalUserData = null;
             }
-            
-            // This line dereferences CurrentUser.currentUser without a null check, so it runs only
-            // after CurrentUser has been initialized.
-            CurrentUser.currentUser.currentUserDataLocalMirror = currentUserData;
-            CurrentUser.currentUser.currentLocalUserData = null;
         } else
         {
             if (CurrentUser.currentUser == null)
@@ -528,10 +526,11 @@ public class Game : MonoBehaviour
     public void OnLowFramerate()
     {
         Debug.Log("[Frame Rate Controls] Triggered low frame rate event.");
-        // The event is reported only while lowFrameRateActive is false; neither this method nor
-        // OnRegularFramerate changes that flag.
+        // The event is reported only while lowFrameRateActive is false; this method sets the flag
+        // and OnRegularFramerate clears it.
         if (lowFrameRateActive == false)
         {
+            lowFrameRateActive = true;
             scene._light.shadows = LightShadows.None;
             // The label joins resolution, device model and GPU vendor, name and version, so
             // reports can be grouped by hardware.
@@ -545,8 +544,9 @@ public class Game : MonoBehaviour
     {
         if (lowFrameRateActive == true)
         {
-            // This reads the Light on the Scene object, while OnLowFramerate uses scene._light.
-            scene.GetComponent<Light>().shadows = LightShadows.Soft;
+            lowFrameRateActive = false;
+            // This restores the same light that OnLowFramerate turned off.
+            scene._light.shadows = LightShadows.Soft;
         }
     }
 

@@ -98,11 +98,13 @@ public class ShopTutorialTests
 
         Run("tap Tutorial/PartOne/Button_Close", "tap Button_Build_New_Game", "tap CreateNew");
         Commands.Frames(300);
-        Assert.Contains(GoogleAnalyticsForApps.hits.Skip(hits), h => h.StartsWith("event category=LowFrameRate"));
+        Assert.Single(GoogleAnalyticsForApps.hits.Skip(hits), h => h.StartsWith("event category=LowFrameRate"));
+        Assert.Equal(LightShadows.None, Game.game.scene._light.shadows);
         guard.lowFrameRateThreshold = 30;
         hits = GoogleAnalyticsForApps.hits.Count;
         Commands.Frames(300);
         Assert.DoesNotContain(GoogleAnalyticsForApps.hits.Skip(hits), h => h.StartsWith("event category=LowFrameRate"));
+        Assert.Equal(LightShadows.Soft, Game.game.scene._light.shadows);
     }
 
     [Fact]
