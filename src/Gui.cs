@@ -147,8 +147,9 @@ public class Gui : MonoBehaviour
 		{
 			try
 			{
-				// The stored value is parsed as JSON. A parse exception is caught and only logged.
-				localizedLanguage = JsonUtility.FromJson<SystemLanguage>(PlayerPrefs.GetString("LocalizedLanguage"));
+				// The stored value is parsed as an enum name or number, quoted or not. A parse
+				// exception is caught and only logged.
+				localizedLanguage = (SystemLanguage)System.Enum.Parse(typeof(SystemLanguage), PlayerPrefs.GetString("LocalizedLanguage").Trim('"'));
 			}
 			catch
 			{
@@ -320,9 +321,9 @@ public class Gui : MonoBehaviour
 				game.loadedTemplate = string.Empty;
 
 				game.saveGameController.ClearSnapshots();
-				// Unlike the mainMenu branch, styleAsset is dereferenced without a
+				// As in the mainMenu branch, styleAsset is dereferenced with a
 				// null-conditional here.
-				game.assets.styleAsset.Destylize();
+				game.assets.styleAsset?.Destylize();
 				game.assets.RemoveAllAssets(false, false);
 				game.gui.guiEditor.editorButtons.inventory.ClearAssetInventory();
 
@@ -358,7 +359,7 @@ public class Gui : MonoBehaviour
 
 				game.UnSetCurrentSceneId();
 				game.saveGameController.ClearSnapshots();
-				game.assets.styleAsset.Destylize();
+				game.assets.styleAsset?.Destylize();
 				game.assets.RemoveAllAssets(false, false);
 				game.GetCreatorUI()?.gameObject?.SetActive(true);
 				game.GetCreatorUI()?.GetTemplateDetailsOverlay().gameObject?.SetActive(false);
@@ -685,8 +686,8 @@ public class Gui : MonoBehaviour
 		// Switching to playPause first deactivates gameplay controls and stops screenshots.
 		ChangeSubState(GuiSubState.playPause);
 
-		// This line is not null-conditional, unlike the following lines.
-		game.GetCreatorUI().GetGameDetailsOverlay().ResetProgressBar();
+		// This line is null-conditional, like the following lines.
+		game.GetCreatorUI()?.GetGameDetailsOverlay().ResetProgressBar();
 		game.GetCreatorUI()?.gameObject?.SetActive(true);
 		game.GetCreatorUI()?.collection.ClearCollection(true);
 		game.GetCreatorUI()?.collection.UnsetCategoryFilter();

@@ -51,7 +51,7 @@ namespace Talnovo.UI.Localization
             {
                 try
                 {
-                    preferredLanguage = JsonUtility.FromJson<SystemLanguage>(PlayerPrefs.GetString("LocalizedLanguage"));
+                    preferredLanguage = (SystemLanguage)System.Enum.Parse(typeof(SystemLanguage), PlayerPrefs.GetString("LocalizedLanguage").Trim('"'));
                 }
                 catch
                 {
