@@ -31,6 +31,7 @@ public class GuiCooldown : MonoBehaviour
 		filler.color = color;
 		background.color = new Color(color.r, color.g, color.b, 0.2f);
 
+		visible = true;
 		SetVisible(false);
 	}
 
