@@ -37,9 +37,9 @@ public class InputDesktop : MonoBehaviour
         switch (mappedInput.input)
         {
             case InputType.Mouse: return Input.GetMouseButton(mappedInput.intValue);
-            // Unlike GetDown and GetUp, this has no empty-string guard; Input.GetKey throws on an
+            // Like GetDown and GetUp, this has an empty-string guard; Input.GetKey throws on an
             // unknown name.
-            case InputType.Keyboard: return Input.GetKey(mappedInput.stringValue);            
+            case InputType.Keyboard: return !string.IsNullOrEmpty(mappedInput.stringValue) && Input.GetKey(mappedInput.stringValue);            
         }
 
         return false;
