@@ -74,7 +74,7 @@ public class JoystickKnob : Draggable
 
 	public override void OnDrag (PointerEventData eventData)
 	{
-		base.OnBeginDrag (eventData);
+		base.OnDrag (eventData);
 
 		joystickKnob.rectTransform.position = (eventData.position - pointerOffset);
 		isDragging = true;
@@ -94,7 +94,7 @@ public class JoystickKnob : Draggable
 
 	public override void OnEndDrag (PointerEventData eventData)
 	{
-		base.OnBeginDrag (eventData);
+		base.OnEndDrag (eventData);
 		pointerOffset = Vector2.zero;
 		isDragging = false;
 
