@@ -64,7 +64,7 @@ public class ModelFirstperson : MonoBehaviour
 		
 		crosshairHitPoint = ray.origin + ray.direction.normalized*100f;
 
-		if (asset.characterAsset.projectile && weaponFirstperson.weaponModelHolder)
+		if (asset.characterAsset.projectile && weaponFirstperson && weaponFirstperson.weaponModelHolder)
 		{
 			// Aim weapon at hit point
 			weaponFirstperson.weaponModelHolder.rotation = Quaternion.Lerp(weaponFirstperson.weaponModelHolder.rotation, Quaternion.LookRotation(crosshairHitPoint - weaponFirstperson.weaponModelHolder.position), 20f * Time.deltaTime);
