@@ -82,9 +82,12 @@ public class Projectile : MonoBehaviour
         X_CharacterAsset characterAsset = shooter as X_CharacterAsset;
         if (characterAsset)
         {
-            // Only character shooters add power; for others the value from an earlier shot is
-            // kept.
+            // Only character shooters add power; for others no extra power is added.
             characterAssetAttackPower = characterAsset.AttackPower;
+        }
+        else
+        {
+            characterAssetAttackPower = 0f;
         }
 
         bool firstPerson = shooter.IsFirstPerson();
