@@ -44,7 +44,7 @@ public class ProjectilePool
     }
 
     /// <summary>
-    /// Destroys pooled projectile components and empties the list.
+    /// Destroys pooled projectile objects and empties the list.
     /// </summary>
     public void ClearPool()
     {
@@ -52,7 +52,7 @@ public class ProjectilePool
         {
             if (obj != null)
             {
-                GameObject.Destroy(obj);
+                GameObject.Destroy(obj.gameObject);
             }
         }
         pooledObjects.Clear();
