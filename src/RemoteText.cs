@@ -11,6 +11,12 @@ public class RemoteText : NewUIText
     public _Callback _callback;
     Coroutine loadRemoteTextRoutine;
 
+    [System.Serializable]
+    private class StringWrapper
+    {
+        public string value;
+    }
+
     public RemoteText() { }
 
     public void Initialization(Game game)
@@ -41,7 +47,7 @@ public class RemoteText : NewUIText
             string serializedResult = null;
             try
             {
-                serializedResult = JsonUtility.FromJson<string>(www.text);
+                serializedResult = JsonUtility.FromJson<StringWrapper>("{\"value\":" + www.text + "}").value;
             }
             catch
             {
