@@ -32,7 +32,7 @@ public class ResponsiveLayoutElement : MonoBehaviour
 
     private IEnumerator StartRoutine()
     {
-        while (Game.game.Equals(null) || layoutElement.Equals(null))
+        while (Game.game == null || layoutElement == null)
         {
             yield return null;
         }
