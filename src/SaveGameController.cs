@@ -99,7 +99,7 @@ public class SaveGameController : MonoBehaviour
 
 
             currentPlayerAsset = game.assets.currentPlayerAsset ? game.assets.currentPlayerAsset.id : 0,
-            currentStyleAsset = game.assets.styleAsset.slug
+            currentStyleAsset = game.assets.styleAsset != null ? game.assets.styleAsset.slug : null
         };
 
         foreach (var asset in game.assets.assets)
@@ -528,6 +528,7 @@ public class SaveGameController : MonoBehaviour
         _camera.targetTexture = null;
 
         var bytes = portraitImage.EncodeToJPG();
+        Destroy(portraitImage);
         return bytes;
     }
 }
