@@ -379,7 +379,7 @@ public class SceneController : MonoBehaviour {
 
     /// <summary>
     /// Returns null for the current style asset, for style items (which are added as styles) and
-    /// for slugs that are not loaded; in the last case oldAsset is null and AddAsset receives null.
+    /// for slugs that are not loaded.
     /// </summary>
     X_Asset SetupSceneAsset(SaveGameSceneAsset sceneAsset)
     {
@@ -409,6 +409,7 @@ public class SceneController : MonoBehaviour {
         X_Asset newAsset = oldAsset;
         if (!didReferenceExisting)
         {
+            if (oldAsset == null) return null;
             // Counts only newly created assets; assets reused by id are not counted.
             game.assets.initialAssetCount++;
             newAsset = game.assets.AddAsset(oldAsset, sceneAsset.position, oldAsset.slug, sceneAsset.id);
