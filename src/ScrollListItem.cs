@@ -17,6 +17,11 @@ public class ScrollListItem : TalnovoButton, IBeginDragHandler, IDragHandler, IE
 
     public override void OnClick()
     {
+        if ( !isAbleToClick )
+        {
+            return;
+        }
+
         base.OnClick();
 
         // A long click keeps the button interactable; an ordinary click disables it.
