@@ -280,6 +280,8 @@ public class SelectAndDrag : MonoBehaviour
                             X_Asset x_Asset = game.gui.guiEditor.editorButtons.inventory.SelectedItem.item as X_Asset;
                             if (x_Asset != null)
                             {
+                                TouchpointOnAssetGroundHeight = 0;
+                                TouchpointToPivotOffset = Vector3.zero;
                                 X_Asset x_AssetClone = game.assets.AddAsset(x_Asset, hit.point, x_Asset.slug);
                                 x_AssetClone.transform.position += new Vector3(0, HeightLine.FindHoverDragHeight(x_AssetClone), 0);
                                 StartDragging(x_AssetClone, true);
@@ -352,6 +354,7 @@ public class SelectAndDrag : MonoBehaviour
         if (touchCount == 0)
         {
             TouchedAsset = null;
+            touchingOverButton = false;
             touchpointOnScreenDown = Vector3.zero;
 
             if (draggedAsset != null)
@@ -433,6 +436,8 @@ public class SelectAndDrag : MonoBehaviour
                     X_Asset x_Asset = game.gui.guiEditor.editorButtons.inventory.SelectedItem.item as X_Asset;
                     if (x_Asset != null)
                     {
+                        TouchpointOnAssetGroundHeight = 0;
+                        TouchpointToPivotOffset = Vector3.zero;
                         X_Asset x_AssetClone = game.assets.AddAsset(x_Asset, touchpointOnGround, x_Asset.slug);
                         Vector3 direction = Camera.main.transform.position - touchpointOnGround;
                         // Moves the ground hit toward the camera in proportion to the grab height
