@@ -25,8 +25,6 @@ public class StartingAssetPlacement : MonoBehaviour
             // Store this new object in a list in X_Styles called startingAssets (we can then employ a json utility to serialize them all to a string)
             styleAsset.startingAssets.Add(item);
         }
-
-        styleAsset = null;
     }
 
     /// <summary>
