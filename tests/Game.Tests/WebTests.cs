@@ -80,6 +80,9 @@ public class WebTests
         Assert.Equal("Castle Run", Texts(Details + "/RecommendedGames", "title").Last());
         Assert.DoesNotContain("Forest Walk", Texts(Details + "/RecommendedGames", "title"));
         Assert.True(Commands.Find(Details + "/Button_Play").GetComponent<Button>().interactable);
+
+        Run("tap " + Details + "/Button_Close", "deeplink talnovo://open_game_101", "frames 10", "tap " + Details + "/Button_Like", "frames 5");
+        Assert.Equal(new[] { "Forest Walk", "Castle Run" }, Texts("Canvas/CreatorUI/ChannelDetailsOverlay/FeaturedGames", "title"));
     }
 
     [Fact]

@@ -137,6 +137,7 @@ namespace Talnovo.Creator.UI
 		{
 			game.GetCoroutineSyncer().ChangedProgress -= GameDetailsOverlay_ChangedProgress;
 			game.sceneController.RestoredScene -= SceneController_RestoredScene;
+			PhotonMatchmaking.OnFetchedRooms -= UpdatePlayerNumberText;
 		}
 
 		private void SceneController_RestoredScene(object sender, SceneRestoreEventArgs e)
@@ -152,13 +153,14 @@ namespace Talnovo.Creator.UI
 		}
 		
 		/// <summary>
-		/// On failure this returns before unsubscribing, and the play and like buttons keep the
+		/// On failure this unsubscribes and returns, and the play and like buttons keep the
 		/// disabled "Please wait" state from PrepareOpen.
 		/// </summary>
 		private void RemoteJsonLoader_LoadedRemoteJson(object sender, LoadedRemoteJsonEventArgs e)
 		{
 			if(!e.Successful)
 			{
+				remoteJsonLoader.LoadedRemoteJson -= RemoteJsonLoader_LoadedRemoteJson;
 				return;
 			}
 
@@ -284,6 +286,7 @@ namespace Talnovo.Creator.UI
 		public void Open(GameData gameData)
 		{
 			this.gameData = gameData;
+			this.gameDetails = null;
 
 			PrepareOpen();
 			
@@ -424,8 +427,7 @@ namespace Talnovo.Creator.UI
 				}
 			});
 			
-			// Subscribes on every Load. The handler removes itself, but only after a successful
-			// response.
+			// Subscribes on every Load. The handler removes itself when the response arrives.
 			remoteJsonLoader.LoadedRemoteJson += RemoteJsonLoader_LoadedRemoteJson;
 
 			remoteJsonLoader.LoadFromRemoteJson<GameData>( URLs.GamesUrl, new WebFormField[]
