@@ -75,7 +75,7 @@ namespace Talnovo.Multiplayer
         {
             foreach (var info in PhotonPlayers.playerInfos)
             {
-                if (!(bool) info?.asset?.networking) return;
+                if (info == null || !info.asset || !info.asset.networking) continue;
                 info.asset.networking.ownerState = X_Asset_Networking.GameStates.play;
             }
         }
