@@ -257,7 +257,7 @@ namespace Talnovo.Multiplayer
 
             foreach (var plInfo in playerInfos)
             {
-                if (!(bool)plInfo?.asset?.networking) return;
+                if (!(bool)plInfo?.asset?.networking) continue;
                 plInfo.asset.networking.syncOwnership.TransferOwnership(plInfo.photonPlayer);
             }
         }
