@@ -109,6 +109,10 @@ namespace Talnovo.Multiplayer {
             syncPos = asset.transform.position;
             syncRot = asset.transform.rotation;
         }
+
+        private void OnDestroy() {
+            if ( isInit && game != null && game.gui != null ) game.gui.onSwitchToPlayPlay.RemoveListener( ResetSyncPosRot );
+        }
         
         protected override bool IsNeededOnAsset() {
             return asset.moveable;
