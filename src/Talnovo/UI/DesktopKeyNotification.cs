@@ -37,6 +37,7 @@ namespace Talnovo.UI
             // Starting at the interval makes the first pulse happen on the first update after
             // enabling.
             counter = intervalInSeconds;
+            isScaling = false;
         }
 
         public void HideNotification()
@@ -108,7 +109,7 @@ namespace Talnovo.UI
             }
 
             // Clears the flag so Update can start the next interval; disabling mid-pulse leaves it
-            // set and pulses stop.
+            // set until OnEnable clears it.
             isScaling = false;
         }
 
