@@ -18,6 +18,7 @@ namespace Talnovo.UI
         MonoBehaviour
     {
         IEnumerator shareRoutine;
+        UnityWebRequest shareRequest;
         [SerializeField] InputField gameTitle;
         [SerializeField] InputField gameDescription;
         [SerializeField] ScreenshotsController screenshotsController;
@@ -103,17 +104,18 @@ namespace Talnovo.UI
 
                 form.AddBinaryData("game_screenshot", bytes, filename, "image/jpeg");
             }
-            UnityWebRequest www = UnityWebRequest.Post(URLs.ShareUrl, form);
+            UnityWebRequest www = shareRequest = UnityWebRequest.Post(URLs.ShareUrl, form);
             // Sends the body with a fixed length instead of chunked encoding.
             www.chunkedTransfer = false;
             onSendRequest.Invoke();
             yield return www.SendWebRequest();
 
-            // Only network errors are caught here; other failures fall through to JSON parsing of
-            // the response body.
-            if (www.isNetworkError)
+            // Network and HTTP errors are caught here, an HTTP error as a failed upload; other
+            // responses fall through to JSON parsing of the response body.
+            if (www.isNetworkError || www.isHttpError)
             {
                 Debug.LogError(www.error);
+                if (www.isHttpError) onShareFailure.Invoke();
             }
             else
             {
@@ -144,10 +146,13 @@ namespace Talnovo.UI
         {
             Game.game.GetCreatorUI().modal.SetTitle(LocalizationManager.instance.GetLocalizedValue("tkey_cancel_upload"));
             Game.game.GetCreatorUI().modal.SetMessage(LocalizationManager.instance.GetLocalizedValue("tkey_warning_cancel"));
-            // The panel is hidden only when the modal's confirm callback runs; the upload
-            // coroutine itself is not stopped.
+            // The panel is hidden and the upload stopped only when the modal's confirm callback
+            // runs.
             Game.game.GetCreatorUI().modal.ShowModal(delegate()
             {
+                if (shareRoutine != null) Game.game.StopCoroutine(shareRoutine);
+                shareRoutine = null;
+                if (shareRequest != null) shareRequest.Abort();
                 gameObject.SetActive(false);
             }
             );

@@ -136,12 +136,17 @@ namespace UnityEngine.Networking
         }
 
         // A request still running is aborted.
-        public void Dispose()
+        public void Abort()
         {
             if (task != null && !task.IsCompleted)
             {
                 cancel.Cancel();
             }
+        }
+
+        public void Dispose()
+        {
+            Abort();
         }
     }
 
