@@ -85,6 +85,10 @@ namespace Talnovo.Web
 				if (www.isNetworkError || www.isHttpError)
 				{
 					Debug.LogError(www.error);
+					if (LoadedRemoteJson != null)
+					{
+						LoadedRemoteJson(this, new LoadedRemoteJsonEventArgs(false, www.error, null, www.downloadHandler.text));
+					}
 				}
 				else
 				{
