@@ -25,7 +25,7 @@ public class Users : MonoBehaviour
             new PostWebRequestFormField[] {
                 new PostWebRequestFormField("keyword", keyword),
             },
-            System.IO.Path.Combine(Talnovo.Web.URLs.CreatorApiUrl, "search-user")
+            Talnovo.Web.URLs.CreatorApiUrl + "/search-user"
         );
 
         ReturnDataCoroutine returnUserResultsRoutine = new ReturnDataCoroutine(game, talnovoWebRequest.PostRequestRoutine());

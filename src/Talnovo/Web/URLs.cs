@@ -27,82 +27,82 @@ namespace Talnovo.Web
 
 		public static string GamesUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "games"); }
+			get { return CreatorApiUrl + "/games"; }
 		}
 
 		public static string SearchGameElementsUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "search-game-elements"); }
+			get { return CreatorApiUrl + "/search-game-elements"; }
 		}
 
 		public static string TemplatesUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "templates"); }
+			get { return CreatorApiUrl + "/templates"; }
 		}
 
 		public static string UsersUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "users"); }
+			get { return CreatorApiUrl + "/users"; }
 		}
 
 		public static string HeroGalleryUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "hero-gallery"); }
+			get { return CreatorApiUrl + "/hero-gallery"; }
 		}
 
 		public static string LoginUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "login"); }
+			get { return CreatorApiUrl + "/login"; }
 		}
 
 		public static string RegisterUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "register"); }
+			get { return CreatorApiUrl + "/register"; }
 		}
 
 		public static string LikeUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "like-game"); }
+			get { return CreatorApiUrl + "/like-game"; }
 		}
 
 		public static string CommentsUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "comments"); }
+			get { return CreatorApiUrl + "/comments"; }
 		}
 
 		public static string SearchUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "search"); }
+			get { return CreatorApiUrl + "/search"; }
 		}
 
 		public static string ShareUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "share-game"); }
+			get { return CreatorApiUrl + "/share-game"; }
 		}
 
 		public static string CollectionUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "collection"); }
+			get { return CreatorApiUrl + "/collection"; }
 		}
 
 		public static string CollectionCategoriesUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "collection-categories"); }
+			get { return CreatorApiUrl + "/collection-categories"; }
 		}
 
 		public static string CollectionLoadByCategoryUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "collection-by-category"); }
+			get { return CreatorApiUrl + "/collection-by-category"; }
 		}
 
 		public static string ChannelsUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "channels"); }
+			get { return CreatorApiUrl + "/channels"; }
 		}
 
 		public static string RegisterPlayUrl
 		{
-			get { return Path.Combine(CreatorApiUrl, "register-play"); }
+			get { return CreatorApiUrl + "/register-play"; }
 		}
 	}
 }
