@@ -272,8 +272,8 @@ public class TalnovoAssetBundles : MonoBehaviour {
                 continue;
             }
 
-            // Cast throws if an already loaded item with this slug is not an X_Asset.
-            X_Asset alreadyLoadedAsset = (X_Asset)GetLoadedItemBySlug(Core.CheckAssetBundleSlug(l.itemSlug));
+            // Any already loaded item with this slug is skipped, whether or not it is an X_Asset.
+            X_Item alreadyLoadedAsset = GetLoadedItemBySlug(Core.CheckAssetBundleSlug(l.itemSlug));
             if (alreadyLoadedAsset != null) {
                 continue;
             }
@@ -283,7 +283,7 @@ public class TalnovoAssetBundles : MonoBehaviour {
 
             ReturnDataCoroutine loadAssetRoutine = new ReturnDataCoroutine(game, game.assets.talnovoAssetBundles.GetAssetBundle(packAsset));
             yield return loadAssetRoutine.coroutine;
-            yield return CheckAndAddItem((X_Asset)loadAssetRoutine.result);
+            yield return CheckAndAddItem(loadAssetRoutine.result as X_Item);
         }
     }
 

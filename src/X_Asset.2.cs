@@ -1286,7 +1286,7 @@ public class X_Asset : X_Item
 
         foreach (Loot loot in allLoot)
         {
-            X_Asset itemToDrop = (X_Asset) game.assets.talnovoAssetBundles.GetLoadedItemBySlug(loot.itemSlug);
+            X_Asset itemToDrop = game.assets.talnovoAssetBundles.GetLoadedItemBySlug(loot.itemSlug) as X_Asset;
             if (itemToDrop == null)
             {
                 continue;
