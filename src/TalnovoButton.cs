@@ -234,8 +234,8 @@ public class TalnovoButton : NewUIImage, IPointerDownHandler, IPointerUpHandler,
 
         if (scaleRoutine != null)
             game.StopCoroutine(scaleRoutine);
-        // A fresh iterator never matches a running coroutine, so this call stops nothing.
-        game.StopCoroutine(Scale(true));
+        // Starts the animation toward the raised size.
+        scaleRoutine = game.StartCoroutine(Scale(true));
 
         return this;
     }
@@ -248,7 +248,7 @@ public class TalnovoButton : NewUIImage, IPointerDownHandler, IPointerUpHandler,
 
         if (scaleRoutine != null)
             game.StopCoroutine(scaleRoutine);
-        game.StopCoroutine(Scale(false));
+        scaleRoutine = game.StartCoroutine(Scale(false));
 
         return this;
     }
