@@ -46,16 +46,20 @@ public class UserController : PostForm
 
     void SignOnCallback( string response )
     {
-        UserData userData = JsonUtility.FromJson<UserData>( response );
+        UserData userData = null;
+        try { userData = JsonUtility.FromJson<UserData>( response ); } catch ( System.ArgumentException ) { }
 
-        // If the response is not valid JSON, FromJson throws; if the type is not "UserData" or the
-        // token check fails, the login menu stays visible.
-        if ( userData.type == "UserData" )
+        // If the response is not valid JSON, the type is not "UserData" or the
+        // token check fails, the login menu is shown.
+        if ( userData != null && userData.type == "UserData" )
         {
             if ( Core.CheckLongTermToken( userData.longTermToken ) )
             {
                 loginMenu.FadeOut( 0 );
+                return;
             }
         }
+
+        loginMenu.FadeIn( 1 );
     }
 }
