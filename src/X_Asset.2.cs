@@ -201,6 +201,8 @@ public class X_Asset : X_Item
         dockedAtEquipmentHolderScaleFactor = 0f;
         dockedAtEquipmentHolder = null;
         isInStack = false;
+        createdScale = startScale;
+        scaleMultiplier = 1f;
         CurrentHitpoints = MaxHitpoints;
         transform.localScale = startScale;
         targetScale = startScale;
@@ -208,6 +210,7 @@ public class X_Asset : X_Item
         if (_rigidbody != null)
         {
             _rigidbody.velocity = Vector3.zero;
+            _rigidbody.mass = Weight;
         }
 
         powers.RemoveAllPowers();
