@@ -167,7 +167,7 @@ public class X_Assets : MonoBehaviour
 
         foreach (X_FractionAsset fsAsset in this.playableAssets)
         {
-            fsAsset.networking.syncOwnership.TransferOwnership(
+            fsAsset.networking?.syncOwnership?.TransferOwnership(
                 PhotonNetwork.player);
             this.SetPlayerAsset(
                 fsAsset);
