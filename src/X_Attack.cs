@@ -151,6 +151,7 @@ public class X_Attack : X_Walk
         if (null != currentTarget && null != hitAsset && hitAsset.GetId() == currentTarget.GetId())
         {
             isActive = true;
+            isCloseEnough = true;
         }
     }
 
