@@ -243,7 +243,7 @@ public class X_CharacterAsset : X_FractionAsset
         var normal = collision.contacts[0].normal;
         // A contact whose normal points mostly up is standing on the asset, not running into it,
         // so the AI is not told.
-        if (normal.y > normal.x && normal.y > normal.z) return;
+        if (normal.y > Mathf.Abs(normal.x) && normal.y > Mathf.Abs(normal.z)) return;
         Behavior.NotifyCollision(collision);
     }
 
