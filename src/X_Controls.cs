@@ -126,9 +126,12 @@ public class X_Controls : X_Power
 
     public virtual void StopControls()
     {
-        // Throws if no controls interface prefab was assigned, since ControlsInterface is then
-        // null.
-        ControlsInterface.ResetButtons();
+        // Nothing to reset if no controls interface prefab was assigned, since ControlsInterface
+        // is then null.
+        if (ControlsInterface)
+        {
+            ControlsInterface.ResetButtons();
+        }
     }
 
     public Vector3 GetGroundedPosition()
@@ -180,7 +183,7 @@ public class X_Controls : X_Power
         foreach (Collider collider in colliders)
         {
             X_Asset otherAsset = collider.gameObject.GetComponent<X_Asset>();
-            if (otherAsset == null)
+            if (otherAsset == null || otherAsset == asset)
             {
                 continue;
             }
