@@ -120,7 +120,7 @@ public class X_Controls_Joystick : X_Controls_CharacterController
 			_controlCC.ApplyJump( asset.characterAsset.JumpPower );
 		}
 
-		if( Game.game.gui.guiState == GuiState.editor )
+		if( Game.game.gui.guiState != GuiState.editor )
 		if( asset.networking && asset.networking.isMine )
 		{
 			asset.networking.syncAnimation?.Jump();
