@@ -7,6 +7,7 @@ public class X_Controls_Runner : X_Controls {
 
     int track = 0;
     float trackXPosition = 0;
+    float swipeStartX = 0;
 
     bool running = false;
 
@@ -110,16 +111,21 @@ public class X_Controls_Runner : X_Controls {
                 Touch touch = Input.GetTouch(i);
                 switch (touch.phase)
                 {
+                    case TouchPhase.Began:
+                        swipeStartX = touch.position.x;
+                        break;
                     case TouchPhase.Moved:
                         if (numOfTouches == 1 )
                         {
-                            if (touch.deltaPosition.x > Screen.width/SWIPE_DISTANCE)
+                            if (touch.position.x - swipeStartX > Screen.width/SWIPE_DISTANCE)
                             {
                                 GoRight();
+                                swipeStartX = touch.position.x;
                             }
-                            else if (touch.deltaPosition.x < -Screen.width / SWIPE_DISTANCE)
+                            else if (touch.position.x - swipeStartX < -Screen.width / SWIPE_DISTANCE)
                             {
                                 GoLeft();
+                                swipeStartX = touch.position.x;
                             }
                         }
                         break;

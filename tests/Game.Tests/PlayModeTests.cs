@@ -87,6 +87,15 @@ public class PlayModeTests
     }
 
     [Fact]
+    public void TheRunnerChangesTrackOnASwipeAcrossAFifthOfTheScreen()
+    {
+        Open("runner");
+        Run(Play, "frames 20", "swipe 700 540 1150 540");
+
+        Assert.Equal(0.75f, Game.game.assets.currentPlayerAsset.transform.position.x, 2);
+    }
+
+    [Fact]
     public void AnEnemyChargesTheNearestCharacterOfAnotherFactionAndHitsItUntilThePlayersDeathFailsTheGame()
     {
         Game game = Open("fight");
