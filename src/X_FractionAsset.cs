@@ -143,7 +143,7 @@ public class X_FractionAsset : X_Asset
     public void RequestMount(X_FractionAsset toMountOn)
     {
         //only characters can mount, and neither asset may already be mounted, dead or playable
-        if (!characterAsset || toMountOn.isDead || IsMountedByOther() || IsMountedOnOther() || toMountOn.isPlayable) return;
+        if (!characterAsset || toMountOn.isDead || IsMountedByOther() || IsMountedOnOther() || toMountOn.isPlayable || toMountOn.IsMountedByOther()) return;
 
         // Only the owner sends the mount request; Mount itself runs when the sync arrives.
         if (networking.isMine) networking.syncOwnership.Mount(toMountOn.id);
@@ -345,7 +345,7 @@ public class X_FractionAsset : X_Asset
             }
             else
             {
-                hitAsset._rigidbody.AddForce(direction * force);
+                hitAsset._rigidbody?.AddForce(direction * force);
             }
         }
         hitAsset.PlaySound("getattacked");
