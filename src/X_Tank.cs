@@ -194,6 +194,7 @@ public class X_Tank : X_VehicleAsset
         // to their rigidbodies and damage their assets by proximity to the hit point.
 
         int numColliders = Physics.OverlapSphereNonAlloc(e.RaycastHit.point, EXPLOSION_RADIUS, hitColliders);
+        Projectile hitProjectile = (Projectile)sender;
 
         // numColliders never exceeds the 30 slots of hitColliders. Colliders beyond that in the
         // radius are ignored.
@@ -203,6 +204,12 @@ public class X_Tank : X_VehicleAsset
 
             // Colliders without a rigidbody get neither push nor damage.
             if (rb == null)
+            {
+                continue;
+            }
+
+            // A rigidbody with several colliders is handled only once.
+            if (hitColliders.Take(c).Any(h => h.attachedRigidbody == rb))
             {
                 continue;
             }
@@ -221,10 +228,10 @@ public class X_Tank : X_VehicleAsset
             // Linear falloff from the asset's position. A distance of 3 within a radius of 7.5
             // gives 1 - 0.4 = 0.6 of AttackPower.
             float proximity = 1 - (Vector3.Distance(e.RaycastHit.point, asset.transform.position) / EXPLOSION_RADIUS);
-            asset.TakeDamage(pooledProjectile.AttackPower * proximity, "none", null);
+            asset.TakeDamage(hitProjectile.AttackPower * proximity, "none", null);
         }
 
-        pooledProjectile.Hit -= PooledProjectile_Hit;
+        hitProjectile.Hit -= PooledProjectile_Hit;
     }
 
     /// <summary>
