@@ -32,9 +32,11 @@ public class X_TrapAsset : X_Asset {
 
         UpdateDamage();
         UpdateAnimation();
+    }
 
-        // Cleared after each Update. OnTriggerStay refills the set during physics, so the set
-        // holds the hits since the last frame.
+    // Cleared before each physics step. OnTriggerStay refills the set during physics, so the set
+    // holds the hits of the latest physics step, also in frames without one.
+    private void FixedUpdate() {
         trapCollider.ClearHitAssets();
     }
 
