@@ -76,7 +76,7 @@ public class X_Walk : X_RangeBasedPower
         // Base toggles isActive, so this branch sees the state after the toggle.
         base.DoPower();
         
-        if (!this.isActive)
+        if (this.isActive)
         {
             this.currentTarget = GetClosestTarget();
             if (asset.moveable && !this.HasReachedTarget())
@@ -85,7 +85,7 @@ public class X_Walk : X_RangeBasedPower
             }
         }
 
-        if(this.isActive && null != this.navAgent) {
+        if(!this.isActive && null != this.navAgent) {
             this.navAgent.isStopped = true;
         }
     }
