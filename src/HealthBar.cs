@@ -87,7 +87,7 @@ public class HealthBar : MonoBehaviour {
 			return;
 		}
 
-		// fix for CBR-1104, set waves as green in their own capture zone
+		// Waves are shown green in their own capture zone.
 		if (isWaveSpawner && fracB == fracA) {
 			health.color = new Color(58/255.0f, 211/255.0f, 62/255.0f);
 			back.color = new Color(26/255.0f, 96/255.0f, 26/255.0f);
@@ -203,7 +203,7 @@ public class HealthBar : MonoBehaviour {
 	void Positioning() {
 		X_FractionAsset currentPlayer = Game.game.assets.currentPlayerAsset;
 		
-		// CBR-1151, make it so fp players always have entity bar visible
+		// First-person players always have their entity bar visible.
 		if (currentPlayer && currentPlayer.activeControls is X_Controls_Joystick_Firstperson) {
 			if (asset == currentPlayer) {
 				transform.position = gui.healthBarBottom.position;

@@ -260,7 +260,7 @@ public class TalnovoWebView: MonoBehaviour
 		case "run_contest":
 			string contestData = message.args["contest_data"];
 			// Marks the session as a contest before the game loads.
-			PersistentSceneData.persistentSceneData.SetIsRunningContest(true); // MSD-216
+			PersistentSceneData.persistentSceneData.SetIsRunningContest(true);
 
 			// The id from game_id is replaced right after by the id inside game_data.
 			gameID = int.Parse(message.args["game_id"]);

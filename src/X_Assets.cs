@@ -558,7 +558,6 @@ public class X_Assets : MonoBehaviour
             // null-conditional yields null, which is not equal to true, and the add goes ahead.
             if (poolAsset?.isEquipped == searchInPool)
             {
-                // Resolve #809
                 Debug.LogError($"ERROR: Tried to add an equipped asset to the game! {slug}, id = {id}, cloneFromID = {cloneFromID}");
                 this.game.assets.assetsPool.Remove(poolAsset);
                 return null;
