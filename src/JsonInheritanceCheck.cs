@@ -4,8 +4,8 @@ using UnityEngine;
 /// Checks that JSON from a derived class can be read back as its base type. Only id is kept and
 /// logged as 12.
 /// </summary>
-public class TestTestTest : MonoBehaviour {
-    public TestTestTest() {}
+public class JsonInheritanceCheck : MonoBehaviour {
+    public JsonInheritanceCheck() {}
     
     void Start () {
         SpecificSettings specificSettings = new SpecificSettings(12, "My Settings");
