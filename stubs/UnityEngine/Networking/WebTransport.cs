@@ -46,10 +46,6 @@ namespace UnityEngine.Networking
             "rednoseday.org", "discord.gg"
         };
 
-        // The start program's hook: the address of the stand-in server it started. When set it is used
-        // instead of the setting GAME_SERVER_URL.
-        internal static string serverUrl;
-
         static readonly HttpClient client = new HttpClient(new SocketsHttpHandler
         {
             UseProxy = false,
@@ -104,7 +100,7 @@ namespace UnityEngine.Networking
 
         static string ServerUrl()
         {
-            string server = serverUrl ?? Environment.GetEnvironmentVariable(ServerSetting);
+            string server = Environment.GetEnvironmentVariable(ServerSetting);
             if (string.IsNullOrEmpty(server))
             {
                 return null;

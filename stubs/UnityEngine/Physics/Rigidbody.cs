@@ -189,7 +189,7 @@ namespace UnityEngine
                 float damping = Mathf.Max(0f, 1f - m_Drag * dt);
                 linearVelocity = damping > 0f ? linearVelocity * damping : Vector3.zero;
                 linearVelocity = Freeze(linearVelocity, 2);
-                spin = Freeze(spin, 16);
+                spin = Freeze(spin, (int)RigidbodyConstraints.FreezeRotationX);
                 if (spin.magnitude > MaxAngularVelocity)
                 {
                     spin = spin.normalized * MaxAngularVelocity;

@@ -102,11 +102,11 @@ namespace UnityEngine.UI
         // replaces it; each character changes the value, then the edit ends.
         internal void Type(string typed)
         {
-            string start = "";
+            string typedSoFar = "";
             foreach (char c in typed)
             {
-                start += c;
-                text = start;
+                typedSoFar += c;
+                text = typedSoFar;
             }
             DeactivateInputField();
         }
