@@ -6,7 +6,7 @@ using Xunit;
 using static Start;
 
 // The tutorial, the localized texts, the pause menu's settings and the frame-rate guard, from the start.
-public class ShopTutorialTests
+public class TutorialAndSettingsTests
 {
     // The next start of the game on the same device: the scene loaded again over the same data folder.
     static void Restart(string data, int frames = 120)

@@ -3,7 +3,7 @@ using Xunit;
 using static Start;
 
 // The pause menu from the keyboard: Esc in the editor, in a played game and in the editor's test play.
-public class PauseMenuMoreTests
+public class PauseMenuTests
 {
     [Fact]
     public void TheFirstEscInTheEditorOpensThePauseMenuAndAfterATouchEscStillDoes()

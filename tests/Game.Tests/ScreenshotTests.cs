@@ -6,7 +6,7 @@ using Xunit;
 using static Start;
 
 // The screenshots from the start: the editor's test play, its periodic shots and the B key's manual one.
-public class SaveLoadMoreTests : IDisposable
+public class ScreenshotTests : IDisposable
 {
     // Offline mode and the paused time are the network's and the engine's, not the scene's.
     public void Dispose()

@@ -4,7 +4,7 @@ using Xunit;
 using static Start;
 
 // The shop from the start: a draft whose inventory holds the asset for sale, opened from the build tab.
-public class ShopMoreTests
+public class ShopTests
 {
     // A long press on the inventory's asset for sale opens its info with the buy button; the stand-in store
     // answers unpaid: the user is told, nothing is unlocked (placed, its context menu stays closed), and
