@@ -42,23 +42,23 @@ public class Cameras : MonoBehaviour {
         // Keys must match the integer values of CameraType, since ChangeCamera looks cameras up by
         // casting the enum.
         cameras = new Dictionary<int, MonoBehaviour>() {
-            { 0, editorCamera },
-            { 1, playerCameraBirdview },
-            { 2, playerCameraFirstperson },
-            { 3, playerCameraThirdperson },
-            { 4, playerCameraChopper },
-            { 5, playerCameraTank },
-            { 6, playerCameraCar},
+            { (int)CameraType.World, editorCamera },
+            { (int)CameraType.PlayerBirdView, playerCameraBirdview },
+            { (int)CameraType.PlayerFirstPerson, playerCameraFirstperson },
+            { (int)CameraType.PlayerThirdPerson, playerCameraThirdperson },
+            { (int)CameraType.PlayerChopper, playerCameraChopper },
+            { (int)CameraType.PlayerTank, playerCameraTank },
+            { (int)CameraType.Car, playerCameraCar},
         };
 
         foreach (KeyValuePair<int, MonoBehaviour> item in cameras)
         {
             // Only entries deriving from TalnovoCamera are initialized; the tank and car cameras
             // are skipped unless they derive from it.
-            TalnovoCamera striCam = item.Value as TalnovoCamera;
-            if (striCam != null)
+            TalnovoCamera talnovoCamera = item.Value as TalnovoCamera;
+            if (talnovoCamera != null)
             {
-                striCam.Initialization(game);
+                talnovoCamera.Initialization(game);
             }
         }
 

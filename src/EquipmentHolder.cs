@@ -61,7 +61,7 @@ public class EquipmentHolder : MonoBehaviour
     private void CreateEquipmentCircle()
     {
         GameObject go = (GameObject)Resources.Load("EquipmentCirclePrefab");
-        GameObject goOut = (GameObject)Instantiate(go, this.transform.position, Quaternion.identity);
+        GameObject goOut = Instantiate(go, this.transform.position, Quaternion.identity);
         equipmentCircle = goOut.GetComponent<EquipmentCircle>();
         equipmentCircle.transform.SetParent(game.gui.GetGuiEditor().editorButtons.equipmentCircles.transform);
         equipmentCircle.Initialization(game, asset, this);

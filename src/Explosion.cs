@@ -48,9 +48,7 @@ public class Explosion : MonoBehaviour
                     // sizeMultiplier.
                     if (distance < radius)
                     {
-                        float _damage = damage;
-
-                        currentAsset.TakeDamage(_damage, "none", null);
+                        currentAsset.TakeDamage(damage, "none", null);
                         
                         // Character controllers, invincible assets and assets without a rigidbody
                         // take damage but are not pushed.

@@ -157,7 +157,7 @@ public class GUIIngame : Panel
 	public HealthBar AddHealthBar(X_Asset asset)
 	{
 
-		GameObject newHealthBar = (GameObject)Instantiate(healthBarPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
+		GameObject newHealthBar = Instantiate(healthBarPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
 
 		// Passing false keeps the prefab's local layout under the health bar container.
 		newHealthBar.transform.SetParent(healthBars, false);

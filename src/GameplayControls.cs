@@ -23,7 +23,7 @@ public class GameplayControls : MonoBehaviour
 	{
 		if (ControlsInterfaceExisting(controlsInterfacePrefab) == null)
 		{
-			ControlsInterface newInterface = Instantiate(controlsInterfacePrefab) as ControlsInterface;
+			ControlsInterface newInterface = Instantiate(controlsInterfacePrefab);
 			newInterface.Initialization();
 			// worldPositionStays false keeps the prefab's local layout under the controls canvas.
 			newInterface.transform.SetParent(game.controls.gameplayControls.transform, false);

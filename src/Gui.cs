@@ -237,9 +237,9 @@ public class Gui : MonoBehaviour
 			}
 		}
 
-		// Only play (0) and editor own a panel here. For mainMenu and landingPanel the old panel
+		// Only play and editor own a panel here. For mainMenu and landingPanel the old panel
 		// is hidden and activeGuiState keeps pointing at it.
-		if ((int) state == 0 || state == GuiState.editor)
+		if (state == GuiState.play || state == GuiState.editor)
 		{
 			var currentState = guiStatePanels[(int) state];
 			if (useSmoothStateTransitions)
@@ -254,7 +254,7 @@ public class Gui : MonoBehaviour
 		}
 
 		// Dialogue notifications are only visible during play.
-		if ((int)state == 0)
+		if (state == GuiState.play)
 		{
 			contextMenu.Hide();
 			dialogueNotifications.Show();

@@ -52,14 +52,14 @@ public class HeightLine : MonoBehaviour
 		// Drawn only at the asset's created scale and while it is not over an equipment slot.
 		if (!_asset.isOverPotentialEquipment && _asset.transform.localScale == _asset.createdScale)
 		{
-			transform.localScale = startScale / _asset.transform.localScale.x * 1f;
+			transform.localScale = startScale / _asset.transform.localScale.x;
 			Quaternion rot = Quaternion.LookRotation(game.controls.cameras.editorCamera.transform.forward);
 			transform.rotation = rot;
 			// Only yaw is kept, so the line stays upright while facing the camera.
 			transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, transform.eulerAngles.z);
 			transform.position = _asset.anatomy.bodyCenter.position;
 			heightRenderer.enabled = true;
-			heightRenderer.material.mainTextureOffset += new Vector2(0f, 1 * Time.deltaTime);
+			heightRenderer.material.mainTextureOffset += new Vector2(0f, Time.deltaTime);
 			helperDotRenderer.enabled = true;
 			Vector3 dotPos = _asset.transform.position;
 			// The 0.002 lift keeps the dot above the surface so it does not z-fight with it.

@@ -455,12 +455,10 @@ public class SaveGameController : MonoBehaviour
         yield return new WaitForEndOfFrame();
         var camOV = game.controls.cameras.activeCamera;
         // A manual capture always uses slot 0, which the periodic loop never writes to.
-        var screenshotDimensions = new Vector2(1024, 1024);
-
-        var bytes = TakeRenderTextureScreenshot(camOV, (int)screenshotDimensions.x, (int)screenshotDimensions.y);
+        var bytes = TakeRenderTextureScreenshot(camOV, MAX_SCREENSHOT_SIZE, MAX_SCREENSHOT_SIZE);
         var filename = GenerateFileName(
-            Convert.ToInt32(screenshotDimensions.x),
-            Convert.ToInt32(screenshotDimensions.y),
+            MAX_SCREENSHOT_SIZE,
+            MAX_SCREENSHOT_SIZE,
             0);
         var path = Path.Combine(saveGamePath, filename);
         File.WriteAllBytes(path, bytes);
@@ -477,12 +475,11 @@ public class SaveGameController : MonoBehaviour
         {
             yield return new WaitForEndOfFrame();
             var camOV = game.controls.cameras.activeCamera;
-            var screenshotDimensions = new Vector2(1024, 1024);
 
-            var bytes = TakeRenderTextureScreenshot(camOV, (int) screenshotDimensions.x, (int) screenshotDimensions.y);
+            var bytes = TakeRenderTextureScreenshot(camOV, MAX_SCREENSHOT_SIZE, MAX_SCREENSHOT_SIZE);
             var filename = GenerateFileName(
-                Convert.ToInt32(screenshotDimensions.x),
-                Convert.ToInt32(screenshotDimensions.y),
+                MAX_SCREENSHOT_SIZE,
+                MAX_SCREENSHOT_SIZE,
                 screenshotId++ % 4 + 1);
 
             var path = Path.Combine(saveGamePath, filename);

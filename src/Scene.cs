@@ -107,7 +107,7 @@ public class Scene : MonoBehaviour
             RenderSettings.fogStartDistance = Mathf.Clamp(20, 0, Mathf.Infinity);
             // Fog ends one unit before the far clip plane, so geometry fades out fully before it
             // is clipped.
-            RenderSettings.fogEndDistance = 79; // 80 is the far clip plane
+            RenderSettings.fogEndDistance = CAMERA_FAR_CLIP_PLANE - 1;
         }
 
         if (style.skyboxMaterial)

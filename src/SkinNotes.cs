@@ -17,7 +17,7 @@ public class SkinNotes : MonoBehaviour {
 
     public void AddSkinNote(X_Asset asset)
     {
-        GameObject instance = (GameObject)Instantiate(skinNotePrefab, Vector3.zero, Quaternion.identity);
+        GameObject instance = Instantiate(skinNotePrefab, Vector3.zero, Quaternion.identity);
         // Passing false keeps the prefab's local layout instead of its world position.
         instance.transform.SetParent(transform, false);
 

@@ -106,7 +106,7 @@ public class X_Style : X_Item {
         //Missing weather allowed
         if (weatherEffectPrefab == null) { return; }
 
-        weatherEffect = (GameObject)Instantiate(weatherEffectPrefab, transform.position, Quaternion.identity);
+        weatherEffect = Instantiate(weatherEffectPrefab, transform.position, Quaternion.identity);
         // Parented to the style so they move with it and go away when it is destroyed.
         weatherEffect.transform.parent = transform;
 
@@ -117,7 +117,7 @@ public class X_Style : X_Item {
         //Missing decoration allowed
         if (decorationPrefab == null) { return; }
 
-        decoration = (GameObject)Instantiate(decorationPrefab, transform.position, Quaternion.identity);
+        decoration = Instantiate(decorationPrefab, transform.position, Quaternion.identity);
         decoration.transform.parent = transform;
 
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Class name differs from the file name; Unity needs them to match to attach it as a component.
+/// Sci-fi level style; it adds nothing to X_Style.
 /// </summary>
 public class X_Style_Scifi : X_Style
 {

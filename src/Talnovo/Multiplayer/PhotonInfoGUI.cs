@@ -42,8 +42,6 @@ namespace Talnovo.Multiplayer
         }
 
         void DrawAssets() {
-            const bool is_player = true;
-
             if (!drawAssetInfo) return;
 
             foreach (X_FractionAsset asset in Game.game.assets.fractionAssets) {
@@ -57,7 +55,7 @@ namespace Talnovo.Multiplayer
 
                 string text = $"{asset.assetName}, networking: {hasNetworking}";
 
-                bool notMaster = asset.networking?.IsPlayer == is_player;
+                bool notMaster = asset.networking?.IsPlayer == true;
 
                 text += $"{System.Environment.NewLine}pViewID: {asset.networking?.viewID}, owner: {(notMaster ? $"{asset.networking?.owner?.ID}" : "master")}, IsPlayer: {asset.networking?.syncOwnership?.isPlayer}";
 

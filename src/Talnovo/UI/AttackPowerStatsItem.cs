@@ -27,8 +27,8 @@ namespace Talnovo.UI
 
             if (characterAsset)
             {
-                characterAsset.CustomAttackPower = (float)slider.value;
-                SetNumber((float)slider.value);
+                characterAsset.CustomAttackPower = slider.value;
+                SetNumber(slider.value);
             }
         }
     }

@@ -24,7 +24,7 @@ namespace Talnovo.UI
             }
             else
             {
-                dialogueNotification = (DialogueNotification)Instantiate(dialogueNotificationTemplate);
+                dialogueNotification = Instantiate(dialogueNotificationTemplate);
                 dialogueNotification.transform.localScale = Vector3.one;
                 // Clones share the template's parent, so they appear in the same UI container as
                 // the template.

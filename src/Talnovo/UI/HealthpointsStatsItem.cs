@@ -13,7 +13,7 @@ public class HealthpointsStatsItem : StatsItem
 
 		float InitialValue = selectedAsset.InitialMaxHitpoints;
 		// A null custom maximum means no override, so the slider starts at the initial value.
-		float CustomValue =(int?)selectedAsset.CustomMaxHitpoints ?? InitialValue;
+		float CustomValue = selectedAsset.CustomMaxHitpoints ?? InitialValue;
 		
 		SetupSlider(InitialValue, CustomValue);
 	}
