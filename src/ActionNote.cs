@@ -163,20 +163,19 @@ public class ActionNote : MonoBehaviour
 	{
 		// Eases about 25 × deltaTime of the remaining gap per frame, roughly 40% at 60 fps; if the
 		// renderer is off-screen or missing, the note snaps to zero.
-		Vector3 targetScale2 = assetRenderer != null && assetRenderer.isVisible ? Vector3.Lerp(visual.transform.localScale, targetScale, Time.deltaTime * 25f) : Vector3.zero;
-		visual.transform.localScale = targetScale2;
+		visual.transform.localScale = assetRenderer != null && assetRenderer.isVisible ? Vector3.Lerp(visual.transform.localScale, targetScale, Time.deltaTime * 25f) : Vector3.zero;
 	}
 
 	private void Pulsate()
 	{
-		float randomScale = 1f;
+		float pulseScale = 1f;
 		float sinScale = Mathf.Sin(Time.time * 10);
 		// Sine amplitude of 1/50 makes the scale swing between 0.88 and 0.92, five times every 2π
 		// seconds.
-		randomScale = 0.9f + (sinScale / 50);
+		pulseScale = 0.9f + (sinScale / 50);
 
-		button.transform.localScale = new Vector3(randomScale, randomScale, randomScale);
-		arrow.transform.localScale = new Vector3(randomScale, randomScale, randomScale);
+		button.transform.localScale = new Vector3(pulseScale, pulseScale, pulseScale);
+		arrow.transform.localScale = new Vector3(pulseScale, pulseScale, pulseScale);
 	}
 
 	public void OnPressed()

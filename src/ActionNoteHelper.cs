@@ -27,12 +27,12 @@ public class ActionNoteHelper : MonoBehaviour
 
 	void Pulsate()
 	{
-		float randomScale = 1f;
+		float pulseScale = 1f;
 		float sinScale = Mathf.Sin(Time.time * 10);
 		// Same 0.88 to 0.92 pulse as ActionNote.
-		randomScale = 0.9f + sinScale / 50;
+		pulseScale = 0.9f + sinScale / 50;
 
-		button.transform.localScale = new Vector3(randomScale, randomScale, randomScale) * 1;
+		button.transform.localScale = new Vector3(pulseScale, pulseScale, pulseScale);
 	}
 }
 

@@ -23,8 +23,8 @@ public class AttackLAreaMobile : MonoBehaviour
 
     private void Pulsate()
     {
-        float opacityBooster = 1 + Mathf.Sin(Time.time) / 10;
+        float factor = 1 + Mathf.Sin(Time.time) / 10;
 
-        rect.localScale = new Vector3(startSize.x, startSize.y, 1) * opacityBooster;
+        rect.localScale = new Vector3(startSize.x, startSize.y, 1) * factor;
     }
 }

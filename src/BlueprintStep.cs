@@ -346,11 +346,11 @@ public class BlueprintStep
                 break;
             case AdditionalCall.UnlockAsset:
                 // Unlocks every loaded asset with the slug, so duplicates are all unlocked.
-                foreach (X_Asset a1 in game.assets.assets)
+                foreach (X_Asset asset in game.assets.assets)
                 {
-                    if (a1.slug == targetAssetSlug)
+                    if (asset.slug == targetAssetSlug)
                     {
-                        a1.UnLock();
+                        asset.UnLock();
                     }
                 }
                 break;

@@ -28,8 +28,8 @@ public class ControlsInterfaceFirstperson : ControlsInterfaceJoystick
 
     Vector2 jumpTouchPosition;
     bool jumpStarted = false;
-    float jumpTimeout = 0f;
-    float jumpTouchTimeout = 0f;
+    float jumpRecognizedTime = 0f;
+    float tapStartTime = 0f;
 
     /// <summary>
     /// Throws unless the controls are X_Controls_Joystick_Firstperson, because the overrides below
@@ -131,14 +131,14 @@ public class ControlsInterfaceFirstperson : ControlsInterfaceJoystick
 
             if (touch.phase == TouchPhase.Began)
             {
-                jumpTouchTimeout = Time.realtimeSinceStartup;
+                tapStartTime = Time.realtimeSinceStartup;
                 jumpTouchPosition = touch.position;
                 jumpStarted = false;
             }
 
             if (touch.tapCount == 1 && touch.phase == TouchPhase.Ended)
             {
-                float timeDiff = Time.realtimeSinceStartup - jumpTouchTimeout;
+                float timeDiff = Time.realtimeSinceStartup - tapStartTime;
                 float positionDiff = Vector2.Distance(jumpTouchPosition, touch.position);
 
                 bool timeCriteria = timeDiff < 0.5f;
@@ -148,7 +148,7 @@ public class ControlsInterfaceFirstperson : ControlsInterfaceJoystick
                 // passed the criteria, jump
                 if (timeCriteria && positionCriteria)
                 {
-                    jumpTimeout = Time.realtimeSinceStartup;
+                    jumpRecognizedTime = Time.realtimeSinceStartup;
                     jumpStarted = true;
                 }
                 else
@@ -159,7 +159,7 @@ public class ControlsInterfaceFirstperson : ControlsInterfaceJoystick
         }
 
         // The jump fires at least 0.1 s after the tap is recognised, from a later frame.
-        if (jumpStarted && (Time.realtimeSinceStartup - jumpTimeout) > 0.1f)   // small delay, to enable jump slam in asset's air state logic
+        if (jumpStarted && (Time.realtimeSinceStartup - jumpRecognizedTime) > 0.1f)   // small delay, to enable jump slam in asset's air state logic
         {
             jumpStarted = false;
             PressedJumpButton();

@@ -93,10 +93,10 @@ public class Core : MonoBehaviour
     public static Quaternion GetLookAt2DRotation(Vector3 sourcePoint, Vector3 targetPoint, FacingDirection facing)
     {
         // Calculate from target 
-        var v3T = targetPoint - sourcePoint;
+        var toTarget = targetPoint - sourcePoint;
 
         // Angle from sourcePoint to targetPoint around Z axis
-        float angleInRadians = Mathf.Atan2(v3T.y, v3T.x);
+        float angleInRadians = Mathf.Atan2(toTarget.y, toTarget.x);
         // Atan2 yields -180..180 degrees before the facing offset.
         float angleInDegrees = angleInRadians * Mathf.Rad2Deg;
 

@@ -13,15 +13,14 @@ public class CursorController : MonoBehaviour
 		// Does nothing until a game with a gui exists.
 		if (!Game.game?.gui) return;
 
-		// The names are swapped: hideCursor true means the cursor is shown and free. It is only
-		// locked in the two play substates, with the bird's-eye camera inactive, no pause menu,
-		// and a movable player asset if one exists.
-		var hideCursor = Game.game.gui.guiSubState != GuiSubState.playPlay && Game.game.gui.guiSubState != GuiSubState.editorPlay;
-		hideCursor = hideCursor || Game.game.controls.cameras.playerCameraBirdview.gameObject.activeSelf;
-		hideCursor = hideCursor || Game.game.pauseMenuOpen;
+		// The cursor is only locked in the two play substates, with the bird's-eye camera inactive,
+		// no pause menu, and a movable player asset if one exists.
+		var showCursor = Game.game.gui.guiSubState != GuiSubState.playPlay && Game.game.gui.guiSubState != GuiSubState.editorPlay;
+		showCursor = showCursor || Game.game.controls.cameras.playerCameraBirdview.gameObject.activeSelf;
+		showCursor = showCursor || Game.game.pauseMenuOpen;
 		if (Game.game.assets.currentPlayerAsset)
-			hideCursor = hideCursor || !Game.game.assets.currentPlayerAsset.moveable;
-		if (hideCursor)
+			showCursor = showCursor || !Game.game.assets.currentPlayerAsset.moveable;
+		if (showCursor)
 			ShowCursor();
 		else
 			HideCursor();

@@ -172,7 +172,7 @@ public class EditorCamera : TalnovoCamera
         game.controls.GetComponent<CameraTouchController>().isBlocked = true;
         // Eases for two seconds of frame time with an exponential lerp, so the target is
         // approached but not set exactly.
-        for (var pos = 0f; pos < 2.0f; pos += Time.deltaTime)
+        for (var elapsed = 0f; elapsed < 2.0f; elapsed += Time.deltaTime)
         {
             transform.position = Vector3.Lerp(transform.position, position, 3 * Time.deltaTime);
             transform.rotation = Quaternion.Lerp(transform.rotation, rotation, 3 * Time.deltaTime);

@@ -80,8 +80,8 @@ public class EquipmentCircle : Panel
 		float posScale = 1f;
 		// The holder's screen point is used directly as the overlay position, which assumes a
 		// screen-space canvas.
-		var viewPortPos = Camera.main.WorldToScreenPoint(this.equipmentHolder.transform.position);
-		var screenPos = (Vector2)viewPortPos;
+		var screenPoint = Camera.main.WorldToScreenPoint(this.equipmentHolder.transform.position);
+		var screenPos = (Vector2)screenPoint;
 		transform.position = screenPos;
 		if (CheckPositionOnScreen(screenPos))
 		{

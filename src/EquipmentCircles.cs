@@ -3,19 +3,19 @@ using UnityEngine;
 
 public class EquipmentCircles : MonoBehaviour
 {
-	public List<EquipmentCircle> assignmentCircles { get; set; }
+	public List<EquipmentCircle> equipmentCircles { get; set; }
 
 	private Game game;
 
 	public void Initialization(Game game)
 	{
 		this.game = game;
-		this.assignmentCircles = new List<EquipmentCircle>();
+		this.equipmentCircles = new List<EquipmentCircle>();
 	}
 
 	public void AddEquipmentCircle(EquipmentCircle circle)
 	{
-		assignmentCircles.Add(circle);
+		equipmentCircles.Add(circle);
 	}
 
 	/// <summary>
@@ -25,7 +25,7 @@ public class EquipmentCircles : MonoBehaviour
 	{
 		if (circle)
 		{
-			assignmentCircles.Remove(circle);
+			equipmentCircles.Remove(circle);
 			Destroy(circle.gameObject);
 		}
 	}

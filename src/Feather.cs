@@ -4,18 +4,18 @@ public class Feather : MonoBehaviour
 {
     public Material mat { get; set; }
 
-    float r1;
-    float r2;
-    float r3;
+    float spinX;
+    float spinY;
+    float spinZ;
 
     void Start()
     {
         // Random start orientation, so feathers in one group don't fall alike.
         transform.eulerAngles += new Vector3(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360));
 
-        r1 = Random.Range(-1f, 1f) * 2;
-        r2 = Random.Range(-1f, 1f) * 2;
-        r3 = Random.Range(-1f, 1f) * 2;
+        spinX = Random.Range(-1f, 1f) * 2;
+        spinY = Random.Range(-1f, 1f) * 2;
+        spinZ = Random.Range(-1f, 1f) * 2;
     }
 
     void Update()
@@ -28,8 +28,8 @@ public class Feather : MonoBehaviour
             Destroy(this.gameObject);
 
 
-        // Spins r1, r2, r3 degrees per frame, each in -2..2.
-        transform.Rotate(r1, r2, r3);
+        // Spins spinX, spinY, spinZ degrees per frame, each in -2..2.
+        transform.Rotate(spinX, spinY, spinZ);
 
     }
 }

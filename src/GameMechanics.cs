@@ -45,10 +45,10 @@ public class GameMechanics : MonoBehaviour
 	public void RequestOneShotFromShootController(Vector3 inputPoint)
 	{
 		X_Controls_Shoot[] controlsShoot = game.assets.GetComponentsInChildren<X_Controls_Shoot>();
-		GetClosestReadyShootingAssetToPoint(inputPoint, controlsShoot);
+		FireClosestReadyShooterAt(inputPoint, controlsShoot);
 	}
 
-	public void GetClosestReadyShootingAssetToPoint(Vector3 inputPoint, X_Controls_Shoot[] controlsShoot)
+	public void FireClosestReadyShooterAt(Vector3 inputPoint, X_Controls_Shoot[] controlsShoot)
 	{
 		// If the ray hits nothing, the target stays at the world origin.
 		Vector3 hitPoint = new Vector3();
@@ -62,24 +62,24 @@ public class GameMechanics : MonoBehaviour
 
 		// Picks the shooter closest to the hit point that has at least one ready shot. The inner
 		// break stops after the first ready shot, so each shooter is checked once.
-		X_Controls_Shoot active = null;
-		float id = float.PositiveInfinity;
+		X_Controls_Shoot closestShooter = null;
+		float closestDistance = float.PositiveInfinity;
 		foreach (X_Controls_Shoot c in controlsShoot)
 		{
 			foreach (ShotInPipeline shot in c.shotsPipeline)
 			{
-				if (shot.CheckReady() && Vector3.Distance(c.asset.transform.position, hitPoint) < id)
+				if (shot.CheckReady() && Vector3.Distance(c.asset.transform.position, hitPoint) < closestDistance)
 				{
-					id = Vector3.Distance(c.asset.transform.position, hitPoint);
-					active = c;
+					closestDistance = Vector3.Distance(c.asset.transform.position, hitPoint);
+					closestShooter = c;
 					break;
 				}
 			}
 		}
-		if (active)
+		if (closestShooter)
 		{
 			// Only one shot is fired per request. Nothing fires if no shooter is ready.
-			active.FireRequestetShoot(hitPoint);
+			closestShooter.FireRequestetShoot(hitPoint);
 		}
 	}
 

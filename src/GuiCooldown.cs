@@ -11,19 +11,19 @@ public class GuiCooldown : MonoBehaviour
 	private ShotInPipeline shot;
 	private X_Power power;
 	private int shotsInPipeline;
-	private int i;
+	private int shotIndex;
 
 	public Image background;
 	public Image filler;
 
 	private bool visible;
 	
-	public void Initialization(Game game, ShotInPipeline shot, X_Power power, int i, int shotsInPipeline)
+	public void Initialization(Game game, ShotInPipeline shot, X_Power power, int shotIndex, int shotsInPipeline)
 	{
 		this.game = game;
 		this.shot = shot;
 		this.power = power;
-		this.i = i;
+		this.shotIndex = shotIndex;
 		this.shotsInPipeline = shotsInPipeline;
 
 		Color color = power.asset.mainColor;
@@ -70,7 +70,7 @@ public class GuiCooldown : MonoBehaviour
 		// and 40.
 		transform.position = 
 			game.controls.cameras.editorCamera.mainCamera.GetComponent<Camera>().WorldToScreenPoint(worldPosition) +
-			new Vector3(i * 40f - (shotsInPipeline - 1) * 40f / 2f, 0, 0);
+			new Vector3(shotIndex * 40f - (shotsInPipeline - 1) * 40f / 2f, 0, 0);
 		
 		// Rises from 0 to 1 across the cooldown.
 		filler.fillAmount = (Time.time - shot.GetCooldownCounter()) / shot.cooldown;

@@ -69,9 +69,9 @@ public class HealthBar : MonoBehaviour {
 	}
 
 	void CalculateHealthBarColor() {
-		Fraction fracA = Game.game.assets.CurrentPlayerFraction;
+		Fraction playerFraction = Game.game.assets.CurrentPlayerFraction;
 		// Assets with no faction count as Neutral, so they take the yellow branch below.
-		Fraction fracB = (asset as X_FractionAsset)?.Fraction ?? Fraction.Neutral;
+		Fraction assetFraction = (asset as X_FractionAsset)?.Fraction ?? Fraction.Neutral;
 
 		// Wave spawners are the always-charged assets carrying the defend-to-win power.
 		bool isWaveSpawner = asset.getAlwaysCharged && asset.powers.HasPower<X_WinWhenDefended>();
@@ -88,7 +88,7 @@ public class HealthBar : MonoBehaviour {
 		}
 
 		// Waves are shown green in their own capture zone.
-		if (isWaveSpawner && fracB == fracA) {
+		if (isWaveSpawner && assetFraction == playerFraction) {
 			health.color = new Color(58/255.0f, 211/255.0f, 62/255.0f);
 			back.color = new Color(26/255.0f, 96/255.0f, 26/255.0f);
 			margin.color = new Color(0.4f, 0.4f, 0.4f);			// white-ish margin
@@ -101,7 +101,7 @@ public class HealthBar : MonoBehaviour {
 		}
 
 		// games players that don't have a side
-		if (fracB == Fraction.Neutral) {
+		if (assetFraction == Fraction.Neutral) {
 			health.color = Color.yellow;
 			// Three quarters yellow, one quarter black, giving a darker yellow backdrop.
 			back.color = (Color.yellow * 0.75f) + (Color.black * 0.25f);
@@ -111,7 +111,7 @@ public class HealthBar : MonoBehaviour {
 		}
 		
 		// allied game player
-		if (fracB == fracA) {
+		if (assetFraction == playerFraction) {
 			health.color = new Color(0, 0.90588236f, 0.7490196f);
 			back.color = new Color(0.003921569f, 0.29803923f, 0.24313726f);
 			margin.color = new Color(0, 0, 0, 0);				// transparent

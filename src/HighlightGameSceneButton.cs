@@ -17,11 +17,11 @@ public class HighlightGameSceneButton : GameSceneButton {
             this.announcement = announcement;
             // The label's horizontal offsets are read before the text changes and then put back
             // with the vertical offsets zeroed, so the label keeps its width and fills its height.
-            var x = (int) announcementLabel.rect.offsetMin.x;
-            var z = (int)announcementLabel.rect.offsetMax.x;
+            var left = (int) announcementLabel.rect.offsetMin.x;
+            var right = (int)announcementLabel.rect.offsetMax.x;
             announcementLabel.SetText(announcement);
-            announcementLabel.rect.offsetMin = new Vector2(x, 0f);
-            announcementLabel.rect.offsetMax = new Vector2(z, 0f);
+            announcementLabel.rect.offsetMin = new Vector2(left, 0f);
+            announcementLabel.rect.offsetMax = new Vector2(right, 0f);
         } else {
             announcementLabel.Hide();
         }

@@ -219,8 +219,7 @@ public class Inventory : MonoBehaviour {
             // Only assets are destroyed and have audio unloaded, yet the list is cleared of all
             // entries.
             if (assetInventoryItems[i].item is X_Asset asset && asset) {
-                X_Asset xAsset = asset;
-                xAsset.UnloadAudio();
+                asset.UnloadAudio();
 
                 Destroy(assetInventoryItems[i].gameObject);
             }
@@ -235,9 +234,9 @@ public class Inventory : MonoBehaviour {
             return null;
 
         // The cast assumes every entry is an AssetInventoryItem; any other subtype throws here.
-        foreach (AssetInventoryItem inventoryItems in assetInventoryItems) {
-            if (inventoryItems.slug == slug)
-                return inventoryItems;
+        foreach (AssetInventoryItem inventoryItem in assetInventoryItems) {
+            if (inventoryItem.slug == slug)
+                return inventoryItem;
         }
 
         return null;

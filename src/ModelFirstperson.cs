@@ -89,19 +89,15 @@ public class ModelFirstperson : MonoBehaviour
 
 	void Swing()
 	{
-		float s = 0f;
-		s = speed;
-		s++;
-
 		// Eye sway is slow: X repeats every 31 s, Y every 16 s, amplitude 0.05. Weapon sway below
 		// repeats every 6.3 s and 3.1 s.
-		float swayX = Mathf.Sin(Time.time/5 * 1) * .05f;
+		float swayX = Mathf.Sin(Time.time/5) * .05f;
 		float swayY = Mathf.Sin(Time.time/5 * 2) * .05f;
 		Vector3 sway = new Vector3(swayX, swayY, 0f);
 
-		float swayX2 = Mathf.Sin((Time.time + .2f)* 1) * .05f;
-		float swayY2 = Mathf.Sin((Time.time + .2f)* 2) * .05f;
-		Vector3 weaponSway = new Vector3(swayX2, swayY2, 0);
+		float weaponSwayX = Mathf.Sin(Time.time + .2f) * .05f;
+		float weaponSwayY = Mathf.Sin((Time.time + .2f)* 2) * .05f;
+		Vector3 weaponSway = new Vector3(weaponSwayX, weaponSwayY, 0);
 
 		eyes.localPosition = eyesStartposition + sway;
 		weapon.localPosition = weaponStartposition + weaponSway;

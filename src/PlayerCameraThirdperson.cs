@@ -19,7 +19,7 @@ public class PlayerCameraThirdperson : TalnovoCamera
     private Vector3 heightOffset;
 
     // x-angle
-    private float cameraYaw;
+    private float cameraPitch;
 
 
     /// <summary>
@@ -64,7 +64,7 @@ public class PlayerCameraThirdperson : TalnovoCamera
 
         // The pitch is captured once here, and LookAt keeps it fixed from then on, so vertical
         // swipes never tilt this camera.
-        cameraYaw = transform.rotation.eulerAngles.x;
+        cameraPitch = transform.rotation.eulerAngles.x;
     }
 
     /// <summary>
@@ -106,14 +106,13 @@ public class PlayerCameraThirdperson : TalnovoCamera
     {
         Vector3 pos = GetAssetPos();
 
-        // Despite the name, sqrDistance holds the plain horizontal distance, not its square.
         Vector3 diff = pos - transform.position;
 
         // don't care about the height when calculating
-        float sqrDistance = new Vector2(diff.x, diff.z).magnitude;
+        float horizontalDistance = new Vector2(diff.x, diff.z).magnitude;
 
         // threshold between absolute CAMERA_DISTANCE and +/- CAMERA_LOOSENESS
-        if (sqrDistance < Mathf.Abs(CAMERA_DISTANCE) + CAMERA_LOOSENESS && sqrDistance > Mathf.Abs(CAMERA_DISTANCE) - CAMERA_LOOSENESS)
+        if (horizontalDistance < Mathf.Abs(CAMERA_DISTANCE) + CAMERA_LOOSENESS && horizontalDistance > Mathf.Abs(CAMERA_DISTANCE) - CAMERA_LOOSENESS)
         {
             // in this case, just lerp the position with framerate taken in consideration, no need to recalculate the distance
             transform.position = Vector3.Lerp(transform.position, targetPosition, 5.0f * Time.deltaTime);
@@ -151,6 +150,6 @@ public class PlayerCameraThirdperson : TalnovoCamera
         Vector3 angles = transform.rotation.eulerAngles;
         // Puts the stored pitch back in the X slot, which overrides the pitch LookAt just
         // computed.
-        transform.rotation = Quaternion.Euler(cameraYaw, angles.y, angles.z);
+        transform.rotation = Quaternion.Euler(cameraPitch, angles.y, angles.z);
     }
 }

@@ -9,34 +9,34 @@ public class PyramideCreator : MonoBehaviour
     float _y = 0;
     float _z = 0;
 
-    int a_start = 100;
+    int baseSide = 100;
 
-    float b = 1.1f;
+    float spacing = 1.1f;
 
     // Use this for initialization
     void Start()
     {
         // Builds a stepped pyramid of 100 layers. The bottom is 100 by 100 and each layer is one
         // smaller per side, so 100·101·201/6 = 338350 copies of die are made.
-        int a = a_start;
-        for (int ya = 0; ya < a_start; ya++)
+        int side = baseSide;
+        for (int layer = 0; layer < baseSide; layer++)
         {
-            for (int height = 0; height < a; height++)
+            for (int height = 0; height < side; height++)
             {
-                for (int width = 0; width < a; width++)
+                for (int width = 0; width < side; width++)
                 {
                     Instantiate(die, new Vector3(_x, _y, _z), Quaternion.identity);
-                    _x = _x + b;
+                    _x = _x + spacing;
                 }
-                _z = _z + b;
+                _z = _z + spacing;
                 // Moves x back to the start of the row just placed.
-                _x = _x - (a * b);
+                _x = _x - (side * spacing);
             }
-            _y = _y + b;
-            // Moves z back to the layer's first row. The next layer is then raised by b and
+            _y = _y + spacing;
+            // Moves z back to the layer's first row. The next layer is then raised by spacing and
             // shifted 0.5 in x and z.
-            _z = _z - (a * b);
-            a--;
+            _z = _z - (side * spacing);
+            side--;
             _x = _x + 0.5f;
             _z = _z + 0.5f;
         }

@@ -80,10 +80,10 @@ public class SkinNote : MonoBehaviour
     private void SetVisible()
     {
         targetScale = startScale;
-        Transform position = game.gui.guiEditor.editorButtons.touchGizmos.scaler.transform;
+        Transform scaler = game.gui.guiEditor.editorButtons.touchGizmos.scaler.transform;
         // Places the note above the scale gizmo, offset by a twentieth of the screen height, e.g.
         // 54 px at 1080.
-        Vector3 skinNotePosition = new Vector3(position.position.x, position.position.y + (Screen.height / 20f), 0);
+        Vector3 skinNotePosition = new Vector3(scaler.position.x, scaler.position.y + (Screen.height / 20f), 0);
         if (game.controls.cameras.activeCamera)
         {
             transform.position = skinNotePosition;

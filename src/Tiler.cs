@@ -117,13 +117,13 @@ public class Tiler : MonoBehaviour {
 		for (int i = 0; i < gridSlots.Length; i++)
 		{
 			//As you can see we're using position here
-			//rounded to the next greatest, as we don't want our object to move since our grid should snap to the nearest location always
+			//rounded to the nearest multiple of the tile size, as we don't want our object to move since our grid should snap to the nearest location always
 			GridSlot current = gridSlots[i];
 			// Column is i mod side and row is i div side; with side 3, slot 5 is column 2, row 1.
-			current.slotPosition.x = RoundToNextGreatest(tileDimensions.x,gridPos.x) + (tileDimensions.x) * (i - (amountOfTilesSqrt * Mathf.FloorToInt(i / amountOfTilesSqrt))) - computedTilesOffset.x;
+			current.slotPosition.x = RoundToNearestMultiple(tileDimensions.x,gridPos.x) + (tileDimensions.x) * (i - (amountOfTilesSqrt * Mathf.FloorToInt(i / amountOfTilesSqrt))) - computedTilesOffset.x;
 			current.slotPosition.y = gridInitialPosition.y;
 			Debug.Log(current.slotPosition.y);
-			current.slotPosition.z = RoundToNextGreatest(tileDimensions.y, gridPos.z) + (tileDimensions.y) * (Mathf.FloorToInt(i / amountOfTilesSqrt)) - computedTilesOffset.y;
+			current.slotPosition.z = RoundToNearestMultiple(tileDimensions.y, gridPos.z) + (tileDimensions.y) * (Mathf.FloorToInt(i / amountOfTilesSqrt)) - computedTilesOffset.y;
 			current.occupied = false;
 			
 		}
@@ -184,11 +184,11 @@ public class Tiler : MonoBehaviour {
 	/// Rounds value to the nearest multiple of the step and truncates to int: step 2 and 3.4 give
 	/// 4.
 	/// </summary>
-	int RoundToNextGreatest(float nextGreatest, float value)
+	int RoundToNearestMultiple(float step, float value)
 	{
-		value /= nextGreatest;
+		value /= step;
 		value = Mathf.Round(value);
-		value *= nextGreatest;
+		value *= step;
 
 		return (int)value;
 	}

@@ -47,11 +47,11 @@ public class TouchGizmos : MonoBehaviour
 
         OnAssetSelected(null);
 
-		float aspectRatio = (Screen.height + Screen.width) / 900f;
-		touchImageExtents.x = scaler.rectTransform.rect.width * 0.5f * aspectRatio;
-		touchImageExtents.y = scaler.rectTransform.rect.height * 0.5f * aspectRatio;
+		float screenScale = (Screen.height + Screen.width) / 900f;
+		touchImageExtents.x = scaler.rectTransform.rect.width * 0.5f * screenScale;
+		touchImageExtents.y = scaler.rectTransform.rect.height * 0.5f * screenScale;
 
-		_minSpacingDistance = minSpacingDistance * aspectRatio;
+		_minSpacingDistance = minSpacingDistance * screenScale;
     }
 
     private void Inputs()
@@ -289,12 +289,12 @@ public class TouchGizmos : MonoBehaviour
         dragAlignment = alignment;
         startDragMousePos = Input.mousePosition;
 
-        float iWantDistance = Mathf.Abs(GetAssetTopLeftPoint().x - GetAssetTopRightPoint().x);
-        float otherDistance = Mathf.Abs(GetAssetTopLeftPoint().y - GetAssetBottomLeftPoint().y);
-        float overallDistance = iWantDistance + otherDistance;
+        float width = Mathf.Abs(GetAssetTopLeftPoint().x - GetAssetTopRightPoint().x);
+        float height = Mathf.Abs(GetAssetTopLeftPoint().y - GetAssetBottomLeftPoint().y);
+        float overallDistance = width + height;
 
-        startDragRatio.x = iWantDistance / overallDistance;
-        startDragRatio.y = otherDistance / overallDistance;
+        startDragRatio.x = width / overallDistance;
+        startDragRatio.y = height / overallDistance;
     }
 
     public void BeginDragLift()

@@ -549,8 +549,7 @@ public class X_CubePattern1 : X_Asset
 public class X_GoldenRing : X_PickupAsset
 {
 	/// <summary>
-	/// These constants describe the pulse rate and the half-range of the scale offset. Hover
-	/// repeats their values as literals instead of reading them.
+	/// These constants describe the pulse rate and the half-range of the scale offset.
 	/// </summary>
 	private const float speed = 5.0f;
 	private const float size = 0.1f;
@@ -564,7 +563,7 @@ public class X_GoldenRing : X_PickupAsset
 		// The resting scale must be captured here, before any Hover call, because Hover overwrites
 		// localScale every frame. Reading the base back from the transform later would stack the
 		// offset onto itself, and the size would drift.
-		this.na = this._animation.transform.localScale;
+		this.restingScale = this._animation.transform.localScale;
 	}
 
 	protected override void UpdateChild()
@@ -583,9 +582,8 @@ public class X_GoldenRing : X_PickupAsset
 		// Sin swings from -1 to 1, so each axis of the scale moves by at most 0.1 above or below
 		// the captured base. For example, with a base of (1,1,1) the scale stays between 0.9 and
 		// 1.1. The factor of 5 on Time.time gives a period of 2π/5, about 1.26 seconds per full
-		// pulse. This line uses literals that match the speed and size constants, so changing
-		// those constants alone does not change the motion.
-		float num = Mathf.Sin(Time.time * 5f) * 0.1f;
+		// pulse.
+		float num = Mathf.Sin(Time.time * speed) * size;
 		// The same offset goes on all three axes, so the ring grows and shrinks evenly. It keeps
 		// its base proportions only when the base scale is uniform, because the offset is added to
 		// each axis rather than multiplied.
@@ -593,7 +591,7 @@ public class X_GoldenRing : X_PickupAsset
 		// The offset is added to the stored base rather than to the current scale, so the pulse
 		// stays centred on the original size however many frames run. It is also based on absolute
 		// time instead of frame delta, so frame rate changes its smoothness but not its amplitude.
-		this._animation.transform.localScale = this.na + vector;
+		this._animation.transform.localScale = this.restingScale + vector;
 	}
 }
 

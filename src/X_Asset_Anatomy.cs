@@ -147,7 +147,7 @@ public class X_Asset_Anatomy: MonoBehaviour
     public Bounds GetBounds(bool includeTriggers = false)
     {
         // Remember the active state so it can be put back after measuring.
-        bool activeInHierarchy = asset.gameObject.activeSelf;
+        bool wasActive = asset.gameObject.activeSelf;
         asset.gameObject.SetActive(true); // needed for collider.bounds to work correctly
 
         // Starts from the main collider's bounds, then every collider in asset.colliders is folded
@@ -167,7 +167,7 @@ public class X_Asset_Anatomy: MonoBehaviour
             collider.isTrigger = isTrigger;
         }
 
-        asset.gameObject.SetActive(activeInHierarchy);
+        asset.gameObject.SetActive(wasActive);
 
         return bounds;
     }

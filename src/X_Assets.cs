@@ -350,21 +350,21 @@ public class X_Assets : MonoBehaviour
         }
 
         // Got to do that to make sure we have an accurate list.
-        List<X_Asset> myAssetList = new List<X_Asset>();
+        List<X_Asset> assetsToRemove = new List<X_Asset>();
 
         foreach (X_Asset asset in this.assets)
         {
             if (asset.GetComponent<X_Style>() == null)
             {
-                myAssetList.Add(
+                assetsToRemove.Add(
                     asset);
             }
         }
 
-        foreach (X_Asset tmpAsset in myAssetList)
+        foreach (X_Asset asset in assetsToRemove)
         {
             this.RemoveAsset(
-                tmpAsset);
+                asset);
         }
 
         // The reset means the community prompt counts every object placed after clearing.
@@ -529,7 +529,6 @@ public class X_Assets : MonoBehaviour
         , int id = -1
         , int cloneFromID = -1)
     {
-        bool searchInPool = true;
         // generate a new id or use the one that's been passed
         if (id == -1)
         {
@@ -552,11 +551,11 @@ public class X_Assets : MonoBehaviour
             // search the asset pool for an already instantiated object
             poolAsset = this.GetPooledAsset(
                 slug);
-            // Since searchInPool is true, this matches only a pooled object whose isEquipped is
-            // set. That object is dropped from the pool and null is returned, so callers of
-            // AddAsset must handle a null result. When nothing is found by slug, the
-            // null-conditional yields null, which is not equal to true, and the add goes ahead.
-            if (poolAsset?.isEquipped == searchInPool)
+            // This matches only a pooled object whose isEquipped is set. That object is dropped
+            // from the pool and null is returned, so callers of AddAsset must handle a null
+            // result. When nothing is found by slug, the null-conditional yields null, which is
+            // not equal to true, and the add goes ahead.
+            if (poolAsset?.isEquipped == true)
             {
                 Debug.LogError($"ERROR: Tried to add an equipped asset to the game! {slug}, id = {id}, cloneFromID = {cloneFromID}");
                 this.game.assets.assetsPool.Remove(poolAsset);
@@ -695,16 +694,16 @@ public class X_Assets : MonoBehaviour
         // add equipments
         for (int i = 0; i < asset.anatomy.allEquipmentHolders.Length; i++)
         {
-            EquipmentHolder eh = asset.anatomy.allEquipmentHolders[i];
+            EquipmentHolder holder = asset.anatomy.allEquipmentHolders[i];
 
-            for (int j = 0; j < eh.stackedItems.Count; j++)
+            for (int j = 0; j < holder.stackedItems.Count; j++)
             {
-                X_Asset a = eh.stackedItems[j];
+                X_Asset stackedItem = holder.stackedItems[j];
                 // Equipped items are cloned from the live scene object with the same id. Items
                 // that are no longer placed are skipped with a warning.
-                X_Asset asset1 = this.game.assets.GetAssetById(
-                    a.id);
-                if (asset1 == null)
+                X_Asset sceneEquipment = this.game.assets.GetAssetById(
+                    stackedItem.id);
+                if (sceneEquipment == null)
                 {
                     Debug.LogWarning(
                         "equipment is null!");
@@ -715,9 +714,9 @@ public class X_Assets : MonoBehaviour
                 // nested clones are sent to other players by AddAsset as well.
                 clonedAsset.anatomy.allEquipmentHolders[i].Equip(
                     this.CloneAsset(
-                        asset1
+                        sceneEquipment
                         , position
-                        , asset1.slug));
+                        , sceneEquipment.slug));
             }
         }
 
@@ -796,7 +795,7 @@ public class X_Assets : MonoBehaviour
 
     public List<X_WinWhenPassedInTime> CheckIfAssetWithWinWhenPassedInTimePowerExists()
     {
-        List<X_WinWhenPassedInTime> assetsWithWinWhenPasserInPowerInTime = new List<X_WinWhenPassedInTime>();
+        List<X_WinWhenPassedInTime> winWhenPassedInTimePowers = new List<X_WinWhenPassedInTime>();
         foreach (X_Asset asset in this.assets)
         {
             if (!asset.powers || !asset.gameObject.activeInHierarchy || asset.isDead)
@@ -808,12 +807,12 @@ public class X_Assets : MonoBehaviour
             {
                 if (power is X_WinWhenPassedInTime)
                 {
-                    assetsWithWinWhenPasserInPowerInTime.Add(power as X_WinWhenPassedInTime);
+                    winWhenPassedInTimePowers.Add(power as X_WinWhenPassedInTime);
                 }
             }
         }
 
-        return assetsWithWinWhenPasserInPowerInTime;
+        return winWhenPassedInTimePowers;
     }
 
     public List<X_Asset> CheckIfAssetWithPowerExists(
@@ -1009,23 +1008,23 @@ public class X_Assets : MonoBehaviour
     public X_Asset CheckIfUniquePowerAlreadyExists(
         X_Power power)
     {
-        X_Asset playerAsset = null;
-        // Despite the loop name, this searches fractionAssets, and the last matching object wins.
-        foreach (X_FractionAsset playableAsset in this.fractionAssets)
+        X_Asset owner = null;
+        // The last matching object in fractionAssets wins.
+        foreach (X_FractionAsset fractionAsset in this.fractionAssets)
         {
-            foreach (X_Power playerAssetPower in playableAsset.powers.powers)
+            foreach (X_Power existingPower in fractionAsset.powers.powers)
             {
-                if (playerAssetPower.slug != power.slug)
+                if (existingPower.slug != power.slug)
                 {
                     continue;
                 }
 
-                playerAsset = playableAsset;
+                owner = fractionAsset;
                 break;
             }
         }
 
-        return playerAsset;
+        return owner;
     }
 
     public X_Asset GetAssetById(

@@ -31,12 +31,12 @@ public class X_DropChipsOnDead : X_Power
         int chipsToDrop = 5;
 
         for (int i = 0; i < chipsToDrop; i++) {
-            X_Asset newHealthPointObject = game.assets.AddAsset (healthPointsPrefab, asset.anatomy.bodyCenter.position, healthPointsPrefab.slug);
-            newHealthPointObject.gameObject.transform.Rotate (UnityEngine.Random.Range (-1 * 360f, 360f), UnityEngine.Random.Range (-1 * 360f, 360f), UnityEngine.Random.Range (-1 * 360f, 360f));
+            X_Asset chip = game.assets.AddAsset (healthPointsPrefab, asset.anatomy.bodyCenter.position, healthPointsPrefab.slug);
+            chip.gameObject.transform.Rotate (UnityEngine.Random.Range (-1 * 360f, 360f), UnityEngine.Random.Range (-1 * 360f, 360f), UnityEngine.Random.Range (-1 * 360f, 360f));
 
             // The vertical force ranges from 0 to blast, so chips are never pushed downward.
-            newHealthPointObject._rigidbody.AddForce (UnityEngine.Random.Range (-1 * blast, blast), UnityEngine.Random.Range (0 * blast, blast), UnityEngine.Random.Range (-1 * blast, blast));
-            newHealthPointObject._rigidbody.AddTorque (UnityEngine.Random.Range (-1 * blast, blast), UnityEngine.Random.Range (-1 * blast, blast), UnityEngine.Random.Range (-1 * blast, blast));
+            chip._rigidbody.AddForce (UnityEngine.Random.Range (-1 * blast, blast), UnityEngine.Random.Range (0 * blast, blast), UnityEngine.Random.Range (-1 * blast, blast));
+            chip._rigidbody.AddTorque (UnityEngine.Random.Range (-1 * blast, blast), UnityEngine.Random.Range (-1 * blast, blast), UnityEngine.Random.Range (-1 * blast, blast));
         }
     }
 }

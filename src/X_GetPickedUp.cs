@@ -74,10 +74,10 @@ public class X_GetPickedUp : X_Power
             // with more fractions anyone may.
             var onlyOneFractionHasPlayers = PhotonGame.playedFractionsCount <= 1;
             var fractionIsAlly = nearbyFractionAsset.Fraction == currentPlayerFraction;
-            var friendlyFire = onlyOneFractionHasPlayers && !fractionIsAlly;
+            var pickerIsEnemy = onlyOneFractionHasPlayers && !fractionIsAlly;
             var invalidAsset = nearbyFractionAsset.isDead || !nearbyFractionAsset.networking.isInit;
 
-            if (friendlyFire || invalidAsset) continue;
+            if (pickerIsEnemy || invalidAsset) continue;
 
             // Every client animates the pickup, but only the picker's owner disables colliders and
             // sends the sync.

@@ -12,7 +12,7 @@ public class X_Key_Gold : X_PickupAsset
     protected override void InitializationChild()
     {
         // Stores the resting scale once, so the pulse is added to a fixed base and does not drift.
-        na = _animation.transform.localScale;
+        restingScale = _animation.transform.localScale;
     }
 
     protected override void UpdateChild()
@@ -25,6 +25,6 @@ public class X_Key_Gold : X_PickupAsset
         // The offset swings between -0.1 and +0.1 with a period of 2π/5, about 1.26 s.
         float f = Mathf.Sin(Time.time * speed) * size;
         Vector3 added = new Vector3(f, f, f);
-        _animation.transform.localScale = na + added;
+        _animation.transform.localScale = restingScale + added;
     }
 }

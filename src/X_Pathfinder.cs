@@ -110,22 +110,21 @@ public class X_Pathfinder {
         updateTimer = UnityEngine.Random.Range(0.3f, UPDATE_INTERVAL * 1.5f);
     }
 
-    public Vector3 GetDirectionTo(X_Asset targetAsset, bool checkAbyss) {
-        return GetDirectionTo(targetAsset.anatomy.bodyCenter.position, targetAsset.gameObject, checkAbyss);
+    public Vector3 GetSteeringPointTowards(X_Asset targetAsset, bool checkAbyss) {
+        return GetSteeringPointTowards(targetAsset.anatomy.bodyCenter.position, targetAsset.gameObject, checkAbyss);
     }
 
 
-    public Vector3 GetDirectionTo(Vector3 targetTransform, GameObject targetTransformGameObject, bool checkAbyss) {
+    public Vector3 GetSteeringPointTowards(Vector3 targetPosition, GameObject targetGameObject, bool checkAbyss) {
 
         /* some local variables */
-        Vector3 targetPos = targetTransform;
         Vector3 characterPos = characterAsset.transform.position;
 
         Vector3 characterBodyCenterPos = characterAsset.anatomy.bodyCenter.position;
 
         /* if current direction is 0 ==> set some value */
         if (System.Math.Abs(currentDirection.magnitude) < EPSILON) {
-            currentDirection = Vector3.Normalize(new Vector3(targetPos.x - characterPos.x, 0f, targetPos.z - characterPos.z));
+            currentDirection = Vector3.Normalize(new Vector3(targetPosition.x - characterPos.x, 0f, targetPosition.z - characterPos.z));
         }
 
         /* time update; don't think direction every frame, but every (x in [...]) seconds */
@@ -167,7 +166,7 @@ public class X_Pathfinder {
             bool isObstacleInFront = false;
 
             /* calculate points around asset body and "raycast" in direction of target */
-            ReloadBoundPoints(targetPos - characterPos);
+            ReloadBoundPoints(targetPosition - characterPos);
 
 
             /* check abyss */
@@ -191,7 +190,7 @@ public class X_Pathfinder {
             foreach (Vector3 boundPoint in boundPoints) {
 
                 /* not using "characterAsset.GetMoveSpeed()" because also works with small characters */
-                Vector3 dir = Vector3.Normalize(targetPos - boundPoint);
+                Vector3 dir = Vector3.Normalize(targetPosition - boundPoint);
 
                 /* Debug */
                 Debug.DrawRay(boundPoint, dir * detectionDistance, Color.green, 0.1f, false);
@@ -202,7 +201,7 @@ public class X_Pathfinder {
                     GameObject hitObj = hit.collider.gameObject;
 
                     /* collider object == target OR collider object == asset itself ==> ignore */
-                    if ((targetTransformGameObject != null) && (hitObj == targetTransformGameObject)
+                    if ((targetGameObject != null) && (hitObj == targetGameObject)
                         || (hitObj == characterAsset.gameObject)) { continue; }
 
                     
@@ -256,7 +255,7 @@ public class X_Pathfinder {
             if (!isObstacleInFront) {
 
                 // Heads straight at the target again as soon as the way is clear.
-                currentDirection = Vector3.Normalize(new Vector3(targetPos.x - characterPos.x, 0f, targetPos.z - characterPos.z));
+                currentDirection = Vector3.Normalize(new Vector3(targetPosition.x - characterPos.x, 0f, targetPosition.z - characterPos.z));
 
             }
             /* new obstacle in front while still going "around" the first one */

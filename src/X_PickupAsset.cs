@@ -12,7 +12,7 @@ public class X_PickupAsset : X_Asset {
     [SerializeField]
     public int health;
 
-    protected Vector3 na;
+    protected Vector3 restingScale;
     protected Vector3 modelStartPosition;
     protected float randomValue01;
 
@@ -23,7 +23,7 @@ public class X_PickupAsset : X_Asset {
     protected override void InitializationChild() {
 
         // Base scale that the wobble offset is added to.
-        na = Vector3.one;
+        restingScale = Vector3.one;
 
         //Randomly offsetting the wobble
         randomValue01 = Random.Range(0f, 1f);
@@ -32,14 +32,12 @@ public class X_PickupAsset : X_Asset {
 
     public override void GetPickedUp(X_FractionAsset picker)
     {
-        // Compared against isMine, so points go to the locally owned picker.
-        const bool player = true;
         picker.GainHealthpoints(health);
 
         // Points are awarded for a non-player picker in the current player's fraction, or for any
         // picker owned by this client.
         if (picker.networking?.IsPlayer == false && picker.Fraction == game.assets.CurrentPlayerFraction ||
-                picker.networking?.isMine == player)
+                picker.networking?.isMine == true)
         {
             game.controls.gameMechanics.DoPoinzSmall(poinz, transform);
         }
@@ -67,7 +65,7 @@ public class X_PickupAsset : X_Asset {
         float y = Mathf.Sin((Time.time + randomValue01) * speed * 1.3f) * offset;
         float z = Mathf.Sin((Time.time + randomValue01) * speed * 1.6f) * offset;
 
-        _animation.transform.localScale = na + new Vector3(x, y, z);
+        _animation.transform.localScale = restingScale + new Vector3(x, y, z);
     }
 
 

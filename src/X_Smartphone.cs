@@ -10,7 +10,7 @@ public class X_Smartphone : X_PickupAsset
 
     protected override void InitializationChild()
     {
-        na = _animation.transform.localScale;
+        restingScale = _animation.transform.localScale;
     }
 
     protected override void UpdateChild()
@@ -23,6 +23,6 @@ public class X_Smartphone : X_PickupAsset
         // The offset swings between -0.1 and +0.1 on each axis, with a period of about 1.26 s.
         float scale = Mathf.Sin(Time.time * speed) * size;
         Vector3 scaleVector = new Vector3(scale, scale, scale);
-        _animation.transform.localScale = na + scaleVector;
+        _animation.transform.localScale = restingScale + scaleVector;
     }
 }

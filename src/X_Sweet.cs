@@ -19,7 +19,7 @@ public class X_Sweet : X_PickupAsset
     {
 		// Keep the starting scale so the pulse is always added to it and never builds up from
 		// frame to frame.
-		na = _animation.transform.localScale;
+		restingScale = _animation.transform.localScale;
     }
 
     protected override void UpdateChild()
@@ -30,8 +30,8 @@ public class X_Sweet : X_PickupAsset
 	void Hover()
 	{
 		// Ranges from -size to +size as the sine wave runs.
-		float size2 = Mathf.Sin (Time.time * speed) * size;
-		Vector3 delta = new Vector3 (size2, size2, size2);
-		_animation.transform.localScale = na + delta;
+		float offset = Mathf.Sin (Time.time * speed) * size;
+		Vector3 delta = new Vector3 (offset, offset, offset);
+		_animation.transform.localScale = restingScale + delta;
 	}
 }

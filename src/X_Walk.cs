@@ -151,8 +151,8 @@ public class X_Walk : X_RangeBasedPower
         {
             // Reached once the edge distance is within the target's max width extent, or after
             // touching it.
-            float minWidthExtents = this.currentTarget.anatomy.GetMaxWidthExtents();
-            return (minWidthExtents >= this.GetDistance() || hasReachedTarget);
+            float maxWidthExtents = this.currentTarget.anatomy.GetMaxWidthExtents();
+            return (maxWidthExtents >= this.GetDistance() || hasReachedTarget);
         }
 
         return false;

@@ -25,7 +25,7 @@ namespace Talnovo.Ai
 		protected X_CharacterAsset _asset;
 		protected readonly X_Pathfinder pathfinder;
 		private readonly List<X_Asset> targetsToAttack = new List<X_Asset>(100);
-		private float attackingMinOffset = 1f;
+		private float meleeRange = 1f;
 		private float targetRefreshTime;
 		private float hurtTime;
 
@@ -139,9 +139,9 @@ namespace Talnovo.Ai
 			// sooner.
 			float distBound = _asset.anatomy.GetBoundsDistance(ChargingTarget);
 
-			// Melee needs bounds within attackingMinOffset (1); a shooter needs bounds within
+			// Melee needs bounds within meleeRange (1); a shooter needs bounds within
 			// ShootingDistance.
-			if ((_asset.projectile == null && distBound < attackingMinOffset)
+			if ((_asset.projectile == null && distBound < meleeRange)
 			    || (_asset.projectile != null && distBound < _asset.ShootingDistance))
 			{
 				AttackingTarget = ChargingTarget;
@@ -367,36 +367,36 @@ namespace Talnovo.Ai
 
 		private void DoChargingState()
 		{
-			Vector3 targetdirection = pathfinder.GetDirectionTo(ChargingTarget, true);
+			Vector3 steeringPoint = pathfinder.GetSteeringPointTowards(ChargingTarget, true);
 
 			if (pathfinder.IsAbyss())
 			{
-				_asset.FaceTarget(targetdirection);
+				_asset.FaceTarget(steeringPoint);
 			}
 
-			_asset.SetTargetRotation(targetdirection);
+			_asset.SetTargetRotation(steeringPoint);
 			// Moves along local negative z at a quarter of the movement speed.
 			_asset.transform.Translate(0, 0, -_asset.CurrentMovementSpeed * 0.25f * Time.deltaTime);
 		}
 
 		private void DoTalkingState()
 		{
-			Vector3 targetdirection = pathfinder.GetDirectionTo(DialogueTarget, true);
+			Vector3 steeringPoint = pathfinder.GetSteeringPointTowards(DialogueTarget, true);
 
 			// Within 2 units of the dialogue partner the character stops and faces it.
 			if (DistanceFrom(DialogueTarget) < 2f)
 			{
-				_asset.FaceTarget(targetdirection);
+				_asset.FaceTarget(steeringPoint);
 				_asset._animation.animator.SetFloat("Forward", 0);
 			}
 			else
 			{
 				if (pathfinder.IsAbyss())
 				{
-					_asset.FaceTarget(targetdirection);
+					_asset.FaceTarget(steeringPoint);
 				}
 
-				_asset.SetTargetRotation(targetdirection);
+				_asset.SetTargetRotation(steeringPoint);
 				_asset.transform.Translate(0, 0, -_asset.CurrentMovementSpeed * 0.25f * Time.deltaTime);
 			}
 		}

@@ -91,14 +91,14 @@ namespace Talnovo.Ai
 
 	    protected override void DoFollowingState()
 	    {
-		    var targetdirection = pathfinder.GetDirectionTo(defendedTarget, true);
+		    var steeringPoint = pathfinder.GetSteeringPointTowards(defendedTarget, true);
 
 		    if (pathfinder.IsAbyss())
 		    {
-			    _asset.FaceTarget(targetdirection);
+			    _asset.FaceTarget(steeringPoint);
 		    }
 
-		    _asset.SetTargetRotation(targetdirection);
+		    _asset.SetTargetRotation(steeringPoint);
 
 		    float speed = _asset.CurrentMovementSpeed;
 		    _asset.transform.Translate(0, 0, -speed * 0.25f * Time.deltaTime);

@@ -141,14 +141,14 @@ namespace Talnovo.Ai
                 }
             }
 
-            var targetdirection = pathfinder.GetDirectionTo(GetCurrentPatrolWayPoint(), true);
+            var steeringPoint = pathfinder.GetSteeringPointTowards(GetCurrentPatrolWayPoint(), true);
             
             if (pathfinder.IsAbyss())
             {
-                _asset.FaceTarget(targetdirection);
+                _asset.FaceTarget(steeringPoint);
             }
 
-            _asset.SetTargetRotation(targetdirection);
+            _asset.SetTargetRotation(steeringPoint);
             
             // Near the path it walks at 40% speed, e.g. 5 becomes 2; off the path, at full speed.
             float speed = (amNearThePatrolPath ? 0.4f : 1) * _asset.CurrentMovementSpeed;

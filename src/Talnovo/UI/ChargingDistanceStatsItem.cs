@@ -13,8 +13,8 @@ namespace Talnovo.UI
                 X_CharacterAsset characterAsset = (X_CharacterAsset)Game.game.controls.selectAndDrag.GetSelectedAsset();
                 float initialValue = characterAsset.InitialChargingDistance;
                 // Starts from the custom value if one is set, otherwise from the initial value.
-                float setSize = characterAsset.CustomChargingDistance ?? initialValue;
-                SetupSlider(initialValue, setSize);
+                float customValue = characterAsset.CustomChargingDistance ?? initialValue;
+                SetupSlider(initialValue, customValue);
             }
             else
                 gameObject.SetActive(false);

@@ -102,11 +102,11 @@ namespace Talnovo.Creator.UI
         /// </summary>
         private void ClearList()
         {
-            var testArray = gameTemplate.transform.parent.GetComponentsInChildren<GameDetails>();
+            var gameDetails = gameTemplate.transform.parent.GetComponentsInChildren<GameDetails>();
 
-            for (int i = 0; i < testArray.Length; i++)
+            for (int i = 0; i < gameDetails.Length; i++)
             {
-                GameObject child = testArray[i].gameObject;
+                GameObject child = gameDetails[i].gameObject;
                 if (child.activeSelf)
                 {
                     Destroy(child);
