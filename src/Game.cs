@@ -443,7 +443,6 @@ public class Game : MonoBehaviour
             else
             {
                 CurrentUser.currentUser.currentUserData = currentUserData;
-                // Mirror the online user and clear the local user.
                 CurrentUser.currentUser.currentUserDataLocalMirror = currentUserData;
                 CurrentUser.currentUser.currentLocalUserData = null;
             }

@@ -201,7 +201,6 @@ public class X_Asset : X_Item
         dockedAtEquipmentHolderScaleFactor = 0f;
         dockedAtEquipmentHolder = null;
         isInStack = false;
-        createdScale = startScale;
         scaleMultiplier = 1f;
         CurrentHitpoints = MaxHitpoints;
         transform.localScale = startScale;
@@ -210,7 +209,6 @@ public class X_Asset : X_Item
         if (_rigidbody != null)
         {
             _rigidbody.velocity = Vector3.zero;
-            _rigidbody.mass = Weight;
         }
 
         powers.RemoveAllPowers();

@@ -151,7 +151,6 @@ namespace Talnovo.UI
             Game.game.GetCreatorUI().modal.ShowModal(delegate()
             {
                 if (shareRoutine != null) Game.game.StopCoroutine(shareRoutine);
-                shareRoutine = null;
                 if (shareRequest != null) shareRequest.Abort();
                 gameObject.SetActive(false);
             }
