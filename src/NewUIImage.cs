@@ -24,12 +24,7 @@ public class NewUIImage : NewUICanvasGroup
 		{
 			image = GetComponent<Image>();	
 		}
-		else
-		{
-			// normalColor is read only when image was set in the inspector; otherwise it stays
-			// white.
-			normalColor = image.color;
-		}
+		normalColor = image.color;
 	}
 
 	public override void Start ()

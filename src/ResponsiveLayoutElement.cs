@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,6 +13,8 @@ public class ResponsiveLayoutElement : MonoBehaviour
     public Vector2 minDimensionsTabletPortrait, preferredDimensionsTabletPortrait;
 
     private bool initializationComplete = false;
+
+    private Action<Game.DeviceOrientationState> onOrientationChange;
 
     public ResponsiveLayoutElement()
     {
@@ -39,12 +42,21 @@ public class ResponsiveLayoutElement : MonoBehaviour
 
         UpdateLayoutElement();
 
-        Game.game.onOrientationChangeCallbacks.Add(a =>
+        onOrientationChange = a =>
         {
             UpdateLayoutElement();
-        });
+        };
+        Game.game.onOrientationChangeCallbacks.Add(onOrientationChange);
 
         initializationComplete = true;
+    }
+
+    private void OnDestroy()
+    {
+        if (initializationComplete)
+        {
+            Game.game.onOrientationChangeCallbacks.Remove(onOrientationChange);
+        }
     }
 
     private void UpdateLayoutElement()

@@ -88,8 +88,8 @@ public class ScenesContentHolder : Panel, IBeginDragHandler, IDragHandler, IEndD
     }
 
     /// <summary>
-    /// Only the offline path resets refreshingRoutineRunning and stops the spinner, so after a
-    /// successful connection check later refreshes stay blocked unless forced.
+    /// Once the connection check ends, the spinner stops and the next refresh may start; offline,
+    /// an alert tells so.
     /// </summary>
     IEnumerator RefreshingRoutine()
     {
@@ -99,13 +99,13 @@ public class ScenesContentHolder : Panel, IBeginDragHandler, IDragHandler, IEndD
         // without a compile error.
         yield return game.gui.StartCoroutine( "CheckInternetConnection", Game.checkConnectionUrl );
 
+        scenesRefresh.StopLoading();
+
+        ableToTriggerRefresh = true;
+        refreshingRoutineRunning = false;
+
         if ( !game.gui.hasInternetConnection )
         {
-            scenesRefresh.StopLoading();
-
-            ableToTriggerRefresh = true;
-            refreshingRoutineRunning = false;
-
             game.gui.alertOverlay.SetupForNotification().SetTitle( "Oops!" ).SetMessage(
                     "Couldn't connect to Talnovo.\nConnect your device to the internet and try again." ).FadeIn( 1.0f );
             yield break;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sticks to a tree and spins round it for points; any other hit above the impact threshold blasts
-/// the asset and calls victory during play.
+/// the asset and calls failure during play.
 /// </summary>
 public class X_FailOnHitAnythingExceptTree : X_Blast
 {
@@ -47,7 +47,7 @@ public class X_FailOnHitAnythingExceptTree : X_Blast
 
             if (game.gui.guiSubState == GuiSubState.playPlay || game.gui.guiSubState == GuiSubState.editorPlay)
             {
-                game.gui.CallVictory(string.Empty);
+                game.gui.CallFailure(string.Empty);
             }
         }
     }

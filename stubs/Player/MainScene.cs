@@ -593,7 +593,7 @@ public static class MainScene
     }
 
     // The community's cards and overlays: a channel card opens the channel's overlay with its featured games;
-    // a game card opens the game's details (like, comment, play, recommended games).
+    // a game card opens the game's details (like, comment with its error notification, play, recommended games).
     static void BuildCommunity(GameObject creator, ChannelDetails channelTemplate)
     {
         GameDetailsOverlay details = creator.GetComponentInChildren<GameDetailsOverlay>(true);
@@ -617,6 +617,7 @@ public static class MainScene
         Comment comment = (Comment)Template(UI(details.gameObject, "Comments"), "Comment", typeof(Comment));
         Set(comment, "userDetails", UI(comment.gameObject, "userDetails", typeof(UserDetails)).GetComponent<UserDetails>());
         Set(details, "commentTemplate", comment);
+        Set(details, "commentErrorNotification", Hidden(details.gameObject, "commentErrorNotification", typeof(Talnovo.UI.Notifications.Notification)).GetComponent<Talnovo.UI.Notifications.Notification>());
         Set(details, "recommendedGamesList", GamesList(details.gameObject, "RecommendedGames", details));
     }
 

@@ -139,6 +139,20 @@ public class SaveLoadTests : IDisposable
         Assert.True(ConditionHandler.DeleteDraft.IsAllowed());
     }
 
+    // Leaving for the main menu while a draft opens cancels the load; the draft opens again after it.
+    [Fact]
+    public void ADraftWhoseOpeningWasCancelledOpensAgain()
+    {
+        RestartWithTheQuickSave();
+
+        Run("tap " + Draft + "/Button_Edit");
+        Game.game.gui.GoBackToMainMenu();
+        Run("frames 5", "tap " + Draft + "/Button_Edit", "frames 100");
+
+        Assert.Equal(GuiSubState.editorActive, Game.game.gui.guiSubState);
+        Assert.Equal("town-from-json", Game.game.GetCurrentSceneId());
+    }
+
     // The rules the jobs rest on.
 
     [Fact]

@@ -120,10 +120,14 @@ public class WebTests
         int likes = int.Parse(Text(Details + "/likes"));
 
         Run("tap " + Details + "/Button_Like", "frames 5", "tap " + Details + "/Button_Close", "deeplink talnovo://open_game_102", "frames 10", "tap " + Details + "/Button_Like", "frames 5");
-        Run("tap " + Details + "/Button_SubmitComment", "type " + Details + "/comment Nice walk", "tap " + Details + "/Button_SubmitComment", "frames 5");
+        Run("tap " + Details + "/Button_SubmitComment");
+        Assert.Equal("Error! You can't submit an empty comment.", Text(Details + "/commentErrorNotification/message"));
+        // A comment the server refuses is reported, not listed, and stays in the field.
+        Run("type " + Details + "/comment \"   \"", "tap " + Details + "/Button_SubmitComment", "frames 5");
+        Assert.Equal(("Error! Your comment couldn't be posted.", "   "), (Text(Details + "/commentErrorNotification/message"), Commands.Find(Details + "/comment").GetComponent<InputField>().text));
+        Run("type " + Details + "/comment Nice walk", "tap " + Details + "/Button_SubmitComment", "frames 5");
 
         Assert.Equal((likes + 1).ToString(), Text(Details + "/likes"));
-        Assert.Equal("Error! You can't submit an empty comment.", Text(Details + "/commentErrorNotification/message"));
         Assert.StartsWith(name + " [just now:]:\nNice walk", Text(Details + "/Comments/Comment(Clone)/content"));
         Run("deeplink talnovo://open_game_102", "frames 10");
         Assert.Equal((likes + 1).ToString(), Text(Details + "/likes"));

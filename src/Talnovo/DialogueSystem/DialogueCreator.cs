@@ -30,13 +30,13 @@ namespace Talnovo.DialogueSystem {
         /// bubble for the other speaker after the restored ones.
         /// </summary>
         public void OpenDialogueCreator(X_Asset other) {
-            ConditionHandler.AssetDeletion.Block(this.gameObject.GetInstanceID());
             X_Asset player = Game.game.assets.currentPlayerAsset;
 
             if (player == null || other == null) {
                 return;
             }
 
+            ConditionHandler.AssetDeletion.Block(this.gameObject.GetInstanceID());
             Show();
             dialogue.otherAsset         = other;
             dialogue.playerAsset        = player;

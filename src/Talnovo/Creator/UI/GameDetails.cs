@@ -140,9 +140,9 @@ namespace Talnovo.Creator.UI
                 return;
             }
 
-            // Both conditions are keyed on this instance ID and are released only in
-            // SceneController_RestoredScene. Until the scene is restored, no other scene load or
-            // draft delete can start.
+            // Both conditions are keyed on this instance ID and are released in
+            // SceneController_RestoredScene, or by StopLoading when the load is cancelled. Until
+            // then, no other scene load or draft delete can start.
             ConditionHandler.LoadingScene.Block( gameObject.GetInstanceID() );
             ConditionHandler.DeleteDraft.Block( gameObject.GetInstanceID() );
 
@@ -176,6 +176,9 @@ namespace Talnovo.Creator.UI
             // This cancels the load only while the coroutine is still waiting out its first frame.
             // Once SceneLoader.LoadSavegame has been called, it is no longer stopped here.
             StopAllCoroutines();
+            // A cancelled load never restores its scene, so what the restore would release is
+            // released here.
+            SceneController_RestoredScene(this, null);
         }
 
         public void DeleteDraft()

@@ -1,5 +1,6 @@
 using System.Linq;
 using Talnovo.Data;
+using Talnovo.ErrorHandling;
 using Talnovo.Multiplayer;
 using Talnovo.SceneManagement;
 using Talnovo.UI.Notifications;
@@ -581,13 +582,22 @@ namespace Talnovo.Creator.UI
 				});
 			}
 
-			// Input stays locked until the post succeeds, so the text still in the field is the
+			// Input stays locked until the post's answer, so the text still in the field is the
 			// comment that was sent.
 			comment.interactable = submitCommentButton.interactable = false;
 		}
 
 		private void CommentSubmissionCallback(string text)
 		{
+			// A refused or failed post is reported and leaves the comment in the field to send again.
+			TalnovoError error = JsonUtility.FromJson<TalnovoError>(text);
+			if (error == null || TalnovoWebRequest.IsTalnovoError(error))
+			{
+				commentErrorNotification?.ShowNotification("Error! Your comment couldn't be posted.");
+				this.comment.interactable = submitCommentButton.interactable = true;
+				return;
+			}
+
 			// The comment is shown locally from the sent text rather than from the server's reply.
 			// Users who are not logged in appear as anonymous.
 			Transform comment = AddCommentToList( new CommentData
